@@ -1,0 +1,95 @@
+/*
+ * Base type for items on a disc menu. It holds a rectangle and the DiskMenu it belongs to, and it
+ * writes its own XML through IXmlSerializable. Clone, ReadXml and WriteXml are virtual, so derived
+ * elements add their own data. The parameterless constructor meets XmlSerializer's requirement,
+ * and the other constructor takes the owning menu.
+ */
+using System;
+using System.Drawing;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+
+using DVR.Basics;
+using OBTARIX.Gui;
+
+namespace TORBENIX.Projects.DiskMenus
+{
+	public class Element : IXmlSerializable, IDisposable, ICloneable
+	{
+		/// <summary>
+		/// NonSerialized only affects the binary and SOAP formatters; the XML form holds whatever
+		/// WriteXml writes.
+		/// </summary>
+		[NonSerialized]
+		private Rectangle bounds;
+
+		[NonSerialized]
+		private DiskMenu menu;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Element() {
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Element(DiskMenu menu) {
+		}
+
+
+		#region Properties
+
+		[CustomDisplayName("ATT_CDN_BOUNDS")]
+		[CustomDescription("ATT_CD_BOUNDS")]
+		[Browsable(true)]
+		public Rectangle Bounds {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return Rectangle.Empty; }
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { }
+		}
+
+		[Browsable(false)]
+		public DiskMenu Menu {
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			get { return null; }
+			[MethodImpl(MethodImplOptions.NoInlining)]
+			set { }
+		}
+		#endregion
+
+		/// <summary>
+		/// Element implements IDisposable, so anyone who creates one is expected to call Dispose
+		/// when it is no longer needed.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void Dispose() {
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual object Clone() {
+			return null;
+		}
+
+		#region IXmlSerializable Members
+
+		/// <summary>
+		/// GetSchema belongs to IXmlSerializable, and null is the conventional return when no
+		/// schema is supplied.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public XmlSchema GetSchema() {
+			return null;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual void ReadXml(XmlReader reader) {
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public virtual void WriteXml(XmlWriter writer) {
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,21 @@
+using DVR.AudioUtils;
+using DVR.Basics;
+using HSXMLIO.FS;
+using System.Xml.Serialization;
+
+namespace TORBENIX.Projects
+{
+    /// <summary>
+    /// DtsAudioTrack class
+    /// </summary>
+    public class DtsAudioTrack : AudioTrack
+    {
+        /// <summary>
+        /// venmember definition
+        /// </summary>
+        public DtsAudioTrack()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,277 @@
+/*
+ * Disc project that XmlSerializer reads and writes as the XML root. Name, version, label, disc
+ * format, total size and the public flags become elements. Live objects such as the track list,
+ * the current recording and the menu are marked XmlIgnore. In the XML those objects are
+ * represented by the string arrays VideoTrackFiles, written under VideoTracks, and MenuFiles,
+ * written under DiskMenus. A static default name is shared by all projects, and Clone and Clone2
+ * offer two ways to copy one.
+ */
+using System;
+using System.Diagnostics;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Security;
+using System.Security.Permissions;
+using System.Runtime.CompilerServices;
+
+namespace TORBENIX.Projects
+{
+	[XmlRoot]
+	public class Project : ICloneable
+	{
+		/// <summary>
+		/// XmlEnum fixes the text written for each value, so renaming an enum member does not
+		/// change saved files.
+		/// </summary>
+		public enum DiscType
+		{
+			[XmlEnum("DVD")]
+			DVD,
+			[XmlEnum("AVCHD")]
+			AVCHD,
+			[XmlEnum("BD")]
+			BD
+		}
+
+        /// <summary>
+        /// Static, so one default name serves every Project in the process, and XmlSerializer never
+        /// writes it.
+        /// </summary>
+        static string defaultProjectName;
+
+		string name;
+		VideoTrack videoTrack;
+        VideoTrackList videoTracks;
+        string[] videoTrackFiles;
+        string version;
+        string label;
+        DiscType discFormat;
+        /// <summary>
+        /// An int, so the largest size this field can hold is 2,147,483,647.
+        /// </summary>
+        int totalSize;
+
+        bool useLocalRemux;
+        bool useCompressVideo;
+        bool silent;
+
+        DiskMenus.DiskMenu menu;
+        string[] menuFiles;
+        DiskMenus.MenuList menus;
+
+        /// <summary>
+        /// No public member exposes this field, so it never appears in the serialized project.
+        /// </summary>
+        bool dirty;
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public Project() {
+		}
+
+		/// <summary>
+		/// XmlIgnore keeps the track objects out of the XML, and the internal setter means only
+		/// this assembly can replace the list.
+		/// </summary>
+		[XmlIgnore]
+		public VideoTrackList VideoTracks {
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+			[MethodImpl(MethodImplOptions.NoInlining)]
+            internal set { }
+		}
+
+		[XmlElement]
+		public string Name {
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		/// <summary>
+		/// Read-only, so XmlSerializer would skip it anyway; XmlIgnore makes that explicit.
+		/// </summary>
+		[XmlIgnore]
+		public string ValidName {
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+		}
+
+		[XmlElement]
+		public string Version {
+            [DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+            [DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		[XmlElement]
+		public string Label {
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		/// <summary>
+		/// XmlElement with no name writes the element under the property's own spelling,
+		/// DiscFromat, so renaming the property changes the element name in saved files.
+		/// </summary>
+		[XmlElement]
+		public DiscType DiscFromat
+		{
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return DiscType.DVD; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		[XmlElement]
+		public bool WriteImage {
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return false; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		[XmlElement]
+        public int TotalSize
+        {
+            [DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return 0; }
+            [DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+		/// <summary>
+		/// This property has no XmlElement attribute, but XmlSerializer still writes every public
+		/// read/write property by default, so UseLocalRemux, UseCompress and Silent appear in the
+		/// XML under their property names.
+		/// </summary>
+		public bool UseLocalRemux
+		{
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return false; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+
+		public bool UseCompress
+		{
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return false; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		public bool Silent {
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return false; }
+			[DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		// Helper for XMLserializer
+		[XmlArray("VideoTracks")]
+		public string[] VideoTrackFiles {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+            // XmlSerializer builds a new array on load and assigns it through this setter, so the
+            // setter must stay public for loading to work.
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		[XmlIgnore]
+		public VideoTrack Recording {
+            [DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+        /// <summary>
+        /// Static members are ignored by XmlSerializer, so this value never appears in a project
+        /// file.
+        /// </summary>
+        public static string DefaultProjectName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+        }
+
+		[XmlIgnore]
+		public DiskMenus.DiskMenu Menu {
+            [DebuggerStepThrough]
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		/// <summary>
+		/// A method rather than a property, so XmlSerializer never sees the menu list; the matching
+		/// put method is internal, which limits replacement to this assembly.
+		/// </summary>
+		[DebuggerStepThrough]
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public DiskMenus.MenuList get_DiskMenus() {
+			return null;
+		}
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        internal void put_DiskMenus(DiskMenus.MenuList value) {
+		}
+
+		// Helper for XMLSerializer
+		[XmlArray("DiskMenus")]
+		public string[] MenuFiles {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get { return null; }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { }
+		}
+
+		#region ICloneable Members
+		/// <summary>
+		/// Returns object, so callers cast the result to Project; Clone2 gives a second copy path
+		/// with the same signature.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+        public object Clone()
+        {
+            return null;
+        }
+        #endregion
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public object Clone2()
+        {
+            return null;
+        }
+	}
+}

@@ -1,0 +1,88 @@
+/*
+ * Keeps video tracks in a generic list and adds lookups by name, file name and key, a name-based
+ * indexer next to the inherited integer one, and cloning through ICloneable.
+ */
+namespace TORBENIX.Projects
+{
+	using System;
+	using System.Runtime.CompilerServices;
+    using System.Xml.Serialization;
+	using Basics;
+	
+	public class VideoTrackList : System.Collections.Generic.List<VideoTrack>, ICloneable
+	{
+        #region Access to Elements of the List (instance)
+
+        /// <summary>
+        /// A string overload; the inherited Contains(VideoTrack) still searches by the tracks' own
+        /// equality.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Contains(string name)
+        {
+            return false;
+        }
+
+		[MethodImpl(MethodImplOptions.NoInlining)] public int IndexByFilename(string name)
+		{
+			return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int IndexByName(String name)
+        {
+            return 0;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public int IndexByKey(string key)
+        {
+            return 0;
+        }
+
+		/// <summary>
+		/// Hides the inherited List.IndexOf(VideoTrack). Calls made through a VideoTrackList
+		/// reference reach this method, while calls through a List&lt;VideoTrack&gt; reference run
+		/// the inherited search.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)] public int IndexOf(VideoTrack track)
+		{
+            return 0;
+		}
+
+		/// <summary>
+		/// A string indexer beside the inherited int indexer, so list["a"] and list[0] go to
+		/// different members according to the argument's type.
+		/// </summary>
+		public VideoTrack this[String name]
+		{
+			[MethodImpl(MethodImplOptions.NoInlining)] get 
+			{
+                return null;
+            }
+			[MethodImpl(MethodImplOptions.NoInlining)] set 
+			{
+            }
+		}
+		#endregion
+
+        #region Interface Implementation: ICloneable
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public object Clone()
+        {
+            return null;
+        }
+
+        #endregion
+
+        #region Init (instance)
+
+		[MethodImpl(MethodImplOptions.NoInlining)] public VideoTrackList()
+		{
+		}
+
+		#endregion
+
+	} // class VideoTrackList
+} // namespace DVR.Projects
