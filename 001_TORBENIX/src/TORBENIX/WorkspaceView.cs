@@ -1,0 +1,11 @@
+/*
+ * The workspace area of the main window.
+ */
+using System.Windows.Forms;
+
+namespace TORBENIX
+{
+    public class WorkspaceView : UserControl
+    {
+    }
+}
