@@ -5,19 +5,10 @@
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Xml;
-using OBTARIX.Framework;
-using OBTARIX.Framework.Gui;
-using OBTARIX.Framework.Xml;
-using OBTARIX.Framework.Drawing;
-using OBTARIX.Framework.Drawing.ImageManager;
-using OBTARIX.Framework.Drawing.Filters;
-using OBTARIX.Framework.Security;
-using OBTARIX.Framework.Drawing.CoordinateTransform;
 
 
 namespace TORBENIX.Projects
 {
-    using Xml = TORBENIX.Projects.Xml;
 
     public class AacAudioTrack : AudioTrack
     {

@@ -1,5 +1,4 @@
 using System;
-using DVR.AudioUtils;
 using System.Xml.Serialization;
 
 namespace TORBENIX.Projects

@@ -7,16 +7,10 @@
 using System;
 using System.Xml;
 using System.Xml.Serialization;
-using OBTARIX.Framework;
-using OBTARIX.Framework.Gui;
-using OBTARIX.Framework.Design;
-using OBTARIX.Framework.Xml;
 using System.ComponentModel.Design.Serialization;
-using OBTARIX.Framework.ComponentModel;
 
 namespace TORBENIX.Projects
 {
-    using Xml = TORBENIX.Projects.Xml;
 
     public class AudioFormatArea : BaseArea
     {
@@ -26,7 +20,7 @@ namespace TORBENIX.Projects
         /// Starts at Ac3, so both the parameterless constructor and the mode/bitrate/samplingrate
         /// constructor give an AC-3 area until AudioType is set.
         /// </summary>
-        TrackType type = TrackType.Ac3;
+        TrackType type = TrackType.Ac3Audio;
         int mode;
         int bitrate;
         int samplingrate;
@@ -45,7 +39,7 @@ namespace TORBENIX.Projects
         /// instance starts with an empty span.
         /// </summary>
         public AudioFormatArea()
-            : base(new AreaPoint(0, 0), new AreaPoint(0, 0))
+            : base()
         {
         }
 
@@ -64,7 +58,7 @@ namespace TORBENIX.Projects
             this.ac3LfMode = lfMode;
             this.bitrate = bitrate;
             this.samplingrate = samplingrate;
-            this.type = TrackType.Ac3;
+            this.type = TrackType.Ac3Audio;
             this._eac3 = _eac3;
         }
         #endregion
@@ -139,7 +133,6 @@ namespace TORBENIX.Projects
             _area.Bitrate = this.Bitrate;
             _area.Samplingrate = this.Samplingrate;
             _area.EAC3 = this.EAC3;
-            _area.Graphics = (System.Drawing.Graphics)this.Graphics.Clone();
             return _area;
         }
 

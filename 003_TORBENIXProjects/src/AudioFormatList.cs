@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {

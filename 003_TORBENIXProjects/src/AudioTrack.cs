@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using DVR.AudioUtils;
-using DVR.Basics;
 using System.Xml.Serialization;
 
 namespace TORBENIX.Projects
@@ -14,7 +12,6 @@ namespace TORBENIX.Projects
         /// Backing fields; the properties below neither read nor write them.
         /// </summary>
         bool active;
-        int bitrate;
         int srate;
         int channels;
         int delay;
@@ -27,17 +24,6 @@ namespace TORBENIX.Projects
         public AudioTrack()
             : base()
         {
-        }
-
-        /// <summary>
-        /// venmember definition
-        /// </summary>
-        [XmlElement()]
-        public int Bitrate
-        {
-            // Always returns 0.
-            get { return 0; }
-            set { }
         }
 
         /// <summary>
@@ -108,6 +94,21 @@ namespace TORBENIX.Projects
             set { }
         }
 
+        [XmlElement()]
+        public bool ResultingSubtitles { get; set; }
+
+        [XmlElement()]
+        public bool Music { get; set; }
+
+        [XmlElement()]
+        public bool Videolink { get; set; }
+
+        [XmlElement()]
+        public bool SplitGapless { get; set; }
+
+        [XmlElement()]
+        public bool Gapless { get; set; }
+
         /// <summary>
         /// venmember definition
         /// </summary>
@@ -124,6 +125,27 @@ namespace TORBENIX.Projects
         {
             // Always returns null for any video track.
             return null;
+        }
+
+        /// <summary>
+        /// Orders by bit rate, then sampling rate, then channel mode, and last by PID.
+        /// </summary>
+        public int CompareAudio(AudioTrack track)
+        {
+            int result = Bitrate.CompareTo(track.Bitrate);
+            if (result == 0)
+                result = Samplingrate.CompareTo(track.Samplingrate);
+            if (result == 0)
+                result = Mode.CompareTo(track.Mode);
+            return result != 0 ? result : base.CompareTo(track);
+        }
+
+        /// <summary>
+        /// Display text: type, language, bit rate and sampling rate, then the given parts.
+        /// </summary>
+        protected string ToString(params string[] parts)
+        {
+            return string.Format("{0} [{1}] {2} kbit/s {3} Hz {4}", TrackType, LanguageCode, Bitrate / 1000, Samplingrate, string.Join(" ", parts)).TrimEnd();
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {
@@ -28,6 +29,17 @@ namespace TORBENIX.Projects
         long end;
         Timestamp startTime;
         Timestamp endTime;
+
+        public BaseArea() { }
+
+        /// <summary>
+        /// A point: both ends at the position and the time.
+        /// </summary>
+        public BaseArea(long position, Timestamp time)
+        {
+            start = end = position;
+            startTime = endTime = time;
+        }
 
         [XmlElement]
         public long Start
@@ -100,6 +112,16 @@ namespace TORBENIX.Projects
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void Normalize() {
 		}
+
+        /// <summary>
+        /// Copies both ends, as positions and as times, into area.
+        /// </summary>
+        protected void CopyTo(BaseArea area) {
+            area.start = start;
+            area.end = end;
+            area.startTime = startTime;
+            area.endTime = endTime;
+        }
 
 		#region ICloneable Members
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,6 +6,7 @@
 using System;
 using System.Xml.Serialization;
 using DVR.Basics;
+using TORBENIX.Basics;
 using System.Diagnostics;
 
 namespace TORBENIX.Projects
@@ -47,6 +48,12 @@ namespace TORBENIX.Projects
             set { this.m_ImageFilename = value; }
         }
 
+        /// <summary>
+        /// Number of the chapter in its list, from 1; the list keeps it.
+        /// </summary>
+        [XmlIgnore]
+        public int Index { get; set; }
+
         #endregion
 
         #region ToString & BJ Format
@@ -65,7 +72,7 @@ namespace TORBENIX.Projects
         {
             return Encoding.Translate(format, 
                 new string[]{ "%name%", "%numId%", "%pos%", "%imagefile%" },
-                new object[] { this.Name, this.Index, this.Time.ToString(), this.ImageFilename });
+                new object[] { this.Name, this.Index, this.StartTime.ToString(), this.ImageFilename });
         }
 
         #endregion
@@ -73,8 +80,8 @@ namespace TORBENIX.Projects
         #region ICloneable Members
 
         /// <summary>
-        /// The copy starts from the default constructor and gets only Name, ImageFilename and
-        /// Position.
+        /// The copy starts from the default constructor and gets Name, ImageFilename and both
+        /// ends.
         /// </summary>
         public override object Clone()
         {
@@ -82,7 +89,10 @@ namespace TORBENIX.Projects
             {
                  Name          = this.Name,
                  ImageFilename = this.ImageFilename,
-                 Position      = this.Position
+                 Start         = this.Start,
+                 End           = this.End,
+                 StartTime     = this.StartTime,
+                 EndTime       = this.EndTime
             };
         }
 

@@ -119,7 +119,7 @@ namespace TORBENIX.Projects
             ChapterList newList = new ChapterList();
 
             foreach (NeutralArea area in list)
-                newList.Add(new Chapter(area.Position, area.Offset));
+                newList.Add(new Chapter(area.Start, area.StartTime));
 
             return newList;
         }

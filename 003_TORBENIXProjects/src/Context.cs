@@ -6,6 +6,7 @@
  */
 using System.Diagnostics;
 using DVR.Basics;
+using TORBENIX.Basics;
 using TORBENIX.Projects.DiskMenus;
 
 namespace TORBENIX.Projects

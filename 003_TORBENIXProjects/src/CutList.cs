@@ -1,7 +1,6 @@
 using System.Windows.Forms;
-using HSXMLIO.FS;
-using HSXMLIO.XML;
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {

@@ -1,6 +1,3 @@
-using DVR.AudioUtils;
-using DVR.Basics;
-using HSXMLIO.FS;
 using System.Xml.Serialization;
 
 namespace TORBENIX.Projects

@@ -102,7 +102,7 @@ namespace TORBENIX.Projects
         {
             // Only AC3 tracks hide the layer; AAC tracks still return the stored value.
             get { 
-                if(this.Type == TrackType.Ac3Audio)
+                if(this.TrackType == TrackType.Ac3Audio)
                     return -1;
 
                 return (int)m_Layer; 
@@ -114,7 +114,7 @@ namespace TORBENIX.Projects
         public int MpegID
         {
             get {
-                if (this.Type == TrackType.Ac3Audio || this.Type == TrackType.AacAudio)
+                if (this.TrackType == TrackType.Ac3Audio || this.TrackType == TrackType.AacAudio)
                     return -1;
 
                 return m_MpegID;
@@ -126,7 +126,7 @@ namespace TORBENIX.Projects
         public bool CRC
         {
             get {
-                if (this.Type == TrackType.Ac3Audio || this.Type == TrackType.AacAudio)
+                if (this.TrackType == TrackType.Ac3Audio || this.TrackType == TrackType.AacAudio)
                     return false;
 
                 return m_CRC;
@@ -163,7 +163,7 @@ namespace TORBENIX.Projects
             track.Bitrate      = this.Bitrate;
             track.PID          = this.PID;
             track.Position     = this.Position;
-            track.Type         = this.Type;
+            track.TrackType         = this.TrackType;
 
             track.AacType    = this.AacType;
             track.AacProfile = this.AacProfile;
@@ -214,6 +214,36 @@ namespace TORBENIX.Projects
         }
 
         /// <summary>
+        /// Two AAC tracks: by AAC type and profile, then as audio tracks.
+        /// </summary>
+        int CompareAac(MpegAudioTrack track)
+        {
+            int result = AacType.CompareTo(track.AacType);
+            if (result == 0)
+                result = AacProfile.CompareTo(track.AacProfile);
+            return result != 0 ? result : CompareAudio(track);
+        }
+
+        /// <summary>
+        /// Two MPEG audio tracks: by MPEG ID and layer, then as audio tracks.
+        /// </summary>
+        int CompareMp2(MpegAudioTrack track)
+        {
+            int result = MpegID.CompareTo(track.MpegID);
+            if (result == 0)
+                result = Layer.CompareTo(track.Layer);
+            return result != 0 ? result : CompareAudio(track);
+        }
+
+        /// <summary>
+        /// AAC against MPEG audio: the AAC track sorts first.
+        /// </summary>
+        int CompareMisc(MpegAudioTrack track)
+        {
+            return IsAac ? -1 : 1;
+        }
+
+        /// <summary>
         /// m_AacType defaults to MPEG4_AAC, the first enum member, so a new track counts as AAC
         /// until AacType is set to _None.
         /// </summary>
@@ -229,16 +259,16 @@ namespace TORBENIX.Projects
         /// </summary>
         public override string ToString()
         {
-            if (this.Type == TrackType.AacAudio)
+            if (this.TrackType == TrackType.AacAudio)
             {
                 string adType   = "MPEG-" + (m_AacType == AacTypes.MPEG2_AAC ? "2" : "4");
                 string aProfile = " / "   + m_AacProfile.ToString();
 
                 return base.ToString(adType, aProfile);
             }
-            else if (this.Type == TrackType.Ac3Audio)
+            else if (this.TrackType == TrackType.Ac3Audio)
             {
-                string layer = this.Type == TrackType.Ac3Audio ? "AC3" : "";
+                string layer = this.TrackType == TrackType.Ac3Audio ? "AC3" : "";
 
                 return base.ToString(layer);
             }

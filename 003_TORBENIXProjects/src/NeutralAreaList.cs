@@ -1,21 +1,16 @@
 /*
  * Builds the uncut stretches of a video track from its cut areas. Each sorted cut area yields a
  * new area that runs from its end to the next area's start, or to the track's end after the last
- * area. The returned list holds these new areas alongside the cloned cut areas.
+ * area. The returned list holds these new areas.
  */
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using OBTARIX.Framework.ComponentModel;
-using OBTARIX.Framework.Xml;
-using OBTARIX.Framework.Licences;
 using System.Drawing;
 using System.Xml;
 
 namespace TORBENIX.Projects
 {
-    using TORBENIX.Projects.FilterSystem;
-    using Xml = TORBENIX.Projects.Xml;
 
     public class NeutralAreaList : BaseAreaList<BaseArea, NeutralAreaList>
     {
@@ -23,38 +18,34 @@ namespace TORBENIX.Projects
 
         public static NeutralAreaList GetReversedCutList(VideoTrack track)
         {
-            NeutralAreaList list = track.CutBaseAreaList.Clone();
+            List<CutArea> list = new List<CutArea>(track.CutList);
 
             // No cuts means no stretches, so an empty list comes back instead of null.
             if (list == null || list.Count < 1)
                 return new NeutralAreaList();
-            list.Sort(new AreaPointTime.Comparer());
+            list.Sort();
+            NeutralAreaList stretches = new NeutralAreaList();
             int index = 0;
             while (index < list.Count)
             {
-                BaseArea area = list[index++].Clone() as BaseArea;
-                area.From = area.To;
+                BaseArea area = new NeutralArea();
+                area.StartTime = list[index].EndTime;
+                area.Start = list[index++].End;
 
                 if (index == list.Count)
                 {
-                    // The track end is Duration plus the That value of the track position, turned
-                    // into a TimeSpan.
-                    area.To = new AreaPoint(new TimeSpan(track.Duration + track.Position.That), Graphics.FromImage(track.CorrectedNextFrame));
-                    if (list.Contains(area))
-                        break;
-                    list.Add(area);
+                    // The last stretch ends where the track ends.
+                    area.EndTime = track.LastPts;
+                    area.End = track.Size;
                 }
                 else
                 {
-                    area.To = list[index].From;
-                    index--;
-                    while (list[index].From.That <= area.From.That)
-                        index--;
+                    area.EndTime = list[index].StartTime;
+                    area.End = list[index].Start;
                 }
-                if (!list.Contains(area))
-                    list.Add(area);
+                stretches.Add(area);
             }
-            return list.IsCollectionEmpty ? new NeutralAreaList() : list;
+            return stretches;
         }
 
         #endregion

@@ -256,6 +256,41 @@ namespace TORBENIX.Projects
             set { }
 		}
 
+		/// <summary>
+		/// Options that new recordings take over.
+		/// </summary>
+		public ProjectSettings Settings { get; set; } = new ProjectSettings();
+
+		/// <summary>
+		/// Output profile: the order of the recordings.
+		/// </summary>
+		public ProjectProfile Profile { get; set; } = new ProjectProfile();
+
+		/// <summary>
+		/// After loading: turns VideoTrackFiles back into VideoTracks, each read from its .recml
+		/// (VideoTrack.Load), and MenuFiles into menus (DiskMenus.DiskMenu.Load). A recording whose
+		/// .recml cannot be read is taken from its file, and parsed when parse is set.
+		/// </summary>
+		public Project RebuildProject(bool parse) {
+			videoTracks = new VideoTrackList();
+			foreach (string file in videoTrackFiles ?? new string[0]) {
+				VideoTrack track = VideoTrack.Load(file);
+				if (track == null) {
+					track = new VideoTrack(file);
+					if (parse)
+						track.ParseProperties();
+				}
+				videoTracks.Add(track);
+			}
+			menus = new DiskMenus.MenuList();
+			foreach (string file in menuFiles ?? new string[0]) {
+				DiskMenus.DiskMenu diskMenu = DiskMenus.DiskMenu.Load(name, file);
+				if (diskMenu != null)
+					menus.Add(diskMenu);
+			}
+			return this;
+		}
+
 		#region ICloneable Members
 		/// <summary>
 		/// Returns object, so callers cast the result to Project; Clone2 gives a second copy path

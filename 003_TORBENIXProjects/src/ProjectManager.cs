@@ -3,14 +3,13 @@
  * it and raise ProjectLoaded and then ProjectChanged, Close raises ProjectClosed and clears it,
  * and Save writes it as XML, retrying until it succeeds or the user aborts. Importing recordings
  * parses them, on threads when file names are given, and then flags and drops duplicates against
- * Current.Recordings. Track and sort methods read Current without a null check, so a project must
+ * Current.VideoTracks. Track and sort methods read Current without a null check, so a project must
  * be open.
  */
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DVR.Basics;
-using System.Xml.Serialization;
 using System.IO;
 using System.Diagnostics;
 using System.Threading;
@@ -82,7 +81,7 @@ namespace TORBENIX.Projects
             Close();
             
             if (name != null)
-                prj.ProjectName = name;
+                prj.Name = name;
 
             Current = prj;
 
@@ -113,14 +112,14 @@ namespace TORBENIX.Projects
 
         public static void Save(string name, bool changeName)
         {
-            string oldName = m_Project.ProjectName;
+            string oldName = m_Project.Name;
 
             // Renames the project and replaces every occurrence of the old name in the output
             // directory text; for example Out\Trip, with old name Trip and new name Trip2, becomes
             // Out\Trip2.
             if (name != null)
             {
-                m_Project.ProjectName = name;
+                m_Project.Name = name;
                 Settings.DVDAuthor.OutputDir = Settings.DVDAuthor.OutputDir.Replace(oldName, name);
             }
 
@@ -142,7 +141,7 @@ namespace TORBENIX.Projects
                     ProjectManager.RaiseProjectChanged(m_Project);
 
                     Globals.RefreshProjects();
-                    Globals.SelectProjectName(m_Project.ProjectName);
+                    Globals.SelectProjectName(m_Project.Name);
 
                     break;
 
@@ -166,7 +165,7 @@ namespace TORBENIX.Projects
             // project keeps the old one.
             if (!changeName && name != null)
             {
-                m_Project.ProjectName = oldName;
+                m_Project.Name = oldName;
                 Settings.DVDAuthor.OutputDir = Settings.DVDAuthor.OutputDir.Replace(name, oldName);
             }
         }
@@ -322,7 +321,7 @@ namespace TORBENIX.Projects
                     FilterRecordings(newTracks);
                 }
 
-            VideoTrackList oldRecordings = Current.Recordings as VideoTrackList;
+            VideoTrackList oldRecordings = Current.VideoTracks as VideoTrackList;
 
             #region Detect Duplicates
 
@@ -335,13 +334,13 @@ namespace TORBENIX.Projects
                 // the recording we are putting already exists
                 foreach (VideoTrack track in oldRecordings)
                 {
-                    if(newTrack.PlayLists.Count != track.PlayLists.Count)
+                    if(newTrack.FileSegments.Count != track.FileSegments.Count)
                         continue;
 
                     bool samePlayLists = true;
 
-                    for (int n = 0; n < track.PlayLists.Count; n++)
-                        if (track.PlayLists[n] != newTrack.PlayLists[n])
+                    for (int n = 0; n < track.FileSegments.Count; n++)
+                        if (track.FileSegments[n] != newTrack.FileSegments[n])
                         {
                             samePlayLists = false;
                             break;
@@ -360,11 +359,11 @@ namespace TORBENIX.Projects
                 // The outer loop walks a copy from ToArray, so removing from newTracks inside it
                 // is allowed. For a pair that AreSame, a new track without children is dropped
                 // unless it has a duration longer than the existing one.
-                foreach (VideoTrack track in Current.Recordings)
+                foreach (VideoTrack track in Current.VideoTracks)
                 {
                     if (VideoTrack.AreSame(newTrack, track))
                     {
-                        if ((newTrack.Children.Count <= 0) &&
+                        if ((newTrack.ChapterList.Count <= 0) &&
                             ((newTrack.Duration == null) || // Classic doesn't have duration
                              (newTrack.Duration <=  track.Duration)))
                         {
@@ -375,7 +374,7 @@ namespace TORBENIX.Projects
                         // choose the recording with the longer
                         // duration (e.g. because Chapters was
                         // used when parsing the playlist file)
-                        if ((newTrack.Children.Count == track.Children.Count) &&
+                        if ((newTrack.ChapterList.Count == track.ChapterList.Count) &&
                             (newTrack.Duration != null) && // Classic doesn't have duration
                             (newTrack.Duration > track.Duration))
                         {
@@ -383,7 +382,7 @@ namespace TORBENIX.Projects
                             // existing recording and keeps the new one, and the break stops
                             // enumerating the list that just changed. With 2 children against 3
                             // neither rule applies, and both are kept.
-                            Current.Recordings.Remove(track);
+                            Current.VideoTracks.Remove(track);
                             break;
                         }
                     }
@@ -391,7 +390,7 @@ namespace TORBENIX.Projects
             }
 
             // ProjectChanged is raised once for the whole import; the returned tracks are not
-            // added to Current.Recordings here.
+            // added to Current.VideoTracks here.
             ProjectManager.RaiseProjectChanged(Current);
 
             return newTracks;
@@ -416,14 +415,14 @@ namespace TORBENIX.Projects
         public static VideoTrack AddVideoTrack(string filename)
         {
             VideoTrack track = CreateVideoTrack(filename);
-            Current.Recordings.Add(track);
+            Current.VideoTracks.Add(track);
 
             return track;
         }
 
         public static void DeleteVideoTrack(VideoTrack track)
         {
-            Current.Recordings.Remove(track);
+            Current.VideoTracks.Remove(track);
             ProjectManager.RaiseProjectChanged(Current);
         }
 
@@ -497,10 +496,10 @@ namespace TORBENIX.Projects
                 if (Context.Current == null)
                     return "none";
 
-                if (Context.Current.Project == null)
+                if (Context.Current == null)
                     return "no_projects";
 
-                return Context.Current.Project.ProjectName;
+                return Context.Current.Name;
             }
         }
         #endregion

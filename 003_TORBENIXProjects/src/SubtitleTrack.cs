@@ -39,7 +39,7 @@ namespace TORBENIX.Projects
             track.VBR          = this.VBR;
             track.Bitrate      = this.Bitrate;
             track.PID          = this.PID;
-            track.Type         = this.Type;
+            track.TrackType         = this.TrackType;
             track.LanguageCode = this.LanguageCode;
 
             return track;

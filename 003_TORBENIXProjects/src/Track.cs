@@ -16,6 +16,9 @@ namespace TORBENIX.Projects
         TrackType type;
         int pid;
         byte stream;
+        int bitrate;
+        bool vbr;
+        int position;
 
         /// <summary>
         /// Type of stream
@@ -52,6 +55,36 @@ namespace TORBENIX.Projects
             get { return 0; }
             [DebuggerStepThrough]
             set { }
+        }
+
+        /// <summary>
+        /// Bit rate of the stream
+        /// </summary>
+        [XmlElement()]
+        public int Bitrate
+        {
+            get { return bitrate; }
+            set { bitrate = value; }
+        }
+
+        /// <summary>
+        /// Variable bit rate?
+        /// </summary>
+        [XmlElement()]
+        public bool VBR
+        {
+            get { return vbr; }
+            set { vbr = value; }
+        }
+
+        /// <summary>
+        /// Place of the track among the recording's tracks
+        /// </summary>
+        [XmlElement()]
+        public int Position
+        {
+            get { return position; }
+            set { position = value; }
         }
 
         #region ICloneable Members

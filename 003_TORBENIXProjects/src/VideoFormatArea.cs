@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using DVR.Basics;
+using TORBENIX.Basics;
 using System.Xml.Serialization;
 
 namespace TORBENIX.Projects

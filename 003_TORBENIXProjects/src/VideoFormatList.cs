@@ -2,7 +2,7 @@ using System.Xml.Schema;
 using System.Timers;
 
 using DVR.Basics;
-using OBTARIX.Gui;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {

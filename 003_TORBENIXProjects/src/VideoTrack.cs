@@ -140,6 +140,14 @@ namespace TORBENIX.Projects
 		{
 		}
 
+        /// <summary>
+        /// A track for the recording file; ParseProperties reads its streams.
+        /// </summary>
+        public VideoTrack(string fileName) : this()
+        {
+            FilePath = fileName;
+        }
+
         #endregion
 
         #region Support functions (instance)
@@ -151,6 +159,28 @@ namespace TORBENIX.Projects
         [MethodImpl(MethodImplOptions.NoInlining)] public TORBENIX.Basics.Timestamp CalcToNettoTimes(TORBENIX.Basics.Timestamp time)
         {
             return null;
+        }
+
+        /// <summary>
+        /// Reads the recording's streams into this track (issue P04).
+        /// </summary>
+        public void ParseProperties()
+        {
+        }
+
+        /// <summary>
+        /// Whether two tracks are the same recording (issue P04).
+        /// </summary>
+        public static bool AreSame(VideoTrack track1, VideoTrack track2)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Cleans the recording's name (issue P04).
+        /// </summary>
+        public void FilterName()
+        {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)] public void Save()
@@ -541,6 +571,24 @@ namespace TORBENIX.Projects
         /// <summary>
         /// Key has a setter but is XmlIgnore, so it is not kept across a save and load.
         /// </summary>
+        /// <summary>
+        /// Set on import when a recording with the same file segments is already in the project.
+        /// </summary>
+        [XmlIgnore]
+        public bool IsDuplicate { get; set; }
+
+        /// <summary>
+        /// Menu chapters and AC-3 audio: included, and set, for this recording (from the project's
+        /// settings when it is created).
+        /// </summary>
+        public bool IncludeMc { get; set; }
+
+        public bool SetMc { get; set; }
+
+        public bool IncludeAc3 { get; set; }
+
+        public bool SetAc3 { get; set; }
+
         [XmlIgnore]
         public string Key
         {

@@ -66,6 +66,13 @@ namespace TORBENIX.Projects
 		}
 		#endregion
 
+        /// <summary>
+        /// Sorts by the given field and order (issue P04).
+        /// </summary>
+        public void SortBy(DVR.Basics.RecordingOutputFields field, System.Windows.Forms.SortOrder order, Project project)
+        {
+        }
+
         #region Interface Implementation: ICloneable
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -10,6 +10,7 @@
 using System.Linq;
 using System.Runtime.CompilerServices;
 using DVR.Basics;
+using TORBENIX.Basics;
 using TORBENIX.Projects;
 using System.Collections.Generic;
 

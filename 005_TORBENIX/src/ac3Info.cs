@@ -7,10 +7,10 @@
  * rate with either a bitrate or a frame-size code.
  */
 using DVR.Basics;
+using TORBENIX.Basics;
 using TORBENIX.Projects;
 using TORBENIX.TS;
 using System.Runtime.CompilerServices;
-using DVRService;
 using System.Reflection.Emit;
 
 namespace TORBENIX

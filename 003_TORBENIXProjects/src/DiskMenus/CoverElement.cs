@@ -9,14 +9,11 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Drawing;
 
-using OBTARIX.Framework;
-using OBTARIX.Framework.Xml;
 using OBTARIX.Gui;
 using System.ComponentModel.Design.Serialization;
 
 namespace TORBENIX.Projects.DiskMenus
 {
-    using Xml = TORBENIX.Projects.Xml;
 
     public class CoverElement : ImageElement
     {
@@ -46,9 +43,9 @@ namespace TORBENIX.Projects.DiskMenus
             // without the step below the bitmap reference would be shared.
             CoverElement e = (CoverElement)MemberwiseClone();
 
-            if (Bitmap != null)
+            if (Image != null)
             {
-                e.Bitmap = (Bitmap)Bitmap.Clone();
+                e.Image = (Bitmap)Image.Clone();
             }
 
             // A new identifier keeps the copy distinct from the original, which would otherwise

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Xml.Serialization;
 using DVR.Basics;
-using DVR.Languages;
+using TORBENIX.Basics;
 using System.ComponentModel;
 using System.Xml.Schema;
 using System.Drawing.Design;
@@ -12,12 +12,6 @@ using System.Xml;
 using System.IO;
 using TORBENIX.Projects.DiskMenus;
 using OBTARIX.Gui;
-using OBTARIX.Gui.Drawing;
-using DVR.AudioUtils;
-using IO = HSXMLIO.FS;
-using HSXMLIO;
-using HSXMLIO.XML;
-using DVR.Gui;
 
 namespace TORBENIX.Projects.DiskMenus
 {

@@ -57,6 +57,12 @@ namespace TORBENIX.Projects.DiskMenus
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set { }
 		}
+
+		/// <summary>
+		/// Identifies the element among copies (CoverElement.Clone gives each copy a new one).
+		/// </summary>
+		[Browsable(false)]
+		public string UniqueID { get; set; }
 		#endregion
 
 		/// <summary>

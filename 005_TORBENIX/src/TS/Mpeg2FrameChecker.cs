@@ -8,6 +8,7 @@
 namespace TORBENIX.TS
 {
     using System.Runtime.CompilerServices;
+    using DVR.Basics;
 
     /// <summary>
     /// brief Examine the Mpeg2 video stream.

@@ -6,6 +6,7 @@
 namespace TORBENIX.TS
 {
     using System.Runtime.CompilerServices;
+    using DVR.Basics;
 
     /// <summary>
     /// brief Examine the RAW DVB-Audio stream.

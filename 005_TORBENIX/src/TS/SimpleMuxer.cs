@@ -9,6 +9,7 @@ namespace TORBENIX.TS
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using DVR.Basics;
+    using TORBENIX.Basics;
 
     /// <summary>
     /// Dieser Klasse  die Transport-Pakete (mit Header-Informationen)

@@ -16,6 +16,7 @@ namespace TORBENIX.TS
     using System.IO;
     using System.Runtime.CompilerServices;
     using DVR.Basics;
+    using TORBENIX.Basics;
     using TORBENIX.Projects;
 
     /// <summary>

@@ -10,6 +10,7 @@ namespace TORBENIX.TS
 {
     using System.Collections.Generic;
     using DVR.Basics;
+    using TORBENIX.Basics;
     using TORBENIX.Projects;
     using System.Runtime.CompilerServices;
 

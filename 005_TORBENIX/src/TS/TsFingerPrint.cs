@@ -9,7 +9,6 @@ namespace TORBENIX.TS
 {
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
-    using Common;
     using DVR.Basics;
     using TORBENIX.Projects;
 

@@ -1,0 +1,10 @@
+/*
+ * Kinds of message shown to the user.
+ */
+namespace DVR.Basics
+{
+    public enum ErrorTypes
+    {
+        Error
+    }
+}
