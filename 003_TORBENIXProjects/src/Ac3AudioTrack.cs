@@ -73,8 +73,9 @@ namespace TORBENIX.Projects
         }
 
         /// <summary>
-        /// Backing fields for Ac3LfMode and EAC3; the properties do not use them.
+        /// Backing fields for Ac3ChannelMode, Ac3LfMode and EAC3.
         /// </summary>
+        Ac3AudioTrack.Ac3Mode channelMode;
         Ac3AudioTrack.LfMode lfMode;
         bool eac3;
 
@@ -84,9 +85,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public Ac3AudioTrack.Ac3Mode Ac3ChannelMode
         {
-            // Read-only and always DD11, so this value is written to XML but cannot be read back
-            // into the object.
-            get { return Ac3Mode.DD11; }
+            get { return channelMode; }
+            set { channelMode = value; }
         }
 
         /// <summary>
@@ -95,9 +95,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public Ac3AudioTrack.LfMode Ac3LfMode
         {
-            // Always returns Off (0).
-            get { return LfMode.Off; }
-            set { }
+            get { return lfMode; }
+            set { lfMode = value; }
         }
 
         /// <summary>
@@ -106,9 +105,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public bool EAC3
         {
-            // Always returns false.
-            get { return false; }
-            set { }
+            get { return eac3; }
+            set { eac3 = value; }
         }
 
         #region ICloneable Members
@@ -118,8 +116,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than an Ac3AudioTrack copy.
-            return null;
+            return base.Clone();
         }
 
         #endregion
@@ -131,8 +128,17 @@ namespace TORBENIX.Projects
         /// </summary>
         public override int CompareTo(object obj)
         {
-            // Returns 0, so every pair compares as equal.
-            return 0;
+            // Two AC3 tracks by E-AC3 and channel mode, then as audio tracks; a null argument sorts
+            // first, and any other object after.
+            if (obj == null)
+                return 1;
+            Ac3AudioTrack ac3 = obj as Ac3AudioTrack;
+            int result = ac3 == null ? 0 : eac3.CompareTo(ac3.eac3);
+            if (ac3 != null && result == 0)
+                result = channelMode.CompareTo(ac3.channelMode);
+            if (result != 0)
+                return result;
+            return obj is AudioTrack audio ? CompareAudio(audio) : -1;
         }
 
         #endregion
@@ -142,8 +148,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override string ToString()
         {
-            // Returns null.
-            return null;
+            return base.ToString(eac3 ? "E-AC3" : "AC3", channelMode.ToString(), lfMode == LfMode.On ? "LFE" : "");
         }
     }
 }

@@ -19,7 +19,7 @@ namespace TORBENIX.Projects
 		/// <returns>BaseArea or null</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AudioFormatArea GetVideoFormatArea(Timestamp timestamp) {
-			return null;
+			return FindArea(timestamp);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace TORBENIX.Projects
     public class AudioTrack : Track
     {
         /// <summary>
-        /// Backing fields; the properties below neither read nor write them.
+        /// Backing fields of the properties below.
         /// </summary>
         bool active;
         int srate;
@@ -32,9 +32,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int Samplingrate
         {
-            // Always returns 0.
-            get { return 0; }
-            set { }
+            get { return srate; }
+            set { srate = value; }
         }
 
         /// <summary>
@@ -43,9 +42,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int Mode
         {
-            // Always returns 0; mode is an int here, with no range checked.
-            get { return 0; }
-            set { }
+            get { return channels; }
+            set { channels = value; }
         }
 
         /// <summary>
@@ -54,9 +52,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int Delay
         {
-            // Always returns 0, so no delay is ever reported.
-            get { return 0; }
-            set { }
+            get { return delay; }
+            set { delay = value; }
         }
 
         /// <summary>
@@ -65,9 +62,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public bool Active
         {
-            // Always returns false, so the track always reads as inactive.
-            get { return false; }
-            set { }
+            get { return active; }
+            set { active = value; }
         }
 
         /// <summary>
@@ -76,9 +72,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public string LanguageCode
         {
-            // Always returns null.
-            get { return null; }
-            set { }
+            get { return lang; }
+            set { lang = value; }
         }
 
         /// <summary>
@@ -87,11 +82,10 @@ namespace TORBENIX.Projects
         [XmlArray("FormatList")]
         public AudioFormatList FormatList
         {
-            // Always returns null; FormatList is written under "FormatList".
             [DebuggerStepThrough]
-            get { return null; }
+            get { return list; }
             [DebuggerStepThrough]
-            set { }
+            set { list = value; }
         }
 
         [XmlElement()]
@@ -114,8 +108,9 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than an AudioTrack copy.
-            return null;
+            AudioTrack track = (AudioTrack)base.Clone();
+            track.list = list == null ? null : (AudioFormatList)list.Clone();
+            return track;
         }
 
         /// <summary>
@@ -123,8 +118,11 @@ namespace TORBENIX.Projects
         /// </summary>
         public AudioFormatArea GetFinalAudioFormat(VideoTrack videoTrack)
         {
-            // Always returns null for any video track.
-            return null;
+            // The format area that starts last, else the track's own format.
+            AudioFormatArea area = list == null ? null : list.LastArea();
+            if (area == null)
+                area = new AudioFormatArea(channels, Bitrate, srate) { AudioType = TrackType, StartTime = videoTrack.FirstPts, EndTime = videoTrack.LastPts };
+            return area;
         }
 
         /// <summary>

@@ -46,10 +46,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return start; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { start = value; }
         }
 
         [XmlElement]
@@ -57,10 +57,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return end; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { end = value; }
         }
 
         [XmlElement]
@@ -68,10 +68,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return default(Timestamp); }
+            get { return startTime; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { startTime = value; }
         }
 
 		[XmlElement]
@@ -79,10 +79,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return default(Timestamp); }
+            get { return endTime; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { endTime = value; }
         }
 
         /// <summary>
@@ -90,14 +90,14 @@ namespace TORBENIX.Projects
         /// outright for both Duration and Length.
         /// </summary>
         [XmlIgnore]
-        public Timestamp Duration { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(Timestamp); } }
+        public Timestamp Duration { [MethodImpl(MethodImplOptions.NoInlining)] get { return endTime - startTime; } }
 
 		[XmlIgnore]
-        public long Length { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+        public long Length { [MethodImpl(MethodImplOptions.NoInlining)] get { return end - start; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString() {
-            return null;
+            return ToString("%start% - %end%");
         }
 
         /// <summary>
@@ -106,11 +106,22 @@ namespace TORBENIX.Projects
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string ToString(string format) {
-            return null;
+            return Encoding.Translate(format, new string[] { "%start%", "%end%", "%duration%" },
+                new object[] { startTime, endTime, Duration });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void Normalize() {
+			if (start > end) {
+				long position = start;
+				start = end;
+				end = position;
+			}
+			if (startTime > endTime) {
+				Timestamp time = startTime;
+				startTime = endTime;
+				endTime = time;
+			}
 		}
 
         /// <summary>
@@ -126,7 +137,7 @@ namespace TORBENIX.Projects
 		#region ICloneable Members
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual object Clone() {
-			return null;
+			return MemberwiseClone();
 		}
 		#endregion
 
@@ -137,7 +148,12 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int CompareTo(object obj) {
-			return 0;
+			BaseArea area = obj as BaseArea;
+			if (area == null)
+				return 1;
+			if (startTime != null && area.startTime != null)
+				return startTime.Ticks.CompareTo(area.startTime.Ticks);
+			return start.CompareTo(area.start);
 		}
 		#endregion
 	}

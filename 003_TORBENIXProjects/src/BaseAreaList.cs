@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {
@@ -26,25 +27,36 @@ namespace TORBENIX.Projects
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Add(T item) {
+			base.Add(item);
+			RaiseItemsChanged(item);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Insert(int index, T item) {
+			base.Insert(index, item);
+			RaiseItemsChanged(item);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Clear() {
+			base.Clear();
+			RaiseItemsChanged();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveAt(int index) {
+			base.RemoveAt(index);
+			RaiseItemsChanged();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Remove(T item) {
+			base.Remove(item);
+			RaiseItemsChanged();
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RaiseItemsChanged() {
+			RaiseItemsChanged(null);
 		}
 
 		/// <summary>
@@ -52,6 +64,8 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RaiseItemsChanged(T item) {
+			if (OnItemsChanged != null)
+				OnItemsChanged(this, new GenericEventArgs<T>(item));
 		}
 
 		/// <summary>
@@ -62,9 +76,11 @@ namespace TORBENIX.Projects
 			// generated one.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add {
+				OnItemsChanged = (EventHandler<GenericEventArgs<T>>)Delegate.Combine(OnItemsChanged, value);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove {
+				OnItemsChanged = (EventHandler<GenericEventArgs<T>>)Delegate.Remove(OnItemsChanged, value);
 			}
 		}
 
@@ -73,12 +89,17 @@ namespace TORBENIX.Projects
 		public object Clone() {
 			// Declared as object to satisfy ICloneable, so callers cast the result back to the
 			// list type.
-			return null;
+			L list = new L();
+			foreach (T item in this)
+				list.Add((T)item.Clone());
+			return list;
 		}
 		#endregion
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RemoveEmptyAreas() {
+			if (RemoveAll(area => area.Length == 0 && (area.Duration == null || area.Duration.Ticks == 0)) > 0)
+				RaiseItemsChanged();
 		}
 
 		/// <summary>
@@ -87,7 +108,23 @@ namespace TORBENIX.Projects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public List<object> GetObjectList() {
 			// Copies the items into a List<object>, for callers that need an untyped list.
-			return null;
+			return ConvertAll(item => (object)item);
+		}
+
+		/// <summary>
+		/// The area whose StartTime &lt;= timestamp &lt; EndTime, or null.
+		/// </summary>
+		protected T FindArea(Timestamp timestamp) {
+			return Find(area => area.StartTime <= timestamp && timestamp < area.EndTime);
+		}
+
+		/// <summary>
+		/// The area that starts last, or null when the list is empty.
+		/// </summary>
+		internal T LastArea() {
+			List<T> sorted = new List<T>(this);
+			sorted.Sort();
+			return sorted.Count == 0 ? null : sorted[sorted.Count - 1];
 		}
 	}
 }

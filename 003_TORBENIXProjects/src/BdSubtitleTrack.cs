@@ -9,7 +9,7 @@ namespace TORBENIX.Projects
     public class BdSubtitleTrack : OtherTrack
     {
         /// <summary>
-        /// Field for the language; LanguageCode does not use it.
+        /// Field for the language.
         /// </summary>
         string lang;
 
@@ -29,8 +29,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than a BdSubtitleTrack copy.
-            return null;
+            return base.Clone();
         }
 
         #endregion
@@ -41,9 +40,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public string LanguageCode
         {
-            // Always returns null; the setter keeps nothing.
-            get { return null; }
-            set { }
+            get { return lang; }
+            set { lang = value; }
         }
 
         /// <summary>
@@ -51,8 +49,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override string ToString()
         {
-            // Returns null.
-            return null;
+            return base.ToString() + "\r\n" + this.LanguageCode;
         }
         
     }

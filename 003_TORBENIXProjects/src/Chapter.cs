@@ -60,7 +60,7 @@ namespace TORBENIX.Projects
 
         public override string ToString()
         {
-            return ToString("sl&,utks/lkz'l/dlk");
+            return ToString("%numId% %name% %pos%");
         }
 
         /// <summary>

@@ -58,14 +58,25 @@ namespace TORBENIX.Projects
 
         public void RaiseItemsChanged()
         {
+            this.Renumber();
             if (this.m_ItemsChanged != null)
                 this.m_ItemsChanged(this, new GenericEventArgs<Chapter>(null));
         }
 
         public void RaiseItemsChanged(Chapter item)
         {
+            this.Renumber();
             if (this.m_ItemsChanged != null)
                 this.m_ItemsChanged(this, new GenericEventArgs<Chapter>(item));
+        }
+
+        /// <summary>
+        /// Gives each chapter its number in the list, from 1.
+        /// </summary>
+        private void Renumber()
+        {
+            for (int n = 0; n < Count; n++)
+                this[n].Index = n + 1;
         }
 
         public event EventHandler<GenericEventArgs<Chapter>> ItemsChanged

@@ -27,11 +27,25 @@ namespace TORBENIX.Projects
     }
 
     #region IXmlSerializable Members
+    /// <summary>
+    /// The image as PNG in base64 text.
+    /// </summary>
     public void WriteXml(System.Xml.XmlWriter writer)
-    {}
+    {
+      if (image == null)
+        return;
+      using (System.IO.MemoryStream stream = new System.IO.MemoryStream())
+      {
+        image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+        writer.WriteString(Convert.ToBase64String(stream.ToArray()));
+      }
+    }
 
     public void ReadXml(System.Xml.XmlReader reader)
-    {}
+    {
+      string text = reader.ReadElementContentAsString();
+      image = text.Length == 0 ? null : Image.FromStream(new System.IO.MemoryStream(Decode(text)));
+    }
 
     public System.Xml.Schema.XmlSchema GetSchema()
     {
@@ -46,10 +60,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return image;
       }
       set
       {
+        image = value;
       }
     }
 
@@ -60,7 +75,7 @@ namespace TORBENIX.Projects
     /// <returns></returns>
     public byte[] Decode(string str)
     {
-      return null;
+      return Convert.FromBase64String(str);
     }
     #endregion publics
   }

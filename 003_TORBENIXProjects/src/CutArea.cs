@@ -23,6 +23,8 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public CutArea(Timestamp startTime, Timestamp endTime) {
+			StartTime = startTime;
+			EndTime = endTime;
 		}
 
 		/// <summary>
@@ -31,7 +33,9 @@ namespace TORBENIX.Projects
 		/// <returns>A copy of this instance</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object Clone() {
-			return null;
+			CutArea area = new CutArea();
+			CopyTo(area);
+			return area;
 		}
 	}
 }

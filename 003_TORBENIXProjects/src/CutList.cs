@@ -16,8 +16,7 @@ namespace TORBENIX.Projects
         /// <returns>Reverse list</returns>
         public static CutList GetReversedCutList(VideoTrack track)
         {
-            // Always returns null, for any track.
-            return null;
+            return GetCutList(NeutralAreaList.GetReversedCutList(track));
         }
 
         /// <summary>
@@ -25,8 +24,10 @@ namespace TORBENIX.Projects
         /// </summary>
         public static CutList GetCutList(NeutralAreaList list)
         {
-            // Always returns null, for any list.
-            return null;
+            CutList cuts = new CutList();
+            foreach (BaseArea area in list)
+                cuts.Add(new CutArea(area.StartTime, area.EndTime) { Start = area.Start, End = area.End });
+            return cuts;
         }
 
         /// <summary>
@@ -36,9 +37,11 @@ namespace TORBENIX.Projects
         {
             get 
             {
-
-                // Always returns default(Timestamp), even for a non-empty list.
-                return default(Timestamp);
+                long ticks = 0;
+                foreach (CutArea area in this)
+                    if (area.Duration != null)
+                        ticks += area.Duration.Ticks;
+                return new Timestamp(ticks);
             }
         }
     }

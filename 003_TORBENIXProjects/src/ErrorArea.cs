@@ -39,9 +39,8 @@ namespace TORBENIX.Projects
         [XmlArray()]
         public List<long> PidList
         {
-            // Always returns null, even after PIDs are assigned.
-            get { return null; }
-            set { }
+            get { return pidList; }
+            set { pidList = value; }
         }
 
         /// <summary>
@@ -49,9 +48,8 @@ namespace TORBENIX.Projects
         /// </summary>
         public Status ErrorStatus
         {
-            // Always reports Status.None, so Converted and Ignored are never read back.
-            get { return Status.None; }
-            set { }
+            get { return status; }
+            set { status = value; }
         }
 
         /// <summary>
@@ -59,8 +57,11 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than a copy.
-            return null;
+            ErrorArea area = new ErrorArea();
+            CopyTo(area);
+            area.pidList = pidList == null ? null : new List<long>(pidList);
+            area.status = status;
+            return area;
         }
     }
 }

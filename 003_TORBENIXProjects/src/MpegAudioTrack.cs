@@ -157,7 +157,7 @@ namespace TORBENIX.Projects
             track.Videolink    = this.Videolink;
             track.SplitGapless = this.SplitGapless;
             track.Gapless      = this.Gapless;
-            track.LanguageCode = (string)this.LanguageCode.Clone();
+            track.LanguageCode = this.LanguageCode;
             track.StreamId     = this.StreamId;
             track.VBR          = this.VBR;
             track.Bitrate      = this.Bitrate;

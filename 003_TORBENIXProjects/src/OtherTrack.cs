@@ -9,7 +9,7 @@ namespace TORBENIX.Projects
     public class OtherTrack : Track
     {
         /// <summary>
-        /// Backing fields for Active and HasPts; the properties do not use them.
+        /// Backing fields for Active and HasPts.
         /// </summary>
         bool active;
         bool pts;
@@ -30,9 +30,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public bool Active
         {
-            // Always returns false, so the track always reads as inactive.
-            get { return false; }
-            set { }
+            get { return active; }
+            set { active = value; }
         }
 
         /// <summary>
@@ -41,9 +40,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public bool HasPts
         {
-            // Always returns false, so every track reads as having no PTS.
-            get { return false; }
-            set { }
+            get { return pts; }
+            set { pts = value; }
         }
 
         #endregion
@@ -55,8 +53,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than an OtherTrack copy.
-            return null;
+            return base.Clone();
         }
 
         #endregion

@@ -13,8 +13,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public bool Contains(long pid)
         {
-            // Always returns false, whatever the list holds.
-            return false;
+            return Get(pid) != null;
         }
 
         /// <summary>
@@ -22,8 +21,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public OtherTrack Get(long pid)
         {
-            // Always returns null, even when a track with this PID is in the list.
-            return null;
+            return Find(track => track.PID == pid);
         }
 
         #region ICloneable Members
@@ -33,8 +31,10 @@ namespace TORBENIX.Projects
         /// </summary>
         public object Clone()
         {
-            // Returns null rather than a copy of the list.
-            return null;
+            OtherTrackList tracks = new OtherTrackList();
+            foreach (OtherTrack track in this)
+                tracks.Add((OtherTrack)track.Clone());
+            return tracks;
         }
 
         #endregion

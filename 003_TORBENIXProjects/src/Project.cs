@@ -37,7 +37,7 @@ namespace TORBENIX.Projects
         /// Static, so one default name serves every Project in the process, and XmlSerializer never
         /// writes it.
         /// </summary>
-        static string defaultProjectName;
+        static string defaultProjectName = "New Project";
 
 		string name;
 		VideoTrack videoTrack;
@@ -54,6 +54,7 @@ namespace TORBENIX.Projects
         bool useLocalRemux;
         bool useCompressVideo;
         bool silent;
+        bool writeImage;
 
         DiskMenus.DiskMenu menu;
         string[] menuFiles;
@@ -66,6 +67,9 @@ namespace TORBENIX.Projects
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Project() {
+			videoTracks = new VideoTrackList();
+			menus = new DiskMenus.MenuList();
+			name = defaultProjectName;
 		}
 
 		/// <summary>
@@ -76,19 +80,19 @@ namespace TORBENIX.Projects
 		public VideoTrackList VideoTracks {
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return videoTracks; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-            internal set { }
+            internal set { videoTracks = value; }
 		}
 
 		[XmlElement]
 		public string Name {
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return name; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { name = value; }
 		}
 
 		/// <summary>
@@ -98,27 +102,27 @@ namespace TORBENIX.Projects
 		public string ValidName {
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return name == null ? null : string.Concat(name.Split(System.IO.Path.GetInvalidFileNameChars())); }
 		}
 
 		[XmlElement]
 		public string Version {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return version; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { version = value; }
 		}
 
 		[XmlElement]
 		public string Label {
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return label; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { label = value; }
 		}
 
 		/// <summary>
@@ -130,20 +134,20 @@ namespace TORBENIX.Projects
 		{
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return DiscType.DVD; }
+            get { return discFormat; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { discFormat = value; }
 		}
 
 		[XmlElement]
 		public bool WriteImage {
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return false; }
+            get { return writeImage; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { writeImage = value; }
 		}
 
 		[XmlElement]
@@ -151,10 +155,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return totalSize; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { totalSize = value; }
         }
 
 		/// <summary>
@@ -166,10 +170,10 @@ namespace TORBENIX.Projects
 		{
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return false; }
+            get { return useLocalRemux; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { useLocalRemux = value; }
 		}
 
 
@@ -177,39 +181,39 @@ namespace TORBENIX.Projects
 		{
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return false; }
+            get { return useCompressVideo; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { useCompressVideo = value; }
 		}
 
 		public bool Silent {
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return false; }
+            get { return silent; }
 			[DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { silent = value; }
 		}
 
 		// Helper for XMLserializer
 		[XmlArray("VideoTracks")]
 		public string[] VideoTrackFiles {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return videoTracks.ConvertAll(track => track.FilePath).ToArray(); }
             // XmlSerializer builds a new array on load and assigns it through this setter, so the
             // setter must stay public for loading to work.
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { videoTrackFiles = value; }
 		}
 
 		[XmlIgnore]
 		public VideoTrack Recording {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return videoTrack; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { videoTrack = value; }
 		}
 
         /// <summary>
@@ -219,18 +223,18 @@ namespace TORBENIX.Projects
         public static string DefaultProjectName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return defaultProjectName; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { defaultProjectName = value; }
         }
 
 		[XmlIgnore]
 		public DiskMenus.DiskMenu Menu {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return menu; }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { menu = value; }
 		}
 
 		/// <summary>
@@ -240,20 +244,21 @@ namespace TORBENIX.Projects
 		[DebuggerStepThrough]
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DiskMenus.MenuList get_DiskMenus() {
-			return null;
+			return menus;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal void put_DiskMenus(DiskMenus.MenuList value) {
+			menus = value;
 		}
 
 		// Helper for XMLSerializer
 		[XmlArray("DiskMenus")]
 		public string[] MenuFiles {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return null; }
+            get { return menus.ConvertAll(m => System.IO.Path.GetFileName(m.XmlPath)).ToArray(); }
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { menuFiles = value; }
 		}
 
 		/// <summary>
@@ -299,14 +304,21 @@ namespace TORBENIX.Projects
 		[MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone()
         {
-            return null;
+            return MemberwiseClone();
         }
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone2()
         {
-            return null;
+            Project project = (Project)MemberwiseClone();
+            project.videoTracks = (VideoTrackList)videoTracks.Clone();
+            project.menus = (DiskMenus.MenuList)menus.Clone();
+            int index = videoTracks.IndexOf(videoTrack);
+            project.videoTrack = index < 0 ? null : project.videoTracks[index];
+            index = menus.IndexOf(menu);
+            project.menu = index < 0 ? null : project.menus[index];
+            return project;
         }
 	}
 }

@@ -123,7 +123,7 @@ namespace TORBENIX.Projects
                 Settings.DVDAuthor.OutputDir = Settings.DVDAuthor.OutputDir.Replace(oldName, name);
             }
 
-            string xmlFile = Paths.GetProjectFile(name);
+            string xmlFile = Paths.GetProjectFile(m_Project.Name);
             string path    = Paths.ProjectPath;
 
             while (true)
@@ -136,6 +136,9 @@ namespace TORBENIX.Projects
                     // The change event and the refresh of the project list are inside the try, so
                     // an exception from a handler is also shown to the user and the whole save is
                     // repeated.
+                    // Each recording's side files (.recml, .idxml) go with it, so Load can rebuild it.
+                    foreach (VideoTrack track in m_Project.VideoTracks)
+                        track.Save();
                     XmlSerializer.SaveData(m_Project, xmlFile);
 
                     ProjectManager.RaiseProjectChanged(m_Project);
@@ -209,13 +212,14 @@ namespace TORBENIX.Projects
                 }
 
                 // Only the rebuilt project becomes current; the events follow, and the project is
-                // then saved straight back, so every load also rewrites the file.
+                // then saved straight back under the name it was loaded by (with keepName the open
+                // project keeps the name stored in its file), so every load also rewrites the file.
                 m_Project = temp;
 
                 ProjectManager.RaiseProjectLoaded(m_Project);
                 ProjectManager.RaiseProjectChanged(m_Project);
 
-                Save(null, !keepName);
+                Save(name, !keepName);
             }
 
             return m_Project;

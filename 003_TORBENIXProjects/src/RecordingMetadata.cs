@@ -95,6 +95,11 @@ namespace TORBENIX.Projects
     /// </summary>
     public RecordingMetadata()
     {
+      xmlVersion = "1.0";
+      audioFormat = new List<AudioFormatStruct>();
+      genre = new List<string>();
+      actors = new List<string>();
+      directors = new List<string>();
     }
     #endregion
 
@@ -104,6 +109,32 @@ namespace TORBENIX.Projects
     /// </summary>
     public void SaveXML(string videoFingerPrint)
     {
+      fingerPrint = videoFingerPrint;
+      lastModificationDatetime = DateTime.Now;
+      string file = GetFile(videoFingerPrint);
+      lock (lockObj)
+      {
+        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+        using (System.IO.StreamWriter writer = new System.IO.StreamWriter(file))
+          new XmlSerializer(typeof(RecordingMetadata)).Serialize(writer, this);
+      }
+    }
+
+    /// <summary>
+    /// The metadata file of a fingerprint, beside the projects under the user's data folder.
+    /// </summary>
+    static string GetFile(string fingerPrint)
+    {
+      return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(DVR.Basics.Paths.ProjectRoot), "Metadata", fingerPrint + ".xml");
+    }
+
+    /// <summary>
+    /// Hex SHA-1 of the secret key and the text.
+    /// </summary>
+    static string Hash(string text)
+    {
+      using (System.Security.Cryptography.SHA1 sha = System.Security.Cryptography.SHA1.Create())
+        return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(SECRET_KEY + text))).Replace("-", "");
     }
 
     /// <summary>
@@ -113,9 +144,21 @@ namespace TORBENIX.Projects
     /// <returns>The metadata or null if something went wrong</returns>
     public static RecordingMetadata ReadXML(string fingerPrint)
     {
-      // In the shown code this returns null, which callers must handle as the "could not read"
-      // result described above.
-      return null;
+      lock (lockObj)
+      {
+        string file = GetFile(fingerPrint);
+        if (!System.IO.File.Exists(file))
+        return null;
+        try
+        {
+          using (System.IO.StreamReader reader = new System.IO.StreamReader(file))
+            return (RecordingMetadata)new XmlSerializer(typeof(RecordingMetadata)).Deserialize(reader);
+        }
+        catch (InvalidOperationException)
+        {
+        return null;
+        }
+      }
     }
 
     /// <summary>
@@ -124,8 +167,7 @@ namespace TORBENIX.Projects
     /// <returns></returns>
     public static string CreateFingerPrintForExport()
     {
-      // Callers get null here and must check for it before linking metadata to a recording.
-      return null;
+      return Hash(Guid.NewGuid().ToString());
     }
 
     /// <summary>
@@ -135,7 +177,8 @@ namespace TORBENIX.Projects
     /// <returns></returns>
     public static string CreateFingerPrintForRecml(VideoTrack videoTrack)
     {
-      return null;
+      // The same recording gives the same fingerprint: its file name, size and first PTS.
+      return Hash(videoTrack.FileName + "|" + videoTrack.Size + "|" + (videoTrack.FirstPts == null ? 0 : videoTrack.FirstPts.Ticks));
     }
     
     /// <summary>
@@ -144,7 +187,8 @@ namespace TORBENIX.Projects
     /// <returns>the string</returns>
     public string BuildDeviceDescriptionAddon()
     {
-      return null;
+      // The medium and, where known, the storage place.
+      return string.Join(" / ", new[] { medium, storagePlace }.Where(text => !string.IsNullOrEmpty(text)));
     }
 
     /// <summary>
@@ -154,7 +198,17 @@ namespace TORBENIX.Projects
     /// <param name="outputDirectory">output directory for export</param>
     /// <param name="medium">the medium type</param>
     public void FillData(VideoTrack video, string outputDirectory, string medium)
-    {      
+    {
+      title = video.Title ?? video.Name;
+      description = video.Description;
+      duration = (int)video.Duration;
+      fingerPrint = video.FingerPrint;
+      this.medium = medium;
+      storagePlace = outputDirectory;
+      VideoFormat = new VideoFormatStruct { Resolution = video.Resolution?.ToString(), AspectRatio = video.AR.ToString(), FramesPerSecond = video.FPS.ToString() };
+      audioFormat = video.AudioTracks.Select(track => new AudioFormatStruct { Type = track.TrackType.ToString(), Language = track.LanguageCode }).ToList();
+      if (video.PreviewImage != null)
+        cover = new CustomImage { MyImage = video.PreviewImage };
     }
 
     /// <summary>
@@ -163,7 +217,14 @@ namespace TORBENIX.Projects
     /// <param name="video"></param>
     public void Test(VideoTrack video)
     {
-      
+      // Fills from the track and round-trips through a file of its own, which is removed again.
+      FillData(video, storagePlace, medium);
+      string testFingerPrint = CreateFingerPrintForExport();
+      SaveXML(testFingerPrint);
+      RecordingMetadata read = ReadXML(testFingerPrint);
+      System.IO.File.Delete(GetFile(testFingerPrint));
+      if (read == null || read.Title != title || read.Duration != duration || read.AudioFormat.Count != audioFormat.Count)
+        throw new System.IO.InvalidDataException("The metadata does not read back as written.");
     }
     #endregion
 
@@ -188,10 +249,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return audioFormat;
       }
       set
       {
+        audioFormat = value;
       }
     }
 
@@ -204,10 +266,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return null;
+        return medium;
       }
       set
       {
+        medium = value;
       }
     }
 
@@ -218,10 +281,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return 0;
+        return rank;
       }
       set
       {
+        rank = value;
       }
     }
 
@@ -232,10 +296,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return 0;
+        return seenBefore;
       }
       set
       {
+        seenBefore = value;
       }
     }
 
@@ -246,10 +311,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return comment;
       }
       set
       {
+        comment = value;
       }
     }
 
@@ -260,10 +326,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return storagePlace;
       }
       set
       {
+        storagePlace = value;
       }
     }
     #endregion personal
@@ -276,10 +343,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return cover;
       }
       set
       {
+        cover = value;
       }
     }
 
@@ -290,10 +358,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return null;
+        return imageSequence;
       }
       set
       {
+        imageSequence = value;
       }
     }
     #endregion
@@ -306,10 +375,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return title;
       }
       set
       {
+        title = value;
       }
     }
 
@@ -320,10 +390,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return description;
       }
       set
       {
+        description = value;
       }
     }
 
@@ -334,10 +405,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return genre;
       }
       set
       {
+        genre = value;
       }
     }
     #endregion
@@ -350,10 +422,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return actors;
       }
       set
       {
+        actors = value;
       }
     }
 
@@ -364,10 +437,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return null;
+        return directors;
       }
       set
       {
+        directors = value;
       }
     }
 
@@ -378,10 +452,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return 0;
+        return fsk;
       }
       set
       {
+        fsk = value;
       }
     }
 
@@ -392,10 +467,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return DateTime.MinValue;
+        return publishedDate;
       }
       set
       {
+        publishedDate = value;
       }
     }
     
@@ -406,10 +482,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return 0;
+        return season;
       }
       set
       {
+        season = value;
       }
     }
     
@@ -420,10 +497,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return 0;
+        return episode;
       }
       set
       {
+        episode = value;
       }
     }
     #endregion provider
@@ -436,10 +514,11 @@ namespace TORBENIX.Projects
     { 
       get
       {
-        return 0;
+        return duration;
       }
       set
       {
+        duration = value;
       }
     }
 
@@ -448,7 +527,7 @@ namespace TORBENIX.Projects
     /// </summary>
     public string XmlVersion
     {
-      get { return null; }
+      get { return xmlVersion; }
     }
 
     /// <summary>
@@ -458,10 +537,11 @@ namespace TORBENIX.Projects
     {
       get
       {
-        return DateTime.MinValue;
+        return lastModificationDatetime;
       }
       set
       {
+        lastModificationDatetime = value;
       }
     }
     #endregion technical
@@ -488,10 +568,27 @@ namespace TORBENIX.Projects
     #region IXmlSerializable Members
     public void WriteXml(System.Xml.XmlWriter writer)
     {
+      keys = new List<TKey>(Keys);
+      vals = new List<TValue>(Values);
+      keyXml = keyXml ?? new XmlSerializer(typeof(List<TKey>));
+      valXml = valXml ?? new XmlSerializer(typeof(List<TValue>));
+      keyXml.Serialize(writer, keys);
+      valXml.Serialize(writer, vals);
     }
 
     public void ReadXml(System.Xml.XmlReader reader)
     {
+      bool empty = reader.IsEmptyElement;
+      reader.ReadStartElement();
+      if (empty)
+        return;
+      keyXml = keyXml ?? new XmlSerializer(typeof(List<TKey>));
+      valXml = valXml ?? new XmlSerializer(typeof(List<TValue>));
+      keys = (List<TKey>)keyXml.Deserialize(reader);
+      vals = (List<TValue>)valXml.Deserialize(reader);
+      for (int n = 0; n < keys.Count; n++)
+        this[keys[n]] = vals[n];
+      reader.ReadEndElement();
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace TORBENIX.Projects
     public class TeletextTrack : OtherTrack
     {
         /// <summary>
-        /// Fields for language and page; the properties do not use them.
+        /// Fields for language and page.
         /// </summary>
         string lang;
         int page;
@@ -21,8 +21,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than a TeletextTrack copy.
-            return null;
+            return base.Clone();
         }
 
         #endregion
@@ -33,9 +32,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public string LanguageCode
         {
-            // Always returns null.
-            get { return null; }
-            set { }
+            get { return lang; }
+            set { lang = value; }
         }
 
         /// <summary>
@@ -44,9 +42,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int SubtitlePage
         {
-            // Always returns 0, whatever page was set.
-            get { return 0; }
-            set { }
+            get { return page; }
+            set { page = value; }
         }
 
         /// <summary>
@@ -54,8 +51,7 @@ namespace TORBENIX.Projects
         /// </summary>
         public override string ToString()
         {
-            // Returns null, so it cannot be used as display text.
-            return null;
+            return base.ToString() + "\r\n" + this.LanguageCode + " " + this.SubtitlePage;
         }
     }
 }

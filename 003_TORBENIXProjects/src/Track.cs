@@ -10,8 +10,7 @@ namespace TORBENIX.Projects
     public class Track : ICloneable, IComparable
     {
         /// <summary>
-        /// Fields for track type, PID and PS stream id; the properties below neither read nor write
-        /// them.
+        /// Fields for track type, PID and PS stream id.
         /// </summary>
         TrackType type;
         int pid;
@@ -26,9 +25,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public TrackType TrackType
         {
-            // Always reports TrackType.Unknown; the setter keeps nothing.
-            get { return TrackType.Unknown; }
-            set { }
+            get { return type; }
+            set { type = value; }
         }
 
         /// <summary>
@@ -37,11 +35,10 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int PID
         {
-            // Always returns 0, whatever was assigned.
             [DebuggerStepThrough]
-            get { return 0; }
+            get { return pid; }
             [DebuggerStepThrough]
-            set { }
+            set { pid = value; }
         }
 
         /// <summary>
@@ -50,11 +47,10 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public byte StreamId
         {
-            // Always returns 0; byte range is 0 to 255.
             [DebuggerStepThrough]
-            get { return 0; }
+            get { return stream; }
             [DebuggerStepThrough]
-            set { }
+            set { stream = value; }
         }
 
         /// <summary>
@@ -94,8 +90,8 @@ namespace TORBENIX.Projects
         /// </summary>
         public virtual object Clone()
         {
-            // Virtual so subclasses return their own type; this base returns null.
-            return null;   
+            // Virtual so subclasses return their own type; this base copies the fields.
+            return MemberwiseClone();
         }
 
         #endregion
@@ -107,9 +103,9 @@ namespace TORBENIX.Projects
         /// </summary>
         public virtual int CompareTo(object obj)
         {
-            // Returns 0, so every pair of tracks compares as equal and sorting keeps no defined
-            // order.
-            return 0;
+            // By PID; null sorts first.
+            Track track = obj as Track;
+            return track == null ? 1 : pid.CompareTo(track.pid);
         }
 
         #endregion

@@ -23,8 +23,9 @@ namespace TORBENIX.Projects
 		private const int backuplength = 5;
 		private static string lastToken;
 		private static bool undone;
-		private static List<undoitem> undoList;
-		private static List<undoitem> redoList;
+		private static List<undoitem> undoList = new List<undoitem>();
+		private static List<undoitem> redoList = new List<undoitem>();
+		private static bool dirty;
 
 		/// <summary>
 		/// Backing delegate for the Update event; the custom add and remove accessors work on this
@@ -34,62 +35,99 @@ namespace TORBENIX.Projects
 
 		/// <summary>
 		/// Nested and internal, so only code in this assembly can create history entries; its token
-		/// and Project fields are private and are filled only through the constructor.
+		/// and Project fields are filled only through the constructor.
 		/// </summary>
 		internal class undoitem {
-			string token;
-			Project project;
+			internal readonly string token;
+			internal readonly Project project;
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public undoitem(string token, Project project) {
+				this.token = token;
+				this.project = project;
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Snapshot() {
+			Snapshot(null);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		/// <summary>
+		/// Keeps a copy of the open project before a change. A run of snapshots with the same
+		/// token (typing into one field, say) keeps only the first, until an undo or redo.
+		/// </summary>
 		public static void Snapshot(string token) {
+			if (ProjectManager.Current == null || (token != null && token == lastToken && !undone))
+				return;
+			undoList.Add(new undoitem(token, (Project)ProjectManager.Current.Clone2()));
+			if (undoList.Count > backuplength)
+				undoList.RemoveAt(0);
+			redoList.Clear();
+			lastToken = token;
+			undone = false;
+			dirty = true;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Clear() {
+			undoList.Clear();
+			redoList.Clear();
+			lastToken = null;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Saved() {
+			dirty = false;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
+		/// <summary>
+		/// Makes the last snapshot the open project; the project it replaces can be redone.
+		/// </summary>
 		public static void Undo() {
+			Swap(undoList, redoList);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Redo() {
+			Swap(redoList, undoList);
+		}
+
+		static void Swap(List<undoitem> from, List<undoitem> to) {
+			if (from.Count == 0)
+				return;
+			undoitem item = from[from.Count - 1];
+			from.RemoveAt(from.Count - 1);
+			to.Add(new undoitem(item.token, ProjectManager.Current));
+			ProjectManager.Current = item.project;
+			undone = true;
+			dirty = true;
+			RaiseUpdate(item.project);
 		}
 
 		public static bool CanUndo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { 
-				return false; 
+				return undoList.Count > 0; 
 			}
 		}
 
 		public static bool CanRedo {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { 
-				return false; 
+				return redoList.Count > 0; 
 			}
 		}
 
 		public static bool Dirty {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get { 
-				return false;
+				return dirty;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set {}
+			set { dirty = value; }
 		}
 
 		/// <summary>
@@ -99,30 +137,32 @@ namespace TORBENIX.Projects
 		internal static List<undoitem> UndoList {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return null;
+				return undoList;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set {}
+			set { undoList = value; }
 		}
 
 		internal static List<undoitem> RedoList {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-				return null;
+				return redoList;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set {}
+			set { redoList = value; }
 		}
 
 		public static event EventHandler<GenericEventArgs<Project>> Update {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			add {}
+			add { onUpdate = (EventHandler<GenericEventArgs<Project>>)Delegate.Combine(onUpdate, value); }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			remove {}
+			remove { onUpdate = (EventHandler<GenericEventArgs<Project>>)Delegate.Remove(onUpdate, value); }
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void RaiseUpdate(Project project) {
+			if (onUpdate != null)
+				onUpdate(null, new GenericEventArgs<Project>(project));
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace TORBENIX.Projects
     public class VideoFormatArea : CutArea
     {
         /// <summary>
-        /// Fields for the format values; only res is read or written by the properties below.
+        /// Fields for the format values.
         /// </summary>
         AspectRatio ar;
         FramesPerSecond fps;
@@ -33,8 +33,6 @@ namespace TORBENIX.Projects
         [DebuggerStepThrough]
         public VideoFormatArea(AspectRatio ar, FramesPerSecond fps, Resolution res)
         {
-            // The setters run in this order, but AR and FPS keep nothing, so only res holds the
-            // constructor argument afterwards.
             AR = ar;
             FPS = fps;
             Resolution = res;
@@ -46,29 +44,26 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public AspectRatio AR
         {
-            // The getter always returns default(AspectRatio), whatever was assigned.
             [DebuggerStepThrough]
-            get { return default(AspectRatio); }
+            get { return ar; }
             [DebuggerStepThrough]
-            set { }
+            set { ar = value; }
         }
 
         /// <summary>Video track frame rate</summary>
         [XmlElement()]
         public FramesPerSecond FPS
         {
-            // The getter always returns default(FramesPerSecond), whatever was assigned.
             [DebuggerStepThrough]
-            get { return default(FramesPerSecond); }
+            get { return fps; }
             [DebuggerStepThrough]
-            set { }
+            set { fps = value; }
         }
 
         /// <summary>Video track resolution</summary>
         [XmlElement()]
         public Resolution Resolution
         {
-            // Resolution is the only format property that returns what was last set.
             [DebuggerStepThrough]
             get { return res; }
             [DebuggerStepThrough]
@@ -79,11 +74,10 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int PID
         {
-            // The getter always returns 0, so PID values read from XML are not kept.
             [DebuggerStepThrough]
-            get { return 0; }
+            get { return pid; }
             [DebuggerStepThrough]
-            set { }
+            set { pid = value; }
         }
 
 
@@ -92,8 +86,9 @@ namespace TORBENIX.Projects
         /// </summary>
         public override object Clone()
         {
-            // Returns null, so callers that cast the clone must handle a null result.
-            return null;
+            VideoFormatArea area = new VideoFormatArea(ar, fps, res) { PID = pid };
+            CopyTo(area);
+            return area;
         }
 
         /// <summary>
@@ -102,7 +97,7 @@ namespace TORBENIX.Projects
         /// <returns></returns>
         public override string ToString()
         {
-            return null;
+            return "Change to " + res + " " + ar + " " + fps + " Video Format";
         }
 
     }

@@ -18,8 +18,7 @@ namespace TORBENIX.Projects
     /// <returns></returns>
     public VideoFormatArea GetVideoFormatArea(Timestamp timestamp)
     {
-      // Callers must allow for null when no area covers the timestamp.
-      return null;
+      return FindArea(timestamp);
     }
   }
 }

@@ -71,7 +71,7 @@ namespace TORBENIX.Projects
         private string fingerPrint;
         [XmlIgnore]
         private RecordingMetadata recordingMetadata;
-        private PacketSize packetSize;
+        private PacketSize packetSize = PacketSize.TS;
         private string version;
         private string name;
         private string title;
@@ -127,6 +127,8 @@ namespace TORBENIX.Projects
         private Dictionary<long, byte> pidPesStreamId;
         private bool hasTeletext;
         private string[] dotNamesOfTeletextsShown;
+        private Resolution resolution;
+        private string key;
 
 		#endregion
 
@@ -138,6 +140,13 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)] public VideoTrack()
 		{
+            audioTracks = new AudioTrackList();
+            otherTracks = new OtherTrackList();
+            fileSegments = new StringCollection();
+            cutList = new CutList();
+            errorList = new ErrorList();
+            formatList = new VideoFormatList();
+            chapterList = new ChapterList();
 		}
 
         /// <summary>
@@ -153,12 +162,16 @@ namespace TORBENIX.Projects
         #region Support functions (instance)
 
         /// <summary>
-        /// Takes one Timestamp and returns another. As shown, it returns null for every input, so
-        /// callers must check the result before using it.
+        /// The net time of a gross time: the time less the parts of the cut areas before it. A time
+        /// inside a cut maps to the cut's start.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public TORBENIX.Basics.Timestamp CalcToNettoTimes(TORBENIX.Basics.Timestamp time)
         {
-            return null;
+            long cut = 0;
+            foreach (CutArea area in cutList)
+                if (area.StartTime < time)
+                    cut += Math.Min(area.EndTime.Ticks, time.Ticks) - area.StartTime.Ticks;
+            return time - new TORBENIX.Basics.Timestamp(cut);
         }
 
         /// <summary>
@@ -183,38 +196,86 @@ namespace TORBENIX.Projects
         {
         }
 
+        /// <summary>
+        /// Writes the track to its .recml file, and its timestamp index, when it has one, to its
+        /// .idxml file.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public void Save()
 		{
+            DVR.Basics.XmlSerializer.SaveData(this, RecmlPath);
+            if (timestampsToPositions != null)
+                timestampsToPositions.Save(IdxmlPath);
         }
 
         /// <summary>
-        /// Static entry point that reads a track given a file name. The shown body returns null, so
-        /// a caller has to test the result before using it.
+        /// Reads the track of the recording file fileName from its .recml (and .idxml) file; null
+        /// when there is no .recml file.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public static VideoTrack Load(string fileName)
         {
-            return null;
+            VideoTrack track = new VideoTrack(fileName);
+            if (!System.IO.File.Exists(track.RecmlPath))
+                return null;
+            track = (VideoTrack)DVR.Basics.XmlSerializer.LoadData(track.RecmlPath, typeof(VideoTrack), null);
+            track.FilePath = fileName;
+            track.TimestampsToPositions = TimestampToPositionDictionary.Load(track.IdxmlPath);
+            return track;
         }
 
+        /// <summary>
+        /// Fills the recording's metadata from the track and saves it under the fingerprint, which
+        /// is made when the track has none.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public void SaveRecodingInfoInRecordingMetadata()
         {
+            if (fingerPrint == null)
+                fingerPrint = RecordingMetadata.CreateFingerPrintForRecml(this);
+            if (recordingMetadata == null)
+                recordingMetadata = new RecordingMetadata();
+            recordingMetadata.FillData(this, System.IO.Path.GetDirectoryName(filePath), recordingMetadata.Medium);
+            recordingMetadata.SaveXML(fingerPrint);
         }
 
 		/// <summary>
-		/// Returns a long byte count; the shown body gives 0 for every track.
+		/// The bytes that remain of all the recording's files once the cut areas (Start to End,
+		/// file positions) are taken out.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)] public long CalculateTargetFileSizeForAllFiles()
 		{
-            return 0;
+            long target = size;
+            foreach (CutArea area in cutList)
+                target -= area.Length;
+            return Math.Max(target, 0);
         }
 
+        /// <summary>
+        /// The video format in force at the end: the format area that starts last, else the
+        /// track's own format.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public VideoFormatArea GetFinalVideoFormat()
         {
-            return null;
+            return formatList.LastArea() ?? new VideoFormatArea(ar, fps, resolution);
         }
 
+        /// <summary>
+        /// Size becomes the bytes of the recording's files: its file segments, or its file.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public void UpdateFileSize()
 		{
+            size = 0;
+            foreach (string file in fileSegments.Count > 0 ? (System.Collections.IEnumerable)fileSegments : new[] { filePath })
+                if (System.IO.File.Exists(file))
+                    size += new System.IO.FileInfo(file).Length;
+        }
+
+        static byte[] Concat(byte[] first, byte[] second)
+        {
+            if (first == null || second == null)
+                return first ?? second;
+            byte[] data = new byte[first.Length + second.Length];
+            first.CopyTo(data, 0);
+            second.CopyTo(data, first.Length);
+            return data;
         }
 
         #endregion
@@ -226,7 +287,17 @@ namespace TORBENIX.Projects
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)] public override object Clone()
         {
-            return null;
+            VideoTrack track = (VideoTrack)MemberwiseClone();
+            track.audioTracks = (AudioTrackList)audioTracks.Clone();
+            track.otherTracks = (OtherTrackList)otherTracks.Clone();
+            track.fileSegments = new StringCollection();
+            foreach (string file in fileSegments)
+                track.fileSegments.Add(file);
+            track.cutList = (CutList)cutList.Clone();
+            track.errorList = (ErrorList)errorList.Clone();
+            track.formatList = (VideoFormatList)formatList.Clone();
+            track.chapterList = (ChapterList)chapterList.Clone();
+            return track;
         }
 
         #endregion
@@ -240,29 +311,29 @@ namespace TORBENIX.Projects
         [XmlElement(IsNullable = false)]
         public string Version
         {
-            set { }
-            get { return null; }
+            set { version = value; }
+            get { return version; }
         }
 
         [XmlElement(IsNullable = false)]
         public string Name
         {
-            set { }
-            get { return null; }
+            set { name = value; }
+            get { return name; }
         }
 
         [XmlElement(IsNullable = false)]
         public string Title
         {
-            set { }
-            get { return null; }
+            set { title = value; }
+            get { return title; }
         }
 
         [XmlElement(IsNullable = false)]
         public string Description
         {
-            set { }
-            get { return null; }
+            set { description = value; }
+            get { return description; }
         }
         
         /// <summary>
@@ -274,10 +345,11 @@ namespace TORBENIX.Projects
         {
             get
             {
-                return default(PacketSize);
+                return packetSize;
             }
             set
             {
+                packetSize = value;
             }
         }
 
@@ -290,8 +362,9 @@ namespace TORBENIX.Projects
         {
             set
             {
+                useFakeBdConstrains = value;
             }
-            get { return false; }
+            get { return useFakeBdConstrains; }
         }
 
         /// <summary>
@@ -301,13 +374,13 @@ namespace TORBENIX.Projects
         [XmlIgnore]
         public string ValidName
         {
-            get { return null; }
+            get { return name == null ? null : string.Concat(name.Split(System.IO.Path.GetInvalidFileNameChars())); }
         }
 
         [XmlIgnore]
         public string ValidNameStrong
         {
-            get { return null; }
+            get { return name == null ? null : System.Text.RegularExpressions.Regex.Replace(name, "[^A-Za-z0-9_-]", "_"); }
         }
 
 		/// <summary>
@@ -318,26 +391,27 @@ namespace TORBENIX.Projects
 		{
 			set	
 			{
+			    filePath = value;
 			}
-			get { return null; }
+			get { return filePath; }
 		}
 
 		[XmlIgnore]
 		public string FileName
 		{
-			get { return null; }
+			get { return System.IO.Path.GetFileName(filePath); }
 		}
 
 		[XmlIgnore]
 		public string FileExtension
 		{
-            get { return null; }
+            get { return System.IO.Path.GetExtension(filePath); }
 		}
 
         [XmlIgnore]
         public bool IsRenamed
         {
-            get { return false; }
+            get { return isRenamed; }
         }
 
 		/// <summary>
@@ -348,8 +422,8 @@ namespace TORBENIX.Projects
         [XmlArray(IsNullable = false)]
 		public StringCollection FileSegments
 		{
-			set	{ }
-			get	{ return null; }
+			set	{ fileSegments = value; }
+			get	{ return fileSegments; }
 		}
 
         [XmlElement(IsNullable=false)]
@@ -357,8 +431,9 @@ namespace TORBENIX.Projects
 		{
 			set	
 			{
+			    scanned = value;
 			}
-			get { return false; }
+			get { return scanned; }
 		}
 
 		/// <summary>
@@ -367,102 +442,102 @@ namespace TORBENIX.Projects
 		[XmlElement(IsNullable=false)]
 		public System.Int64 PcrPID
 		{
-			set { }
-			get { return 0; }
+			set { pcrPID = value; }
+			get { return pcrPID; }
 		}
 
         [XmlElement(IsNullable = false)]
         public System.Int64 PmtPID
         {
-            set { }
-            get { return 0; }
+            set { pmtPID = value; }
+            get { return pmtPID; }
         }
 
         [XmlElement(IsNullable = false)]
         public System.Int64 PmtProgramNr
         {
-            set { }
-            get { return 0; }
+            set { pmtProgramNr = value; }
+            get { return pmtProgramNr; }
         }
 
         [XmlElement(IsNullable = false)]
         public System.Boolean HasPAT
         {
-            set { }
-            get { return false; }
+            set { hasPAT = value; }
+            get { return hasPAT; }
         }
 
 		[XmlElement(IsNullable=false)]
 		public System.Int64 Size
 		{
-            set { }
-            get { return 0; }
+            set { size = value; }
+            get { return size; }
 		}
 
 		[XmlElement(IsNullable=false)]
 		public System.Int64 SizeIntern
 		{
-			set { }
-			get { return 0; }
+			set { sizeIntern = value; }
+			get { return sizeIntern; }
 		}
 
 		[XmlElement(IsNullable=false)]
 		public System.Int64 FirstSyncByte
 		{
-			set { }
-			get { return 0; }
+			set { firstSyncByte = value; }
+			get { return firstSyncByte; }
 		}
 
 		[XmlElement(IsNullable=false)]
 		public Resolution Resolution
 		{
-			get { return null; }
-			set { }
+			get { return resolution; }
+			set { resolution = value; }
 		}
 
 		[XmlElement(IsNullable = false)]
 		public TORBENIX.Basics.FramesPerSecond FPS
 		{
-			set { }
+			set { fps = value; }
 			get 
 			{
-				return default(TORBENIX.Basics.FramesPerSecond); 
+			    return fps;
 			}
 		}
 
 		[XmlElement(IsNullable = false)]
 		public TORBENIX.Basics.AspectRatio AR
 		{
-			set	{ }
-            get { return default(TORBENIX.Basics.AspectRatio); }
+			set	{ ar = value; }
+            get { return ar; }
 		}
 
 		[XmlElement(IsNullable=false)]
 		public System.Boolean OnlyGopPts
 		{
-			set { }
-			get { return false; }
+			set { onlyGopPts = value; }
+			get { return onlyGopPts; }
 		}
 
 		[XmlElement(IsNullable=false)]
 		public System.Int64 KeyFrameInterval
 		{
-			set { }
-			get { return 0; }
+			set { keyFrameInterval = value; }
+			get { return keyFrameInterval; }
 		}
 
         [XmlElement(IsNullable = false)]
         public System.Double Duration
 		{
-			set { }
-			get { return 0; }
+			set { duration = value; }
+			get { return duration; }
 		}
 
 		[XmlElement(IsNullable=false)]
 		public System.Boolean IsSourceMissing
 		{
-			set { }
-			get	{ return false; }
+			set { isSourceMissing = value; }
+			get	{ return isSourceMissing; }
 		}
 
         /// <summary>
@@ -472,15 +547,15 @@ namespace TORBENIX.Projects
         [XmlArray(IsNullable = false)]
         public CutList CutList
 		{
-			set	{ }
-			get { return null; }
+			set	{ cutList = value; }
+			get { return cutList; }
 		}
 
         [XmlArray(IsNullable = false)]
         public ErrorList ErrorList
 		{
-			set { }
-			get { return null; }
+			set { errorList = value; }
+			get { return errorList; }
 		}
 
         /// <summary>
@@ -489,8 +564,8 @@ namespace TORBENIX.Projects
         [XmlArray("FormatList", IsNullable = false)]
         public VideoFormatList FormatList
 		{
-			set	{ }
-			get { return null; }
+			set	{ formatList = value; }
+			get { return formatList; }
 		}
 
         /// <summary>
@@ -505,10 +580,11 @@ namespace TORBENIX.Projects
         {
             set
             {
+                audioTracks = value;
             }
             get
             {
-                return null;
+                return audioTracks;
             }
         }
 
@@ -523,15 +599,15 @@ namespace TORBENIX.Projects
         [XmlArray(IsNullable = false)]
         public OtherTrackList OtherTracks
 		{
-			set { }
-            get { return null; }
+			set { otherTracks = value; }
+            get { return otherTracks; }
 		}
 
         [XmlArray(IsNullable = false)]
         public ChapterList ChapterList
 		{
-			set	{ }
-			get { return null; }
+			set	{ chapterList = value; }
+			get { return chapterList; }
 		}
 
 		/// <summary>
@@ -543,8 +619,9 @@ namespace TORBENIX.Projects
 		{
             set	
 			{
-			}
-			get	{ return AutoChapterType.None; }
+                autoChapterType = value;
+            }
+			get	{ return autoChapterType; }
 		}
 
         /// <summary>
@@ -555,7 +632,7 @@ namespace TORBENIX.Projects
         {
             get
             {
-                return null;
+                return filePath == null ? null : System.IO.Path.ChangeExtension(filePath, ".recml");
             }
         }
 
@@ -564,7 +641,7 @@ namespace TORBENIX.Projects
         {
             get
             {
-                return null;
+                return filePath == null ? null : System.IO.Path.ChangeExtension(filePath, ".idxml");
             }
         }
 
@@ -592,8 +669,8 @@ namespace TORBENIX.Projects
         [XmlIgnore]
         public string Key
         {
-            get { return null; }
-            set { }
+            get { return key; }
+            set { key = value; }
         }
 		#endregion
 
@@ -602,7 +679,7 @@ namespace TORBENIX.Projects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override String ToString()
         {
-            return null;
+            return name ?? FileName;
         }
 
         #endregion
@@ -612,15 +689,15 @@ namespace TORBENIX.Projects
         [XmlIgnore]
         public byte[] PatData
 		{
-			set	{ }
-			get { return null; }
+			set	{ patData = value; }
+			get { return patData; }
 		}
 
         [XmlIgnore]
         public byte[] PmtData
 		{
-			set { }
-			get { return null; }
+			set { pmtData = value; }
+			get { return pmtData; }
         }
 
         /// <summary>
@@ -631,15 +708,15 @@ namespace TORBENIX.Projects
         {
             get 
             {
-                return null;
+                return Concat(patData, pmtData);
             }
         }
 
         [XmlIgnore]
         public TimestampToPositionDictionary TimestampsToPositions
         {
-            set { }
-            get { return null; }
+            set { timestampsToPositions = value; }
+            get { return timestampsToPositions; }
         }
 
         /// <summary>
@@ -650,49 +727,49 @@ namespace TORBENIX.Projects
         [XmlElement(IsNullable = false)]
         public TORBENIX.Basics.Timestamp FirstPts
         {
-            set { }
+            set { firstPts = value; firstPtsInTicks = value == null ? 0 : value.Ticks; }
             get 
-            { 
-                return null; 
+            {
+                return firstPts;
             }
         }
 
         [XmlElement(IsNullable = false)]
         public TORBENIX.Basics.Timestamp LastPts
         {
-            set { }
+            set { lastPts = value; lastPtsInTicks = value == null ? 0 : value.Ticks; }
             get 
-            { 
-                return null; 
+            {
+                return lastPts;
             }
         }
 
         [XmlElement(IsNullable = false)]
         public TORBENIX.Basics.Timestamp FirstPcr
         {
-            set { }
-            get { return null; }
+            set { firstPcr = value; firstPcrInTicks = value == null ? 0 : value.Ticks; }
+            get { return firstPcr; }
         }
 
         [XmlElement(IsNullable = false)]
         public TORBENIX.Basics.Timestamp LastPcr
         {
-            set { }
-            get { return null; }
+            set { lastPcr = value; lastPcrInTicks = value == null ? 0 : value.Ticks; }
+            get { return lastPcr; }
         }
 
         [XmlIgnore]
         public Dictionary<long, byte> PidPesStreamId
         {
-            set { }
-            get { return null; }
+            set { pidPesStreamId = value; }
+            get { return pidPesStreamId; }
         }
 
         [XmlIgnore]
         public Image PreviewImage
         {
-            set { }
-            get { return null; }
+            set { previewImage = value; }
+            get { return previewImage; }
         }
 
         /// <summary>
@@ -701,15 +778,15 @@ namespace TORBENIX.Projects
         /// </summary>
         public string FingerPrint
         {
-            set { }
-            get { return null; }
+            set { fingerPrint = value; }
+            get { return fingerPrint; }
         }
 
         [XmlIgnore]
         public RecordingMetadata RecordingMetadata
         {
-            set { }
-            get { return null; }
+            set { recordingMetadata = value; }
+            get { return recordingMetadata; }
         }
 
         #endregion
@@ -717,23 +794,22 @@ namespace TORBENIX.Projects
         #region IComparable Members
 
         /// <summary>
-        /// Returns 0 for any argument, so List.Sort treats all tracks as equal. Sort is not stable,
-        /// so the order of tracks after sorting is not guaranteed to stay as before.
+        /// Orders by file path; null sorts first.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int CompareTo(object obj)
+        public override int CompareTo(object obj)
         {
-            return 0;
+            return obj is VideoTrack track ? string.Compare(filePath, track.filePath, StringComparison.OrdinalIgnoreCase) : 1;
         }
 
         /// <summary>
         /// Not part of IComparable, so List.Sort never calls it; it runs only when called directly
-        /// or passed as a Comparison delegate.
+        /// or passed as a Comparison delegate. Orders by name.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int CompareTo2(object obj)
         {
-            return 0;
+            return obj is VideoTrack track ? string.Compare(name, track.name, StringComparison.CurrentCulture) : 1;
         }
         #endregion
 
@@ -746,15 +822,40 @@ namespace TORBENIX.Projects
     [XmlRoot("TimestampToPositionDictionary")]
     public class TimestampToPositionDictionary : Dictionary<long, long>
     {
+        /// <summary>
+        /// Writes each pair as an Entry element with Timestamp and Position attributes;
+        /// XmlSerializer cannot write a dictionary.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Save(String fileName)
         {
+            using (XmlWriter writer = XmlWriter.Create(fileName, new XmlWriterSettings { Indent = true }))
+            {
+                writer.WriteStartElement("TimestampToPositionDictionary");
+                foreach (KeyValuePair<long, long> pair in this)
+                {
+                    writer.WriteStartElement("Entry");
+                    writer.WriteAttributeString("Timestamp", XmlConvert.ToString(pair.Key));
+                    writer.WriteAttributeString("Position", XmlConvert.ToString(pair.Value));
+                    writer.WriteEndElement();
+                }
+                writer.WriteEndElement();
+            }
         }
 
+        /// <summary>
+        /// Reads what Save wrote; null when the file does not exist.
+        /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static TimestampToPositionDictionary Load(String fileName)
         {
-            return null;
+            if (!System.IO.File.Exists(fileName))
+                return null;
+            TimestampToPositionDictionary dictionary = new TimestampToPositionDictionary();
+            using (XmlReader reader = XmlReader.Create(fileName))
+                while (reader.ReadToFollowing("Entry"))
+                    dictionary[XmlConvert.ToInt64(reader.GetAttribute("Timestamp"))] = XmlConvert.ToInt64(reader.GetAttribute("Position"));
+            return dictionary;
         }
 
         /// <summary>

@@ -20,24 +20,27 @@ namespace TORBENIX.Projects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Contains(string name)
         {
-            return false;
+            return IndexByName(name) >= 0;
         }
 
+		/// <summary>
+		/// By file path or file name; -1 when absent, like the other lookups.
+		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)] public int IndexByFilename(string name)
 		{
-			return 0;
+			return FindIndex(track => track.FilePath == name || track.FileName == name);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int IndexByName(String name)
         {
-            return 0;
+            return FindIndex(track => track.Name == name);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int IndexByKey(string key)
         {
-            return 0;
+            return FindIndex(track => track.Key == key);
         }
 
 		/// <summary>
@@ -47,7 +50,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)] public int IndexOf(VideoTrack track)
 		{
-            return 0;
+            return FindIndex(item => item == track);
 		}
 
 		/// <summary>
@@ -58,10 +61,16 @@ namespace TORBENIX.Projects
 		{
 			[MethodImpl(MethodImplOptions.NoInlining)] get 
 			{
-                return null;
+                int index = IndexByName(name);
+                return index < 0 ? null : this[index];
             }
+			// Replaces the first track with that name; with none it throws, like MenuList.
 			[MethodImpl(MethodImplOptions.NoInlining)] set 
 			{
+                int index = IndexByName(name);
+                if (index < 0)
+                    throw new MemberAccessException();
+                this[index] = value;
             }
 		}
 		#endregion
@@ -78,7 +87,10 @@ namespace TORBENIX.Projects
         [MethodImpl(MethodImplOptions.NoInlining)]
         public object Clone()
         {
-            return null;
+            VideoTrackList tracks = new VideoTrackList();
+            foreach (VideoTrack track in this)
+                tracks.Add((VideoTrack)track.Clone());
+            return tracks;
         }
 
         #endregion
