@@ -24,6 +24,7 @@ namespace TORBENIX.Projects
         public AudioTrack()
             : base()
         {
+            list = new AudioFormatList();
         }
 
         /// <summary>

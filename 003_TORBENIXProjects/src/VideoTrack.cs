@@ -570,11 +570,13 @@ namespace TORBENIX.Projects
 
         /// <summary>
         /// Each XmlArrayItem lets that type be written and read back under its own element name, so
-        /// Ac3AudioTrack and MpegAudioTrack entries come back as their own types. An item of any
-        /// unlisted derived type makes XmlSerializer throw.
+        /// each audio track type comes back as its own type.
         /// </summary>
+        [XmlArrayItem(typeof(AudioTrack))]
         [XmlArrayItem(typeof(Ac3AudioTrack))]
         [XmlArrayItem(typeof(MpegAudioTrack))]
+        [XmlArrayItem(typeof(AacAudioTrack))]
+        [XmlArrayItem(typeof(DtsAudioTrack))]
         [XmlArray(IsNullable = false)]
         public AudioTrackList AudioTracks
         {

@@ -3,7 +3,10 @@
  * entries that open its dialogs or run its actions.
  */
 using System;
+using System.IO;
 using System.Windows.Forms;
+using DVR.Basics;
+using TORBENIX.Projects;
 
 namespace TORBENIX
 {
@@ -11,22 +14,109 @@ namespace TORBENIX
     {
         private readonly MenuStrip mainMenu = new MenuStrip();
         private readonly ToolStripMenuItem fileMenu = new ToolStripMenuItem("&File");
+        private readonly ToolStripMenuItem editMenu = new ToolStripMenuItem("&Edit");
 
         public MainWindow()
         {
+            Globals.MainWindow = this;
             Text = "TORBENIX";
             Width = 900;
             Height = 600;
             WorkspaceView = new WorkspaceView { Dock = DockStyle.Fill };
+            fileMenu.DropDownItems.Add("&New...", null, (s, e) => WithName("New project", false, NewProject));
+            fileMenu.DropDownItems.Add("&Open...", null, (s, e) => WithName("Open project", true, OpenProject));
+            fileMenu.DropDownItems.Add("&Save", null, (s, e) => SaveProject(null));
+            fileMenu.DropDownItems.Add("Save &as...", null, (s, e) => WithName("Save project as", false, SaveProject));
+            fileMenu.DropDownItems.Add("&Close", null, (s, e) => ProjectManager.Close());
+            fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
+            ToolStripMenuItem undo = new ToolStripMenuItem("&Undo", null, (s, e) => UndoController.Undo(), Keys.Control | Keys.Z);
+            ToolStripMenuItem redo = new ToolStripMenuItem("&Redo", null, (s, e) => UndoController.Redo(), Keys.Control | Keys.Y);
+            editMenu.DropDownItems.AddRange(new ToolStripItem[] { undo, redo });
+            editMenu.DropDownOpening += (s, e) =>
+            {
+                undo.Enabled = UndoController.CanUndo;
+                redo.Enabled = UndoController.CanRedo;
+            };
+            fileMenu.DropDownOpening += (s, e) =>
+            {
+                for (int n = 2; n <= 4; n++)
+                    fileMenu.DropDownItems[n].Enabled = ProjectManager.Current != null;
+            };
             mainMenu.Items.Add(fileMenu);
+            mainMenu.Items.Add(editMenu);
             Controls.Add(WorkspaceView);
             Controls.Add(mainMenu);
             MainMenuStrip = mainMenu;
+            ProjectManager.ProjectLoaded += OnProjectLoaded;
+            ProjectManager.ProjectChanged += OnProjectChanged;
+            ProjectManager.ProjectClosed += OnProjectClosed;
+            UndoController.Update += OnProjectChanged;
         }
 
         public MenuStrip MainMenu => mainMenu;
 
         public WorkspaceView WorkspaceView { get; }
+
+        /// <summary>Makes a new project of that name the open one.</summary>
+        public void NewProject(string name) => ProjectManager.New(name);
+
+        /// <summary>Opens the saved project of that name; tells the user when there is none.</summary>
+        public void OpenProject(string name)
+        {
+            if (ProjectManager.Load(name) == null)
+                MessageBox.Show(this, "The project " + name + " could not be opened.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>Saves the open project, under a new name unless name is null.</summary>
+        public void SaveProject(string name)
+        {
+            if (ProjectManager.Current == null)
+                return;
+            if (name == null)
+                ProjectManager.Save();
+            else
+                ProjectManager.Save(name, true);
+            UndoController.Saved();
+        }
+
+        /// <summary>Asks for a project name with a file dialog in the projects folder and hands it on.</summary>
+        private void WithName(string title, bool open, Action<string> action)
+        {
+            DiskManager.CreateDirectory(Paths.ProjectRoot);
+            using (FileDialog dialog = open ? (FileDialog)new OpenFileDialog() : new SaveFileDialog { OverwritePrompt = false })
+            {
+                dialog.Title = title;
+                dialog.InitialDirectory = Paths.ProjectRoot;
+                dialog.Filter = "Projects (*.prj)|*.prj";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    action(Path.GetFileNameWithoutExtension(dialog.FileName));
+            }
+        }
+
+        private void OnProjectLoaded(object sender, GenericEventArgs<Project> e)
+        {
+            UndoController.Clear();
+            WorkspaceView.ShowProject(e.Value);
+        }
+
+        private void OnProjectChanged(object sender, GenericEventArgs<Project> e) => WorkspaceView.ShowProject(e.Value);
+
+        private void OnProjectClosed(object sender, GenericEventArgs<Project> e)
+        {
+            UndoController.Clear();
+            WorkspaceView.ShowProject(null);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            ProjectManager.ProjectLoaded -= OnProjectLoaded;
+            ProjectManager.ProjectChanged -= OnProjectChanged;
+            ProjectManager.ProjectClosed -= OnProjectClosed;
+            UndoController.Update -= OnProjectChanged;
+            if (Globals.MainWindow == this)
+                Globals.MainWindow = null;
+            base.Dispose(disposing);
+        }
     }
 }

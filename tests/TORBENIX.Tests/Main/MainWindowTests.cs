@@ -3,6 +3,7 @@ using Xunit;
 
 namespace TORBENIX.Tests.Main
 {
+    [Collection("Projects")]
     public class MainWindowTests
     {
         [Fact]
