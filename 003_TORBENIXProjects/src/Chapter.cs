@@ -60,7 +60,7 @@ namespace TORBENIX.Projects
 
         public override string ToString()
         {
-            return ToString("%numId% %name% %pos%");
+            return ToString("sl&,utks/lkz'l/dlk");
         }
 
         /// <summary>
