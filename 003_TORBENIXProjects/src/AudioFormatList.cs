@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {
@@ -18,7 +19,7 @@ namespace TORBENIX.Projects
 		/// <returns>BaseArea or null</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public AudioFormatArea GetVideoFormatArea(Timestamp timestamp) {
-			return null;
+			return FindArea(timestamp);
 		}
 	}
 }

@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using DVR.AudioUtils;
-using DVR.Basics;
 using System.Xml.Serialization;
 
 namespace TORBENIX.Projects
@@ -11,10 +9,9 @@ namespace TORBENIX.Projects
     public class AudioTrack : Track
     {
         /// <summary>
-        /// Backing fields; the properties below neither read nor write them.
+        /// Backing fields of the properties below.
         /// </summary>
         bool active;
-        int bitrate;
         int srate;
         int channels;
         int delay;
@@ -27,17 +24,7 @@ namespace TORBENIX.Projects
         public AudioTrack()
             : base()
         {
-        }
-
-        /// <summary>
-        /// venmember definition
-        /// </summary>
-        [XmlElement()]
-        public int Bitrate
-        {
-            // Always returns 0.
-            get { return 0; }
-            set { }
+            list = new AudioFormatList();
         }
 
         /// <summary>
@@ -46,9 +33,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int Samplingrate
         {
-            // Always returns 0.
-            get { return 0; }
-            set { }
+            get { return srate; }
+            set { srate = value; }
         }
 
         /// <summary>
@@ -57,9 +43,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int Mode
         {
-            // Always returns 0; mode is an int here, with no range checked.
-            get { return 0; }
-            set { }
+            get { return channels; }
+            set { channels = value; }
         }
 
         /// <summary>
@@ -68,9 +53,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int Delay
         {
-            // Always returns 0, so no delay is ever reported.
-            get { return 0; }
-            set { }
+            get { return delay; }
+            set { delay = value; }
         }
 
         /// <summary>
@@ -79,9 +63,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public bool Active
         {
-            // Always returns false, so the track always reads as inactive.
-            get { return false; }
-            set { }
+            get { return active; }
+            set { active = value; }
         }
 
         /// <summary>
@@ -90,9 +73,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public string LanguageCode
         {
-            // Always returns null.
-            get { return null; }
-            set { }
+            get { return lang; }
+            set { lang = value; }
         }
 
         /// <summary>
@@ -101,20 +83,35 @@ namespace TORBENIX.Projects
         [XmlArray("FormatList")]
         public AudioFormatList FormatList
         {
-            // Always returns null; FormatList is written under "FormatList".
             [DebuggerStepThrough]
-            get { return null; }
+            get { return list; }
             [DebuggerStepThrough]
-            set { }
+            set { list = value; }
         }
+
+        [XmlElement()]
+        public bool ResultingSubtitles { get; set; }
+
+        [XmlElement()]
+        public bool Music { get; set; }
+
+        [XmlElement()]
+        public bool Videolink { get; set; }
+
+        [XmlElement()]
+        public bool SplitGapless { get; set; }
+
+        [XmlElement()]
+        public bool Gapless { get; set; }
 
         /// <summary>
         /// venmember definition
         /// </summary>
         public override object Clone()
         {
-            // Returns null rather than an AudioTrack copy.
-            return null;
+            AudioTrack track = (AudioTrack)base.Clone();
+            track.list = list == null ? null : (AudioFormatList)list.Clone();
+            return track;
         }
 
         /// <summary>
@@ -122,8 +119,32 @@ namespace TORBENIX.Projects
         /// </summary>
         public AudioFormatArea GetFinalAudioFormat(VideoTrack videoTrack)
         {
-            // Always returns null for any video track.
-            return null;
+            // The format area that starts last, else the track's own format.
+            AudioFormatArea area = list == null ? null : list.LastArea();
+            if (area == null)
+                area = new AudioFormatArea(channels, Bitrate, srate) { AudioType = TrackType, StartTime = videoTrack.FirstPts, EndTime = videoTrack.LastPts };
+            return area;
+        }
+
+        /// <summary>
+        /// Orders by bit rate, then sampling rate, then channel mode, and last by PID.
+        /// </summary>
+        public int CompareAudio(AudioTrack track)
+        {
+            int result = Bitrate.CompareTo(track.Bitrate);
+            if (result == 0)
+                result = Samplingrate.CompareTo(track.Samplingrate);
+            if (result == 0)
+                result = Mode.CompareTo(track.Mode);
+            return result != 0 ? result : base.CompareTo(track);
+        }
+
+        /// <summary>
+        /// Display text: type, language, bit rate and sampling rate, then the given parts.
+        /// </summary>
+        protected string ToString(params string[] parts)
+        {
+            return string.Format("{0} [{1}] {2} kbit/s {3} Hz {4}", TrackType, LanguageCode, Bitrate / 1000, Samplingrate, string.Join(" ", parts)).TrimEnd();
         }
     }
 }

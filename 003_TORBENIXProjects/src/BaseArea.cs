@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {
@@ -29,15 +30,26 @@ namespace TORBENIX.Projects
         Timestamp startTime;
         Timestamp endTime;
 
+        public BaseArea() { }
+
+        /// <summary>
+        /// A point: both ends at the position and the time.
+        /// </summary>
+        public BaseArea(long position, Timestamp time)
+        {
+            start = end = position;
+            startTime = endTime = time;
+        }
+
         [XmlElement]
         public long Start
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return start; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { start = value; }
         }
 
         [XmlElement]
@@ -45,10 +57,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return 0; }
+            get { return end; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { end = value; }
         }
 
         [XmlElement]
@@ -56,10 +68,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return default(Timestamp); }
+            get { return startTime; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { startTime = value; }
         }
 
 		[XmlElement]
@@ -67,10 +79,10 @@ namespace TORBENIX.Projects
         {
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return default(Timestamp); }
+            get { return endTime; }
             [DebuggerStepThrough]
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { endTime = value; }
         }
 
         /// <summary>
@@ -78,14 +90,14 @@ namespace TORBENIX.Projects
         /// outright for both Duration and Length.
         /// </summary>
         [XmlIgnore]
-        public Timestamp Duration { [MethodImpl(MethodImplOptions.NoInlining)] get { return default(Timestamp); } }
+        public Timestamp Duration { [MethodImpl(MethodImplOptions.NoInlining)] get { return endTime - startTime; } }
 
 		[XmlIgnore]
-        public long Length { [MethodImpl(MethodImplOptions.NoInlining)] get { return 0; } }
+        public long Length { [MethodImpl(MethodImplOptions.NoInlining)] get { return end - start; } }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string ToString() {
-            return null;
+            return ToString("%start% - %end%");
         }
 
         /// <summary>
@@ -94,17 +106,38 @@ namespace TORBENIX.Projects
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public virtual string ToString(string format) {
-            return null;
+            return Encoding.Translate(format, new string[] { "%start%", "%end%", "%duration%" },
+                new object[] { startTime, endTime, Duration });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void Normalize() {
+			if (start > end) {
+				long position = start;
+				start = end;
+				end = position;
+			}
+			if (startTime > endTime) {
+				Timestamp time = startTime;
+				startTime = endTime;
+				endTime = time;
+			}
 		}
+
+        /// <summary>
+        /// Copies both ends, as positions and as times, into area.
+        /// </summary>
+        protected void CopyTo(BaseArea area) {
+            area.start = start;
+            area.end = end;
+            area.startTime = startTime;
+            area.endTime = endTime;
+        }
 
 		#region ICloneable Members
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual object Clone() {
-			return null;
+			return MemberwiseClone();
 		}
 		#endregion
 
@@ -115,7 +148,12 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public int CompareTo(object obj) {
-			return 0;
+			BaseArea area = obj as BaseArea;
+			if (area == null)
+				return 1;
+			if (startTime != null && area.startTime != null)
+				return startTime.Ticks.CompareTo(area.startTime.Ticks);
+			return start.CompareTo(area.start);
 		}
 		#endregion
 	}

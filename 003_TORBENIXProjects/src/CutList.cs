@@ -1,7 +1,6 @@
 using System.Windows.Forms;
-using HSXMLIO.FS;
-using HSXMLIO.XML;
 using DVR.Basics;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {
@@ -17,8 +16,7 @@ namespace TORBENIX.Projects
         /// <returns>Reverse list</returns>
         public static CutList GetReversedCutList(VideoTrack track)
         {
-            // Always returns null, for any track.
-            return null;
+            return GetCutList(NeutralAreaList.GetReversedCutList(track));
         }
 
         /// <summary>
@@ -26,8 +24,10 @@ namespace TORBENIX.Projects
         /// </summary>
         public static CutList GetCutList(NeutralAreaList list)
         {
-            // Always returns null, for any list.
-            return null;
+            CutList cuts = new CutList();
+            foreach (BaseArea area in list)
+                cuts.Add(new CutArea(area.StartTime, area.EndTime) { Start = area.Start, End = area.End });
+            return cuts;
         }
 
         /// <summary>
@@ -37,9 +37,11 @@ namespace TORBENIX.Projects
         {
             get 
             {
-
-                // Always returns default(Timestamp), even for a non-empty list.
-                return default(Timestamp);
+                long ticks = 0;
+                foreach (CutArea area in this)
+                    if (area.Duration != null)
+                        ticks += area.Duration.Ticks;
+                return new Timestamp(ticks);
             }
         }
     }

@@ -10,12 +10,14 @@ namespace TORBENIX.Projects
     public class Track : ICloneable, IComparable
     {
         /// <summary>
-        /// Fields for track type, PID and PS stream id; the properties below neither read nor write
-        /// them.
+        /// Fields for track type, PID and PS stream id.
         /// </summary>
         TrackType type;
         int pid;
         byte stream;
+        int bitrate;
+        bool vbr;
+        int position;
 
         /// <summary>
         /// Type of stream
@@ -23,9 +25,8 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public TrackType TrackType
         {
-            // Always reports TrackType.Unknown; the setter keeps nothing.
-            get { return TrackType.Unknown; }
-            set { }
+            get { return type; }
+            set { type = value; }
         }
 
         /// <summary>
@@ -34,11 +35,10 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public int PID
         {
-            // Always returns 0, whatever was assigned.
             [DebuggerStepThrough]
-            get { return 0; }
+            get { return pid; }
             [DebuggerStepThrough]
-            set { }
+            set { pid = value; }
         }
 
         /// <summary>
@@ -47,11 +47,40 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public byte StreamId
         {
-            // Always returns 0; byte range is 0 to 255.
             [DebuggerStepThrough]
-            get { return 0; }
+            get { return stream; }
             [DebuggerStepThrough]
-            set { }
+            set { stream = value; }
+        }
+
+        /// <summary>
+        /// Bit rate of the stream
+        /// </summary>
+        [XmlElement()]
+        public int Bitrate
+        {
+            get { return bitrate; }
+            set { bitrate = value; }
+        }
+
+        /// <summary>
+        /// Variable bit rate?
+        /// </summary>
+        [XmlElement()]
+        public bool VBR
+        {
+            get { return vbr; }
+            set { vbr = value; }
+        }
+
+        /// <summary>
+        /// Place of the track among the recording's tracks
+        /// </summary>
+        [XmlElement()]
+        public int Position
+        {
+            get { return position; }
+            set { position = value; }
         }
 
         #region ICloneable Members
@@ -61,8 +90,8 @@ namespace TORBENIX.Projects
         /// </summary>
         public virtual object Clone()
         {
-            // Virtual so subclasses return their own type; this base returns null.
-            return null;   
+            // Virtual so subclasses return their own type; this base copies the fields.
+            return MemberwiseClone();
         }
 
         #endregion
@@ -74,9 +103,9 @@ namespace TORBENIX.Projects
         /// </summary>
         public virtual int CompareTo(object obj)
         {
-            // Returns 0, so every pair of tracks compares as equal and sorting keeps no defined
-            // order.
-            return 0;
+            // By PID; null sorts first.
+            Track track = obj as Track;
+            return track == null ? 1 : pid.CompareTo(track.pid);
         }
 
         #endregion

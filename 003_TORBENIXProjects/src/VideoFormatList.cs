@@ -2,7 +2,7 @@ using System.Xml.Schema;
 using System.Timers;
 
 using DVR.Basics;
-using OBTARIX.Gui;
+using TORBENIX.Basics;
 
 namespace TORBENIX.Projects
 {
@@ -18,8 +18,7 @@ namespace TORBENIX.Projects
     /// <returns></returns>
     public VideoFormatArea GetVideoFormatArea(Timestamp timestamp)
     {
-      // Callers must allow for null when no area covers the timestamp.
-      return null;
+      return FindArea(timestamp);
     }
   }
 }
