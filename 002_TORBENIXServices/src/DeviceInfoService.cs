@@ -8,7 +8,6 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using DVR.Basics;
 using TORBENIX.Services.Properties;
-using TORBENIX.Projects;
 using DVR.i18N;
 using System.IO;
 
@@ -176,8 +175,10 @@ namespace TORBENIX.Services
                 xml = s.GetDevices("any", (int)Product.PRODUCT_ID.CurrentProduct, 0, Settings.Default.Guid);
                 localSave = true;
             }
+            else // the local data came from the webservice: its version is the one in use
+                CurrentDeviceVersion = VersionOf(xml);
             ParseDeviceData(xml);
-            if(localSave)
+            if(localSave && xml != null)
                 StoreLocalDeviceData(xml);
 		} // CheckAndUpdateDeviceData
 
@@ -187,7 +188,7 @@ namespace TORBENIX.Services
 		public static void UpdateDeviceData()
 		{
 			// load the data in a thread
-			new System.Threading.Timer(delegate(Object o)
+			(_updateTimer = new System.Threading.Timer(delegate(Object o)
 			{
 				DeviceInfoService s = new DeviceInfoService();
 				String xml;
@@ -215,7 +216,7 @@ namespace TORBENIX.Services
 				catch(Exception ex)
 				{ }
 #pragma warning restore 0168
-			}).Change(50, 0);
+			})).Change(50, 0);
 		}
 
 		public static DataTable DevicesTable

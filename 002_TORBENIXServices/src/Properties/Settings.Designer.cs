@@ -29,7 +29,7 @@ namespace TORBENIX.Services.Properties
 		[global::System.Configuration.DefaultSettingValueAttribute("http://software-vendor.example/prog/mediaInfo/v05/MediaInfo.php")]
 		public string Services_MediaInfoV04_MediaInfoV04Service {
 			get {
-				return null;
+				return ((string)(this["Services_MediaInfoV04_MediaInfoV04Service"]));
 			}
 		}
 		
@@ -39,7 +39,7 @@ namespace TORBENIX.Services.Properties
 		[global::System.Configuration.DefaultSettingValueAttribute("http://software-vendor.example/prog/support/v05/Support.php")]
 		public string Services_SupportV04_SupportV04Service {
 			get {
-				return null;
+				return ((string)(this["Services_SupportV04_SupportV04Service"]));
 			}
 		}
 	}

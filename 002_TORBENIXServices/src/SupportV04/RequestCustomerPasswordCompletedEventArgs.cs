@@ -1,0 +1,19 @@
+namespace TORBENIX.Services.SupportV04 {
+    /// <remarks/>
+    public class RequestCustomerPasswordCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        private object[] results;
+
+        internal RequestCustomerPasswordCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) :
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+
+        /// <remarks/>
+        public ResponseInfo Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((ResponseInfo)(this.results[0]));
+            }
+        }
+    }
+}

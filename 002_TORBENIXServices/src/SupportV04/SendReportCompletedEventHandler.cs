@@ -1,0 +1,4 @@
+namespace TORBENIX.Services.SupportV04 {
+    /// <remarks/>
+    public delegate void SendReportCompletedEventHandler(object sender, SendReportCompletedEventArgs e);
+}
