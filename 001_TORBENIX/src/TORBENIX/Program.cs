@@ -2,7 +2,10 @@
  * The program's start: runs the main window.
  */
 using System;
+using System.Threading;
 using System.Windows.Forms;
+using DVR.Basics;
+using TORBENIX.Services;
 
 namespace TORBENIX
 {
@@ -13,6 +16,12 @@ namespace TORBENIX
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // the device catalogue, beside the start: from the cache, or downloaded on the first run
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                try { DeviceInfoService.CheckAndUpdateDeviceData(); }
+                catch (Exception ex) { Log.Write(ex); }
+            });
             Application.Run(new MainWindow());
         }
     }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
-    public delegate void CheckCustomerLogonCompletedEventHandler(object sender, CheckCustomerLogonCompletedEventArgs e);
+    public delegate void CheckCustomerLogonCompletedEventHandler(object sender, WebServiceCompletedEventArgs<UserResponse> e);
 }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
-    public delegate void GetAuthoringResponseCompletedEventHandler(object sender, GetAuthoringResponseCompletedEventArgs e);
+    public delegate void GetAuthoringResponseCompletedEventHandler(object sender, WebServiceCompletedEventArgs<MediaResponse> e);
 }

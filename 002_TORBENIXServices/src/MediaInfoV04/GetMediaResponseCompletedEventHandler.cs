@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
-    public delegate void GetMediaResponseCompletedEventHandler(object sender, GetMediaResponseCompletedEventArgs e);
+    public delegate void GetMediaResponseCompletedEventHandler(object sender, WebServiceCompletedEventArgs<MediaResponse> e);
 }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
-    public delegate void GetUserResponseCompletedEventHandler(object sender, GetUserResponseCompletedEventArgs e);
+    public delegate void GetUserResponseCompletedEventHandler(object sender, WebServiceCompletedEventArgs<UserResponse> e);
 }

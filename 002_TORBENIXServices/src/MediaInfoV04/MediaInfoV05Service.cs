@@ -22,13 +22,9 @@ namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
     public MediaInfoV05Service() {
       this.Url = global::TORBENIX.Services.Properties.Settings.Default.Services_MediaInfoV04_MediaInfoV04Service;
-      if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
-          this.UseDefaultCredentials = true;
-          this.useDefaultCredentialsSetExplicitly = false;
-      }
-      else {
-          this.useDefaultCredentialsSetExplicitly = true;
-      }
+      // credentials are sent by default only to a service on this machine (localhost)
+      this.UseDefaultCredentials = this.IsLocalFileSystemWebService(this.Url);
+      this.useDefaultCredentialsSetExplicitly = !this.UseDefaultCredentials;
     }
     
     /// <remarks/>
@@ -38,11 +34,8 @@ namespace TORBENIX.Services.MediaInfoV04 {
         return base.Url;
       }
       set {
-        if ((((this.IsLocalFileSystemWebService(base.Url) == true)
-                    && (this.useDefaultCredentialsSetExplicitly == false))
-                    && (this.IsLocalFileSystemWebService(value) == false))) {
+        if (IsLocalFileSystemWebService(base.Url) && !useDefaultCredentialsSetExplicitly && !IsLocalFileSystemWebService(value))
             base.UseDefaultCredentials = false;
-        }
         base.Url = value;
       }
     }
@@ -109,7 +102,7 @@ namespace TORBENIX.Services.MediaInfoV04 {
     private void OnRequestDemoOperationCompleted(object arg) {
       if ((this.RequestDemoCompleted != null)) {
           System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-          this.RequestDemoCompleted(this, new RequestDemoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+          this.RequestDemoCompleted(this, new WebServiceCompletedEventArgs<UserResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
       }
     }
 
@@ -145,7 +138,7 @@ namespace TORBENIX.Services.MediaInfoV04 {
     private void OnGetUserResponseOperationCompleted(object arg) {
       if ((this.GetUserResponseCompleted != null)) {
           System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-          this.GetUserResponseCompleted(this, new GetUserResponseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+          this.GetUserResponseCompleted(this, new WebServiceCompletedEventArgs<UserResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
       }
     }
 
@@ -181,7 +174,7 @@ namespace TORBENIX.Services.MediaInfoV04 {
     private void OnCheckCustomerLogonOperationCompleted(object arg) {
       if ((this.CheckCustomerLogonCompleted != null)) {
           System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-          this.CheckCustomerLogonCompleted(this, new CheckCustomerLogonCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+          this.CheckCustomerLogonCompleted(this, new WebServiceCompletedEventArgs<UserResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
       }
     }
 
@@ -217,7 +210,7 @@ namespace TORBENIX.Services.MediaInfoV04 {
     private void OnRequestCustomerOperationCompleted(object arg) {
       if ((this.RequestCustomerCompleted != null)) {
           System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-          this.RequestCustomerCompleted(this, new RequestCustomerCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+          this.RequestCustomerCompleted(this, new WebServiceCompletedEventArgs<UserResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
       }
     }
 
@@ -253,7 +246,7 @@ namespace TORBENIX.Services.MediaInfoV04 {
     private void OnGetMediaResponseOperationCompleted(object arg) {
       if ((this.GetMediaResponseCompleted != null)) {
           System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-          this.GetMediaResponseCompleted(this, new GetMediaResponseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+          this.GetMediaResponseCompleted(this, new WebServiceCompletedEventArgs<MediaResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
       }
     }
 
@@ -289,7 +282,7 @@ namespace TORBENIX.Services.MediaInfoV04 {
     private void OnGetAuthoringResponseOperationCompleted(object arg) {
       if ((this.GetAuthoringResponseCompleted != null)) {
           System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-          this.GetAuthoringResponseCompleted(this, new GetAuthoringResponseCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+          this.GetAuthoringResponseCompleted(this, new WebServiceCompletedEventArgs<MediaResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
       }
     }
 
@@ -301,16 +294,8 @@ namespace TORBENIX.Services.MediaInfoV04 {
     }
 
     private bool IsLocalFileSystemWebService(string url) {
-      if (((url == null)
-                  || (url == string.Empty))) {
-          return false;
-      }
-      System.Uri wsUri = new System.Uri(url);
-      if (((wsUri.Port >= 1024)
-                  && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
-          return true;
-      }
-      return false;
+      return !string.IsNullOrEmpty(url) && new System.Uri(url).Port >= 1024
+          && string.Compare(new System.Uri(url).Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0;
     }
   }
 }

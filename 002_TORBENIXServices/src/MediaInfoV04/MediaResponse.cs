@@ -3,41 +3,11 @@ namespace TORBENIX.Services.MediaInfoV04 {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.SoapTypeAttribute(Namespace="urn:MediaInfo")]
     public class MediaResponse {
-        
-        private int codeField;
-        
-        private string textField;
-        
-        private string xmlField;
-        
         /// <remarks/>
-        public int Code {
-            get {
-                return this.codeField;
-            }
-            set {
-                this.codeField = value;
-            }
-        }
-
+        public int Code { get; set; }
         /// <remarks/>
-        public string Text {
-            get {
-                return this.textField;
-            }
-            set {
-                this.textField = value;
-            }
-        }
-
+        public string Text { get; set; }
         /// <remarks/>
-        public string Xml {
-            get {
-                return this.xmlField;
-            }
-            set {
-                this.xmlField = value;
-            }
-        }
+        public string Xml { get; set; }
     }
 }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
-    public delegate void RequestCustomerCompletedEventHandler(object sender, RequestCustomerCompletedEventArgs e);
+    public delegate void RequestCustomerCompletedEventHandler(object sender, WebServiceCompletedEventArgs<UserResponse> e);
 }

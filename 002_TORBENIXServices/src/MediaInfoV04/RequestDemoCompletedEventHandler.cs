@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.MediaInfoV04 {
     /// <remarks/>
-    public delegate void RequestDemoCompletedEventHandler(object sender, RequestDemoCompletedEventArgs e);
+    public delegate void RequestDemoCompletedEventHandler(object sender, WebServiceCompletedEventArgs<UserResponse> e);
 }

@@ -3,65 +3,15 @@ namespace TORBENIX.Services.MediaInfoV04 {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.SoapTypeAttribute(Namespace="urn:MediaInfo")]
     public class UserResponse {
-        
-        private int codeField;
-        
-        private string textField;
-        
-        private int user_IDField;
-        
-        private int customer_IDField;
-        
-        private string pc_IDField;
-        
         /// <remarks/>
-        public int Code {
-            get {
-                return this.codeField;
-            }
-            set {
-                this.codeField = value;
-            }
-        }
-
+        public int Code { get; set; }
         /// <remarks/>
-        public string Text {
-            get {
-                return this.textField;
-            }
-            set {
-                this.textField = value;
-            }
-        }
-
+        public string Text { get; set; }
         /// <remarks/>
-        public int User_ID {
-            get {
-                return this.user_IDField;
-            }
-            set {
-                this.user_IDField = value;
-            }
-        }
-
+        public int User_ID { get; set; }
         /// <remarks/>
-        public int Customer_ID {
-            get {
-                return this.customer_IDField;
-            }
-            set {
-                this.customer_IDField = value;
-            }
-        }
-
+        public int Customer_ID { get; set; }
         /// <remarks/>
-        public string Pc_ID {
-            get {
-                return this.pc_IDField;
-            }
-            set {
-                this.pc_IDField = value;
-            }
-        }
+        public string Pc_ID { get; set; }
     }
 }

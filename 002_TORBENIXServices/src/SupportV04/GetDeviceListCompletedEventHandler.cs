@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetDeviceListCompletedEventHandler(object sender, GetDeviceListCompletedEventArgs e);
+    public delegate void GetDeviceListCompletedEventHandler(object sender, WebServiceCompletedEventArgs<QueryResponse> e);
 }

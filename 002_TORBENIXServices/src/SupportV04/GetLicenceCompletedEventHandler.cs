@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetLicenceCompletedEventHandler(object sender, GetLicenceCompletedEventArgs e);
+    public delegate void GetLicenceCompletedEventHandler(object sender, WebServiceCompletedEventArgs<LicenceResponse[]> e);
 }

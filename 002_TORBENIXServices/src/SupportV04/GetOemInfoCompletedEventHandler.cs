@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetOemInfoCompletedEventHandler(object sender, GetOemInfoCompletedEventArgs e);
+    public delegate void GetOemInfoCompletedEventHandler(object sender, WebServiceCompletedEventArgs<QueryResponse> e);
 }

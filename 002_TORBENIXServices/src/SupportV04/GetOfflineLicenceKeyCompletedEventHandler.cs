@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetOfflineLicenceKeyCompletedEventHandler(object sender, GetOfflineLicenceKeyCompletedEventArgs e);
+    public delegate void GetOfflineLicenceKeyCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

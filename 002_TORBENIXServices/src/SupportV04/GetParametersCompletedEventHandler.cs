@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetParametersCompletedEventHandler(object sender, GetParametersCompletedEventArgs e);
+    public delegate void GetParametersCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

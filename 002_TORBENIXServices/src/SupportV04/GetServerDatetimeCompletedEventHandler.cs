@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetServerDatetimeCompletedEventHandler(object sender, GetServerDatetimeCompletedEventArgs e);
+    public delegate void GetServerDatetimeCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetSupportVideoCompletedEventHandler(object sender, GetSupportVideoCompletedEventArgs e);
+    public delegate void GetSupportVideoCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

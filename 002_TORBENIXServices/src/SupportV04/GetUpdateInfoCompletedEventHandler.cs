@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void GetUpdateInfoCompletedEventHandler(object sender, GetUpdateInfoCompletedEventArgs e);
+    public delegate void GetUpdateInfoCompletedEventHandler(object sender, WebServiceCompletedEventArgs<QueryResponse> e);
 }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void RequestCustomerPasswordCompletedEventHandler(object sender, RequestCustomerPasswordCompletedEventArgs e);
+    public delegate void RequestCustomerPasswordCompletedEventHandler(object sender, WebServiceCompletedEventArgs<ResponseInfo> e);
 }

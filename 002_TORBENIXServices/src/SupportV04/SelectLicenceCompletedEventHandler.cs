@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void SelectLicenceCompletedEventHandler(object sender, SelectLicenceCompletedEventArgs e);
+    public delegate void SelectLicenceCompletedEventHandler(object sender, WebServiceCompletedEventArgs<ResponseInfo> e);
 }

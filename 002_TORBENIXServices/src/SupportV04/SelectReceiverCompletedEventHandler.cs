@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void SelectReceiverCompletedEventHandler(object sender, SelectReceiverCompletedEventArgs e);
+    public delegate void SelectReceiverCompletedEventHandler(object sender, WebServiceCompletedEventArgs<ResponseInfo> e);
 }

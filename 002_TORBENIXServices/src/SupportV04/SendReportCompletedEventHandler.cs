@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void SendReportCompletedEventHandler(object sender, SendReportCompletedEventArgs e);
+    public delegate void SendReportCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

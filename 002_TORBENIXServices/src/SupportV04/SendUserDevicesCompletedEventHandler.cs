@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void SendUserDevicesCompletedEventHandler(object sender, SendUserDevicesCompletedEventArgs e);
+    public delegate void SendUserDevicesCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

@@ -1,4 +1,4 @@
 namespace TORBENIX.Services.SupportV04 {
     /// <remarks/>
-    public delegate void SendUserSetUpCompletedEventHandler(object sender, SendUserSetUpCompletedEventArgs e);
+    public delegate void SendUserSetUpCompletedEventHandler(object sender, WebServiceCompletedEventArgs<StringResponse> e);
 }

@@ -3,29 +3,9 @@ namespace TORBENIX.Services.SupportV04 {
     [System.SerializableAttribute()]
     [System.Xml.Serialization.SoapTypeAttribute(Namespace="urn:Support")]
     public class StringResponse {
-        
-        private ResponseInfo responseField;
-        
-        private string valueField;
-        
         /// <remarks/>
-        public ResponseInfo Response {
-            get {
-                return this.responseField;
-            }
-            set {
-                this.responseField = value;
-            }
-        }
-
+        public ResponseInfo Response { get; set; }
         /// <remarks/>
-        public string Value {
-            get {
-                return this.valueField;
-            }
-            set {
-                this.valueField = value;
-            }
-        }
+        public string Value { get; set; }
     }
 }

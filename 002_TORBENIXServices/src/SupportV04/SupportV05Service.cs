@@ -91,13 +91,9 @@ namespace TORBENIX.Services.SupportV04 {
         /// <remarks/>
         public SupportV05Service() {
             this.Url = global::TORBENIX.Services.Properties.Settings.Default.Services_SupportV04_SupportV04Service;
-            if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
-                this.UseDefaultCredentials = true;
-                this.useDefaultCredentialsSetExplicitly = false;
-            }
-            else {
-                this.useDefaultCredentialsSetExplicitly = true;
-            }
+            // credentials are sent by default only to a service on this machine (localhost)
+            this.UseDefaultCredentials = this.IsLocalFileSystemWebService(this.Url);
+            this.useDefaultCredentialsSetExplicitly = !this.UseDefaultCredentials;
         }
 
         /// <remarks/>
@@ -106,11 +102,8 @@ namespace TORBENIX.Services.SupportV04 {
 				return base.Url;
 			}
 			set {
-				if ((((this.IsLocalFileSystemWebService(base.Url) == true)
-				            && (this.useDefaultCredentialsSetExplicitly == false))
-				            && (this.IsLocalFileSystemWebService(value) == false))) {
-				    base.UseDefaultCredentials = false;
-				}
+				if (IsLocalFileSystemWebService(base.Url) && !useDefaultCredentialsSetExplicitly && !IsLocalFileSystemWebService(value))
+					base.UseDefaultCredentials = false;
 				base.Url = value;
 			}
         }
@@ -150,7 +143,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetLicenceOperationCompleted(object arg) {
             if ((this.GetLicenceCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetLicenceCompleted(this, new GetLicenceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetLicenceCompleted(this, new WebServiceCompletedEventArgs<LicenceResponse[]>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -178,7 +171,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetOfflineLicenceKeyOperationCompleted(object arg) {
             if ((this.GetOfflineLicenceKeyCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetOfflineLicenceKeyCompleted(this, new GetOfflineLicenceKeyCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetOfflineLicenceKeyCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -206,7 +199,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnSelectLicenceOperationCompleted(object arg) {
             if ((this.SelectLicenceCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SelectLicenceCompleted(this, new SelectLicenceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.SelectLicenceCompleted(this, new WebServiceCompletedEventArgs<ResponseInfo>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -234,7 +227,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnSelectReceiverOperationCompleted(object arg) {
             if ((this.SelectReceiverCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SelectReceiverCompleted(this, new SelectReceiverCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.SelectReceiverCompleted(this, new WebServiceCompletedEventArgs<ResponseInfo>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -262,7 +255,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnRequestCustomerPasswordOperationCompleted(object arg) {
             if ((this.RequestCustomerPasswordCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.RequestCustomerPasswordCompleted(this, new RequestCustomerPasswordCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.RequestCustomerPasswordCompleted(this, new WebServiceCompletedEventArgs<ResponseInfo>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -290,7 +283,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetDeviceListOperationCompleted(object arg) {
             if ((this.GetDeviceListCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetDeviceListCompleted(this, new GetDeviceListCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetDeviceListCompleted(this, new WebServiceCompletedEventArgs<QueryResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -318,7 +311,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetParametersOperationCompleted(object arg) {
             if ((this.GetParametersCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetParametersCompleted(this, new GetParametersCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetParametersCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -346,7 +339,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetOemInfoOperationCompleted(object arg) {
             if ((this.GetOemInfoCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetOemInfoCompleted(this, new GetOemInfoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetOemInfoCompleted(this, new WebServiceCompletedEventArgs<QueryResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -374,7 +367,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetSupportVideoOperationCompleted(object arg) {
             if ((this.GetSupportVideoCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetSupportVideoCompleted(this, new GetSupportVideoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetSupportVideoCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -402,7 +395,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetUpdateInfoOperationCompleted(object arg) {
             if ((this.GetUpdateInfoCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetUpdateInfoCompleted(this, new GetUpdateInfoCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetUpdateInfoCompleted(this, new WebServiceCompletedEventArgs<QueryResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -430,7 +423,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnSendReportOperationCompleted(object arg) {
             if ((this.SendReportCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SendReportCompleted(this, new SendReportCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.SendReportCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -458,7 +451,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnSendUserDevicesOperationCompleted(object arg) {
             if ((this.SendUserDevicesCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SendUserDevicesCompleted(this, new SendUserDevicesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.SendUserDevicesCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -486,7 +479,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnSendUserSetUpOperationCompleted(object arg) {
             if ((this.SendUserSetUpCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.SendUserSetUpCompleted(this, new SendUserSetUpCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.SendUserSetUpCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -514,7 +507,7 @@ namespace TORBENIX.Services.SupportV04 {
         private void OnGetServerDatetimeOperationCompleted(object arg) {
             if ((this.GetServerDatetimeCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.GetServerDatetimeCompleted(this, new GetServerDatetimeCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.GetServerDatetimeCompleted(this, new WebServiceCompletedEventArgs<StringResponse>(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -524,16 +517,8 @@ namespace TORBENIX.Services.SupportV04 {
         }
         
         private bool IsLocalFileSystemWebService(string url) {
-            if (((url == null)
-                        || (url == string.Empty))) {
-                return false;
-            }
-            System.Uri wsUri = new System.Uri(url);
-            if (((wsUri.Port >= 1024)
-                        && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
-                return true;
-            }
-            return false;
+            return !string.IsNullOrEmpty(url) && new System.Uri(url).Port >= 1024
+                && string.Compare(new System.Uri(url).Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0;
         }
     }
     
