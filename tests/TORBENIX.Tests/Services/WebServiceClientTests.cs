@@ -14,12 +14,12 @@ namespace TORBENIX.Tests.Services
     /// The web service clients against the stand-in server; their URLs come from the settings.
     /// </summary>
     [Collection("WebServices")]
-    public class SupportServiceTests
+    public class WebServiceClientTests
     {
         private const string G = "test-guid";
         private readonly WebServicesFixture ws;
 
-        public SupportServiceTests(WebServicesFixture ws)
+        public WebServiceClientTests(WebServicesFixture ws)
         {
             this.ws = ws;
         }
@@ -100,15 +100,15 @@ namespace TORBENIX.Tests.Services
             using (var s = new SupportV05Service())
             using (var m = new MediaInfoService())
             {
-                var time = new TaskCompletionSource<GetServerDatetimeCompletedEventArgs>();
-                var user = new TaskCompletionSource<GetUserResponseCompletedEventArgs>();
+                var time = new TaskCompletionSource<WebServiceCompletedEventArgs<StringResponse>>();
+                var user = new TaskCompletionSource<WebServiceCompletedEventArgs<UserResponse>>();
                 s.GetServerDatetimeCompleted += (o, e) => time.SetResult(e);
                 m.GetUserResponseCompleted += (o, e) => user.SetResult(e);
                 s.GetServerDatetimeAsync(G, DatetimeFormat.ATOM, "state");
                 m.GetUserResponseAsync(G, 1, "pc-b", 0);
                 Task both = Task.WhenAll(time.Task, user.Task);
                 Assert.Same(both, await Task.WhenAny(both, Task.Delay(20000)));
-                GetServerDatetimeCompletedEventArgs timeArgs = await time.Task;
+                WebServiceCompletedEventArgs<StringResponse> timeArgs = await time.Task;
                 Assert.Equal("state", timeArgs.UserState);
                 Assert.Equal(DateTime.UtcNow.Year, DateTimeOffset.Parse(timeArgs.Result.Value).Year);
                 Assert.Equal("pc-b", (await user.Task).Result.Pc_ID);
