@@ -49,7 +49,7 @@ namespace TORBENIX.Tests.Projects
             Assert.Equal(Seconds(31), reversed.Duration);
             ChapterList chapters = ChapterList.GetChapterList(stretches);
             Assert.Equal(500, chapters[1].Start);
-            Assert.Equal("2  00:00:50.000", chapters[1].ToString());
+            Assert.Equal("2  00:00:50.000", chapters[1].ToString("%numId% %name% %pos%"));
         }
 
         [Fact]
