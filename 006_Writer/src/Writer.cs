@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using WriterNative;
 
 namespace Writer
@@ -97,13 +99,21 @@ namespace Writer
             lastErr.Function = WriterMarshalling.MarshalAsString(fname);
             return (int)e;
         }
+        // C strings handed to the library; queued authoring jobs read them until they are written.
+        readonly List<IntPtr> held = new List<IntPtr>();
+        private unsafe sbyte* Hold(string s)
+        {
+            var p = WriterMarshalling.MarshalAsCChar(s);
+            if (p != null) held.Add((IntPtr)p);
+            return p;
+        }
         private unsafe int CreateBdVol(string bdmvFolder, string certFolder, string isoFilename, avDevHandleStruct* dh
             , avMediaType MediaType, int MediaEmpty, string validLabel)
         {
             var err = WriterWrapper.avWrEnqC_BdSimpleAuthoring(dh, MediaType, MediaEmpty != 0
-              , WriterMarshalling.MarshalAsCChar(bdmvFolder), WriterMarshalling.MarshalAsCChar(certFolder)
-              , isoFilename == null ? default(sbyte*) : WriterMarshalling.MarshalAsCChar(isoFilename)
-              , validLabel == null ? default(sbyte*) : WriterMarshalling.MarshalAsCChar(validLabel)
+              , Hold(bdmvFolder), Hold(certFolder)
+              , isoFilename == null ? default(sbyte*) : Hold(isoFilename)
+              , validLabel == null ? default(sbyte*) : Hold(validLabel)
               , 0, MyAuthorizationRoutine);
             return (err != avErr.avNoErr) ? MapErr(err, WriterPInvoke.avWrEnqC_BdSimpleAuthoring) : 0;
         }
@@ -111,9 +121,9 @@ namespace Writer
             , avMediaType MediaType, int MediaEmpty, string validLabel)
         {
             var err = WriterWrapper.avWrEnqC_DvdVideoSimpleAuthoring(dh, MediaType, MediaEmpty != 0
-              , WriterMarshalling.MarshalAsCChar(video_tsFolder)
-              , isoFilename == null ? default(sbyte*) : WriterMarshalling.MarshalAsCChar(isoFilename)
-              , validLabel == null ? default(sbyte*) : WriterMarshalling.MarshalAsCChar(validLabel)
+              , Hold(video_tsFolder)
+              , isoFilename == null ? default(sbyte*) : Hold(isoFilename)
+              , validLabel == null ? default(sbyte*) : Hold(validLabel)
               , 0, MyAuthorizationRoutine);
             return (err != avErr.avNoErr) ? MapErr(err, WriterPInvoke.avWrEnqC_DvdVideoSimpleAuthoring) : 0;
         }
@@ -317,8 +327,8 @@ namespace Writer
             int numSessions;
             int usedSizeCurrentSession;
             int availableSizeCurrentSession;
-            int title;
-            int artist;
+            sbyte* title;
+            sbyte* artist;
             err = WriterWrapper.avGetDiscInformationC(0xC808, 64, &deviceNo, &MediaEmpty
                   , &numSessions, &usedSizeCurrentSession, &availableSizeCurrentSession, &title, &artist);
             if (err != avErr.avNoErr) return MapErr(err, WriterPInvoke.avGetDiscInformationC).ToString();
@@ -332,8 +342,8 @@ namespace Writer
             else
             {
                 return
-                    (title != 0 ? "Title: " + WriterMarshalling.MarshalAsString((sbyte*)title) : String.Empty)
-                  + (artist != 0 ? "Artist: " + WriterMarshalling.MarshalAsString((sbyte*)artist) : String.Empty)
+                    (title != null ? "Title: " + WriterMarshalling.MarshalAsString((sbyte*)title) + ", " : String.Empty)
+                  + (artist != null ? "Artist: " + WriterMarshalling.MarshalAsString((sbyte*)artist) + ", " : String.Empty)
                   + String.Format("Used size current session: {0} MB", usedSizeCurrentSession)
                   + String.Format(", Sessions: {0}", numSessions);
             }
@@ -450,7 +460,7 @@ namespace Writer
                 , fullspeed, noLayerOptim ? 1 : 0, (avDiscBookType)discBookType, false);
             if (err != 0) return err;
 
-            var wrErr = WriterWrapper.avActiveDriveWriteImage(dh, MediaType, WriterMarshalling.MarshalAsCChar(isoFilename), 0);
+            var wrErr = WriterWrapper.avActiveDriveWriteImage(dh, MediaType, Hold(isoFilename), 0);
             if (wrErr != avErr.avNoErr) return MapErr(wrErr, WriterPInvoke.avActiveDriveWriteImage);
 
             return 0;
@@ -458,6 +468,8 @@ namespace Writer
         public Writer() { WriterMarshalling.WriterInitialize(false); }
         protected virtual void Dispose(bool disposing)
         {
+            foreach (var p in held) Marshal.FreeHGlobal(p);
+            held.Clear();
         }
         public void Dispose()// Implement IDisposable
         {
