@@ -15,8 +15,9 @@
 //     Bookmark=                       the disc's bookmark text (empty: none)
 //     BookType=avDBT_Default          book type that DVD+R/+RW media get (an avDiscBookType name)
 //     WriteSpeed=0                    write speed (x) of the next write; 0: the medium's highest
-//     Operation=avSTO_NotSpecified    running operation: avSTO_ScanningFile (building an image), avSTO_Writing,
-//                                     avSTO_Finalising, avSTO_Verifying, avSTO_Erasing; avSTO_NotSpecified: idle
+//     Operation=avSTO_NotSpecified    running operation: avSTO_ScanningFile (building the image of a disc write),
+//                                     avSTO_Writing (writing the disc, or an image file), avSTO_Finalising,
+//                                     avSTO_Verifying, avSTO_Erasing; avSTO_NotSpecified: idle
 //     Progress=0                      progress of that operation in percent, 0 to 100
 //     Setting.<name>=<value>          the global settings: the fields of avGlobalSettings, and
 //                                     OnTheFlyVerifyingResultsGood, UseFsDefectMngmt, UseSoftDefectMngmt
@@ -25,6 +26,8 @@
 // Writing copies an image to disc.iso at the set speed (1x: CD 0.15, DVD 1.32, BD 4.29, HD DVD 4.36 MB/s),
 // then closes the disc (Sessions=1, Finalized=1) and, with Setting.VerifyAfterWriting=1, compares it.
 // VIDEO_TS and BDMV folders become images through Debian's genisoimage. Erasing deletes disc.iso.
+// Another program writing a disc does likewise: with Tray=Closed, a Medium and no disc.iso, it writes disc.iso,
+// sets Sessions=1 and Finalized=1, and reports Operation/Progress while it works.
 // avInitLibraryC initialises the library for this process and drive folder; until then calls give avNoInit.
 // Every call checks this state and answers with the avErr that says what is wrong; avGetErrMsgW gives the
 // error's text with the reason of its last occurrence.
