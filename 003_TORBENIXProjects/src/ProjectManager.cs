@@ -432,8 +432,14 @@ namespace TORBENIX.Projects
 
         #endregion
 
+        /// <summary>
+        /// Moves track1 to the place of track2 in the open project's recordings.
+        /// </summary>
         public static void ReorderTracks(VideoTrack track1, VideoTrack track2)
         {
+            int index = Current.VideoTracks.IndexOf(track2);
+            if (index >= 0 && Current.VideoTracks.Remove(track1))
+                Current.VideoTracks.Insert(index, track1);
             ProjectManager.RaiseProjectChanged(Current);
         }
 

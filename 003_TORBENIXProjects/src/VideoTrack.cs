@@ -11,6 +11,7 @@ namespace TORBENIX.Projects
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Linq;
 	using System.Runtime.CompilerServices;
 	using System.Xml;
 	using System.Xml.Schema;
@@ -175,25 +176,119 @@ namespace TORBENIX.Projects
         }
 
         /// <summary>
-        /// Reads the recording's streams into this track (issue P04).
+        /// Reads the recording's streams into this track: packet size, first sync byte, size, the
+        /// PAT, PMT and PCR PIDs, the video PID (a recording without video is Radio), the audio and
+        /// other tracks with their languages and PES stream ids, and the first and last PTS and PCR
+        /// with the duration between them. A single-file recording gets its file as its one file
+        /// segment. A file that is no transport stream leaves the track unscanned. Video size,
+        /// aspect ratio, frame rate and the audio formats come from the stream analysis.
         /// </summary>
         public void ParseProperties()
         {
+            if (fileSegments.Count == 0)
+                fileSegments.Add(System.IO.Path.GetFullPath(filePath));
+            TORBENIX.TS.TSreader reader;
+            try
+            {
+                reader = new TORBENIX.TS.TSreader(this);
+            }
+            catch (Exception e) when (e is System.IO.IOException || e is UnauthorizedAccessException || e is TORBENIX.TS.TsReaderNoSyncByteException)
+            {
+                isSourceMissing = !System.IO.File.Exists(filePath);
+                return;
+            }
+            try
+            {
+                packetSize = reader.M2TS_Mode ? PacketSize.M2TS : PacketSize.TS;
+                firstSyncByte = reader.FirstSyncByte;
+                size = reader.FileSize;
+                TrackDictionary tracks = reader.GetCurrentTracks();
+                hasPAT = reader.HasPAT;
+                pmtPID = reader.PmtInfo.PID;
+                pmtProgramNr = reader.PmtInfo.Program_Number;
+                pcrPID = reader.PcrPID;
+                TrackType = TrackType.Radio;
+                PID = 0;
+                foreach (Track track in tracks.Values)
+                    if (track.TrackType == TrackType.MpegVideo || track.TrackType == TrackType.H264Video)
+                    {
+                        PID = track.PID;
+                        TrackType = track.TrackType;
+                    }
+                    else if (PID == 0 && track is AudioTrack)
+                        PID = track.PID;
+                TORBENIX.Basics.Timestamp[] first = ReadTimestamps(reader, tracks, false), last = ReadTimestamps(reader, tracks, true);
+                FirstPts = first[0];
+                FirstPcr = first[1];
+                LastPts = last[0];
+                LastPcr = last[1];
+                // Across a wraparound of the 33-bit PTS the difference is taken modulo 2^33.
+                duration = firstPts == null || lastPts == null ? 0 : ((lastPts.Ticks - firstPts.Ticks) & ((1L << 33) - 1)) / (TORBENIX.Basics.Timestamp.TicksPerMillisecond * 1000.0);
+                pidPesStreamId = reader.PidPesStreamId;
+                byte streamId;
+                if (pidPesStreamId.TryGetValue(PID, out streamId))
+                    StreamId = streamId;
+                audioTracks.Clear();
+                otherTracks.Clear();
+                foreach (Track track in reader.GetCurrentTracks().Values)
+                    if (track is AudioTrack audio)
+                        audioTracks.Add(audio);
+                    else if (track is OtherTrack other)
+                        otherTracks.Add(other);
+                isSourceMissing = false;
+                scanned = true;
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
 
         /// <summary>
-        /// Whether two tracks are the same recording (issue P04).
+        /// The first PTS of the track's PID and the first PCR, or, read backwards from the end, the
+        /// last ones. Read forwards it goes on until each stream's PES stream id is known.
+        /// </summary>
+        TORBENIX.Basics.Timestamp[] ReadTimestamps(TORBENIX.TS.TSreader reader, TrackDictionary tracks, bool back)
+        {
+            TORBENIX.Basics.Timestamp pts = null, pcr = null;
+            reader.Position = back ? reader.FileSize : reader.FirstSyncByte;
+            for (int n = 0; n < 50000; n++)
+            {
+                if (pts != null && pcr != null && (back || tracks.Values.All(track => track.TrackType >= TrackType.PAT && track.TrackType <= TrackType.PCR || reader.PidPesStreamId.ContainsKey(track.PID))))
+                    break;
+                TORBENIX.TS.TransportPacket tp = back ? reader.ReadPrevTP() : reader.ReadNextTP();
+                if (tp == null)
+                    break;
+                if (pcr == null && tp.PCR_Flag && tp.PID == pcrPID)
+                    pcr = tp.PcrNoCorrection;
+                if (pts == null && tp.HasPES && tp.PID == PID)
+                    pts = tp.Pes.PTS;
+            }
+            return new[] { pts, pcr };
+        }
+
+        /// <summary>
+        /// Whether two tracks are the same recording: the same program and video PID, and spans
+        /// from the first PTS over the duration that overlap, as a shorter copy's does.
         /// </summary>
         public static bool AreSame(VideoTrack track1, VideoTrack track2)
         {
-            return false;
+            if (track1.firstPts == null || track2.firstPts == null || track1.PID != track2.PID || track1.pmtProgramNr != track2.pmtProgramNr)
+                return false;
+            // From the first start to the second, between -2^32 and 2^32 ticks (33-bit PTS).
+            long distance = ((track2.firstPts.Ticks - track1.firstPts.Ticks) << 31) >> 31;
+            double ticksPerSecond = TORBENIX.Basics.Timestamp.TicksPerMillisecond * 1000.0;
+            return distance <= track1.duration * ticksPerSecond && -distance <= track2.duration * ticksPerSecond;
         }
 
         /// <summary>
-        /// Cleans the recording's name (issue P04).
+        /// Cleans the recording's name, or its file name when it has none: underscores become
+        /// spaces, runs of white space one space, and the ends are trimmed.
         /// </summary>
         public void FilterName()
         {
+            string text = name ?? System.IO.Path.GetFileNameWithoutExtension(filePath) ?? "";
+            name = System.Text.RegularExpressions.Regex.Replace(text.Replace('_', ' '), @"\s+", " ").Trim();
         }
 
         /// <summary>

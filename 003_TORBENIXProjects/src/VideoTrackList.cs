@@ -76,10 +76,25 @@ namespace TORBENIX.Projects
 		#endregion
 
         /// <summary>
-        /// Sorts by the given field and order (issue P04).
+        /// Sorts by name, by the place in the project's recordings (PlaylistNumber) or by the date
+        /// and time of the recording's file; Descending reverses the order.
         /// </summary>
         public void SortBy(DVR.Basics.RecordingOutputFields field, System.Windows.Forms.SortOrder order, Project project)
         {
+            Comparison<VideoTrack> compare;
+            switch (field)
+            {
+                case DVR.Basics.RecordingOutputFields.Name:
+                    compare = (track1, track2) => track1.CompareTo2(track2);
+                    break;
+                case DVR.Basics.RecordingOutputFields.PlaylistNumber:
+                    compare = (track1, track2) => project.VideoTracks.IndexOf(track1).CompareTo(project.VideoTracks.IndexOf(track2));
+                    break;
+                default:
+                    compare = (track1, track2) => System.IO.File.GetLastWriteTime(track1.FilePath).CompareTo(System.IO.File.GetLastWriteTime(track2.FilePath));
+                    break;
+            }
+            Sort(order == System.Windows.Forms.SortOrder.Descending ? (track1, track2) => compare(track2, track1) : compare);
         }
 
         #region Interface Implementation: ICloneable

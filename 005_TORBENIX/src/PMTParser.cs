@@ -4,6 +4,7 @@
  * dictionary of elementary stream entries keyed by a long. The private fields follow the PMT
  * section syntax in order, each noted with its bit width.
  */
+using System;
 using System.Runtime.CompilerServices;
 using DVR.Basics;
 using TORBENIX.Projects;
@@ -56,6 +57,26 @@ namespace TORBENIX
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public PmtParser (byte[] tp, int offset)
 				{
+						table_id = tp[offset];
+						Section_syntax_indicator = (tp[offset + 1] & 0x80) != 0;
+						section_length = ((tp[offset + 1] & 0x0F) << 8) | tp[offset + offsetSection_length];
+						program_number = (tp[offset + 3] << 8) | tp[offset + 4];
+						pcr_PID = ((tp[offset + 8] & 0x1F) << 8) | tp[offset + 9];
+						program_info_length = ((tp[offset + 10] & 0x0F) << 8) | tp[offset + 11];
+						descriptor = new Descriptor(tp, offset + 12, program_info_length);
+						streams = new Dictionary<long, PMT_Stream>();
+						// The stream entries end where the 4-byte CRC_32 begins.
+						int end = Math.Min(offset + 3 + section_length - 4, tp.Length);
+						for (int i = offset + 12 + program_info_length; i + 5 <= end; )
+						{
+								PMT_Stream stream = new PMT_Stream();
+								stream.stream_type = tp[i];
+								stream.elementary_PID = ((tp[i + 1] & 0x1F) << 8) | tp[i + 2];
+								stream.ES_info_length = ((tp[i + 3] & 0x0F) << 8) | tp[i + 4];
+								stream.descriptor = new LanguageDescriptor(tp, i + 5, Math.Min(stream.ES_info_length, end - i - 5));
+								streams[stream.elementary_PID] = stream;
+								i += 5 + stream.ES_info_length;
+						}
 						
 				}
 
@@ -69,14 +90,14 @@ namespace TORBENIX
                         // + 23 = 26 bytes, and the field may not exceed 1021.
                         [MethodImpl(MethodImplOptions.NoInlining)]
 						get {
-								return 0;
+								return section_length;
 						}
 				}
 
 				public int Program_number {
                         [MethodImpl(MethodImplOptions.NoInlining)]
 						get {
-                            return 0;
+                            return program_number;
 						}
 				}
 
@@ -87,21 +108,21 @@ namespace TORBENIX
 				public long PCR_Pid {
                         [MethodImpl(MethodImplOptions.NoInlining)]
 						get {
-                            return 0;
+                            return pcr_PID;
 						}
 				}
 
 				public Descriptor Program_info {
                         [MethodImpl(MethodImplOptions.NoInlining)]
 						get {
-                            return null;
+                            return descriptor;
 						}
 				}
 
 				public Dictionary<long, PMT_Stream> Streams {
                         [MethodImpl(MethodImplOptions.NoInlining)]
 						get {
-                            return null;
+                            return streams;
 						}
 				}
         #endregion properties

@@ -7,6 +7,7 @@
  * id and priority, with set as the bit-level helper. CreatePcrTs builds a packet from a PID,
  * continuity counter and PCR time.
  */
+using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using DVR.Basics;
@@ -115,6 +116,12 @@ namespace TORBENIX
 		private long pid;
 
 		PES pes;
+		TORBENIX.Basics.Timestamp m_firstVideoPts;
+		TORBENIX.Basics.Timestamp m_firstPcr;
+		/// <summary>
+		/// The 33-bit PCR base wraps around at 2^33 ticks of 90 kHz, about 26.5 hours.
+		/// </summary>
+		const long PcrWrap = 1L << 33;
         
         #endregion
 
@@ -123,14 +130,14 @@ namespace TORBENIX
 		private TORBENIX.Basics.Timestamp FirstVideoPts {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return null;
+					return m_firstVideoPts;
 			}
 		}
 
 		private TORBENIX.Basics.Timestamp FirstPcr {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return null;
+					return m_firstPcr;
 			}
 		}
 		
@@ -141,13 +148,28 @@ namespace TORBENIX
 		public byte[] TsPacketArray {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return null;
+					return tsPacketArray;
 			}
 		}
 		
 		public byte[] TsPacketArraySet {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+                tsPacketArray = value;
+                isCorrupted = value.Length != TSPacketLength || value[0] != SyncByte || (value[1] & 0x80) != 0;
+                transport_error_indicator = (value[1] & 0x80) != 0;
+                m_payloadUnitStartIndicator = (value[1] & 0x40) != 0;
+                transportPriority = (value[1] & 0x20) != 0;
+                pid = ((value[1] & 0x1F) << 8) | value[2];
+                m_transportScramblingControl = (byte)(value[3] >> 6);
+                m_adaptationFieldControl = (byte)((value[3] >> 4) & 3);
+                m_continuityCounter = (short)(value[3] & 0x0F);
+                parseAdaptationField(value);
+                payloadOffset = (m_adaptationFieldControl & 1) == 0 ? TSPacketLength : (m_adaptationFieldControl & 2) == 0 ? 4 : Math.Min(TSPacketLength, 5 + m_AdaptionFieldLength);
+                pes = null;
+                isIdr = pesInitialized = false;
+                if (m_payloadUnitStartIndicator && payloadOffset < TSPacketLength)
+                    InitPesSegment();
                 return;
 			}
 		}
@@ -159,28 +181,28 @@ namespace TORBENIX
         public bool PayloadUnitStartIndicator {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return m_payloadUnitStartIndicator;
 			}
 		}
 
 		public bool TransportPriority {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return transportPriority;
 			}
 		}
 		
 		public byte TransportScramblingControl {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return 0;
+					return m_transportScramblingControl;
 			}       
         }
 
 		public byte AdaptationFieldControl {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return 0;
+					return m_adaptationFieldControl;
 			}       
         }
 
@@ -188,49 +210,49 @@ namespace TORBENIX
 		public int PayloadOffset {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return 0;
+					return payloadOffset;
 			}
 		}
     
 		public byte AdaptionFieldLenght {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return 0;
+					return m_AdaptionFieldLength;
 			}
 		}
 
 		public bool PCR_Flag {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return pcr_flag;
 			}
 		}
 
 		public bool OPCR_Flag {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return opcr_flag;
 			}
 		}
 
 		public bool Splicing_point_flag {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return splicing_point_flag;
 			}
 		}
 
 		public bool Transport_private_data_flag {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return transport_private_data_flag;
 			}
 		}
 
 		public bool Adaptation_field_extension_flag {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return adaptation_field_extension_flag;
 			}
 		}
 
@@ -242,35 +264,35 @@ namespace TORBENIX
 		public bool Random_access_indicator {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return random_access_indicator;
 			}
 		}
 
 		public bool HasPES {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return pes != null;
 			}
 		}
 
 		public bool IsIDR {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return false;
+					return isIdr;
 			}
 		}
 
      public short ContinuityCounter {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return 0;
+					return m_continuityCounter;
 			}
 		}
 
 		public long PID {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return 0L;
+					return pid;
 			}
 		}
 
@@ -280,7 +302,7 @@ namespace TORBENIX
 		public PES Pes {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return null;
+					return pes;
 			}
 		}
 
@@ -291,10 +313,16 @@ namespace TORBENIX
 		public TORBENIX.Basics.Timestamp PCR {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
-					return null;
+					return m_pcrTime;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set {
+                if (pcr_flag && value != null)
+                {
+                    WritePcr(tsPacketArray, value.Ticks, program_clock_reference_extended);
+                    m_pcrNoCorrection = new Timestamp(value.Ticks & (PcrWrap - 1));
+                    m_pcrTime = value;
+                }
                     return;
 			}
 		}
@@ -302,7 +330,7 @@ namespace TORBENIX
 		public TORBENIX.Basics.Timestamp PcrNoCorrection{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{
-					return null;
+					return m_pcrNoCorrection;
 			}
 		}
 
@@ -314,10 +342,15 @@ namespace TORBENIX
 		public bool Discontinuity_indicator{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{
-					return false;
+					return discontinuity_indicator;
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			set{
+                if (m_AdaptionFieldLength > 0)
+                {
+                    set(tsPacketArray, 5, value ? 1 : 0, 7, false);
+                    discontinuity_indicator = value;
+                }
                 return;
 			}
 
@@ -334,6 +367,9 @@ namespace TORBENIX
         /// <param name="firstPcr">the first PCR of the mpeg-container. Necessary for PCR-Extension.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TransportPacket(byte[] TSarray, Timestamp firstVideoPts, Timestamp firstPcr){
+            m_firstVideoPts = firstVideoPts;
+            m_firstPcr = firstPcr;
+            TsPacketArraySet = TSarray;
 
 		}
 
@@ -347,6 +383,11 @@ namespace TORBENIX
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public TransportPacket (byte[] TSarray, Dictionary<long, byte> pidPesId, TORBENIX.Basics.Timestamp firstVideoPts, TORBENIX.Basics.Timestamp firstPcr, bool relaxePesMode)
 		{
+			pidStreamId = pidPesId;
+			this.relaxePesMode = relaxePesMode;
+			m_firstVideoPts = firstVideoPts;
+			m_firstPcr = firstPcr;
+			TsPacketArraySet = TSarray;
 		}
 
 		/// <summary>
@@ -354,6 +395,24 @@ namespace TORBENIX
 		/// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void parseAdaptationField(byte[] TSarray){
+            m_AdaptionFieldLength = (m_adaptationFieldControl & 2) != 0 ? TSarray[4] : (byte)0;
+            byte flags = m_AdaptionFieldLength > 0 ? TSarray[5] : (byte)0;
+            discontinuity_indicator = (flags & 0x80) != 0;
+            random_access_indicator = (flags & 0x40) != 0;
+            Elementary_stream_priority_indicator = (flags & 0x20) != 0;
+            pcr_flag = (flags & 0x10) != 0 && m_AdaptionFieldLength >= 7;
+            opcr_flag = (flags & 0x08) != 0;
+            splicing_point_flag = (flags & 0x04) != 0;
+            transport_private_data_flag = (flags & 0x02) != 0;
+            adaptation_field_extension_flag = (flags & 0x01) != 0;
+            m_pcrNoCorrection = m_pcrTime = null;
+            if (!pcr_flag)
+                return;
+            long pcrBase = ((long)TSarray[6] << 25) | ((long)TSarray[7] << 17) | ((long)TSarray[8] << 9) | ((long)TSarray[9] << 1) | ((long)TSarray[10] >> 7);
+            program_clock_reference_extended = ((TSarray[10] & 1) << 8) | TSarray[11];
+            m_pcrNoCorrection = new Timestamp(pcrBase);
+            // A PCR below the container's first PCR has wrapped around.
+            m_pcrTime = new Timestamp(m_firstPcr != null && pcrBase < m_firstPcr.Ticks ? pcrBase + PcrWrap : pcrBase);
                
 		}
 
@@ -362,6 +421,26 @@ namespace TORBENIX
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void InitPesSegment(){
+            pesInitialized = true;
+            byte[] a = tsPacketArray;
+            if (payloadOffset + 9 > TSPacketLength || a[payloadOffset] != 0 || a[payloadOffset + 1] != 0 || a[payloadOffset + 2] != 1)
+                return;
+            PES header = new PES(a, payloadOffset, relaxePesMode);
+            if (!header.IsValid)
+                return;
+            pes = header;
+            if (pidStreamId != null)
+                pidStreamId[pid] = header.StreamId;
+            if ((header.StreamId & 0xF0) != 0xE0)
+                return;
+            // An H.264 IDR slice (NAL type 5); an MPEG-2 picture (00) or sequence (B3) start code ends the search.
+            for (int i = header.PayloadOffset; i + 3 < TSPacketLength && !isIdr; i++)
+                if (a[i] == 0 && a[i + 1] == 0 && a[i + 2] == 1)
+                {
+                    if (a[i + 3] == 0 || (a[i + 3] & 0x80) != 0)
+                        break;
+                    isIdr = (a[i + 3] & 0x1F) == 5;
+                }
 
 		}
 
@@ -371,6 +450,8 @@ namespace TORBENIX
 	/// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setContinuityCounter(byte newValue) {
+            tsPacketArray[3] = (byte)((tsPacketArray[3] & 0xF0) | (newValue & 0x0F));
+            m_continuityCounter = (short)(newValue & 0x0F);
       
 		}
 
@@ -379,6 +460,9 @@ namespace TORBENIX
 		/// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setPID(long pid) {
+            tsPacketArray[1] = (byte)((tsPacketArray[1] & 0xE0) | ((pid >> 8) & 0x1F));
+            tsPacketArray[2] = (byte)pid;
+            this.pid = pid & NullPacketPid;
             
 		}
 
@@ -387,6 +471,8 @@ namespace TORBENIX
 		/// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void setPesStreamID(byte streamID) {
+            if (pes != null)
+                pes.StreamId = streamID;
      
 		}
 
@@ -397,6 +483,8 @@ namespace TORBENIX
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetTransportPriority (bool prio)
 		{
+            set(tsPacketArray, 1, prio ? 1 : 0, 5, false);
+            transportPriority = prio;
      
 		}
 
@@ -405,7 +493,7 @@ namespace TORBENIX
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TransportPacket Clone() {
-			return null;
+			return new TransportPacket((byte[])tsPacketArray.Clone(), pidStreamId, m_firstVideoPts, m_firstPcr, relaxePesMode);
         }
 
         /// <summary>
@@ -413,6 +501,16 @@ namespace TORBENIX
 		/// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DeletePCRField() {
+            if (!pcr_flag)
+                return;
+            // The fields after the PCR (OPCR, splice countdown, private data, extension) move up by
+            // its 6 bytes; the freed bytes at the end of the adaptation field become stuffing.
+            int end = 5 + m_AdaptionFieldLength;
+            Array.Copy(tsPacketArray, 12, tsPacketArray, 6, end - 12);
+            for (int i = end - 6; i < end; i++)
+                tsPacketArray[i] = 0xFF;
+            set(tsPacketArray, 5, 0, 4, false);
+            TsPacketArraySet = tsPacketArray;
             
 		}
 
@@ -425,7 +523,17 @@ namespace TORBENIX
 			// pid and cc become the header's PID and continuity counter. In MPEG-2 systems a
 			// packet carrying only a PCR uses adaptation field control 2, so all 184 bytes after
 			// the header belong to the adaptation field.
-			return null;
+			byte[] a = new byte[TSPacketLength];
+			for (int i = 12; i < TSPacketLength; i++)
+				a[i] = 0xFF;
+			a[0] = SyncByte;
+			a[1] = (byte)((pid >> 8) & 0x1F);
+			a[2] = (byte)pid;
+			a[3] = (byte)(0x20 | (cc & 0x0F));
+			a[4] = 183;
+			a[5] = 0x10;
+			WritePcr(a, _pcrTime.Ticks, 0);
+			return new TransportPacket(a, null, null);
         }
 
         /// <summary>
@@ -433,14 +541,34 @@ namespace TORBENIX
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void set(byte[] array, int pos, int value, int bitToSet, bool toggle) {
+            if (toggle)
+                array[pos] ^= (byte)(1 << bitToSet);
+            else if (value != 0)
+                array[pos] |= (byte)(1 << bitToSet);
+            else
+                array[pos] &= (byte)~(1 << bitToSet);
             
 		}
         
+        /// <summary>
+        /// Writes a PCR base (modulo 2^33), the 6 reserved bits and the 9-bit extension at bytes 6 to 11.
+        /// </summary>
+        private static void WritePcr(byte[] a, long pcrBase, int extension) {
+            pcrBase &= PcrWrap - 1;
+            a[6] = (byte)(pcrBase >> 25);
+            a[7] = (byte)(pcrBase >> 17);
+            a[8] = (byte)(pcrBase >> 9);
+            a[9] = (byte)(pcrBase >> 1);
+            a[10] = (byte)(((pcrBase & 1) << 7) | 0x7E | (extension >> 8));
+            a[11] = (byte)extension;
+        }
+
         #endregion
 
     	[MethodImpl(MethodImplOptions.NoInlining)]
     	public override string ToString() {
-    		return null;
+    		return string.Format("PID 0x{0:X4} CC {1} AFC {2}{3}{4}{5}", pid, m_continuityCounter, m_adaptationFieldControl, m_payloadUnitStartIndicator ? " PUSI" : "",
+    		    pcr_flag ? " PCR " + m_pcrNoCorrection : "", pes != null ? string.Format(" PES 0x{0:X2} PTS {1}", pes.StreamId, pes.PTS) : "");
 
  	    }
     }

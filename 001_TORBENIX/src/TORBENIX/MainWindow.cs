@@ -3,6 +3,7 @@
  * entries that open its dialogs or run its actions.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using DVR.Basics;
@@ -28,6 +29,7 @@ namespace TORBENIX
             fileMenu.DropDownItems.Add("&Save", null, (s, e) => SaveProject(null));
             fileMenu.DropDownItems.Add("Save &as...", null, (s, e) => WithName("Save project as", false, SaveProject));
             fileMenu.DropDownItems.Add("&Close", null, (s, e) => ProjectManager.Close());
+            fileMenu.DropDownItems.Add("Add &recordings...", null, (s, e) => AddRecordings(ProjectManager.AddVideoTracks()));
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
             ToolStripMenuItem undo = new ToolStripMenuItem("&Undo", null, (s, e) => UndoController.Undo(), Keys.Control | Keys.Z);
@@ -40,7 +42,7 @@ namespace TORBENIX
             };
             fileMenu.DropDownOpening += (s, e) =>
             {
-                for (int n = 2; n <= 4; n++)
+                for (int n = 2; n <= 5; n++)
                     fileMenu.DropDownItems[n].Enabled = ProjectManager.Current != null;
             };
             mainMenu.Items.Add(fileMenu);
@@ -51,6 +53,7 @@ namespace TORBENIX
             ProjectManager.ProjectLoaded += OnProjectLoaded;
             ProjectManager.ProjectChanged += OnProjectChanged;
             ProjectManager.ProjectClosed += OnProjectClosed;
+            ProjectManager.AskMergeTracks += OnAskMergeTracks;
             UndoController.Update += OnProjectChanged;
         }
 
@@ -80,6 +83,26 @@ namespace TORBENIX
             UndoController.Saved();
         }
 
+        /// <summary>
+        /// Adds the recordings read (ProjectManager.AddVideoTracks) to the open project, leaving out
+        /// those flagged as duplicates; files that are no transport stream are named to the user.
+        /// </summary>
+        public void AddRecordings(VideoTrackList tracks)
+        {
+            if (ProjectManager.Current == null || tracks == null || tracks.Count == 0)
+                return;
+            UndoController.Snapshot();
+            List<string> unreadable = new List<string>();
+            foreach (VideoTrack track in tracks)
+                if (!track.Scanned)
+                    unreadable.Add(track.FileName);
+                else if (!track.IsDuplicate)
+                    ProjectManager.Current.VideoTracks.Add(track);
+            ProjectManager.RaiseProjectChanged(ProjectManager.Current);
+            if (unreadable.Count > 0)
+                MessageBox.Show(this, "These files could not be read as recordings:\n" + string.Join("\n", unreadable), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
         /// <summary>Asks for a project name with a file dialog in the projects folder and hands it on.</summary>
         private void WithName(string title, bool open, Action<string> action)
         {
@@ -102,6 +125,9 @@ namespace TORBENIX
 
         private void OnProjectChanged(object sender, GenericEventArgs<Project> e) => WorkspaceView.ShowProject(e.Value);
 
+        /// <summary>With the main window listening, importing recordings asks whether to filter their names; the window comes to the front for it.</summary>
+        private void OnAskMergeTracks(object sender, GenericEventArgs<VideoTrackList> e) => Activate();
+
         private void OnProjectClosed(object sender, GenericEventArgs<Project> e)
         {
             UndoController.Clear();
@@ -113,6 +139,7 @@ namespace TORBENIX
             ProjectManager.ProjectLoaded -= OnProjectLoaded;
             ProjectManager.ProjectChanged -= OnProjectChanged;
             ProjectManager.ProjectClosed -= OnProjectClosed;
+            ProjectManager.AskMergeTracks -= OnAskMergeTracks;
             UndoController.Update -= OnProjectChanged;
             if (Globals.MainWindow == this)
                 Globals.MainWindow = null;

@@ -5,6 +5,7 @@
  */
 namespace TORBENIX.TS
 {
+    using System;
     using System.Runtime.CompilerServices;
 
     /// <summary>
@@ -19,6 +20,7 @@ namespace TORBENIX.TS
         /// <param name="offset">The offset.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Descriptor(byte[] feld, int offset)
+            : this(feld, offset, offset + 1 < feld.Length ? 2 + feld[offset + 1] : 0)
         {
         }
 
@@ -31,6 +33,13 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Descriptor(byte[] feld, int offset, long length)
         {
+            // The bytes kept are a descriptor loop: one descriptor, or all of a PMT's loop.
+            this.length = Math.Max(0, Math.Min(length, feld.Length - offset));
+            data = new byte[this.length];
+            Array.Copy(feld, offset, data, 0, this.length);
+            charData = Array.ConvertAll(data, b => (char)b);
+            tag = this.length > 0 ? data[0] : -1;
+            GetData(feld, offset);
         }
 
         /// <summary>
@@ -41,6 +50,25 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void GetData(byte[] feld, int offset)
         {
+        }
+
+        /// <summary>
+        /// Whether the descriptor loop holds a descriptor with this tag.
+        /// </summary>
+        public bool HasTag(int tag)
+        {
+            return Find(tag) >= 0;
+        }
+
+        /// <summary>
+        /// The index in data of the payload of the first descriptor with this tag, or -1.
+        /// </summary>
+        protected int Find(int tag)
+        {
+            for (int i = 0; i + 2 <= data.Length && i + 2 + data[i + 1] <= data.Length; i += 2 + data[i + 1])
+                if (data[i] == tag)
+                    return i + 2;
+            return -1;
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace TORBENIX.TS
         /// <param name="feld">The feld.</param>
         /// <param name="offset">The offset.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public LanguageDescriptor(byte[] feld, int offset) : base (default(byte[]),default(int))
+        public LanguageDescriptor(byte[] feld, int offset) : base (feld, offset)
         {            
         }
 
@@ -29,7 +29,7 @@ namespace TORBENIX.TS
         /// <param name="offset">The offset.</param>
         /// <param name="length">The length.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public LanguageDescriptor(byte[] feld, int offset, long length) : base (default(byte[]),default(int))
+        public LanguageDescriptor(byte[] feld, int offset, long length) : base (feld, offset, length)
         {
         }
 
@@ -41,6 +41,17 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void GetData(byte[] feld, int offset)
         {
+            // ISO 639 language (0x0A), teletext (0x56) and subtitling (0x59) descriptors each
+            // begin with a 3-letter language code.
+            foreach (int languageTag in new[] { 0x0A, 0x56, 0x59 })
+            {
+                int i = Find(languageTag);
+                if (i >= 0 && data[i - 1] >= 3)
+                {
+                    lang = new string(charData, i, 3);
+                    return;
+                }
+            }
         }
 
         /// <summary>
@@ -57,8 +68,8 @@ namespace TORBENIX.TS
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Returns null, so callers must handle a missing language.
-                return default(string);
+                // Null when the stream has no language.
+                return lang;
             }
         }
     }

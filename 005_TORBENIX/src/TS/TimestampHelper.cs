@@ -9,6 +9,7 @@
 namespace TORBENIX.TS
 {
     using System.Collections.Generic;
+    using System.Linq;
     using DVR.Basics;
     using TORBENIX.Basics;
     using TORBENIX.Projects;
@@ -35,6 +36,8 @@ namespace TORBENIX.TS
             [MethodImpl(MethodImplOptions.NoInlining)]
             public TimestampShifting(Timestamp _lastTs, Timestamp _newTs) : this()
             {
+                lastPcr = _lastTs;
+                newPcr = _newTs;
             }
         };
 
@@ -49,11 +52,18 @@ namespace TORBENIX.TS
             [MethodImpl(MethodImplOptions.NoInlining)]
             public PositionTimestamp(long _pos, Timestamp _timesampt) : this()
             {
+                pos = _pos;
+                timestamp = _timesampt;
             }
         };
 
 
         const long m_maxDeltaMs2 = 10485760;
+
+        /// <summary>
+        /// PTS and PCR base wrap around at 2^33 ticks.
+        /// </summary>
+        const long m_wrap = 1L << 33;
 
         /// <summary>
         /// The reader and track passed to the constructor.
@@ -86,6 +96,16 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TimestampHelper(TSreader reader, VideoTrack videoTrack)
         {
+            m_reader = reader;
+            m_track = videoTrack;
+            m_firstTimestamp = videoTrack.FirstPts;
+            m_lastTimestamp = videoTrack.LastPts;
+            m_tsDict = new Dictionary<long, TimestampShifting>();
+            m_pcrDict = new Dictionary<long, TimestampShifting>();
+            // A recording that ends with a smaller timestamp than it starts with has wrapped around.
+            WraparoundCheck = m_lastTimestamp < m_firstTimestamp || videoTrack.LastPcr < videoTrack.FirstPcr;
+            if (WraparoundCheck)
+                DetectWraparounds();
         }
 
     #endregion
@@ -100,11 +120,15 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         void CollectPcrWraparounds()
         {
+            if (m_track.LastPcr < m_track.FirstPcr)
+                WraparoundCorrectionPcr(m_reader.FirstSyncByte, m_reader.FileSize, new Timestamp((m_track.FirstPcr.Ticks + m_track.LastPcr.Ticks) / 2));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void CollectPtsWraparounds()
         {
+            if (m_lastTimestamp < m_firstTimestamp)
+                WraparoundCorrectionTs(m_reader.FirstSyncByte, m_reader.FileSize, new Timestamp((m_firstTimestamp.Ticks + m_lastTimestamp.Ticks) / 2));
         }
 
     #endregion
@@ -120,8 +144,23 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Timestamp GetCorrectedPts(Timestamp timestamp, long postion)
         {
-            // Returns default(Timestamp) for any timestamp and position.
-            return default(Timestamp);
+            return Correct(m_tsDict, timestamp, postion);
+        }
+
+        /// <summary>
+        /// The timestamp plus 2^33 for each wraparound before the file position. Near a
+        /// wraparound the value decides: one still near the last value before it has not wrapped
+        /// yet, one near the first value after it already has.
+        /// </summary>
+        static Timestamp Correct(Dictionary<long, TimestampShifting> wraparounds, Timestamp timestamp, long position)
+        {
+            if (timestamp == null)
+                return null;
+            int count = 0;
+            foreach (KeyValuePair<long, TimestampShifting> wrap in wraparounds)
+                if (wrap.Key <= position ? timestamp.Ticks < wrap.Value.lastPcr.Ticks - m_maxDeltaMs2 : timestamp.Ticks < wrap.Value.newPcr.Ticks + m_maxDeltaMs2)
+                    count++;
+            return new Timestamp(timestamp.Ticks + count * m_wrap);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -137,9 +176,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public long GetNextWraparoundPos(long currentPosition)
         {
-            // Returns 0 for any currentPosition, so a caller looping from one wraparound to the
-            // next never moves forward.
-            return default(long);
+            // The end of the recording when no wraparound follows.
+            return m_tsDict.Keys.Concat(m_pcrDict.Keys).Where(pos => pos > currentPosition).DefaultIfEmpty(m_reader.FileSize).Min();
         }
 
         /// <summary>
@@ -150,8 +188,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public long GetPrevWraparoundPos(long currentPosition)
         {
-            // Returns 0 for any currentPosition.
-            return default(long);
+            // The start of the file when no wraparound precedes.
+            return m_tsDict.Keys.Concat(m_pcrDict.Keys).Where(pos => pos < currentPosition).DefaultIfEmpty(0).Max();
         }
 
         /// <summary>
@@ -163,8 +201,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Timestamp GetCorrectedPcr(Timestamp timestamp, long postion)
         {
-            // Returns default(Timestamp) for any timestamp and position.
-            return default(Timestamp);
+            return Correct(m_pcrDict, timestamp, postion);
         }
 
     #endregion
@@ -179,6 +216,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         void WraparoundCorrectionPcr(long filePos, long r_newPosition, Timestamp timestamp)
         {
+            FindWraparound(m_pcrDict, true, filePos, r_newPosition, timestamp);
         }
 
     #endregion
@@ -186,11 +224,56 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         void DetectWraparounds()
         {
+            long position = m_reader.Position;
+            CollectPtsWraparounds();
+            CollectPcrWraparounds();
+            m_reader.Position = position;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void WraparoundCorrectionTs(long _filePos, long r_newPosition, Timestamp timestamp)
         {
+            FindWraparound(m_tsDict, false, _filePos, r_newPosition, timestamp);
+        }
+
+        /// <summary>
+        /// Finds by bisection between the file positions low and high the first packet whose
+        /// timestamp (a PTS of the track's PID, or a PCR) lies below the threshold, that is, has
+        /// wrapped around, and records it with the last timestamp seen before it.
+        /// </summary>
+        void FindWraparound(Dictionary<long, TimestampShifting> wraparounds, bool pcr, long low, long high, Timestamp threshold)
+        {
+            int size = m_reader.TsPaketSize;
+            Timestamp last = threshold, next = null;
+            long found = -1;
+            while (low < high)
+            {
+                long mid = low + (high - low) / 2 / size * size, pos = mid;
+                Timestamp timestamp = null;
+                m_reader.Position = mid;
+                for (TransportPacket tp; timestamp == null && m_reader.Position < high && (tp = m_reader.ReadNextTP()) != null; )
+                {
+                    pos = m_reader.Position - size;
+                    if (pcr)
+                        timestamp = tp.PID == m_track.PcrPID ? tp.PcrNoCorrection : null;
+                    else if (tp.HasPES && (m_track.PID == 0 || tp.PID == m_track.PID))
+                        timestamp = tp.Pes.PTS;
+                }
+                if (timestamp == null)
+                    high = mid;
+                else if (timestamp >= threshold)
+                {
+                    low = pos + size;
+                    last = timestamp;
+                }
+                else
+                {
+                    high = found = pos;
+                    next = timestamp;
+                }
+            }
+            if (found >= 0)
+                wraparounds[found] = new TimestampShifting(last, next);
         }
     }
 }

@@ -32,6 +32,7 @@ namespace TORBENIX.TS
         /// <param name="message">The message.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TsReaderNoSyncByteException(string message)
+            : base(message)
         {
         }
         
@@ -42,6 +43,7 @@ namespace TORBENIX.TS
         /// <param name="inner">The inner.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TsReaderNoSyncByteException(string message, Exception inner)
+            : base(message, inner)
         {
         }
         
@@ -52,6 +54,7 @@ namespace TORBENIX.TS
         /// <param name="context">The context.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected TsReaderNoSyncByteException(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
         #endregion
