@@ -68,6 +68,7 @@ namespace TORBENIX.Tests.Projects
             using (MainWindow window = new MainWindow())
             {
                 window.NewProject(Name);
+                Assert.Equal("Add &recordings...", ((System.Windows.Forms.ToolStripMenuItem)window.MainMenu.Items[0]).DropDownItems[5].Text);
                 window.AddRecordings(new VideoTrackList { track });
                 Assert.Equal(new[] { track }, ProjectManager.Current.VideoTracks);
                 Assert.Equal("a.ts", window.WorkspaceView.RecordingsList.Items[0].ToString());
