@@ -139,6 +139,9 @@ namespace TORBENIX.Projects
                     // Each recording's side files (.recml, .idxml) go with it, so Load can rebuild it.
                     foreach (VideoTrack track in m_Project.VideoTracks)
                         track.Save();
+                    // So do the menus (each its folder under Menus), which Load reads back by MenuFiles.
+                    foreach (DiskMenus.DiskMenu menu in m_Project.get_DiskMenus())
+                        menu.Save();
                     XmlSerializer.SaveData(m_Project, xmlFile);
 
                     ProjectManager.RaiseProjectChanged(m_Project);

@@ -1,6 +1,7 @@
 /*
- * The workspace area of the main window: the open project's name and its recordings. The
- * recordings selected in the list are the context's selected recordings.
+ * The workspace area of the main window: the open project's name, its recordings and its disc
+ * menus. The recordings selected in the list are the context's selected recordings; the menu
+ * selected is SelectedMenu.
  */
 using System.Windows.Forms;
 using TORBENIX.Projects;
@@ -22,11 +23,17 @@ namespace TORBENIX
                     selected.Add(track);
                 Context.SelectedRecordings = selected;
             };
+            MenusList = new ListBox { Dock = DockStyle.Right, Width = 220, IntegralHeight = false, DisplayMember = "Name" };
+            MenusList.SelectedIndexChanged += (s, e) => SelectedMenu = MenusList.SelectedItem as DiskMenu;
             Controls.Add(RecordingsList);
             Controls.Add(projectLabel);
+            Controls.Add(MenusList);
         }
 
         public ListBox RecordingsList { get; }
+
+        /// <summary>The open project's disc menus.</summary>
+        public ListBox MenusList { get; }
 
         /// <summary>The disc menu being edited (Context.Menu).</summary>
         public DiskMenu SelectedMenu { get; set; }
@@ -37,15 +44,23 @@ namespace TORBENIX
             set { projectLabel.Text = value; }
         }
 
-        /// <summary>Lists the project's recordings; null empties the view.</summary>
+        /// <summary>Lists the project's recordings and menus, keeping the selected menu; null empties the view.</summary>
         public void ShowProject(Project project)
         {
+            DiskMenu menu = SelectedMenu;
             RecordingsList.BeginUpdate();
             RecordingsList.Items.Clear();
+            MenusList.Items.Clear();
             if (project != null)
+            {
                 foreach (VideoTrack track in project.VideoTracks)
                     RecordingsList.Items.Add(track);
+                foreach (DiskMenu diskMenu in project.get_DiskMenus())
+                    MenusList.Items.Add(diskMenu);
+            }
             RecordingsList.EndUpdate();
+            MenusList.SelectedIndex = menu == null ? -1 : MenusList.Items.IndexOf(menu);
+            SelectedMenu = MenusList.SelectedItem as DiskMenu;
             ProjectName = project?.Name ?? "";
         }
     }

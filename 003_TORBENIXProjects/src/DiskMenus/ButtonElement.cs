@@ -35,10 +35,13 @@ namespace TORBENIX.Projects.DiskMenus
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ButtonElement() {
+			link = new Link();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ButtonElement(DiskMenu menu) {
+			Menu = menu;
+			link = new Link();
 		}
 
 
@@ -50,7 +53,9 @@ namespace TORBENIX.Projects.DiskMenus
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object Clone() {
-			return null;
+			ButtonElement copy = (ButtonElement)base.Clone();
+			copy.link = link == null ? null : new Link(link);
+			return copy;
 		}
 		#endregion
 
@@ -64,10 +69,10 @@ namespace TORBENIX.Projects.DiskMenus
 		public int ID {
 			[DebuggerStepThrough]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return id; }
 			[DebuggerStepThrough]
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { id = value; }
 		}
 
 		/// <summary>
@@ -77,9 +82,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(false)]
 		public Link Link {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return null; }
+			get { return link; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { link = value; }
 		}
 
 		[CustomDisplayName("ATT_CDN_LINKED_TYPE")]
@@ -87,9 +92,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(true)]
 		public LinkType LinkedType {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return LinkType.Empty; }
+			get { return link.Type; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { link.Type = value; }
 		}
 
 		/// <summary>
@@ -102,9 +107,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[TypeConverter(typeof(LinkTargetConverter))]
 		public int LinkedTarget {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return link.Target; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { link.Target = value; }
 		}
 
 		/// <summary>
@@ -116,9 +121,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[TypeConverter(typeof(LinkChapterConverter))]
 		public int LinkedChapter {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return 0; }
+			get { return link.Chapter; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { link.Chapter = value; }
 		}
 
 		[CustomDisplayName("ATT_CDN_RENDER_ONLY_HIGHLIGHT")]
@@ -126,9 +131,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(true)]
 		public bool RenderOnlyHighlight {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return false; }
+			get { return renderOnlyHighlight; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { renderOnlyHighlight = value; }
 		}
 		#endregion
 
@@ -136,10 +141,22 @@ namespace TORBENIX.Projects.DiskMenus
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void ReadXml(XmlReader reader) {
+			id = DiskMenu.ReadValue(reader, "ID", id);
+			renderOnlyHighlight = DiskMenu.ReadValue(reader, "RenderOnlyHighlight", renderOnlyHighlight);
+			link = new Link(DiskMenu.ReadValue(reader, "Type", LinkType.Empty), DiskMenu.ReadValue(reader, "Target", 0));
+			link.Chapter = DiskMenu.ReadValue(reader, "Chapter", 0);
+			base.ReadXml(reader);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void WriteXml(XmlWriter writer) {
+			base.WriteXml(writer);
+			DiskMenu.WriteValue(writer, "ID", id);
+			DiskMenu.WriteValue(writer, "RenderOnlyHighlight", renderOnlyHighlight);
+			// The link's values under the names of its XmlAttribute marks.
+			DiskMenu.WriteValue(writer, "Type", link.Type);
+			DiskMenu.WriteValue(writer, "Target", link.Target);
+			DiskMenu.WriteValue(writer, "Chapter", link.Chapter);
 		}
 		#endregion
 	}

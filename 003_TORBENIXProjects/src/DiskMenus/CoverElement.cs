@@ -1,7 +1,7 @@
 /*
  * Represents a disc-menu image element that adds a shadow colour, which can be edited in a
- * property grid. Clone gives an independent copy, and XML reading and writing are left to the base
- * element.
+ * property grid. Clone gives an independent copy, and XML reading and writing add the shadow colour
+ * to the base element's.
  */
 using System;
 using System.Xml;
@@ -42,6 +42,7 @@ namespace TORBENIX.Projects.DiskMenus
             // MemberwiseClone copies fields shallowly, so the Color struct is copied by value, but
             // without the step below the bitmap reference would be shared.
             CoverElement e = (CoverElement)MemberwiseClone();
+            e.Link = Link == null ? null : new Link(Link);
 
             if (Image != null)
             {
@@ -82,11 +83,13 @@ namespace TORBENIX.Projects.DiskMenus
 
         public override void ReadXml(XmlReader reader)
         {
+            shadowColor = DiskMenu.ReadValue(reader, "ShadowColor", shadowColor);
             base.ReadXml(reader);
         }
         public override void WriteXml(XmlWriter writer)
         {
             base.WriteXml(writer);
+            DiskMenu.WriteValue(writer, "ShadowColor", shadowColor);
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
 using System.Xml.Serialization;
 using DVR.Basics;
 using TORBENIX.Basics;
@@ -61,6 +63,9 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public DiskMenu()
         {
+            diskMenuNameItems = new List<LanguageItem>();
+            items = new ElementList();
+            key = Guid.NewGuid().ToString();
         }
 
         #region Public Properties
@@ -72,9 +77,8 @@ namespace TORBENIX.Projects.DiskMenus
          [Browsable(false)]
         public List<LanguageItem> LayoutNameItems
         {
-            // Always returns null; callers must handle a null list.
-            get { return null; }
-            set { }
+            get { return diskMenuNameItems; }
+            set { diskMenuNameItems = value; }
         }
 
         /// <summary>
@@ -84,13 +88,13 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlAttribute()]
         public string Name 
         {
-            // Always returns null; the setter keeps nothing.
             get 
             {
-                return null; 
+                return name;
             }
             set 
             {
+                name = value;
             } 
         }
 
@@ -101,11 +105,10 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlIgnore()]
         public String ValidName
         {
-            // Always returns null, so it cannot be used to build paths.
             [DebuggerStepThrough]
             get
             {
-                return null;
+                return name == null ? null : string.Concat(name.Split(Path.GetInvalidFileNameChars()));
             }
         }
 
@@ -116,7 +119,7 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlIgnore()]
         public String WorkingFolder
         {
-            get { return null; }
+            get { return Path.Combine(Paths.ProjectPath, MenusFolder, ValidName); }
         }
 
         /// <summary>
@@ -127,7 +130,7 @@ namespace TORBENIX.Projects.DiskMenus
         public String XmlPath
         {
             get
-            { return null; }
+            { return Path.Combine(WorkingFolder, ValidName + ".xml"); }
         }
 
         /// <summary>
@@ -137,9 +140,8 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlIgnore()]
         public string Key
         {
-            // Always returns null even though documented as a unique identifier.
-            get { return null; }
-            set { }
+            get { return key; }
+            set { key = value; }
         }
 
         /// <summary>
@@ -149,8 +151,8 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlIgnore()]
         public Image PreviewImage
         {
-            get { return null; }
-            set { }
+            get { return preview; }
+            set { preview = value; }
         }
 
         /// <summary>Filename of background image</summary>
@@ -160,10 +162,11 @@ namespace TORBENIX.Projects.DiskMenus
         {
             get 
             {
-                return null; 
+                return backgroundImageFile;
             }
             set 
             {
+                backgroundImageFile = value;
             }
         }
 
@@ -174,10 +177,10 @@ namespace TORBENIX.Projects.DiskMenus
         [CustomDescription("ATT_CD_BACKGROUND_IMAGE")]
         public Image BackgroundImage
         {
-            get { return null; }
-            // The setter keeps nothing and the getter always returns null.
+            get { return backgroundImage; }
             set
             {
+                backgroundImage = value;
             }
         }
 
@@ -190,9 +193,8 @@ namespace TORBENIX.Projects.DiskMenus
         [CustomDescription("ATT_CD_ASPECT_RATIO")]
         public AspectRatio AspectRatio
         {
-            // Always returns default(AspectRatio).
-            get { return default(AspectRatio); }
-            set { }
+            get { return ar; }
+            set { ar = value; }
         }
         
         /// <summary>Width and height of background image</summary>
@@ -200,9 +202,8 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlElement()]
         public Size Size
         {
-            // Always returns default(Size), an empty size.
-            get { return default(Size); }
-            set { }
+            get { return size; }
+            set { size = value; }
         }
 
         /// <summary>
@@ -215,9 +216,8 @@ namespace TORBENIX.Projects.DiskMenus
         [Browsable(true)]
         public Color FocusColor
         {
-            // Always returns default(Color), the empty colour.
-            get { return default(Color); }
-            set { }
+            get { return ring; }
+            set { ring = value; }
         }
 
         /// <summary>
@@ -229,9 +229,10 @@ namespace TORBENIX.Projects.DiskMenus
         [CustomDescription("ATT_CD_AUDIO_FILE")]
         public string AudioFile
         {
-            get { return null; }
+            get { return audioFile; }
             set
             {
+                audioFile = value;
             }
         }
 
@@ -245,7 +246,7 @@ namespace TORBENIX.Projects.DiskMenus
         public string AudioLength
         {
             // Read-only here; the setter is absent so the property grid shows it without editing.
-            get { return null; }
+            get { return audioLength; }
         }
 
         /// <summary>
@@ -253,6 +254,7 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void SetAudioLength(string length)
         {
+            audioLength = length;
         }
 
         /// <summary>
@@ -264,9 +266,8 @@ namespace TORBENIX.Projects.DiskMenus
         [Browsable(true)]
         public bool JumpBack
         {
-            // Always returns false, whatever was assigned.
-            get { return false; }
-            set { }
+            get { return jumpEnabled; }
+            set { jumpEnabled = value; }
         }
 
         /// <summary>
@@ -278,12 +279,13 @@ namespace TORBENIX.Projects.DiskMenus
         [XmlArrayItem(Type = typeof(ImageElement))]
         [XmlArrayItem(Type = typeof(CoverElement))]
         [XmlArrayItem(Type = typeof(Element))]
+        [XmlArrayItem(Type = typeof(ButtonElement))]
         public ElementList Elements
         {
-            // All element subtypes listed in XmlArrayItem can appear under "Elements"; the getter
-            // always returns null.
-            get { return null; }
-            set { }
+            // All element subtypes listed in XmlArrayItem can appear under "Elements", each written
+            // under its type's name.
+            get { return items; }
+            set { items = value; }
         }
 
         #endregion
@@ -295,9 +297,13 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public object Clone()
         {
-            // Returns null rather than a copy.
-            return null;
-
+            DiskMenu copy = (DiskMenu)MemberwiseClone();
+            copy.diskMenuNameItems = diskMenuNameItems.ConvertAll(item => new LanguageItem(item.Language, item.Text));
+            copy.backgroundImage = (Image)backgroundImage?.Clone();
+            copy.preview = (Image)preview?.Clone();
+            copy.items = (ElementList)items.Clone();
+            copy.LinkAllElements();
+            return copy;
         }
 
         #endregion
@@ -309,8 +315,16 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public static DiskMenu Load(string projectName, string fileName)
         {
-            // Always returns null; callers must check before use.
-            return null;
+            // The menu's folder is named like its file: Projects\<project>\Menus\<menu>\<menu>.xml.
+            string folder = Path.Combine(Paths.ProjectRoot, projectName, MenusFolder, Path.GetFileNameWithoutExtension(fileName));
+            string file = Path.Combine(folder, fileName);
+            if (!File.Exists(file))
+                return null;
+            DiskMenu menu = (DiskMenu)DVR.Basics.XmlSerializer.LoadData(file, typeof(DiskMenu), null);
+            if (menu.backgroundImageFile != null && File.Exists(Path.Combine(folder, menu.backgroundImageFile)))
+                menu.backgroundImage = LoadImage(Path.Combine(folder, menu.backgroundImageFile));
+            menu.LinkAllElements();
+            return menu.GenerateElementPreviewImages(menu, menu.ar.ToString());
         }
 
         /// <summary>
@@ -318,7 +332,12 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void LinkAllElements()
         {
-           
+            foreach (Element element in items)
+            {
+                element.Menu = this;
+                if (element is ButtonElement button && button.Link == null)
+                    button.Link = new Link();
+            }
         }
 
         /// <summary>
@@ -326,6 +345,23 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void Save()
         {
+            GenerateElementPreviewImages(this, ar.ToString());
+            SaveTo(WorkingFolder);
+        }
+
+        /// <summary>
+        /// Writes the menu XML (ValidName.xml) into the folder, with the background image beside it.
+        /// </summary>
+        void SaveTo(string folder)
+        {
+            Directory.CreateDirectory(folder);
+            if (backgroundImage != null)
+            {
+                backgroundImageFile = BackgroundFile;
+                backgroundImage.Save(Path.Combine(folder, backgroundImageFile), ImageFormat.Png);
+            }
+            using (XmlTextWriterFormattedNoDeclaration writer = new XmlTextWriterFormattedNoDeclaration(new StreamWriter(Path.Combine(folder, ValidName + ".xml"))) { Formatting = Formatting.Indented })
+                new System.Xml.Serialization.XmlSerializer(typeof(DiskMenu)).Serialize(writer, this);
         }
 
         /// <summary>
@@ -333,8 +369,29 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         DiskMenu GenerateElementPreviewImages(DiskMenu w, string ar)
         {
-           // Private helper; always returns null.
-           return null;
+            // The elements drawn on a transparent picture of the menu's size: images in their
+            // stretch mode, texts in their font, colour and alignment.
+            w.preview = w.size.IsEmpty ? null : new Bitmap(w.size.Width, w.size.Height, PixelFormat.Format32bppArgb);
+            if (w.preview == null)
+                return w;
+            using (Graphics g = Graphics.FromImage(w.preview))
+                foreach (Element element in w.items)
+                {
+                    Rectangle r = element.Bounds;
+                    g.SetClip(r);
+                    if (element is ImageElement image && image.Image != null)
+                    {
+                        float sx = r.Width / (float)image.Image.Width, sy = r.Height / (float)image.Image.Height;
+                        float scale = image.StretchMode == ImageStretchMode.FitAll ? Math.Min(sx, sy) : Math.Max(sx, sy);
+                        Size s = image.StretchMode == ImageStretchMode.Stretch ? r.Size : new Size((int)(image.Image.Width * scale), (int)(image.Image.Height * scale));
+                        g.DrawImage(image.Image, r.X + (r.Width - s.Width) / 2, r.Y + (r.Height - s.Height) / 2, s.Width, s.Height);
+                    }
+                    else if (element is TextElement text && text.Text != null && text.Font != null)
+                        using (Brush brush = new SolidBrush(text.TextColor))
+                        using (StringFormat format = new StringFormat { Alignment = text.Alignment, LineAlignment = text.LineAlignment })
+                            g.DrawString(text.Text, text.Font, brush, r, format);
+                }
+            return w;
         }
         
 
@@ -343,6 +400,17 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void SaveAsTemplate(string name)
         {
+            DiskMenu template = (DiskMenu)Clone();
+            template.name = name;
+            template.SaveTo(Path.Combine(TemplateRoot, template.ValidName));
+        }
+
+        /// <summary>
+        /// Menu templates: one folder each under the program's data folder, beside the projects.
+        /// </summary>
+        public static string TemplateRoot
+        {
+            get { return Path.Combine(Path.GetDirectoryName(Paths.ProjectRoot), "Templates"); }
         }
 
         /// <summary>
@@ -350,8 +418,12 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public bool AllMenuDependencyAvailable()
         {
-            // Always returns false.
-            return false;
+            // Each button linked to an audio or subtitle stream needs that stream in the project.
+            foreach (ButtonElement button in items.OfType<ButtonElement>())
+                if ((button.LinkedType == LinkType.Audio || button.LinkedType == LinkType.Subtitle)
+                    && (button.LinkedTarget < 0 || button.LinkedTarget >= Link.TargetNames(button.LinkedType).Count))
+                    return false;
+            return true;
         }
 
         #endregion
@@ -363,8 +435,7 @@ namespace TORBENIX.Projects.DiskMenus
         /// <returns>Copy of source bitmap</returns>
         public static Image CopyBitmap32(Image source)
         {
-            // Always returns null, for any source.
-            return null;
+            return CopyBitmap(source, PixelFormat.Format32bppArgb);
         }
 
         /// <summary>
@@ -374,8 +445,26 @@ namespace TORBENIX.Projects.DiskMenus
         /// <returns>Copy of source bitmap</returns>
         public static Image CopyBitmap(Image source)
         {
-           // Always returns null, for any source.
-           return null;
+            return CopyBitmap(source, PixelFormat.Format24bppRgb);
+        }
+
+        static Image CopyBitmap(Image source, PixelFormat format)
+        {
+            if (source == null)
+                return null;
+            Bitmap copy = new Bitmap(source.Width, source.Height, format);
+            using (Graphics g = Graphics.FromImage(copy))
+                g.DrawImage(source, 0, 0, source.Width, source.Height);
+            return copy;
+        }
+
+        /// <summary>
+        /// A copy of the picture in the file, leaving the file free.
+        /// </summary>
+        internal static Image LoadImage(string file)
+        {
+            using (Image image = Image.FromFile(file))
+                return CopyBitmap32(image);
         }
 
         #region IXmlSerializable Members
@@ -394,6 +483,46 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
+            name = ReadValue(reader, "Name", name);
+            backgroundImageFile = ReadValue(reader, "BackgroundImage", backgroundImageFile);
+            ar = ReadValue(reader, "AspectRatio", ar);
+            ring = ReadValue(reader, "FocusColor", ring);
+            audioFile = ReadValue(reader, "AudioFile", audioFile);
+            audioLength = ReadValue(reader, "AudioLength", audioLength);
+            jumpEnabled = ReadValue(reader, "JumpBack", jumpEnabled);
+            diskMenuNameItems = new List<LanguageItem>();
+            items = new ElementList();
+            bool empty = reader.IsEmptyElement;
+            reader.ReadStartElement();
+            if (empty)
+                return;
+            while (reader.MoveToContent() == XmlNodeType.Element)
+            {
+                string list = reader.Name;
+                if (list == "Size")
+                    size = FromText(reader.ReadElementContentAsString(), size);
+                else if (reader.IsEmptyElement || (list != "Elements" && list != "LayoutNameItems"))
+                    reader.Skip();
+                else
+                {
+                    reader.ReadStartElement();
+                    while (reader.MoveToContent() == XmlNodeType.Element)
+                        if (list == "LayoutNameItems")
+                            diskMenuNameItems.Add(new LanguageItem(reader.GetAttribute("Lang"), reader.ReadElementContentAsString()));
+                        else
+                        {
+                            // The element's name is its type, one of those the XmlArrayItem marks list.
+                            string type = reader.Name;
+                            Element element = (Element)Activator.CreateInstance(typeof(DiskMenu).GetProperty("Elements")
+                                .GetCustomAttributes(typeof(XmlArrayItemAttribute), false).Cast<XmlArrayItemAttribute>().First(item => item.Type.Name == type).Type);
+                            element.ReadXml(reader);
+                            items.Add(element);
+                        }
+                    reader.ReadEndElement();
+                }
+            }
+            reader.ReadEndElement();
+            LinkAllElements();
         }
 
         /// <summary>
@@ -401,7 +530,63 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void WriteXml(XmlWriter writer)
         {
+            WriteValue(writer, "Name", name);
+            WriteValue(writer, "BackgroundImage", backgroundImageFile);
+            WriteValue(writer, "AspectRatio", ar);
+            WriteValue(writer, "FocusColor", ring);
+            WriteValue(writer, "AudioFile", audioFile);
+            WriteValue(writer, "AudioLength", audioLength);
+            WriteValue(writer, "JumpBack", jumpEnabled);
+            writer.WriteStartElement("LayoutNameItems");
+            foreach (LanguageItem item in diskMenuNameItems)
+            {
+                writer.WriteStartElement("LanguageItem");
+                WriteValue(writer, "Lang", item.Language);
+                writer.WriteString(item.Text);
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
+            writer.WriteElementString("Size", ToText(size));
+            writer.WriteStartElement("Elements");
+            foreach (Element element in items)
+            {
+                writer.WriteStartElement(element.GetType().Name);
+                element.WriteXml(writer);
+                writer.WriteEndElement();
+            }
+            writer.WriteEndElement();
         }
+
+        /// <summary>
+        /// A value as the invariant text of its type converter (colours, fonts, sizes, rectangles,
+        /// enums, numbers), written as an attribute unless it is null.
+        /// </summary>
+        internal static void WriteValue(XmlWriter writer, string attribute, object value)
+        {
+            if (value != null)
+                writer.WriteAttributeString(attribute, ToText(value));
+        }
+
+        /// <summary>
+        /// The attribute's value read back, or value when the attribute is absent.
+        /// </summary>
+        internal static T ReadValue<T>(XmlReader reader, string attribute, T value)
+        {
+            return FromText(reader.GetAttribute(attribute), value);
+        }
+
+        static string ToText(object value)
+        {
+            return TypeDescriptor.GetConverter(value).ConvertToInvariantString(value);
+        }
+
+        static T FromText<T>(string text, T value)
+        {
+            return text == null ? value : (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(text);
+        }
+
+        const string MenusFolder = "Menus";
+        const string BackgroundFile = "Background.png";
 
         #endregion
 

@@ -35,6 +35,7 @@ namespace TORBENIX.Projects.DiskMenus
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public Element(DiskMenu menu) {
+			this.menu = menu;
 		}
 
 
@@ -45,17 +46,17 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(true)]
 		public Rectangle Bounds {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return Rectangle.Empty; }
+			get { return bounds; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { bounds = value; }
 		}
 
 		[Browsable(false)]
 		public DiskMenu Menu {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return null; }
+			get { return menu; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { menu = value; }
 		}
 
 		/// <summary>
@@ -71,11 +72,12 @@ namespace TORBENIX.Projects.DiskMenus
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Dispose() {
+			(this as ImageElement)?.Image?.Dispose();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual object Clone() {
-			return null;
+			return MemberwiseClone();
 		}
 
 		#region IXmlSerializable Members
@@ -91,10 +93,15 @@ namespace TORBENIX.Projects.DiskMenus
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void ReadXml(XmlReader reader) {
+			// A derived element reads its own attributes first; this reads the last and consumes the element.
+			bounds = DiskMenu.ReadValue(reader, "Bounds", bounds);
+			reader.Skip();
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void WriteXml(XmlWriter writer) {
+			// Every value is an attribute of the element, named after its property.
+			DiskMenu.WriteValue(writer, "Bounds", bounds);
 		}
 		#endregion
 	}

@@ -15,8 +15,10 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public object Clone()
         {
-            // Returns null rather than a copy of the elements.
-            return null;
+            ElementList copy = new ElementList();
+            foreach (Element element in this)
+                copy.Add((Element)element.Clone());
+            return copy;
         }
 
         #endregion

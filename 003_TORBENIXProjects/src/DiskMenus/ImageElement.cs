@@ -6,6 +6,7 @@
  * picture.
  */
 using System;
+using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Drawing;
@@ -43,6 +44,7 @@ namespace TORBENIX.Projects.DiskMenus
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public ImageElement(DiskMenu menu) {
+			Menu = menu;
 		}
 
 
@@ -50,7 +52,9 @@ namespace TORBENIX.Projects.DiskMenus
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override object Clone() {
-			return null;
+			ImageElement copy = (ImageElement)base.Clone();
+			copy.img = (Image)img?.Clone();
+			return copy;
 		}
 		#endregion
 
@@ -62,9 +66,13 @@ namespace TORBENIX.Projects.DiskMenus
 		[Editor(typeof(FileNameEditor), typeof(UITypeEditor))]
 		public string ImageFile {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return null; }
+			get { return imgFile; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set {
+				imgFile = value;
+				if (File.Exists(value))
+					img = DiskMenu.LoadImage(value);
+			}
 		}
 
 		/// <summary>
@@ -76,9 +84,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(true)]
 		public Image Image {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return null; }
+			get { return img; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			protected set {}
+			protected set { img = value; }
 		}
 
 		[CustomDisplayName("ATT_CDN_STRETCH_MODE")]
@@ -86,9 +94,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(true)]
 		public ImageStretchMode StretchMode {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return ImageStretchMode.Stretch; }
+			get { return stretchMode; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { stretchMode = value; }
 		}
 
 		[CustomDisplayName("ATT_CDN_ASPECT_RATIO")]
@@ -96,9 +104,9 @@ namespace TORBENIX.Projects.DiskMenus
 		[Browsable(true)]
 		public ImageAspectRatio AspectRatio {
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			get { return ImageAspectRatio.AR_Square; }
+			get { return aspectRatio; }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			set { }
+			set { aspectRatio = value; }
 		}
 		#endregion
 
@@ -110,10 +118,29 @@ namespace TORBENIX.Projects.DiskMenus
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void ReadXml(XmlReader reader) {
+			imgFile = DiskMenu.ReadValue(reader, "ImageFile", imgFile);
+			stretchMode = DiskMenu.ReadValue(reader, "StretchMode", stretchMode);
+			aspectRatio = DiskMenu.ReadValue(reader, "AspectRatio", aspectRatio);
+			string data = reader.GetAttribute("Image");
+			if (data != null)
+				using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(data)))
+				using (Image image = Image.FromStream(stream))
+					img = DiskMenu.CopyBitmap32(image);
+			base.ReadXml(reader);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public override void WriteXml(XmlWriter writer) {
+			base.WriteXml(writer);
+			DiskMenu.WriteValue(writer, "ImageFile", imgFile);
+			DiskMenu.WriteValue(writer, "StretchMode", stretchMode);
+			DiskMenu.WriteValue(writer, "AspectRatio", aspectRatio);
+			// The picture itself goes with the element (PNG, base64), so the menu needs no other file.
+			if (img != null)
+				using (MemoryStream stream = new MemoryStream()) {
+					img.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+					writer.WriteAttributeString("Image", Convert.ToBase64String(stream.ToArray()));
+				}
 		}
 		#endregion
 	}

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 
@@ -33,6 +35,9 @@ namespace TORBENIX.Projects.DiskMenus
     /// </summary>
     public Link(Link other)
     {
+      type = other.type;
+      target = other.target;
+      chapter = other.chapter;
     }
 
     /// <summary>
@@ -42,6 +47,8 @@ namespace TORBENIX.Projects.DiskMenus
     /// <param name="target">The target.</param>
     public Link(LinkType type, int target)
     {
+      this.type = type;
+      this.target = target;
     }
     #endregion
 
@@ -57,10 +64,11 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return LinkType.Empty;
+        return type;
       }
       set
       {
+        type = value;
       }
     }
 
@@ -76,10 +84,11 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return 0;
+        return target;
       }
       set
       {
+        target = value;
       }
     }
 
@@ -94,10 +103,11 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return 0;
+        return chapter;
       }
       set
       {
+        chapter = value;
       }
     }
     #endregion
@@ -111,7 +121,9 @@ namespace TORBENIX.Projects.DiskMenus
     /// </returns>
     public override string ToString()
     {
-      return null;
+      if (type == LinkType.Empty)
+        return string.Empty;
+      return type + " " + (target + 1) + (type == LinkType.Title ? ", Chapter " + (chapter + 1) : string.Empty);
     }
 
     /// <summary>
@@ -121,7 +133,7 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public static string GetAudioLabelName(AudioTrack track)
     {
-      return null;
+      return LanguageName(track.LanguageCode) + " (" + track.TrackType.ToString().Replace("Audio", string.Empty).ToUpperInvariant() + ")";
     }
 
     /// <summary>
@@ -131,7 +143,35 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public static string GetSubtitleLabelName(OtherTrack track)
     {
-      return null;
+      return LanguageName((track as SubtitleTrack)?.LanguageCode ?? (track as TeletextTrack)?.LanguageCode ?? (track as BdSubtitleTrack)?.LanguageCode);
+    }
+
+    /// <summary>
+    /// The language of an ISO 639-2 code in its own tongue ("deu": Deutsch), else the code.
+    /// </summary>
+    static string LanguageName(string code)
+    {
+      CultureInfo culture = CultureInfo.GetCultures(CultureTypes.NeutralCultures).FirstOrDefault(c => c.ThreeLetterISOLanguageName == code);
+      return culture != null ? culture.NativeName : code;
+    }
+
+    /// <summary>
+    /// What a link of that type can point at in the open project, by number: its titles, its
+    /// menus, or the audio and subtitle streams (those of its first title, which every title shares).
+    /// </summary>
+    internal static List<string> TargetNames(LinkType type)
+    {
+      Project project = Context.Current;
+      VideoTrack first = project == null || project.VideoTracks.Count == 0 ? null : project.VideoTracks[0];
+      if (type == LinkType.Title && project != null)
+        return project.VideoTracks.ConvertAll(track => track.Name);
+      if (type == LinkType.Menu && project != null)
+        return project.get_DiskMenus().ConvertAll(menu => menu.Name);
+      if (type == LinkType.Audio && first != null)
+        return first.AudioTracks.ConvertAll(GetAudioLabelName);
+      if (type == LinkType.Subtitle && first != null)
+        return first.OtherTracks.Where(track => track is SubtitleTrack || track is TeletextTrack || track is BdSubtitleTrack).Select(GetSubtitleLabelName).ToList();
+      return new List<string>();
     }
     #endregion
   }
@@ -166,30 +206,30 @@ namespace TORBENIX.Projects.DiskMenus
 
 
     /// <summary>
-    /// With false here, the grid shows a plain text box instead of a drop-down list.
+    /// With true here, the grid shows a drop-down list of the targets instead of a plain text box.
     /// </summary>
     public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
     {
-      return false;
+      return true;
     }
 
     public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
     {
-      return false;
+      return true;
     }
 
     public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
     {
-      return null;
+      Instance(context);
+      return new StandardValuesCollection(Enumerable.Range(0, Link.TargetNames(targetType).Count).ToArray());
     }
 
     /// <summary>
-    /// False means no type, not even string, is accepted for conversion, so typed-in values are not
-    /// parsed.
+    /// A string is accepted, so a typed-in target name or number is parsed.
     /// </summary>
     public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
     {
-      return false;
+      return sourceType == typeof(string);
     }
 
     /// <summary>
@@ -201,7 +241,9 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
     {
-      return null;
+      Instance(context);
+      int index = Link.TargetNames(targetType).IndexOf((string)value);
+      return index >= 0 ? index : int.Parse((string)value, culture);
     }
 
     /// <summary>
@@ -214,7 +256,11 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
     {
-      return null;
+      Instance(context);
+      List<string> names = Link.TargetNames(targetType);
+      if (destinationType == typeof(string) && value is int index && index >= 0 && index < names.Count)
+        return names[index];
+      return base.ConvertTo(context, culture, value, destinationType);
     }
 
     /// <summary>
@@ -224,8 +270,11 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     private Link Instance(ITypeDescriptorContext w)
     {
-      // Resolves the Link being edited from the property grid context.
-      return null;
+      // Resolves the Link being edited from the property grid context; its type becomes TargetType.
+      Link link = (w?.Instance as ButtonElement)?.Link ?? w?.Instance as Link;
+      if (link != null)
+        targetType = link.Type;
+      return link;
     }
 
     /// <summary>
@@ -238,10 +287,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return LinkType.Empty;
+        return targetType;
       }
       set
-      {}
+      { targetType = value; }
     }
   }
   #endregion target converter
@@ -269,22 +318,22 @@ namespace TORBENIX.Projects.DiskMenus
 
     public override bool GetStandardValuesSupported(ITypeDescriptorContext context)
     {
-      return false;
+      return true;
     }
 
     public override bool GetStandardValuesExclusive(ITypeDescriptorContext context)
     {
-      return false;
+      return true;
     }
 
     public override TypeConverter.StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
     {
-      return null;
+      return new StandardValuesCollection(Enumerable.Range(0, ChapterNames(context).Count).ToArray());
     }
 
     public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
     {
-      return false;
+      return sourceType == typeof(string);
     }
 
     /// <summary>
@@ -296,7 +345,8 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
     {
-      return null;
+      int index = ChapterNames(context).IndexOf((string)value);
+      return index >= 0 ? index : int.Parse((string)value, culture);
     }
 
     /// <summary>
@@ -309,8 +359,29 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, Type destinationType)
     {
-      return null;
+      List<string> names = ChapterNames(context);
+      if (destinationType == typeof(string) && value is int index && index >= 0 && index < names.Count)
+        return names[index];
+      return base.ConvertTo(context, culture, value, destinationType);
     }
+
+    /// <summary>
+    /// The chapters of the title the edited link points at ("2 - 00:05:00"); none for other links.
+    /// </summary>
+    private List<string> ChapterNames(ITypeDescriptorContext context)
+    {
+      Link link = Instance(context);
+      Project project = Context.Current;
+      if (link == null || targetType != LinkType.Title || project == null || link.Target < 0 || link.Target >= project.VideoTracks.Count)
+        return new List<string>();
+      return CreateChapterListForTitle(project.VideoTracks[link.Target], MaxChapters)
+        .Select((seconds, n) => (n + 1) + " - " + TimeSpan.FromSeconds(seconds).ToString(@"hh\:mm\:ss")).ToList();
+    }
+
+    /// <summary>
+    /// A DVD title holds at most 99 chapters.
+    /// </summary>
+    const int MaxChapters = 99;
 
     /// <summary>
     /// Instances the specified w.
@@ -319,7 +390,10 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     private Link Instance(ITypeDescriptorContext w)
     {
-      return null;
+      Link link = (w?.Instance as ButtonElement)?.Link ?? w?.Instance as Link;
+      if (link != null)
+        targetType = link.Type;
+      return link;
     }
 
 
@@ -333,10 +407,11 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return LinkType.Empty;
+        return targetType;
       }
       set
       {
+        targetType = value;
       }
     }
 
@@ -348,7 +423,8 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public static List<double> CreateChapterListForTitle(VideoTrack track, int maxChapters)
     {
-      return null;
+      // Chapter times on the disc: net of the cuts before them, in seconds.
+      return track.ChapterList.Take(maxChapters).Select(chapter => track.CalcToNettoTimes(chapter.StartTime).TotalMilliseconds / 1000).ToList();
     }
   }
   #endregion chapter converter

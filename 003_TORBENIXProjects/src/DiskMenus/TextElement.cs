@@ -30,16 +30,19 @@ namespace TORBENIX.Projects.DiskMenus
 
     #region Constructors
     public TextElement()
-    {}
+    { textColor = backColor = Color.Black; glowColor = Color.Yellow; }
 
     public TextElement(DiskMenu menu)
-    { }
+      : this()
+    { Menu = menu; }
     #endregion
 
     #region public functions
     public override object Clone()
     {
-      return null;
+      TextElement copy = (TextElement)base.Clone();
+      copy.font = (Font)font?.Clone();
+      return copy;
     }
     #endregion
 
@@ -52,10 +55,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return null;
+        return text;
       }
       set
-      {}
+      { text = value; }
     }
 
     /// <summary>
@@ -69,10 +72,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return null;
+        return font;
       }
       set
-      {}
+      { font = value; }
     }
 
     [CustomDisplayName("ATT_CDN_TEXT_COLOR")]
@@ -83,10 +86,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return Color.Black;
+        return textColor;
       }
       set
-      {}
+      { textColor = value; }
     }
 
     [CustomDisplayName("ATT_CDN_BACKGROUND_COLOR")]
@@ -97,10 +100,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return Color.Black;
+        return backColor;
       }
       set
-      {}
+      { backColor = value; }
     }
 
     [CustomDisplayName("ATT_CDN_INVERT_HIGHLIGHT")]
@@ -110,10 +113,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return false;
+        return invertHighlight;
       }
       set
-      {}
+      { invertHighlight = value; }
     }
 
     [CustomDisplayName("ATT_CDN_SHADOW")]
@@ -123,10 +126,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return false;
+        return shadow;
       }
       set
-      {}
+      { shadow = value; }
     }
 
     [CustomDisplayName("ATT_CDN_ALIGNMENT")]
@@ -136,10 +139,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return StringAlignment.Near;
+        return alignment;
       }
       set
-      {}
+      { alignment = value; }
     }
 
     [CustomDisplayName("ATT_CDN_LINEALIGNMENT")]
@@ -149,10 +152,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return StringAlignment.Near;
+        return lineAligment;
       }
       set
-      {}
+      { lineAligment = value; }
     }
 
     [CustomDisplayName("ATT_CDN_GLOW_COLOR")]
@@ -163,10 +166,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return Color.Yellow;
+        return glowColor;
       }
       set
-      {}
+      { glowColor = value; }
     }
 
     [CustomDisplayName("ATT_CDN_GLOW")]
@@ -176,10 +179,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return false;
+        return glow;
       }
       set
-      {}
+      { glow = value; }
     }
     #endregion
 
@@ -191,10 +194,32 @@ namespace TORBENIX.Projects.DiskMenus
     /// </summary>
     public override void ReadXml(XmlReader reader)
     {
+      text = DiskMenu.ReadValue(reader, "Text", text);
+      font = DiskMenu.ReadValue(reader, "Font", font);
+      textColor = DiskMenu.ReadValue(reader, "TextColor", textColor);
+      backColor = DiskMenu.ReadValue(reader, "BackColor", backColor);
+      invertHighlight = DiskMenu.ReadValue(reader, "InvertHighlight", invertHighlight);
+      shadow = DiskMenu.ReadValue(reader, "Shadow", shadow);
+      alignment = DiskMenu.ReadValue(reader, "Alignment", alignment);
+      lineAligment = DiskMenu.ReadValue(reader, "LineAlignment", lineAligment);
+      glowColor = DiskMenu.ReadValue(reader, "GlowColor", glowColor);
+      glow = DiskMenu.ReadValue(reader, "Glow", glow);
+      base.ReadXml(reader);
     }
 
     public override void WriteXml(XmlWriter writer)
     {
+      base.WriteXml(writer);
+      DiskMenu.WriteValue(writer, "Text", text);
+      DiskMenu.WriteValue(writer, "Font", font);
+      DiskMenu.WriteValue(writer, "TextColor", textColor);
+      DiskMenu.WriteValue(writer, "BackColor", backColor);
+      DiskMenu.WriteValue(writer, "InvertHighlight", invertHighlight);
+      DiskMenu.WriteValue(writer, "Shadow", shadow);
+      DiskMenu.WriteValue(writer, "Alignment", alignment);
+      DiskMenu.WriteValue(writer, "LineAlignment", lineAligment);
+      DiskMenu.WriteValue(writer, "GlowColor", glowColor);
+      DiskMenu.WriteValue(writer, "Glow", glow);
     }
     #endregion
   }
