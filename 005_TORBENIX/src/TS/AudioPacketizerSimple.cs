@@ -27,9 +27,9 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<TransportPacket> RemoveAdaptionField(TransportPacket tp)
         {
-            // Returns default(List<TransportPacket>), which is null, so a caller that iterates the
-            // result must check it first.
-            return default(List<TransportPacket>);
+            // The PES header keeps its stream id and PTS; audio has no DTS.
+            return VideoPacketizerSimple.RemoveAdaptionField(tp, (pes, count) => CreatePesHeaderAudio(pes.StreamId, count, pes.PTS == null ? 0 : 1, 0,
+                (int)(pes.PTS?.Ticks >> 30 ?? 0), (int)(pes.PTS?.Ticks & 0x3FFFFFFF ?? 0)));
         }
 
 
@@ -46,9 +46,10 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         static byte[] CreatePesHeaderAudio(short streamId, int payloadLen, int ptsBit, int dtsBit, int pts1, int pts2)
         {
-            // A PES PTS is 33 bits wide, more than an int holds, so it arrives split into pts1 and
-            // pts2; returns null here.
-            return default(byte[]);
+            // A PES PTS is 33 bits wide, more than an int holds, so it arrives split into pts1 (bits
+            // 32 to 30) and pts2 (bits 29 to 0); with its stuffing the header and the payloadLen
+            // bytes fill one packet.
+            return SimpleMuxer.PesHeader(streamId, 0, ptsBit, dtsBit, ((long)pts1 << 30) | (uint)pts2, 175 - 5 * (ptsBit + dtsBit) - payloadLen);
         }
     }
 }

@@ -6,6 +6,7 @@
  */
 namespace TORBENIX.TS
 {
+    using System;
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using DVR.Basics;
@@ -27,9 +28,52 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<TransportPacket> RemoveAdaptionField(TransportPacket tp)
         {
-            // Returns default(List<TransportPacket>), which is null, so a caller that iterates the
-            // result must check it first.
-            return default(List<TransportPacket>);
+            // The PES header keeps its stream id, PTS and DTS.
+            return RemoveAdaptionField(tp, (pes, count) => CreatePESPaketHeaderVideo(pes.StreamId, count, pes.PTS == null ? 0 : 1, pes.DTS == null ? 0 : 1,
+                (int)(pes.PTS?.Ticks >> 30 ?? 0), (int)(pes.PTS?.Ticks & 0x3FFFFFFF ?? 0)));
+        }
+
+        /// <summary>
+        /// The packets that carry tp's bytes without its adaptation field: a PCR moves into a
+        /// PCR-only packet before it, and a PES header that starts in tp is made anew by pesHeader
+        /// (from the PES and the count of its elementary stream bytes in tp) with the freed bytes
+        /// as stuffing. Where that stuffing passes the 32 bytes a PES header may hold, or no PES
+        /// header starts in tp, the packet keeps its adaptation field (stuffing only).
+        /// </summary>
+        internal static List<TransportPacket> RemoveAdaptionField(TransportPacket tp, Func<PES, int, byte[]> pesHeader)
+        {
+            List<TransportPacket> packets = new List<TransportPacket>();
+            if (tp.PCR_Flag)
+            {
+                // A packet without payload repeats the continuity counter of the one before.
+                packets.Add(TransportPacket.CreatePcrTs(tp.PID, (short)((tp.ContinuityCounter + 15) & 0x0F), tp.PcrNoCorrection));
+                tp = tp.Clone();
+                tp.DeletePCRField();
+            }
+            PES pes = tp.Pes;
+            byte[] a = tp.TsPacketArray;
+            int count = TransportPacket.TSPacketLength - (pes == null ? 0 : pes.PayloadOffset);
+            byte[] header = pes == null || (tp.AdaptationFieldControl & 2) == 0 ? null : pesHeader(pes, count);
+            if (header != null && header[8] - 5 * (header[7] >> 7) - 5 * ((header[7] >> 6) & 1) <= 32)
+            {
+                byte[] b = new byte[TransportPacket.TSPacketLength];
+                Array.Copy(a, b, 4);
+                b[3] = (byte)((a[3] & 0xCF) | 0x10);
+                header.CopyTo(b, 4);
+                if (pes.PacketLength != 0)
+                {
+                    int length = pes.PacketLength + header.Length - (pes.PayloadOffset - tp.PayloadOffset);
+                    b[8] = (byte)(length >> 8);
+                    b[9] = (byte)length;
+                }
+                if (pes.DTS != null && header[7] >> 6 == 3)
+                    SimpleMuxer.WriteTimestamp(b, 18, 1, pes.DTS.Ticks);
+                Array.Copy(a, pes.PayloadOffset, b, TransportPacket.TSPacketLength - count, count);
+                tp = new TransportPacket(b, null, null);
+            }
+            if ((tp.AdaptationFieldControl & 1) != 0 || packets.Count == 0)
+                packets.Add(tp);
+            return packets;
         }
 
         /// <summary>
@@ -45,9 +89,9 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         static byte[] CreatePESPaketHeaderVideo(short streamId, int payloadLen, int ptsBit, int dtsBit, int pts1, int pts2)
         {
-            // Returns null; pts1 and pts2 hold the 33-bit PTS in two parts, which is more than one
-            // int holds.
-            return default(byte[]);
+            // pts1 holds bits 32 to 30 of the 33-bit PTS, pts2 bits 29 to 0; the header with its
+            // stuffing and the payloadLen bytes fill the 184 bytes of one packet.
+            return SimpleMuxer.PesHeader(streamId, 0, ptsBit, dtsBit, ((long)pts1 << 30) | (uint)pts2, 175 - 5 * (ptsBit + dtsBit) - payloadLen);
         }
     }
 }

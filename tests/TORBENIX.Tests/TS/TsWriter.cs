@@ -107,6 +107,15 @@ namespace TORBENIX.Tests.TS
             Write(pid, pes.ToArray(), pcr);
         }
 
+        /// <summary>A PES packet with a PTS and the data as payload.</summary>
+        public void Pes(int pid, byte streamId, long pts, byte[] data)
+        {
+            List<byte> pes = new List<byte> { 0, 0, 1, streamId, (byte)((data.Length + 8) >> 8), (byte)(data.Length + 8), 0x80, 0x80, 5 };
+            pes.AddRange(Timestamp(2, pts));
+            pes.AddRange(data);
+            Write(pid, pes.ToArray());
+        }
+
         static byte[] Timestamp(int prefix, long t)
         {
             t &= Wrap - 1;
