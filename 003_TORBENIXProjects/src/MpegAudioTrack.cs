@@ -247,6 +247,43 @@ namespace TORBENIX.Projects
         /// m_AacType defaults to MPEG4_AAC, the first enum member, so a new track counts as AAC
         /// until AacType is set to _None.
         /// </summary>
+        /// <summary>
+        /// Bit rates (kbit/s) by bitrate_index 1-14: MPEG-1 layers I, II, III (ISO/IEC 11172-3
+        /// 2.4.2.3), then the lower sampling frequencies' layer I and layers II and III (ISO/IEC
+        /// 13818-3 2.4.2.3).
+        /// </summary>
+        static readonly int[][] m_Bitrates =
+        {
+            new[] { 32, 64, 96, 128, 160, 192, 224, 256, 288, 320, 352, 384, 416, 448 },
+            new[] { 32, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320, 384 },
+            new[] { 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 },
+            new[] { 32, 48, 56, 64, 80, 96, 112, 128, 144, 160, 176, 192, 224, 256 },
+            new[] { 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160 },
+        };
+
+        /// <summary>
+        /// Takes the format from the first audio frame header at or after offset: MPEG ID, layer,
+        /// CRC, sampling rate, bit rate and mode (channels); false when there is none.
+        /// </summary>
+        public bool ReadHeader(byte[] data, int offset)
+        {
+            for (int i = offset; i + 4 <= data.Length; i++)
+            {
+                int id = (data[i + 1] >> 3) & 1, layer = 4 - ((data[i + 1] >> 1) & 3), index = data[i + 2] >> 4, frequency = (data[i + 2] >> 2) & 3;
+                if (data[i] != 0xFF || (data[i + 1] & 0xF0) != 0xF0 || layer == 4 || index == 0 || index == 15 || frequency == 3)
+                    continue;
+                MpegID = id;
+                Layer = layer;
+                CRC = (data[i + 1] & 1) == 0;
+                Samplingrate = new[] { 22050, 24000, 16000, 44100, 48000, 32000 }[id * 3 + frequency];
+                Bitrate = 1000 * m_Bitrates[id == 1 ? layer - 1 : layer == 1 ? 3 : 4][index - 1];
+                Format = new[] { Mp2Format.Stereo, Mp2Format.JointStereo, Mp2Format.DualChannel, Mp2Format.SingleChannel }[data[i + 3] >> 6];
+                Mode = Format == Mp2Format.SingleChannel ? 1 : 2;
+                return true;
+            }
+            return false;
+        }
+
         public bool IsAac
         {
             get { return m_AacType != AacTypes._None; }

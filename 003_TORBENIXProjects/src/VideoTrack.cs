@@ -235,6 +235,7 @@ namespace TORBENIX.Projects
                         audioTracks.Add(audio);
                     else if (track is OtherTrack other)
                         otherTracks.Add(other);
+                ReadFormats(reader);
                 isSourceMissing = false;
                 scanned = true;
             }
@@ -265,6 +266,54 @@ namespace TORBENIX.Projects
                     pts = tp.Pes.PTS;
             }
             return new[] { pts, pcr };
+        }
+
+        /// <summary>
+        /// From the first packets on: an MPEG-2 video's size, aspect ratio and frame rate from its
+        /// first sequence header, each AC-3, E-AC-3 and MPEG audio track's format from the first
+        /// frame header that a PES packet of it starts with.
+        /// </summary>
+        void ReadFormats(TORBENIX.TS.TSreader reader)
+        {
+            List<Track> open = audioTracks.Cast<Track>().Where(track => track is Ac3AudioTrack || track.TrackType == TrackType.MpegAudio).ToList();
+            if (TrackType == TrackType.MpegVideo)
+                open.Add(this);
+            reader.Position = reader.FirstSyncByte;
+            for (int n = 0; n < 50000 && open.Count > 0; n++)
+            {
+                TORBENIX.TS.TransportPacket tp = reader.ReadNextTP();
+                if (tp == null)
+                    break;
+                Track track = open.Find(t => t.PID == tp.PID);
+                if (track != null && (track == this || tp.HasPES) && ReadFormat(track, tp))
+                    open.Remove(track);
+            }
+        }
+
+        bool ReadFormat(Track track, TORBENIX.TS.TransportPacket tp)
+        {
+            if (track is MpegAudioTrack mpeg)
+                return mpeg.ReadHeader(tp.TsPacketArray, tp.Pes.PayloadOffset);
+            if (track is Ac3AudioTrack ac3)
+            {
+                TORBENIX.TS.AC3Info info = new TORBENIX.TS.AC3Info(tp);
+                TORBENIX.TS.EAC3Info eac3 = new TORBENIX.TS.EAC3Info(tp);
+                if (!info.IsAC3 && !eac3.IsEAC3)
+                    return false;
+                ac3.EAC3 = !info.IsAC3;
+                ac3.Ac3ChannelMode = (Ac3AudioTrack.Ac3Mode)(info.IsAC3 ? info.GetAC3Mode : eac3.GetEAC3Mode);
+                ac3.Ac3LfMode = (Ac3AudioTrack.LfMode)(info.IsAC3 ? info.GetLfMode : eac3.GetLfMode);
+                ac3.Samplingrate = info.IsAC3 ? TORBENIX.TS.AC3Info.GetAC3SamplerateFormated(info.GetAC3Samplerate) : TORBENIX.TS.EAC3Info.GetEAC3SamplerateFormated(eac3.GetEAC3Samplerate);
+                ac3.Bitrate = 1000 * (info.IsAC3 ? info.GetBitrate : eac3.GetBitrate);
+                return true;
+            }
+            TORBENIX.TS.Mpeg2VideoInfo video = new TORBENIX.TS.Mpeg2VideoInfo(tp);
+            if (!video.IsMpeg2Video)
+                return false;
+            resolution = new Resolution(video.Width, video.Height);
+            ar = (TORBENIX.Basics.AspectRatio)video.GetAspectRatio();
+            fps = (TORBENIX.Basics.FramesPerSecond)video.GetFrameRate();
+            return true;
         }
 
         /// <summary>

@@ -45,10 +45,11 @@ namespace TORBENIX
 					// modulo MaxFrameNum, restarting at 0 on each IDR picture.
 					[MethodImpl(MethodImplOptions.NoInlining)]
 					get {
-							return 0;
+							return _checkNal.FrameNum;
 					} 
 						[MethodImpl(MethodImplOptions.NoInlining)]
 					set {
+							_checkNal.FrameNum = value;
 					}
 				}
 				/// <summary>
@@ -61,7 +62,7 @@ namespace TORBENIX
 					// field wraps at 256.
 					[MethodImpl(MethodImplOptions.NoInlining)]
 					get {
-							return 0;
+							return _checkNal.PicOrderCntLsb;
 					} 
 				}
 
@@ -73,6 +74,8 @@ namespace TORBENIX
 				/// </summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public CheckNalWrapper (bool simpleMode){
+					useSimpleChecker = simpleMode;
+					_checkNal = new CheckNAL(simpleMode ? CheckNalTypes.CheckSimple : CheckNalTypes.AllNal);
 				}
 
 				/// <summary>
@@ -81,6 +84,8 @@ namespace TORBENIX
 				/// <param name="tp">Tp.</param>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void CheckTransportPacket (TransportPacket tp){
+					currentTP = tp;
+					_checkNal.Check(tp);
 				}
 
 				/// <summary>
@@ -89,7 +94,7 @@ namespace TORBENIX
 				/// <param name="array">Tp.</param>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void CheckTransportPacket (byte[] array){
-
+					_checkNal.Check(array, 0);
 				}
 
 				/// <summary>
@@ -98,6 +103,7 @@ namespace TORBENIX
 				/// <param name="blist">Tp.</param>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void CheckTransportPacket (BinaryList blist){
+					_checkNal.Check(blist.ToArray(), 0);
 				}
 
 				/// <summary>
@@ -108,7 +114,7 @@ namespace TORBENIX
 				public FrameType Frame (){
 					// NoFrame is the first FrameType member, value 0, so it is also the enum's
 					// default value.
-					return FrameType.NoFrame;
+					return _checkNal.Frame;
 				}
 
 				/// <summary>
@@ -117,7 +123,7 @@ namespace TORBENIX
 				/// <returns>The frame count.</returns>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public int GetFrameCount (){
-					return 0;
+					return _checkNal.FrameCount;
 				}
 
 				/// <summary>
@@ -126,7 +132,7 @@ namespace TORBENIX
 				/// <returns>The first mb i slice.</returns>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public int FirstMbinSlice (){
-					return 0;
+					return _checkNal.FirstMbInSlice;
 				}
 				#endregion
 

@@ -37,6 +37,8 @@ namespace TORBENIX
 				/// </summary>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public CheckNalWrapper2 (bool simpleMode){
+					useSimpleChecker = simpleMode;
+					_checkNal = new CheckNAL(simpleMode ? CheckNalTypes.CheckSimple : CheckNalTypes.AllNal);
 				}
 
 				/// <summary>
@@ -45,6 +47,8 @@ namespace TORBENIX
 				/// <param name="tp">Tp.</param>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void CheckTransportPacket (TransportPacket tp){
+					currentTP = tp;
+					_checkNal.Check(tp);
 				}
 
 				/// <summary>
@@ -53,7 +57,7 @@ namespace TORBENIX
 				/// <param name="array">Tp.</param>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void CheckTransportPacket (byte[] array){
-
+					_checkNal.Check(array, 0);
 				}
 
 				/// <summary>
@@ -62,7 +66,7 @@ namespace TORBENIX
 				/// <param name="blist">Tp.</param>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public void CheckTransportPacket (BinaryList blist){
-
+					_checkNal.Check(blist.ToArray(), 0);
 				}
 
 				/// <summary>
@@ -73,7 +77,7 @@ namespace TORBENIX
 				public FrameType Frame (){
 					// NoFrame is the first FrameType member, value 0, so it is also the enum's
 					// default value.
-					return FrameType.NoFrame;
+					return _checkNal.Frame;
 				}
 
 				/// <summary>
@@ -82,7 +86,7 @@ namespace TORBENIX
 				/// <returns>The frame count.</returns>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public int GetFrameCount (){
-					return 0;
+					return _checkNal.FrameCount;
 				}
 
 				/// <summary>
@@ -91,7 +95,7 @@ namespace TORBENIX
 				/// <returns>The first mb i slice.</returns>
 				[MethodImpl(MethodImplOptions.NoInlining)]
 				public int FirstMbinSlice (){
-					return 0;
+					return _checkNal.FirstMbInSlice;
 				}
 
 				#endregion

@@ -12,6 +12,7 @@ using TORBENIX.Projects;
 using TORBENIX.TS;
 using System.Runtime.CompilerServices;
 using System.Reflection.Emit;
+using System;
 
 namespace TORBENIX
 {
@@ -48,6 +49,9 @@ namespace TORBENIX
 	  int m_bitrate;
 	  int m_frameLength;
       short m_ac3_frame_size_flag;
+      short m_bsmod;
+      short m_acmod;
+      short m_lfeon;
       /// <summary>
       /// The read-only tables cannot be replaced after type initialization, but their elements can
       /// still be written.
@@ -75,35 +79,35 @@ namespace TORBENIX
         public bool IsAC3 {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get {
-                return false;
+                return m_frameLength > 0;
          }
         }
 
       public short GetAC3Samplerate {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get {
-          return 0;
+          return m_fscod;
         }
       }
 
       public short GetAC3Mode {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get {
-          return 0; 
+          return m_acmod;
         }
       }
 
       public short GetLfMode {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get {
-          return 0;
+          return m_lfeon;
         }
       }
 
       public int GetBitrate {
         [MethodImpl(MethodImplOptions.NoInlining)]
         get {
-          return 0;
+          return m_bitrate;
         }
       }
       
@@ -113,6 +117,20 @@ namespace TORBENIX
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       static AC3Info (){
+        AC3_Frametime = new Timestamp(2880);
+        m_sampleRateAc3 = new[] { 48000, 44100, 32000 };
+        // A/52 table 5.18: nominal bit rate (kbit/s) and words per syncframe by frmsizecod; at
+        // 44.1 kHz the odd code of each pair carries one word more.
+        m_bitrateAc3 = new[] { 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320, 384, 448, 512, 576, 640 };
+        m_frameLengthTable1 = new[] { 69, 70, 87, 88, 104, 105, 121, 122, 139, 140, 174, 175, 208, 209, 243, 244, 278, 279, 348, 349,
+          417, 418, 487, 488, 557, 558, 696, 697, 835, 836, 975, 976, 1114, 1115, 1253, 1254, 1393, 1394 };
+        m_frmSizeTable = new int[38];
+        m_frameLengthTable2 = new int[38];
+        for (int code = 0; code < 38; code++) {
+          m_frmSizeTable[code] = 2 * m_bitrateAc3[code >> 1];
+          m_frameLengthTable2[code] = 3 * m_bitrateAc3[code >> 1];
+        }
+        m_ac3Mode = new[] { "1+1", "1/0", "2/0", "3/0", "2/1", "3/1", "2/2", "3/2" };
       }
       
       /// <summary>
@@ -121,19 +139,55 @@ namespace TORBENIX
       /// </summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
       public AC3Info (TransportPacket tp){
+        BinaryList packet = new BinaryList();
+        packet.AddRange(tp.TsPacketArray);
+        init(packet, tp.HasPES ? tp.Pes.PayloadOffset : tp.PayloadOffset);
       }
       
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AC3Info (BinaryList pes){
-            
+            init(pes, 0);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public AC3Info (BinaryList pes, int startPos){
-            
+            init(pes, startPos);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void init(BinaryList pes, int startPos) {
-            
+            m_buf = pes.ToArray();
+            // A PES header is skipped: its PTS could look like a syncword.
+            if (startPos + 9 <= m_buf.Length && m_buf[startPos] == 0 && m_buf[startPos + 1] == 0 && m_buf[startPos + 2] == 1)
+                startPos += 9 + m_buf[startPos + 8];
+            payloadOffset = startPos;
+            Parse(startPos);
+        }
+
+        /// <summary>
+        /// Reads the first valid syncframe header (A/52 5.3.1, 5.3.2) at or after start; none
+        /// leaves IsAC3 false.
+        /// </summary>
+        private void Parse(int start) {
+            m_frameLength = 0;
+            for (m_iPointer = start; m_iPointer + 8 <= m_buf.Length; m_iPointer++) {
+                if (m_buf[m_iPointer] != 0x0B || m_buf[m_iPointer + 1] != 0x77)
+                    continue;
+                BitStreamer bits = new BitStreamer(m_buf);
+                bits.Position = (m_iPointer + 4) * 8;
+                m_fscod = (short)bits.ReadBits(2);
+                m_frmSize = (short)bits.ReadBits(6);
+                m_bsid = (short)bits.ReadBits(5);
+                m_bsmod = (short)bits.ReadBits(3);
+                m_acmod = (short)bits.ReadBits(3);
+                if (m_fscod == AC3_Samplerate.reserved || m_frmSize >= 38 || m_bsid > 8)
+                    continue;
+                // cmixlev, surmixlev and dsurmod come before lfeon when the mode has them.
+                bits.Position += ((m_acmod & 1) != 0 && m_acmod != 1 ? 2 : 0) + ((m_acmod & 4) != 0 ? 2 : 0) + (m_acmod == 2 ? 2 : 0);
+                m_lfeon = (short)bits.ReadBit();
+                m_ac3_frame_size_flag = (short)(m_frmSize & 1);
+                m_bitrate = m_bitrateAc3[m_frmSize >> 1];
+                m_frameLength = GetFrameLength2(m_sampleRateAc3[m_fscod], m_frmSize);
+                return;
+            }
         }
         
     /// <summary>
@@ -141,27 +195,32 @@ namespace TORBENIX
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static Timestamp GetLengthOfTrack(BinaryList pes){
-      return null;
+      // Frame after frame, each 1536 samples long at its own sample rate.
+      AC3Info frame = new AC3Info(pes);
+      double ticks = 0;
+      for (; frame.IsAC3; frame.Parse(frame.m_iPointer + frame.m_frameLength))
+        ticks += 1536 * 90000.0 / m_sampleRateAc3[frame.m_fscod];
+      return new Timestamp((long)Math.Round(ticks));
     }
       
       [MethodImpl(MethodImplOptions.NoInlining)]
       public int	GetOffset ()    {
-        return 0;
+        return m_iPointer;
       }
       
       [MethodImpl(MethodImplOptions.NoInlining)]
       public int	GetOffsetRelativ ()    {
-        return 0;
+        return m_iPointer - payloadOffset;
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       public int	GetBsid ()    {
-        return 0;
+        return m_bsid;
       }
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public short GetBsmod ()    {
-				return 0;
+				return m_bsmod;
 			}
 
 
@@ -171,16 +230,23 @@ namespace TORBENIX
       /// </summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
       public static string GetAC3ModeFormated (int index)    {
+			if (index >= 0 && index < m_ac3Mode.Length)
+				return m_ac3Mode[index];
 			return null;
       }
    
       [MethodImpl(MethodImplOptions.NoInlining)]
 		  public static int GetAC3SamplerateFormated (int index)    {
+      	if (index >= 0 && index < m_sampleRateAc3.Length)
+      		return m_sampleRateAc3[index];
       	return 0;
     	}
       
       [MethodImpl(MethodImplOptions.NoInlining)]
       public static int GetBitrateFormated (int index)    {
+        // index: frmsizecod
+        if (index >= 0 && index < 38)
+          return m_bitrateAc3[index >> 1];
         return 0;
       }
  
@@ -190,7 +256,11 @@ namespace TORBENIX
       /// </summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
 	  public static int GetFrameLength2 (int sampeRate, int frmSize)		{
-		return 0;
+		// Bytes: two per word of the sample rate's column (Hz).
+		if (frmSize < 0 || frmSize >= 38)
+			return 0;
+		int[] words = sampeRate == 48000 ? m_frmSizeTable : sampeRate == 44100 ? m_frameLengthTable1 : sampeRate == 32000 ? m_frameLengthTable2 : null;
+		return words == null ? 0 : 2 * words[frmSize];
      }	
 
 	  /// <summary>
@@ -203,7 +273,9 @@ namespace TORBENIX
       public static int GetFrameLength (int sampleRate, int bitRate) {
 		// For scale: with 1536 samples per frame, a 48 kHz, 448 kbit/s AC-3 stream has frames of
 		// 448000 × 0.032 / 8 = 1792 bytes.
-		return 0;
+		// Whole words; the extra word of odd frame size codes at 44.1 kHz is in GetFrameLength2.
+		// Hz and bit/s give the same.
+		return (int)(2 * (96L * bitRate / sampleRate));
       }
 		
 		#endregion

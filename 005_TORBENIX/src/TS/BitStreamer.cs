@@ -25,6 +25,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitStreamer(byte[] array)
         {
+            InitData(array);
         }
 
         /// <summary>
@@ -34,6 +35,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitStreamer(int numberOfBytes)
         {
+            InitData(new byte[numberOfBytes]);
         }
 
         /// <summary>
@@ -43,6 +45,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BitStreamer(BinaryList pes)
         {
+            m_bl = pes;
+            InitData(pes.ToArray());
         }
 
         #endregion
@@ -56,6 +60,10 @@ namespace TORBENIX.TS
        [MethodImpl(MethodImplOptions.NoInlining)]
        private void InitData(byte[] array)
        {
+           m_array = array;
+           m_position = 0;
+           m_lastbyte = array.Length;
+           m_ValidData = true;
        }
 
         #endregion
@@ -69,9 +77,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public short ReadBit()
         {
-            // Returns 0 on every call, so a loop that reads bits until it finds a 1 never ends on
-            // its own; it needs an outer bound such as Length.
-            return default(short);
+            return this[m_position++];
         }
 
         #endregion
@@ -86,9 +92,10 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public long ReadBits(int numberOfBits)
         {
-            // The long return type limits one read to 64 bits; the result is 0 for any
-            // numberOfBits.
-            return default(long);
+            long value = 0;
+            for (int n = 0; n < numberOfBits; n++)
+                value = (value << 1) | (long)ReadBit();
+            return value;
         }
 
         /// <summary>
@@ -98,6 +105,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteBit(short value)
         {
+            this[m_position++] = (byte)value;
         }
 
         /// <summary>
@@ -108,6 +116,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WirteBits(long value, int numberOfBits)
         {
+            for (int n = numberOfBits - 1; n >= 0; n--)
+                WriteBit((short)((value >> n) & 1));
         }
 
         #endregion
@@ -116,17 +126,17 @@ namespace TORBENIX.TS
 
         /// <summary>
         /// Gets the length.
+        /// In bits, like Position and the indexer.
         /// </summary>
         /// <value>
         /// The length.
         /// </value>
         public long Length
         {
-            // Returns 0, so a loop bounded by Length runs zero times.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(long);
+                return m_lastbyte * 8;
             }
         }
 
@@ -138,12 +148,15 @@ namespace TORBENIX.TS
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                // Returns 0 for every index, including indexes past the end.
-                return 0;
+                return (byte)((m_array[index >> 3] >> (7 - (int)(index & 7))) & 1);
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                int mask = 0x80 >> (int)(index & 7);
+                m_array[index >> 3] = (byte)(value != 0 ? m_array[index >> 3] | mask : m_array[index >> 3] & ~mask);
+                if (m_bl != null)
+                    m_bl[(int)(index >> 3)] = m_array[index >> 3];
             }
         }
 
@@ -155,15 +168,15 @@ namespace TORBENIX.TS
         /// </value>
         public long Position
         {
-            // Returns 0 whatever was set before.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(long);
+                return m_position;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
+                m_position = value;
             }
         }
 

@@ -3,8 +3,7 @@
  * a detection flag, sample rate, mode, LF mode, bitrate and two data offsets. An instance is built
  * from one TransportPacket and then only queried, because every result is a read-only property or
  * a parameterless method. The two static helpers turn a mode index or a sample-rate index into a
- * display value without an instance. Each query here returns its type default, so IsEAC3 is false,
- * the numbers are 0 and the mode text is null.
+ * display value without an instance. A packet without an E-AC-3 syncframe gives IsEAC3 false.
  */
 namespace TORBENIX.TS
 {
@@ -37,6 +36,9 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         static EAC3Info()
         {
+            // Samples per syncframe by numblkscod: 1, 2, 3 or 6 blocks of 256.
+            r_m_1536 = new[] { 256, 512, 768, 1536 };
+            Eac3mode = new[] { "1+1", "1/0", "2/0", "3/0", "2/1", "3/1", "2/2", "3/2" };
         }
 
         /// <summary>
@@ -46,6 +48,30 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public EAC3Info(TransportPacket tp)
         {
+            m_newTp = tp;
+            byte[] a = tp.TsPacketArray;
+            m_offset = tp.HasPES ? tp.Pes.PayloadOffset : tp.PayloadOffset;
+            for (; m_offset + 6 <= a.Length; m_offset++)
+                if (a[m_offset] == 0x0B && a[m_offset + 1] == 0x77 && Bsid > 10 && Bsid <= 16)
+                {
+                    // frmsiz: words per syncframe minus one (A/52 E.2.3.1.3).
+                    m_length = ((((a[m_offset + 2] & 7) << 8) | a[m_offset + 3]) + 1) * 2;
+                    return;
+                }
+        }
+
+        /// <summary>
+        /// A byte of the syncframe header, from its syncword on: 2 strmtyp, substreamid, frmsiz;
+        /// 4 fscod, fscod2 or numblkscod, acmod, lfeon; 5 bsid (A/52 E.2.2.2).
+        /// </summary>
+        byte Header(int index)
+        {
+            return m_newTp.TsPacketArray[m_offset + index];
+        }
+
+        int Bsid
+        {
+            get { return Header(5) >> 3; }
         }
     #endregion
 
@@ -60,12 +86,10 @@ namespace TORBENIX.TS
         /// </value>
         public bool IsEAC3
         {
-            // Returns false on every call, so a caller that gates on IsEAC3 treats every packet as
-            // non-EAC3.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(bool);
+                return m_length > 0;
             }
         }
 
@@ -77,12 +101,12 @@ namespace TORBENIX.TS
         /// </value>
         public short GetEAC3Samplerate
         {
-            // Returns 0; a short is enough for a sample-rate code or index, but not for a rate in
+            // A short is enough for a sample-rate code or index, but not for a rate in
             // hertz such as 48000, which is above short.MaxValue (32767).
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(short);
+                return IsEAC3 ? (short)(Header(4) >> 6) : EAC3_Samplerate.nothing;
             }
         }
 
@@ -94,11 +118,10 @@ namespace TORBENIX.TS
         /// </value>
         public short GetEAC3Mode
         {
-            // Returns 0 for every packet.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(short);
+                return IsEAC3 ? (short)((Header(4) >> 1) & 7) : AC3_Mode.unkown;
             }
         }
 
@@ -110,11 +133,10 @@ namespace TORBENIX.TS
         /// </value>
         public short GetLfMode
         {
-            // Returns 0 for every packet.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(short);
+                return IsEAC3 ? (short)(Header(4) & 1) : LF_Mode.unkown;
             }
         }
 
@@ -126,12 +148,17 @@ namespace TORBENIX.TS
         /// </value>
         public int GetBitrate
         {
-            // Returns 0, so a caller computing durations from the bitrate must guard against
-            // division by zero.
+            // kbit/s of the syncframe: its bits over its samples at its sample rate.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return default(int);
+                if (!IsEAC3)
+                    // Returns 0, so a caller computing durations from the bitrate must guard against
+                    // division by zero.
+                    return default(int);
+                int fscod = Header(4) >> 6, code = (Header(4) >> 4) & 3;
+                int rate = fscod == EAC3_Samplerate.fscod2 ? GetEAC3SamplerateFormated(code) / 2 : GetEAC3SamplerateFormated(fscod);
+                return (int)((long)m_length * 8 * rate / r_m_1536[fscod == EAC3_Samplerate.fscod2 ? 3 : code] / 1000);
             }
         }
 
@@ -142,9 +169,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetOffset()
         {
-            // Returns 0, the same value as GetOffsetRelativ, so the absolute and the relative
-            // offset cannot be told apart.
-            return default(int);
+            // The syncword's index in the packet.
+            return m_offset;
         }
 
         /// <summary>
@@ -154,7 +180,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetOffsetRelativ()
         {
-            return default(int);
+            return m_offset - m_newTp.PayloadOffset;
         }
 
         /// <summary>
@@ -165,7 +191,9 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string GetEAC3ModeFormated(int index)
         {
-            // Returns null for any index, including negative or out-of-range ones, so callers that
+            if (index >= 0 && index < Eac3mode.Length)
+                return Eac3mode[index];
+            // Null for a negative or out-of-range index, so callers that
             // format the result must handle null.
             return default(string);
         }
@@ -179,8 +207,10 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int GetEAC3SamplerateFormated(int index)
         {
-            // Returns 0 for any index, so an unknown index cannot be told apart from a valid index
-            // that maps to 0.
+            if (index >= 0 && index < 3)
+                return AC3Info.GetAC3SamplerateFormated(index);
+            // 0 for an index that names no rate: fscod2 (its rate is half that of the fscod2 value
+            // read as fscod) and nothing.
             return default(int);
         }
         TransportPacket m_newTp;

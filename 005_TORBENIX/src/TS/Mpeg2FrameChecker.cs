@@ -37,6 +37,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTransportPacket(TransportPacket tp)
         {
+            Check(tp.TsPacketArray, tp.HasPES ? tp.Pes.PayloadOffset : tp.PayloadOffset);
+            m_newTp = tp;
         }
 
         /// <summary>
@@ -46,6 +48,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTransportPacket(BinaryList blist)
         {
+            CheckTransportPacket(blist.ToArray());
         }
 
         /// <summary>
@@ -55,6 +58,34 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTransportPacket(byte[] blist)
         {
+            Check(blist, 0);
+        }
+
+        /// <summary>
+        /// Looks through the data from start for picture headers (ISO/IEC 13818-2 6.2.3: 10 bits
+        /// temporal_reference, 3 bits picture_coding_type) and sequence headers.
+        /// </summary>
+        void Check(byte[] data, int start)
+        {
+            m_frame = FrameType.NoFrame;
+            m_newTp = null;
+            m_newDataOffset = m_sequenceHeaderOffset = -1;
+            for (int i = start; i + 3 < data.Length; i++)
+            {
+                if (data[i] != 0 || data[i + 1] != 0 || data[i + 2] != 1)
+                    continue;
+                if (data[i + 3] == 0xB3 && m_sequenceHeaderOffset < 0)
+                    m_sequenceHeaderOffset = i;
+                if (data[i + 3] != 0 || i + 5 >= data.Length)
+                    continue;
+                int codingType = (data[i + 5] >> 3) & 7;
+                if (codingType < 1 || codingType > 3)
+                    continue;
+                m_frame = codingType == 1 ? FrameType.I_Frame : codingType == 2 ? FrameType.P_Frame : FrameType.B_Frame;
+                m_temporalReference = (data[i + 4] << 2) | (data[i + 5] >> 6);
+                m_newDataOffset = i;
+                m_seCnt++;
+            }
         }
 
         /// <summary>
@@ -64,9 +95,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public FrameType Frame()
         {
-            // Returns FrameType.NoFrame on every call, whatever was checked before, so a caller
-            // that branches on the frame type always takes its no-frame path.
-            return FrameType.NoFrame;
+            // The picture that starts in the data checked last; FrameType.NoFrame when none does.
+            return m_frame;
         }
 
         /// <summary>
@@ -76,9 +106,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetFrameCount()
         {
-            // Returns 0 on every call, so a caller that divides by the frame count or uses it as a
-            // loop bound must allow for zero.
-            return default(int);
+            // The pictures of all data checked.
+            return m_seCnt;
         }
 
         /// <summary>
@@ -88,8 +117,8 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetSequenceHeaderOffset()
         {
-            // Returns 0, which a caller reads as an offset at the very start of the checked data.
-            return default(int);
+            // The index of the sequence header's start code in the data checked last; -1 without one.
+            return m_sequenceHeaderOffset;
         }
 
     #endregion
@@ -101,18 +130,25 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TransportPacket SetTemporalReference(int nTemporalReference)
         {
-            // Returns default(TransportPacket) for any nTemporalReference.
-            return default(TransportPacket);
+            // A copy of the packet checked last with its picture's temporal_reference replaced;
+            // null when no picture header lies whole in it.
+            if (m_newTp == null || m_newDataOffset < 0)
+                return default(TransportPacket);
+            TransportPacket tp = m_newTp.Clone();
+            byte[] a = tp.TsPacketArray;
+            a[m_newDataOffset + 4] = (byte)(nTemporalReference >> 2);
+            a[m_newDataOffset + 5] = (byte)((a[m_newDataOffset + 5] & 0x3F) | ((nTemporalReference & 3) << 6));
+            return tp;
         }
 
         /// <summary>
-        /// Per-instance state kept between calls; no shown member assigns these fields, so each one
-        /// keeps its type default.
+        /// Per-instance state kept between calls: m_seCnt counts the pictures.
         /// </summary>
         FrameType m_frame;
         int m_seCnt;
         int m_temporalReference;
         int m_newDataOffset;
         TransportPacket m_newTp;
+        int m_sequenceHeaderOffset;
     }
 }

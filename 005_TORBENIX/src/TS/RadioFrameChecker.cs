@@ -1,7 +1,7 @@
 /*
  * Frame checker for raw DVB radio audio, for which frames are not tracked. It implements
  * IFrameChecker: data goes in through the three CheckTransportPacket overloads, and Frame and
- * GetFrameCount report the results. Frame always returns FrameType.NoFrame.
+ * GetFrameCount report the results. Every checked packet with data counts as a frame.
  */
 namespace TORBENIX.TS
 {
@@ -24,6 +24,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTransportPacket(TransportPacket tp)
         {
+            Count(tp.PayloadOffset < TransportPacket.TSPacketLength);
         }
 
         /// <summary>
@@ -33,6 +34,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTransportPacket(BinaryList blist)
         {
+            Count(blist.Count > 0);
         }
 
         /// <summary>
@@ -42,6 +44,14 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CheckTransportPacket(byte[] blist)
         {
+            Count(blist.Length > 0);
+        }
+
+        void Count(bool data)
+        {
+            m_simpleFrame = data;
+            if (data)
+                m_frameCount++;
         }
 
         /// <summary>
@@ -51,7 +61,9 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public FrameType Frame()
         {
-            // Returns FrameType.NoFrame on every call, whatever data was checked.
+            // Any byte may start a cut, so data is a whole frame.
+            if (m_simpleFrame)
+                return FrameType.I_Frame;
             return FrameType.NoFrame;
         }
 
@@ -62,8 +74,7 @@ namespace TORBENIX.TS
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetFrameCount()
         {
-            // Returns 0 on every call, so a caller that divides by the count must allow for zero.
-            return default(int);
+            return m_frameCount;
         }
 
     #endregion
@@ -72,5 +83,6 @@ namespace TORBENIX.TS
         /// A flag kept per instance between calls.
         /// </summary>
         bool m_simpleFrame;
+        int m_frameCount;
     }
 }

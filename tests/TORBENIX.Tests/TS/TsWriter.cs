@@ -144,6 +144,13 @@ namespace TORBENIX.Tests.TS
             return ts;
         }
 
+        /// <summary>Bytes of a string of bits ('0', '1'; others are skipped), MSB first, the last byte filled with zeros.</summary>
+        public static byte[] Bits(string bits)
+        {
+            string b = new string(bits.Where(c => c == '0' || c == '1').ToArray());
+            return Enumerable.Range(0, (b.Length + 7) / 8).Select(i => Convert.ToByte(b.Substring(i * 8, Math.Min(8, b.Length - i * 8)).PadRight(8, '0'), 2)).ToArray();
+        }
+
         /// <summary>The packets, in M2TS form each after a 4-byte arrival time stamp.</summary>
         public byte[] ToArray(bool m2ts = false) =>
             Packets.SelectMany((packet, n) => m2ts ? BitConverter.GetBytes(n * 1000 & 0x3FFFFFFF).Reverse().Concat(packet) : packet).ToArray();
