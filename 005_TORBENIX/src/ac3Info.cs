@@ -163,8 +163,8 @@ namespace TORBENIX
         }
 
         /// <summary>
-        /// Reads the first valid syncframe header (A/52 5.3.1, 5.3.2) at or after start; none
-        /// leaves IsAC3 false.
+        /// Reads the syncframe header (A/52 5.3.1, 5.3.2) of the first syncword at or after start;
+        /// none, or one with a reserved code or another bsid (E-AC-3: 16), leaves IsAC3 false.
         /// </summary>
         private void Parse(int start) {
             m_frameLength = 0;
@@ -179,7 +179,7 @@ namespace TORBENIX
                 m_bsmod = (short)bits.ReadBits(3);
                 m_acmod = (short)bits.ReadBits(3);
                 if (m_fscod == AC3_Samplerate.reserved || m_frmSize >= 38 || m_bsid > 8)
-                    continue;
+                    return;
                 // cmixlev, surmixlev and dsurmod come before lfeon when the mode has them.
                 bits.Position += ((m_acmod & 1) != 0 && m_acmod != 1 ? 2 : 0) + ((m_acmod & 4) != 0 ? 2 : 0) + (m_acmod == 2 ? 2 : 0);
                 m_lfeon = (short)bits.ReadBit();
