@@ -51,11 +51,13 @@ namespace TORBENIX.TS
             m_newTp = tp;
             byte[] a = tp.TsPacketArray;
             m_offset = tp.HasPES ? tp.Pes.PayloadOffset : tp.PayloadOffset;
+            // The first syncword; an AC-3 one (bsid 8 or less) is no E-AC-3 syncframe.
             for (; m_offset + 6 <= a.Length; m_offset++)
-                if (a[m_offset] == 0x0B && a[m_offset + 1] == 0x77 && Bsid > 10 && Bsid <= 16)
+                if (a[m_offset] == 0x0B && a[m_offset + 1] == 0x77)
                 {
                     // frmsiz: words per syncframe minus one (A/52 E.2.3.1.3).
-                    m_length = ((((a[m_offset + 2] & 7) << 8) | a[m_offset + 3]) + 1) * 2;
+                    if (Bsid > 10 && Bsid <= 16)
+                        m_length = ((((a[m_offset + 2] & 7) << 8) | a[m_offset + 3]) + 1) * 2;
                     return;
                 }
         }

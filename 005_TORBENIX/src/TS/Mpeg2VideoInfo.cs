@@ -62,8 +62,8 @@ namespace TORBENIX.TS
             m_height = (int)bits.ReadBits(12);
             m_aspectRatioNumber = (int)bits.ReadBits(4);
             m_frameRateNumber = (int)bits.ReadBits(4);
-            // The quantiser matrices after the header hold no zero bytes, so the next start code
-            // is found by searching.
+            // The quantiser matrices after the header (values 1-255) never give two zero bytes in
+            // a row, so the next start code is found by searching.
             i = StartCode(data, i + 12);
             if (i < 0 || i + 10 > data.Length || data[i + 3] != 0xB5 || data[i + 4] >> 4 != 1)
                 return;
