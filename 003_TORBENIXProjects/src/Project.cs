@@ -7,6 +7,7 @@
  * offer two ways to copy one.
  */
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Xml;
 using System.Xml.Serialization;
@@ -272,6 +273,28 @@ namespace TORBENIX.Projects
 		public ProjectProfile Profile { get; set; } = new ProjectProfile();
 
 		/// <summary>
+		/// The project's folder, which holds its .prj: ProjectRoot\Name.
+		/// </summary>
+		public string BaseFolder => System.IO.Path.Combine(DVR.Basics.Paths.ProjectRoot, name);
+
+		/// <summary>
+		/// Frames per second of the current recording, else of the first; 25 without one.
+		/// </summary>
+		public double GlobalFps => FrameRates[(int)((videoTrack ?? (videoTracks.Count > 0 ? videoTracks[0] : null))?.FPS ?? TORBENIX.Basics.FramesPerSecond.Unknown)];
+
+		static readonly double[] FrameRates = { 25, 23.976, 24, 25, 29.97, 30, 50, 59.94, 60 };
+
+		/// <summary>
+		/// The menu layouts registered with the project (LayoutManager).
+		/// </summary>
+		[XmlArray("ProjectMenus")]
+		public List<ProjectMenu> ProjectMenus { get; set; } = new List<ProjectMenu>();
+
+		public void AppendProjectMenu(ProjectMenu menu) {
+			ProjectMenus.Add(menu);
+		}
+
+		/// <summary>
 		/// After loading: turns VideoTrackFiles back into VideoTracks, each read from its .recml
 		/// (VideoTrack.Load), and MenuFiles into menus (DiskMenus.DiskMenu.Load). A recording whose
 		/// .recml cannot be read is taken from its file, and parsed when parse is set.
@@ -314,6 +337,7 @@ namespace TORBENIX.Projects
             Project project = (Project)MemberwiseClone();
             project.videoTracks = (VideoTrackList)videoTracks.Clone();
             project.menus = (DiskMenus.MenuList)menus.Clone();
+            project.ProjectMenus = new List<ProjectMenu>(ProjectMenus);
             int index = videoTracks.IndexOf(videoTrack);
             project.videoTrack = index < 0 ? null : project.videoTracks[index];
             index = menus.IndexOf(menu);

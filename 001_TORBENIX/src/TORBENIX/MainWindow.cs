@@ -7,7 +7,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using DVR.Basics;
+using TORBENIX.Authoring;
 using TORBENIX.Projects;
+using TORBENIX.Projects.DiskMenus;
 
 namespace TORBENIX
 {
@@ -45,8 +47,18 @@ namespace TORBENIX
                 for (int n = 2; n <= 5; n++)
                     fileMenu.DropDownItems[n].Enabled = ProjectManager.Current != null;
             };
+            ToolStripMenuItem menusMenu = new ToolStripMenuItem("&Menus");
+            menusMenu.DropDownItems.Add("&Automatic menus", null, (s, e) => BuildAutomaticMenus());
+            menusMenu.DropDownItems.Add("Apply &style...", null, (s, e) => WithStyle(ApplyStyle));
+            menusMenu.DropDownItems.Add("Apply &default style", null, (s, e) => ApplyStyle(StyleManager.DefaultStyle));
+            menusMenu.DropDownOpening += (s, e) =>
+            {
+                menusMenu.DropDownItems[0].Enabled = ProjectManager.Current?.VideoTracks.Count > 0;
+                menusMenu.DropDownItems[1].Enabled = menusMenu.DropDownItems[2].Enabled = WorkspaceView.SelectedMenu != null;
+            };
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(editMenu);
+            mainMenu.Items.Add(menusMenu);
             Controls.Add(WorkspaceView);
             Controls.Add(mainMenu);
             MainMenuStrip = mainMenu;
@@ -101,6 +113,43 @@ namespace TORBENIX
             ProjectManager.RaiseProjectChanged(ProjectManager.Current);
             if (unreadable.Count > 0)
                 MessageBox.Show(this, "These files could not be read as recordings:\n" + string.Join("\n", unreadable), Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// Builds the automatic main and chapter menus (LayoutManager) of the selected recording, else
+        /// the first, on the default style's background, and adds them to the open project's menus.
+        /// </summary>
+        public DiskMenu BuildAutomaticMenus()
+        {
+            Project project = ProjectManager.Current;
+            VideoTrack track = Context.Recording ?? (project?.VideoTracks.Count > 0 ? project.VideoTracks[0] : null);
+            if (track == null)
+                return null;
+            UndoController.Snapshot();
+            List<double> chapters = LinkChapterConverter.CreateChapterListForTitle(track, 99);
+            DiskMenu menu = LayoutManager.CreateAutomaticChapterMenu(track.FileName, 4, 3, project.VideoTracks.IndexOf(track), 0, Math.Max(1, chapters.Count),
+                Path.ChangeExtension(StyleManager.DefaultStyle, ".png"), 1, chapters);
+            menu.Name = track.Name;
+            project.get_DiskMenus().Add(menu);
+            ProjectManager.RaiseProjectChanged(project);
+            return menu;
+        }
+
+        /// <summary>Applies the style (StyleManager) to the menu selected in the workspace.</summary>
+        public void ApplyStyle(string style)
+        {
+            if (WorkspaceView.SelectedMenu == null)
+                return;
+            UndoController.Snapshot();
+            StyleManager.ApplyToMenu(style, WorkspaceView.SelectedMenu);
+            ProjectManager.RaiseProjectChanged(ProjectManager.Current);
+        }
+
+        private void WithStyle(Action<string> action)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Apply style", Filter = "Menu styles (*.style)|*.style", InitialDirectory = Path.GetDirectoryName(StyleManager.DefaultStyle) })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    action(dialog.FileName);
         }
 
         /// <summary>Asks for a project name with a file dialog in the projects folder and hands it on.</summary>

@@ -14,6 +14,7 @@ using System.Xml;
 using System.IO;
 using TORBENIX.Projects.DiskMenus;
 using OBTARIX.Gui;
+using TORBENIX.Projects.DiskConfiguration;
 
 namespace TORBENIX.Projects.DiskMenus
 {
@@ -57,6 +58,8 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         bool jumpEnabled;
         ElementList items;
+        List<MenuTrack> pages = new List<MenuTrack>();
+        MenuSettings settings = new MenuSettings();
 
         /// <summary>
         /// Constructor
@@ -288,6 +291,26 @@ namespace TORBENIX.Projects.DiskMenus
             set { items = value; }
         }
 
+        /// <summary>
+        /// The pages of a laid-out menu (LayoutManager), each with its buttons and labels.
+        /// </summary>
+        [Browsable(false)]
+        [XmlIgnore()]
+        public List<MenuTrack> MenuList
+        {
+            get { return pages; }
+        }
+
+        /// <summary>
+        /// The layout's disc type and grid.
+        /// </summary>
+        [Browsable(false)]
+        [XmlIgnore()]
+        public MenuSettings Settings
+        {
+            get { return settings; }
+        }
+
         #endregion
 
         #region ICloneable Members
@@ -295,15 +318,21 @@ namespace TORBENIX.Projects.DiskMenus
         /// <summary>
         /// venmember definition
         /// </summary>
-        public object Clone()
+        public DiskMenu Clone()
         {
             DiskMenu copy = (DiskMenu)MemberwiseClone();
+            copy.pages = pages.ConvertAll(page => page.Clone());
             copy.diskMenuNameItems = diskMenuNameItems.ConvertAll(item => new LanguageItem(item.Language, item.Text));
             copy.backgroundImage = (Image)backgroundImage?.Clone();
             copy.preview = (Image)preview?.Clone();
             copy.items = (ElementList)items.Clone();
             copy.LinkAllElements();
             return copy;
+        }
+
+        object ICloneable.Clone()
+        {
+            return Clone();
         }
 
         #endregion
@@ -320,9 +349,9 @@ namespace TORBENIX.Projects.DiskMenus
             string file = Path.Combine(folder, fileName);
             if (!File.Exists(file))
                 return null;
-            DiskMenu menu = (DiskMenu)DVR.Basics.XmlSerializer.LoadData(file, typeof(DiskMenu), null);
-            if (menu.backgroundImageFile != null && File.Exists(Path.Combine(folder, menu.backgroundImageFile)))
-                menu.backgroundImage = LoadImage(Path.Combine(folder, menu.backgroundImageFile));
+            DiskMenu menu;
+            using (FileStream stream = File.OpenRead(file))
+                menu = Read(stream);
             menu.LinkAllElements();
             return menu.GenerateElementPreviewImages(menu, menu.ar.ToString());
         }
@@ -355,13 +384,43 @@ namespace TORBENIX.Projects.DiskMenus
         void SaveTo(string folder)
         {
             Directory.CreateDirectory(folder);
-            if (backgroundImage != null)
+            using (FileStream stream = new FileStream(Path.Combine(folder, ValidName + ".xml"), FileMode.Create))
+                Write(stream);
+        }
+
+        /// <summary>
+        /// Writes the menu XML to the stream; into a file, the background image goes beside it as
+        /// Background.png.
+        /// </summary>
+        public void Write(Stream stream)
+        {
+            string folder = Folder(stream);
+            if (backgroundImage != null && folder != null)
             {
                 backgroundImageFile = BackgroundFile;
                 backgroundImage.Save(Path.Combine(folder, backgroundImageFile), ImageFormat.Png);
             }
-            using (XmlTextWriterFormattedNoDeclaration writer = new XmlTextWriterFormattedNoDeclaration(new StreamWriter(Path.Combine(folder, ValidName + ".xml"))) { Formatting = Formatting.Indented })
-                new System.Xml.Serialization.XmlSerializer(typeof(DiskMenu)).Serialize(writer, this);
+            XmlTextWriterFormattedNoDeclaration writer = new XmlTextWriterFormattedNoDeclaration(new StreamWriter(stream)) { Formatting = Formatting.Indented };
+            new System.Xml.Serialization.XmlSerializer(typeof(DiskMenu)).Serialize(writer, this);
+            writer.Flush();
+        }
+
+        /// <summary>
+        /// A menu read from its XML; from a file, with the background image beside it.
+        /// </summary>
+        public static DiskMenu Read(Stream stream)
+        {
+            DiskMenu menu = (DiskMenu)new System.Xml.Serialization.XmlSerializer(typeof(DiskMenu)).Deserialize(stream);
+            string folder = Folder(stream);
+            if (folder != null && menu.backgroundImageFile != null && File.Exists(Path.Combine(folder, menu.backgroundImageFile)))
+                menu.backgroundImage = LoadImage(Path.Combine(folder, menu.backgroundImageFile));
+            return menu;
+        }
+
+        /// <summary>The folder of a file stream (its name may be written with backslashes), else null.</summary>
+        static string Folder(Stream stream)
+        {
+            return stream is FileStream file ? Path.GetDirectoryName(file.Name.Replace('\\', Path.DirectorySeparatorChar)) : null;
         }
 
         /// <summary>
@@ -400,7 +459,7 @@ namespace TORBENIX.Projects.DiskMenus
         /// </summary>
         public void SaveAsTemplate(string name)
         {
-            DiskMenu template = (DiskMenu)Clone();
+            DiskMenu template = Clone();
             template.name = name;
             template.SaveTo(Path.Combine(TemplateRoot, template.ValidName));
         }
@@ -424,6 +483,68 @@ namespace TORBENIX.Projects.DiskMenus
                     && (button.LinkedTarget < 0 || button.LinkedTarget >= Link.TargetNames(button.LinkedType).Count))
                     return false;
             return true;
+        }
+
+        /// <summary>
+        /// A new menu of the DVD frame, to be laid out.
+        /// </summary>
+        public static DiskMenu Create()
+        {
+            return new DiskMenu { size = DiskConfig.Frame };
+        }
+
+        /// <summary>
+        /// Lays the menu out as one page of x columns and y rows of buttons, each with a thumbnail
+        /// and, below it, its label area.
+        /// </summary>
+        public DiskMenu SetLayout(int x, int y, LayoutType type)
+        {
+            DiskConfig conf = new DiskConfig(new ProgramSetting());
+            MenuTrack page = new MenuTrack(0, 0, conf) { TracksPerMenu = x * y };
+            page.SetTracksSmall(x, y);
+            page.SetTracksLargeThumbsLbl(0.3, 0.3, 0.03, 0.75, conf);
+            page.SetTracksLargeThumbs(0.3, 0.3, 0.03, conf);
+            pages = new List<MenuTrack> { page };
+            settings = new MenuSettings { ChaptersX = x, ChaptersY = y };
+            return this;
+        }
+
+        /// <summary>
+        /// Sets the label level of every page (0 no menu, 1 small, 2 large, 3 only buttons): with
+        /// 1 and 2 each button gets a label in its label area, otherwise none.
+        /// </summary>
+        public DiskMenu SetLabelLevel(int level)
+        {
+            foreach (MenuTrack page in pages)
+            {
+                page.LabelLevel = level;
+                foreach (DiskTrack track in page.TrackList)
+                    track.DldMenuTrack = level == 1 || level == 2 ? new DiskTrack(track.ID, track.TrackLabel, DvrTrackType.Dld) : null;
+            }
+            return this;
+        }
+
+        /// <summary>
+        /// Every button of every page shows the picture in the file, fitted to its area.
+        /// </summary>
+        public void ChangeTrackThumbnailImage(string imageFile)
+        {
+            SetThumbnails(LoadImage(imageFile));
+        }
+
+        /// <summary>
+        /// As ChangeTrackThumbnailImage when the file can be read; otherwise every button gets a
+        /// blank thumbnail.
+        /// </summary>
+        public void ChangeTrackThumbnailImageFromOk(string imageFile)
+        {
+            SetThumbnails(File.Exists(imageFile) ? LoadImage(imageFile) : null);
+        }
+
+        void SetThumbnails(Image image)
+        {
+            foreach (DiskTrack track in pages.SelectMany(page => page.TrackList).Where(track => !track.Bounds.Size.IsEmpty))
+                track.ChangeTrackThumbnailImage(image == null ? new Bitmap(track.Bounds.Width, track.Bounds.Height) : new Bitmap(image, track.Bounds.Size));
         }
 
         #endregion
@@ -492,6 +613,8 @@ namespace TORBENIX.Projects.DiskMenus
             jumpEnabled = ReadValue(reader, "JumpBack", jumpEnabled);
             diskMenuNameItems = new List<LanguageItem>();
             items = new ElementList();
+            pages = new List<MenuTrack>();
+            settings = new MenuSettings();
             bool empty = reader.IsEmptyElement;
             reader.ReadStartElement();
             if (empty)
@@ -501,6 +624,13 @@ namespace TORBENIX.Projects.DiskMenus
                 string list = reader.Name;
                 if (list == "Size")
                     size = FromText(reader.ReadElementContentAsString(), size);
+                else if (list == "Settings")
+                {
+                    settings = new MenuSettings { DiskType = ReadValue(reader, "DiskType", settings.DiskType), ChaptersX = ReadValue(reader, "ChaptersX", 0), ChaptersY = ReadValue(reader, "ChaptersY", 0) };
+                    reader.Skip();
+                }
+                else if (list == "MenuList")
+                    pages = (List<MenuTrack>)PagesSerializer.Deserialize(reader);
                 else if (reader.IsEmptyElement || (list != "Elements" && list != "LayoutNameItems"))
                     reader.Skip();
                 else
@@ -555,6 +685,29 @@ namespace TORBENIX.Projects.DiskMenus
                 writer.WriteEndElement();
             }
             writer.WriteEndElement();
+            if (pages.Count == 0)
+                return;
+            writer.WriteStartElement("Settings");
+            WriteValue(writer, "DiskType", settings.DiskType);
+            WriteValue(writer, "ChaptersX", settings.ChaptersX);
+            WriteValue(writer, "ChaptersY", settings.ChaptersY);
+            writer.WriteEndElement();
+            PagesSerializer.Serialize(writer, pages, new XmlSerializerNamespaces(new[] { XmlQualifiedName.Empty }));
+        }
+
+        /// <summary>
+        /// Writes and reads the pages as the element MenuList.
+        /// </summary>
+        static readonly System.Xml.Serialization.XmlSerializer PagesSerializer = new System.Xml.Serialization.XmlSerializer(typeof(List<MenuTrack>), new XmlRootAttribute("MenuList"));
+
+        /// <summary>
+        /// A reader on the element, at its start, for the elements' ReadXml.
+        /// </summary>
+        internal static XmlReader Reader(System.Xml.Linq.XElement element)
+        {
+            XmlReader reader = element.CreateReader();
+            reader.MoveToContent();
+            return reader;
         }
 
         /// <summary>

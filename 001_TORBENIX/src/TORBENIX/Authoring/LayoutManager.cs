@@ -4,15 +4,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 
-using DVR.Basics.IO;
-using DVR.Function;
 using DVR.Conversion;
 
 using TORBENIX.Projects.DiskMenus;
 using TORBENIX.Projects;
-using TORBENIX.TS.Data;
 using DVR.Basics;
-using DVR.Basics.FileSystems;
 using TORBENIX.Projects.DiskConfiguration;
 
 namespace TORBENIX.Authoring
@@ -35,7 +31,7 @@ namespace TORBENIX.Authoring
         {
             // Reads the project's settings xml. Any best-fit track list in it aborts menu creation
             // before anything is built.
-            ProgramSetting config = ProgramSetting.Loadfrom(ProjectManager.CurrentProject.BaseFolder + "\\" + ProjectManager.CurrentProject.Name + ".xml");
+            ProgramSetting config = ProgramSetting.Loadfrom(ProjectManager.Current.BaseFolder + "\\" + ProjectManager.Current.Name + ".xml");
                 
             if (config.CurrentUsage.BestFitTracks.Length > 0)
             {
@@ -90,20 +86,19 @@ namespace TORBENIX.Authoring
                 for (int j = 0; j < curTrack.TrackList.Count; j++)
                 {
                     // Previews for tracks
-                    recThumb = curTrack.TrackList[j].TrackThumbnail;
-                    // Thumbnail coordinates are treated as fractions of the disc frame and scaled
-                    // by conf.Width and Height. For example, X 0.2 on a 720-wide frame gives (0.2
-                    // + 0.1) * 720 = 216.
-                    curTrack.TrackList[j].PrevPortraitTrack = new DiskTrack(j, new Rectangle((int)((recThumb.X + 0.1) * conf.Width), (int)((recThumb.Y - 0.15) * conf.Height), (int)(0.4 * conf.Width), (int)(0.4 * conf.Height)), curTrack.TrackList[j].TrackType);
-                    curTrack.TrackList[j].PrevNormalTrack = new DiskTrack(j, new Rectangle((int)((recThumb.X - 0.2) * conf.Width), (int)((recThumb.Y - 0.15) * conf.Height), (int)(0.6 * conf.Width), (int)(0.6 * conf.Height)), curTrack.TrackList[j].TrackType);
+                    recThumb = curTrack.TrackList[j].Bounds;
+                    // Thumbnail coordinates are pixels of the disc frame; the previews are moved and
+                    // sized by fractions of conf.Width and Height.
+                    curTrack.TrackList[j].PrevPortraitTrack = new DiskTrack(j, new Rectangle(recThumb.X + (int)(0.1 * conf.Width), recThumb.Y - (int)(0.15 * conf.Height), (int)(0.4 * conf.Width), (int)(0.4 * conf.Height)), curTrack.TrackList[j].TrackType);
+                    curTrack.TrackList[j].PrevNormalTrack = new DiskTrack(j, new Rectangle(recThumb.X - (int)(0.2 * conf.Width), recThumb.Y - (int)(0.15 * conf.Height), (int)(0.6 * conf.Width), (int)(0.6 * conf.Height)), curTrack.TrackList[j].TrackType);
 
                     // Labels for tracks
                     recLabel = curTrack.TrackList[j].TrackLabel;
-                    curTrack.TrackList[j].DldMenuTrack = new DiskTrack(0, new Rectangle((int)((recLabel.X + recLabel.Width * 0.05) * conf.Width), (int)(recLabel.Y * conf.Height), (int)(0.95 * recLabel.Width * conf.Width), (int)(0.05 * conf.Height)), DvrTrackType.Dld);
+                    curTrack.TrackList[j].DldMenuTrack = new DiskTrack(0, new Rectangle(recLabel.X + (int)(recLabel.Width * 0.05), recLabel.Y, (int)(0.95 * recLabel.Width), (int)(0.05 * conf.Height)), DvrTrackType.Dld);
                 }
 
-                // These two fixed label tracks are added on every pass of the outer loop, so the
-                // menu ends up with eight of them.
+                // These two fixed label tracks are added on every pass of the outer loop; the next
+                // pass's SetTracksSmall starts the page again, so two of them remain.
                 diskMenu.MenuList[mainMenuIdx].TrackList.Add(new DiskTrack(0, new Rectangle((int)(0.05f * conf.Width), (int)(0.2f * conf.Height), (int)(0.45f * conf.Width), (int)(0.05f * conf.Height)), DvrTrackType.Dld));
                 diskMenu.MenuList[mainMenuIdx].TrackList.Add(new DiskTrack(0, new Rectangle((int)(0.1f * conf.Width), (int)(0.05f * conf.Height), (int)(0.8f * conf.Width), (int)(0.1f * conf.Height)), DvrTrackType.Dld));
                 if (i >= 1) curTrack.Preview = true;
@@ -147,11 +142,11 @@ namespace TORBENIX.Authoring
             // page.
             int chapter_per_menu=origChapCount-(origChapCount>maxChapterCount?2:0);
 
-            int jump_factor = (int)ProjectManager.CurrentProject.GlobalFps;
+            int jump_factor = (int)ProjectManager.Current.GlobalFps;
 
             DiskMenu diskMenu = null;
 
-            for (int i = 0; i <= origChapCount; i++)
+            for (int i = 0; i <= origChapCount / maxChapterCount; i++)
             {
                 int startId = i * chapter_per_menu;
                 // The page letter depends only on the reserved slot count: 'A' with no reserve and
@@ -169,27 +164,27 @@ namespace TORBENIX.Authoring
                     tmenu_title = tmenu_title.Replace(".", "" + csLetter + (i + 1) + '.');
                     // Generate subtitle for track
                     string subtitle = "Chapter starts from: ";
-                    // Timestamps are indexed in steps of chapter_per_menu - 2. When the list is
+                    // Timestamps are indexed in steps of chapter_per_menu. When the list is
                     // too short, the text says -1 instead of throwing.
-                    if (chapterTimestamps.Count>(chapter_per_menu-2)*i)
+                    if (chapterTimestamps.Count>chapter_per_menu*i)
                     {
-                        subtitle += chapterTimestamps[(chapter_per_menu - 2) * i];
+                        subtitle += chapterTimestamps[chapter_per_menu * i];
                     }
                     else
                     {
                         subtitle += "-1 Error getting timestamps";
                     }
 
-                    if (chapterTimestamps.Count > (chapter_per_menu - 2) * (i + 1))
+                    if (chapterTimestamps.Count > chapter_per_menu * (i + 1))
                     {
-                        subtitle += "\n and ends to: " + chapterTimestamps[((chapter_per_menu - 2) * (i + 1))-1];
+                        subtitle += "\n and ends to: " + chapterTimestamps[(chapter_per_menu * (i + 1))-1];
                     }
                     else
                     {
                         subtitle += "\n and ends to: -1 Error getting timestamps";
                     }
 
-                    tmpMenu.UIEntry = subtitle;
+                    tmpMenu.Name = subtitle;
                 }
 
                 DiskMenu cur = tmpMenu.Clone();
@@ -204,7 +199,7 @@ namespace TORBENIX.Authoring
                     // them, so page 0 must run first.
                     for (int j = 2; j < origChapCount; j++)
                     {
-                        recThumb = cur.MenuList[0].TrackList[j].TrackThumbnail;
+                        recThumb = cur.MenuList[0].TrackList[j].Bounds;
                         temp_tracks[j - 2] = ResolutionChanger.CreateResizedImage(imgPath, recThumb.Size);
                         cur.MenuList[0].TrackList[j]=cur.MenuList[0].TrackList[j].ChangeTrackThumbnailImage(new Bitmap(MpgCreator.GetMenuBackground(), recThumb.Size));                        
                     }
@@ -213,7 +208,7 @@ namespace TORBENIX.Authoring
                     for (int j = origChapCount - 2; j < origChapCount; j++)
                     {
 
-                        recThumb = cur.MenuList[0].TrackList[j].TrackThumbnail;
+                        recThumb = cur.MenuList[0].TrackList[j].Bounds;
                         recLabel = cur.MenuList[0].TrackList[j].TrackLabel;
                         cur.MenuList[0].TrackList[j] = new DiskTrack(trackId, new Rectangle(recThumb.X + (int)(0.1f * recThumb.Width),
                                                                 recThumb.Y + (int)(0.75f * recThumb.Height), (int)(0.8f * recThumb.Width), (int)(0.5f * recThumb.Height)),
@@ -221,7 +216,7 @@ namespace TORBENIX.Authoring
                         cur.MenuList[0].TrackList[j].DldMenuTrack = new DiskTrack(trackId, recLabel, DvrTrackType.Dld);
                         trackId++;
 
-                        recThumb = cur.MenuList[0].TrackList[j].TrackThumbnail;
+                        recThumb = cur.MenuList[0].TrackList[j].Bounds;
                         recLabel = cur.MenuList[0].TrackList[j].TrackLabel;
                         temp_tracks[j] = ResolutionChanger.CreateResizedImage(imgPath, recThumb.Size);
                         cur.MenuList[0].TrackList[j] = cur.MenuList[0].TrackList[j].ChangeTrackThumbnailImage(ResolutionChanger.CreateResizedImage(imgPath, recThumb.Size));
@@ -231,12 +226,12 @@ namespace TORBENIX.Authoring
                 {
                     for (int j = 2; j < origChapCount; j++)
                     {
-                        recThumb = cur.MenuList[0].TrackList[j].TrackThumbnail;
+                        recThumb = cur.MenuList[0].TrackList[j].Bounds;
                         cur.MenuList[0].TrackList[j] = cur.MenuList[0].TrackList[j].ChangeTrackThumbnailImage(new Bitmap(temp_tracks[j - 2], recThumb.Size));
                     }
                     for (int j = origChapCount - 2; j < origChapCount; j++)
                     {
-                        recThumb = cur.MenuList[0].TrackList[j].TrackThumbnail;
+                        recThumb = cur.MenuList[0].TrackList[j].Bounds;
                         recLabel = cur.MenuList[0].TrackList[j].TrackLabel;
 
                         cur.MenuList[0].TrackList[j] = new DiskTrack(trackId, new Rectangle(recThumb.X + (int)(0.1f * recThumb.Width),
@@ -245,7 +240,7 @@ namespace TORBENIX.Authoring
                         cur.MenuList[0].TrackList[j].DldMenuTrack = new DiskTrack(trackId, recLabel, DvrTrackType.Dld);
                         trackId++;
 
-                        recThumb = cur.MenuList[0].TrackList[j].TrackThumbnail;
+                        recThumb = cur.MenuList[0].TrackList[j].Bounds;
                         cur.MenuList[0].TrackList[j] = cur.MenuList[0].TrackList[j].ChangeTrackThumbnailImage(new Bitmap(temp_tracks[j], recThumb.Size));
                     }
                 }
@@ -255,7 +250,7 @@ namespace TORBENIX.Authoring
                     cur.MenuList[0].TrackList[chaptersX * chaptersY - 1] = cur.MenuList[0].TrackList[chaptersX * chaptersY - 1].AddDldView(startId + 1);
 
                 string menu_relpath = "Menus\\" + tmenu_title + "\\";
-                string menu_path = ProjectManager.CurrentProject.BaseFolder + "\\" + menu_relpath;
+                string menu_path = ProjectManager.Current.BaseFolder + "\\" + menu_relpath;
                 if (!Directory.Exists(menu_path))
                     Directory.CreateDirectory(menu_path);
 
@@ -268,7 +263,7 @@ namespace TORBENIX.Authoring
 
                 if (i >= 1)
                 {
-                    cur.MenuList[0].VideoFile = ProjectManager.CurrentProject.BaseFolder + "\\" + menu_relpath + tmenu_title + ".mpg";
+                    cur.MenuList[0].VideoFile = ProjectManager.Current.BaseFolder + "\\" + menu_relpath + tmenu_title + ".mpg";
                     VideoManager.CreateTempMenuBackgroundMove2W(chaptersX, chaptersY, imgPath, menu_path + tmenu_title + ".mpg", chapterStartId,
                                                                 maxChapterCount - 1, cur.MenuList[0].TrackList.ToArray());
                     diskMenu.MenuList.Insert(i, cur.MenuList[0]);
@@ -287,7 +282,7 @@ namespace TORBENIX.Authoring
                     {
                         cur.Write(st);
                     }
-                    ProjectManager.CurrentProject.AppendProjectMenu(new ProjectMenu(menu_relpath + name, true, layout_xml));
+                    ProjectManager.Current.AppendProjectMenu(new ProjectMenu(menu_relpath + name, true, layout_xml));
                 }
             }
             return diskMenu;
@@ -304,12 +299,12 @@ namespace TORBENIX.Authoring
 
         public static void SaveMenuLayout(DiskMenu diskMenu)
         {
-            string menu_name = diskMenu.UIEntry;
+            string menu_name = diskMenu.Name;
 
             string menu_relpath = "Menus\\" + menu_name + "\\";
             // This path joins with a double backslash, unlike the other builders here, but Windows
             // treats the doubled separator as a single one.
-            string menu_path = ProjectManager.CurrentProject.BaseFolder + "\\\\" + menu_relpath;
+            string menu_path = ProjectManager.Current.BaseFolder + "\\\\" + menu_relpath;
 
             if (!Directory.Exists(menu_path))
                 Directory.CreateDirectory(menu_path);
@@ -319,13 +314,13 @@ namespace TORBENIX.Authoring
             {
                 diskMenu.Write(st);
             }
-            ProjectManager.CurrentProject.AppendProjectMenu(new ProjectMenu(menu_relpath + menu_name, true, menu_path + ProjectConstants.ProjectMenuXml));
+            ProjectManager.Current.AppendProjectMenu(new ProjectMenu(menu_relpath + menu_name, true, menu_path + ProjectConstants.ProjectMenuXml));
         }
 
         public static DiskMenu SetLayoutToMenu(DiskMenu menu, string name)
         {
             string menu_relpath = "Menus\\" + name + "\\";
-            string menu_path = ProjectManager.CurrentProject.BaseFolder + "\\" + menu_relpath;
+            string menu_path = ProjectManager.Current.BaseFolder + "\\" + menu_relpath;
             string layout_xml = menu_path + ProjectConstants.ProjectMenuXml;
 
             using (Stream st = new FileStream(layout_xml, FileMode.Open))
@@ -333,11 +328,11 @@ namespace TORBENIX.Authoring
                 menu = DiskMenu.Read(st);
             }
 
-            int projectMenuCount = ProjectManager.CurrentProject.ProjectMenus.Count;
+            int projectMenuCount = ProjectManager.Current.ProjectMenus.Count;
             // DVD-5 projects get an .mpg background and other disc types a .vob. The file is
             // rendered before its thumbnails are built.
             string filename = (menu.Settings.DiskType == Gui.DiskTypes.Dvd5) ? menu_path + name + ".mpg" : menu_path + name + ".vob";
-            VideoManager.CreateTempMenuBackground2W(menu.Settings.ChaptersX, menu.Settings.ChaptersY, menu.Settings.MenuBackground, filename);
+            VideoManager.CreateTempMenuBackground2W(menu.Settings.ChaptersX, menu.Settings.ChaptersY, menu.BackgroundImage, filename);
             string textAppend = ConvertAuthoringWare.BuildDvdMenuVobThumbnails2(projectMenuCount, menu.MenuList[0].TracksPerMenu, filename);
 
             menu.ChangeTrackThumbnailImage(textAppend);
