@@ -15,7 +15,8 @@ namespace DVR.Conversion
     public static class VideoManager
     {
         /// <summary>
-        /// A menu page's background: the picture in imgPath with the buttons' thumbnails on it.
+        /// A menu page's background: the picture in imgPath with the buttons' thumbnails on it. The
+        /// page is still, so the grid and the chapters to start from are not needed.
         /// </summary>
         public static void CreateTempMenuBackgroundMove2W(int chaptersX, int chaptersY, string imgPath, string outMpgPath, int chapterStartId, int maxChapters, DiskTrack[] tracks)
         {
