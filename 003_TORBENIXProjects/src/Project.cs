@@ -271,6 +271,20 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public ProjectProfile Profile { get; set; } = new ProjectProfile();
 
+		// Read by the support part (004): the project's file and folder, and where the device
+		// product keeps a project's database (this program keeps none: on the local disk).
+		public System.IO.FileInfo File => new System.IO.FileInfo(DVR.Basics.Paths.GetProjectFile(Name));
+
+		public string FilePath => File.DirectoryName;
+
+		[XmlIgnore] public string Language { get; set; } = System.Globalization.CultureInfo.CurrentUICulture.Name;
+
+		[XmlIgnore] public TORBENIX.Database.Location DatabaseLocation { get; set; }
+
+		[XmlIgnore] public TORBENIX.Database.Location KeyboardLocation { get; set; }
+
+		[XmlIgnore] public string MasterIP { get; set; } = "127.0.0.1";
+
 		/// <summary>
 		/// After loading: turns VideoTrackFiles back into VideoTracks, each read from its .recml
 		/// (VideoTrack.Load), and MenuFiles into menus (DiskMenus.DiskMenu.Load). A recording whose

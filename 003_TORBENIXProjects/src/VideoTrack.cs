@@ -668,6 +668,20 @@ namespace TORBENIX.Projects
 
         public bool SetAc3 { get; set; }
 
+        // Read by the support part (004): the recording's file, and the DVD recorder's IFO/BUP
+        // files of it without the device's encoding (set where a recording comes from a device).
+        public System.IO.FileInfo File => new System.IO.FileInfo(FilePath);
+
+        public System.IO.FileInfo SourceFile => File;
+
+        [XmlIgnore] public System.IO.FileInfo IFOFileWithoutDeviceEncoding { get; set; }
+
+        [XmlIgnore] public System.IO.FileInfo BUPFileWithoutDeviceEncoding { get; set; }
+
+        [XmlIgnore] public System.IO.FileInfo VTS_IFOFileWithoutDeviceEncoding { get; set; }
+
+        [XmlIgnore] public System.IO.FileInfo BUP_VTSFileWithoutDeviceEncoding { get; set; }
+
         [XmlIgnore]
         public string Key
         {

@@ -84,7 +84,7 @@ namespace TORBENIX.Support
             // 
             // InputTextBox
             // 
-            this.InputTextBox.ForeColor = System.Drawing.SystemColors.HighlightText;
+            this.InputTextBox.ForeColor = System.Drawing.SystemColors.WindowText;
             this.InputTextBox.Location = new System.Drawing.Point(144, 144);
             this.InputTextBox.Name = "InputTextBox";
             this.InputTextBox.Size = new System.Drawing.Size(304, 21);

@@ -204,7 +204,8 @@ namespace TORBENIX.Support
             this.panel1.Size = new System.Drawing.Size(456, 3);
             this.panel1.TabIndex = 11;
 
-            this.InputTextBox.ForeColor = System.Drawing.SystemColors.HighlightText;
+            this.InputTextBox.ForeColor = System.Drawing.SystemColors.WindowText;
+            this.InputTextBox.Multiline = true;
             this.InputTextBox.Location = new System.Drawing.Point(144, 144);
             this.InputTextBox.Name = "InputTextBox";
             this.InputTextBox.Size = new System.Drawing.Size(304, 21);

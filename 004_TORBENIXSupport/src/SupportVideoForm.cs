@@ -5,7 +5,6 @@ using HS.Gui;
 using HS.Gui.Components;
 using HS.Gui.Helper;
 using HS.Helper;
-using HS.Helper.Exceptions;
 using DVR.Gui;
 using DVR.Languages;
 using DVR.Exceptions;

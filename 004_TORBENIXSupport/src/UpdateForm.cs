@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using HS.Gui;
 using HS.Tools;
+using TORBENIX.Support.SupportRequest;
 
 namespace TORBENIX.Support {
     
@@ -263,7 +264,7 @@ namespace TORBENIX.Support {
                             break;
                         }
                         
-                        Application.DoEvents();
+                        System.Windows.Forms.Application.DoEvents();
                         fileStream.Write(respBuffer, 0, bytesSize);
                         startPos += bytesSize;
                     }

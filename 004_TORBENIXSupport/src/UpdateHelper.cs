@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using TORBENIX.Globals;
 using TORBENIX.Core;
 using TORBENIX.Core.Support;
 

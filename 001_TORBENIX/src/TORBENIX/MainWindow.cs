@@ -43,8 +43,13 @@ namespace TORBENIX
                 for (int n = 2; n <= 4; n++)
                     fileMenu.DropDownItems[n].Enabled = ProjectManager.Current != null;
             };
+            ToolStripMenuItem helpMenu = new ToolStripMenuItem("&Help");
+            helpMenu.DropDownItems.Add("Support &request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest2.SupportForm()));
+            helpMenu.DropDownItems.Add("Support &message...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportMsg()));
+            helpMenu.DropDownItems.Add("&Send support request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportRequestEditor()));
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(editMenu);
+            mainMenu.Items.Add(helpMenu);
             Controls.Add(WorkspaceView);
             Controls.Add(mainMenu);
             MainMenuStrip = mainMenu;
@@ -92,6 +97,12 @@ namespace TORBENIX
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     action(Path.GetFileNameWithoutExtension(dialog.FileName));
             }
+        }
+
+        private void ShowSupportDialog(Form dialog)
+        {
+            using (dialog)
+                dialog.ShowDialog(this);
         }
 
         private void OnProjectLoaded(object sender, GenericEventArgs<Project> e)

@@ -1,6 +1,5 @@
 using HS.Gui.Wizzard;
 using HS.Tools;
-using LanguageService = TORBENIX.Languages.LanguageService;
 
 namespace TORBENIX.Support.SupportRequest {
 

@@ -197,5 +197,35 @@ namespace TORBENIX.Support.SupportRequest
             get;
             set;
         }
-    }
+
+        // What the contact and message pages add to the request, and the message wizard's stored message.
+        [XmlIgnore] public List<KeyValuePair<string, string>> Additionals { get; } = new List<KeyValuePair<string, string>>();
+        [XmlIgnore] public bool IsEMailLogAdded { get; set; }
+        [XmlIgnore] public bool IsProjectAdded { get; set; }
+        [XmlIgnore] public bool IsInfoAdded { get; set; }
+        [XmlIgnore] public bool IsSendingInfo { get; set; }
+        [XmlIgnore] public string Customer { get; set; } = "";
+        [XmlIgnore] public string Subject { get; set; } = "";
+
+        /// <summary>The device (system) info of a message, built by the transfer page.</summary>
+        [XmlIgnore] public string DeviceInfo { get; set; } = "";
+
+        /// <summary>The result of the log analysis shown with a resumed message.</summary>
+        [XmlIgnore] public string LongLogAnalyze { get; set; } = "";
+
+        /// <summary>File of the message the message wizard stores (and offers to resume).</summary>
+        [XmlIgnore] public string SupportMessageFileName { get; set; } = DVR.Basics.UserData.GetUserDirectory("Support") + "SupportMessage.xml";
+
+        /// <summary>True when a stored message is there to resume.</summary>
+        public bool Load()
+        {
+            return System.IO.File.Exists(SupportMessageFileName);
+        }
+
+        /// <summary>The request as the body of an HTML mail (with a heading when asked).</summary>
+        public string CreateHTMLMail(bool heading)
+        {
+            return HtmlMail.Build(heading, Subject, CustomerName, CustomerAddress, CustomerCity, CustomerEmail, ErrorDescription, Additionals);
+        }
+}
 }

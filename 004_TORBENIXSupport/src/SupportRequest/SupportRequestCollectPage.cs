@@ -7,11 +7,8 @@ using TORBENIX.GuiTools;
 using TORBENIX.Core;
 using TORBENIX.Core.Projects;
 using TORBENIX.Core.Support;
-using TORBENIX.Core.Setting;
 using TORBENIX.Core.Services;
-using TORBENIX.Support.FWLink;
 using TORBENIX.Conversion;
-using TORBENIX.Globals;
 using System.Threading;
 using TORBENIX.GuiTools.Dialog;
 

@@ -7,7 +7,6 @@ using TORBENIX.Conversion;
 using TORBENIX.Core;
 using TORBENIX.Core.Projects;
 using TORBENIX.Core.Support;
-using TORBENIX.Support.FWLink;
 
 namespace TORBENIX.Support.SupportRequest
 {

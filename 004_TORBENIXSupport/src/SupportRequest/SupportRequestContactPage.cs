@@ -319,10 +319,10 @@ namespace TORBENIX.Support.SupportRequest {
         }
 
         public override void OnEnterPage() {
-            NameTextBox.Text = SupportInfo.Name;
-            StreetTextBox.Text = SupportInfo.Street;
-            CityTextBox.Text = SupportInfo.City;
-            EmailTextBox.Text = SupportInfo.Email;
+            NameTextBox.Text = SupportInfo.CustomerName;
+            StreetTextBox.Text = SupportInfo.CustomerAddress;
+            CityTextBox.Text = SupportInfo.CustomerCity;
+            EmailTextBox.Text = SupportInfo.CustomerEmail;
             AddLogsCheckBox.Checked = SupportInfo.IsEMailLogAdded;
             AddProjectCheckBox.Checked = SupportInfo.IsProjectAdded;
             AddSysInfo.Checked = SupportInfo.IsInfoAdded;
@@ -394,10 +394,10 @@ namespace TORBENIX.Support.SupportRequest {
 
 
         private void CollectInput() {
-            SupportInfo.Name = NameTextBox.Text;
-            SupportInfo.Street = StreetTextBox.Text;
-            SupportInfo.City = CityTextBox.Text;
-            SupportInfo.Email = EmailTextBox.Text;
+            SupportInfo.CustomerName = NameTextBox.Text;
+            SupportInfo.CustomerAddress = StreetTextBox.Text;
+            SupportInfo.CustomerCity = CityTextBox.Text;
+            SupportInfo.CustomerEmail = EmailTextBox.Text;
 
             SupportInfo.IsEMailLogAdded = AddLogsCheckBox.Checked;
             SupportInfo.IsProjectAdded = AddProjectCheckBox.Checked;

@@ -252,8 +252,7 @@ namespace TORBENIX.Support.SupportRequest
 
         #endregion
 
-        private System.Windows.Forms.ToolTip FormToolTip;
-        private System.Windows.Forms.GroupBox SpecificationGroup;
+        private System.Windows.Forms.ToolTip FormToolTip;        private System.Windows.Forms.GroupBox SpecificationGroup;
         private System.Windows.Forms.TextBox txtManu;
         private System.Windows.Forms.Label lblManu;
         private System.Windows.Forms.CheckBox Cause8CheckBox;

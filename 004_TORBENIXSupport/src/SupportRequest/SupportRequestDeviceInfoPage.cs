@@ -50,9 +50,9 @@ namespace TORBENIX.Support.SupportRequest
             // catch logs it and leaves the remaining boxes empty.
             try
             {
-                txtManu.Text = SupportForm.SupportInfo.InfoDevice.Manufacturer.ToString();
-                txtDeviceName.Text = SupportForm.SupportInfo.InfoDevice.DeviceName.ToString();
-                this.txtFirmware.Text = SupportForm.SupportInfo.InfoDevice.Version.ToString();
+                txtManu.Text = SupportRequest2.SupportForm.SupportInfo.InfoDevice.Manufacturer.ToString();
+                txtDeviceName.Text = SupportRequest2.SupportForm.SupportInfo.InfoDevice.DeviceName.ToString();
+                this.txtFirmware.Text = SupportRequest2.SupportForm.SupportInfo.InfoDevice.Firmware.ToString();
             }
             catch (Exception e1)
             {
@@ -89,7 +89,7 @@ namespace TORBENIX.Support.SupportRequest
                 NamedLog.WriteToDebugLog("Taking a screenshot");
                 // Screenshot comes after the page update, so the image shows the wizard in its
                 // collecting state.
-                SupportForm.SupportHelper.CollectScreenshot();
+                SupportRequest2.SupportForm.SupportHelper.CollectScreenshot();
 
                 SetCurrentOption(2);
                 SetNextButtonText(Base.Lang["Not_used"]);
@@ -98,7 +98,7 @@ namespace TORBENIX.Support.SupportRequest
 
                 NamedLog.WriteToDebugLog("Collecting menu config files");
 
-                SupportForm.SupportHelper.CollectMenufiles(Base.Project);
+                SupportRequest2.SupportForm.SupportHelper.CollectMenufiles(Base.Project);
                 Thread.Sleep(1000);
 
                 SetCurrentOption(3);
@@ -106,7 +106,7 @@ namespace TORBENIX.Support.SupportRequest
                 SetCancelButtonText(Base.Lang["Not_used"]);
 
                 NamedLog.WriteToDebugLog("Collecting log files");
-                SupportForm.SupportHelper.CollectLogfiles();
+                SupportRequest2.SupportForm.SupportHelper.CollectLogfiles();
                 Thread.Sleep(1000);
 
                 SetCurrentOption(4);
@@ -114,7 +114,7 @@ namespace TORBENIX.Support.SupportRequest
                 SetCancelButtonText(Base.Lang["Not_used"]);
 
                 NamedLog.WriteToDebugLog("Collecting project files");
-                SupportForm.SupportHelper.CollectProjectFiles(Base.Project);
+                SupportRequest2.SupportForm.SupportHelper.CollectProjectFiles(Base.Project);
 
 
                 SetCurrentOption(5);
@@ -124,16 +124,16 @@ namespace TORBENIX.Support.SupportRequest
 
                 Thread.Sleep(1000);
                 NamedLog.WriteToDebugLog("Collecting config file");
-                SupportForm.SupportHelper.CollectConfigFile();
+                SupportRequest2.SupportForm.SupportHelper.CollectConfigFile();
 
 
                 Thread.Sleep(1000);
                 NamedLog.WriteToDebugLog("Collecting support info");
-                SupportForm.SupportHelper.CollectSupportInfo();
+                SupportRequest2.SupportForm.SupportHelper.CollectSupportInfo();
 
                 // The form is closed once every collector has run; all steps run on the UI thread,
                 // so the window stays blocked until then.
-                this.SupportForm.Close();
+                this.ParentForm.Close();
 
                 return true;
             }
@@ -147,7 +147,7 @@ namespace TORBENIX.Support.SupportRequest
             // The format has three placeholders, and the arguments fill them in order: UserID,
             // current user, then the date and time text.
             Base.Log.Debug("User {0};{1} canceled request on {2}", NamedLog.DebugInfo.Support, SupportFormMsg.SupportInfo.UserID,Base.CurrentUser, DateTime.Now.ToLongDateString() + " um " + DateTime.Now.ToLongTimeString());
-            this.SupportForm.Close();
+            this.ParentForm.Close();
             return true;
         }
 
@@ -159,7 +159,7 @@ namespace TORBENIX.Support.SupportRequest
             {
                 return true;
             }
-            SupportForm.ShowWarningMsgBox("Bitte geben Sie den Hersteller des Gerätes an!");
+            SupportRequest2.SupportForm.ShowWarningMsgBox("Bitte geben Sie den Hersteller des Gerätes an!");
             // The pink highlight is never reset here, so it stays after a later successful entry.
             txtManu.BackColor = Color.LightPink;
             return false;
@@ -167,10 +167,10 @@ namespace TORBENIX.Support.SupportRequest
         #endregion
 
         private void CollectInput() {
-            SupportForm.SupportInfo.InfoDevice.Manufacturer = this.txtManu.Text;
-            SupportForm.SupportInfo.InfoDevice.Model = this.txtDeviceName.Text;
-            SupportForm.SupportInfo.InfoDevice.Version = this.txtFirmware.Text;
-            SupportForm.SupportInfo.InfoDevice.Specification = this.txtInfo.Text;
+            SupportRequest2.SupportForm.SupportInfo.InfoDevice.Manufacturer = this.txtManu.Text;
+            SupportRequest2.SupportForm.SupportInfo.InfoDevice.Model = this.txtDeviceName.Text;
+            SupportRequest2.SupportForm.SupportInfo.InfoDevice.Firmware = this.txtFirmware.Text;
+            SupportRequest2.SupportForm.SupportInfo.InfoDevice.AdditionalDeviceInfo = this.txtInfo.Text;
 
             // Each checked cause adds a leading comma, so the result starts with one: Kollision
             // and Sampling give ",Kollision,Sampling"; none checked gives "".
@@ -199,7 +199,7 @@ namespace TORBENIX.Support.SupportRequest
             {
                 cause += "," + Cause8CheckBox.Text;
             }
-            SupportForm.SupportInfo.ErrorCause = cause;
+            SupportRequest2.SupportForm.SupportInfo.ErrorCause = cause;
         }
     }
 }

@@ -40,6 +40,10 @@ namespace TORBENIX.Support.SupportRequest
         private TextBox DescriptionTextBox;
         private Label label1;
         private Label ErrorCauseLabel;
+        private Label CaseSchemeLabel;
+        private ComboBox CaseSchemeCbx;
+        private Label SourceLabel;
+        private TextBox SourceTextBox;
 
         /// <summary>
         /// Default Constructor
@@ -100,12 +104,12 @@ namespace TORBENIX.Support.SupportRequest
         /// <summary>
         /// title token
         /// </summary>
-        public override string TitleToken => "SF_18";
+        public override string TitleToken => "SF_14";
 
         /// <summary>
         /// info token
         /// </summary>
-        public override string InfoToken => "SF_19";
+        public override string InfoToken => "SF_15";
 
         /// <summary>
         /// gets called if we are entering a page
@@ -387,6 +391,10 @@ namespace TORBENIX.Support.SupportRequest
             this.DescriptionLabel = new System.Windows.Forms.Label();
             this.DescriptionTextBox = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
+            this.CaseSchemeLabel = new System.Windows.Forms.Label { Location = new System.Drawing.Point(8, 11), Size = new System.Drawing.Size(104, 16) };
+            this.CaseSchemeCbx = new System.Windows.Forms.ComboBox { Location = new System.Drawing.Point(120, 8), Size = new System.Drawing.Size(328, 21), DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList };
+            this.SourceLabel = new System.Windows.Forms.Label { Location = new System.Drawing.Point(8, 387), Size = new System.Drawing.Size(104, 16) };
+            this.SourceTextBox = new System.Windows.Forms.TextBox { Location = new System.Drawing.Point(120, 384), Size = new System.Drawing.Size(328, 21) };
             this.SpecificationGroup.SuspendLayout();
             this.DescriptionGroupBox.SuspendLayout();
             this.SuspendLayout();
@@ -533,6 +541,8 @@ namespace TORBENIX.Support.SupportRequest
             this.Controls.Add(this.SpecificationGroup);
             this.Controls.Add(this.DescriptionGroupBox);
             this.Controls.Add(this.label1);
+            this.Controls.AddRange(new Control[] { this.CaseSchemeLabel, this.CaseSchemeCbx, this.SourceLabel, this.SourceTextBox });
+            this.Size = new System.Drawing.Size(456, 440);
             this.Name = "SupportRequestErrorPage";
             this.SpecificationGroup.ResumeLayout(false);
             this.SpecificationGroup.PerformLayout();

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using HS.Gui;
 using HS.Gui.Wizzard;
 using HS.Tools;
-using static TORBENIX.Languages.LanguageService;
 
 namespace TORBENIX.Support.SupportRequest {
 
@@ -40,7 +39,7 @@ namespace TORBENIX.Support.SupportRequest {
 
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SupportRequestContactPage));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SupportRequestMsgOnly));
             this.PersonalDataGroup = new System.Windows.Forms.GroupBox();
             this.EmailTextBox = new System.Windows.Forms.TextBox();
             this.CityTextBox = new System.Windows.Forms.TextBox();
@@ -208,11 +207,11 @@ namespace TORBENIX.Support.SupportRequest {
         }
 
         public override void OnEnterPage() {
-            NameTextBox.Text = base.SupportInfo.Name;
-            StreetTextBox.Text = base.SupportInfo.Street;
-            CityTextBox.Text = base.SupportInfo.City;
-            EmailTextBox.Text = base.SupportInfo.Email;
-            txtMsg.Text = SupportInfo.Comment;
+            NameTextBox.Text = base.SupportInfo.CustomerName;
+            StreetTextBox.Text = base.SupportInfo.CustomerAddress;
+            CityTextBox.Text = base.SupportInfo.CustomerCity;
+            EmailTextBox.Text = base.SupportInfo.CustomerEmail;
+            txtMsg.Text = SupportInfo.ErrorDescription;
 
             ((WizzardForm) ParentForm).CancelButton.Text = "Exit";
             CheckEmailAddress();
@@ -269,7 +268,7 @@ namespace TORBENIX.Support.SupportRequest {
 
 
         private void CollectInput() {
-            this.SupportInfo.Comment = txtMsg.Text;
+            this.SupportInfo.ErrorDescription = txtMsg.Text;
             this.SupportInfo.Additionals.Add(new KeyValuePair<string, string>("EMail", EmailTextBox.Text));
             this.SupportInfo.Additionals.Add(new KeyValuePair<string, string>("Name", NameTextBox.Text));
             this.SupportInfo.Additionals.Add(new KeyValuePair<string, string>("Adresse", StreetTextBox.Text));
@@ -281,7 +280,7 @@ namespace TORBENIX.Support.SupportRequest {
             string To2 = "Forum Support <forums@support-desk.example>";
             HS.Communication.EMail mail = new HS.Communication.EMail();
 
-            mail.From = "User <" + this.SupportInfo.Email + ">, User <" + this.SupportInfo.Email + ">";
+            mail.From = "User <" + this.SupportInfo.CustomerEmail + ">, User <" + this.SupportInfo.CustomerEmail + ">";
             mail.To = To1 + "," + To2;
             mail.Customer = TORBENIX.Support.UserInfo.Username;
             mail.Subject = this.SupportInfo.Customer + ": " + this.SupportInfo.Subject;

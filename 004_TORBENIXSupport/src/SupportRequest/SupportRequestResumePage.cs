@@ -26,6 +26,7 @@ namespace TORBENIX.Support.SupportRequest
         private Label ResumeLabel;
         private Button YesButton;
         private Button NoButton;
+        private Label SourceLabel;
 
         #region constructor
 
@@ -69,6 +70,7 @@ namespace TORBENIX.Support.SupportRequest
             this.ResumeLabel = new System.Windows.Forms.Label();
             this.YesButton = new System.Windows.Forms.Button();
             this.NoButton = new System.Windows.Forms.Button();
+            this.SourceLabel = new System.Windows.Forms.Label { Location = new System.Drawing.Point(112, 152), Size = new System.Drawing.Size(336, 16) };
             this.SuspendLayout();
             // 
             // ImageLeft
@@ -113,6 +115,8 @@ namespace TORBENIX.Support.SupportRequest
             this.Controls.Add(this.ResumeLabel);
             this.Controls.Add(this.YesButton);
             this.Controls.Add(this.NoButton);
+            this.Controls.Add(this.SourceLabel);
+            this.Size = new System.Drawing.Size(456, 220);
             this.Name = "SupportRequestResumePage";
             this.ResumeLayout(false);
           } // InitializeComponent

@@ -7,7 +7,6 @@ using TORBENIX.Core;
 using TORBENIX.Core.Projects;
 using TORBENIX.Core.Support;
 using TORBENIX.GuiTools;
-using TORBENIX.Support.FWLink;
 
 namespace TORBENIX.Support.SupportRequest
 {
@@ -60,7 +59,7 @@ namespace TORBENIX.Support.SupportRequest
 
             if(Editor.Core.PropertyInfo == null || Editor.Core.PropertyInfo["MessageForm"] == null)
                 WorkerProcessForm.Show(Editor, VRIcons.Info, Support, Application.GetInfo("Support.SupportRequestTransferPage.OnEnterPage"),
-                            new WorkerProcessDoWorkHandler(UploadRequest));
+                            new WorkerProcessDoWorkHandler(() => UploadRequest()));
 
             if (Editor.Core.PropertyInfo != null && Editor.Core.PropertyInfo["MessageForm"] != null)
             {
@@ -280,6 +279,11 @@ namespace TORBENIX.Support.SupportRequest
             this.UploadProgressBar = new System.Windows.Forms.ProgressBar();
             this.ImageLeft = new System.Windows.Forms.PictureBox();
             this.SuspendLayout();
+            this.ImageLeft.SetBounds(8, 8, 90, 90);
+            this.DescriptionLabel.SetBounds(106, 8, 340, 48);
+            this.DescriptionLabel.Text = HS.Services.Language.GetString("Support.SupportRequestTransferPage.OnEnterPage");
+            this.UploadProgressBar.SetBounds(106, 64, 340, 20);
+            this.UploadProgressBar.Visible = false;
             // 
             // SupportRequestTransferPage
             // 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using OBTARIX.Gui;
 using OBTARIX.Gui.Wizzard;
+using HS.Gui.Wizzard;
 using DVR.Classes;
 using VxAPI;
 using TORBENIX.Projects;
@@ -71,6 +72,11 @@ namespace TORBENIX.Support.SupportRequest2
         internal static SupportHelper SupportHelper {
             get;
             set;
+        }
+
+        internal static void ShowWarningMsgBox(string text)
+        {
+            MessageBox.Show(text, HS.Services.Language.GetString("SupportRequest"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         #endregion

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using OBTARIX.Gui;
 using OBTARIX.Gui.Wizzard;
+using HS.Gui.Wizzard;
 using DVR.Classes;
 using VxAPI;
 using TORBENIX.Projects;

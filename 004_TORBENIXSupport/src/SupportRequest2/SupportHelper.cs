@@ -7,7 +7,6 @@ using System.Threading;
 using VxAPI;
 using TORBENIX.Projects;
 using DVR.Classes;
-using DVR.Classes.HDDLastRecorded;
 using DVR.Lizenz;
 
 namespace TORBENIX.Support.SupportRequest2 {
@@ -350,7 +349,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                 }
                 else
                 {
-                    infoFile.Write("Title: " + this.Info.InfoDevice.DeviceName + "\nManufacturer: " + this.Info.InfoDevice.Manufacturer + "\nFirmware: " + this.Info.InfoDevice.Version + "\nModel: " + this.Info.InfoDevice.Model + " \n" + this.Info.InfoDevice.Specification);
+                    infoFile.Write("Title: " + this.Info.InfoDevice.DeviceName + "\nManufacturer: " + this.Info.InfoDevice.Manufacturer + "\nFirmware: " + this.Info.InfoDevice.Firmware + "\nModel: " + this.Info.InfoDevice.Model + " \n" + this.Info.InfoDevice.AdditionalDeviceInfo);
                 }
             }
             catch (Exception e1)
@@ -662,7 +661,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         {
             if (track != null)
             {
-                CollectSampleFile(track.VideoFile, position, size);
+                CollectSampleFile(track.FilePath, position, size);
             }
         }
 
@@ -777,7 +776,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         {
             if (videoTrack != null)
             {
-                CollectDeviceFiles(videoTrack.VideoFile, size);
+                CollectDeviceFiles(videoTrack.FilePath, size);
             }
         }
 

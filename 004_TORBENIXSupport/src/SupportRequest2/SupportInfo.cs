@@ -288,6 +288,30 @@ namespace TORBENIX.Support.SupportRequest2
             }
         }
 
+        // What the wizard's pages add to the request.
+        [XmlIgnore] public Dictionary<int, string> SelectedCauses { get; } = new Dictionary<int, string>();
+        [XmlIgnore] public Dictionary<int, string> Products { get; } = new Dictionary<int, string>();
+        [XmlIgnore] public bool IsEMailLogAdded { get; set; }
+        [XmlIgnore] public bool IsInfoAdded { get; set; }
+        [XmlIgnore] public bool IsProjectAdded { get; set; }
+        [XmlIgnore] public bool IsUserAdded { get; set; }
+        [XmlIgnore] public string ProjectPath { get; set; }
+        [XmlIgnore] public string Subject { get; set; } = "";
+        [XmlIgnore] public string Comment { get; set; } = "";
+        [XmlIgnore] public string Customer { get; set; } = "";
+        [XmlIgnore] public int LanguageID { get; set; } = System.Globalization.CultureInfo.CurrentUICulture.LCID;
 
-    }
+        /// <summary>Folder and file name (.sup) of the request's files.</summary>
+        [XmlIgnore] public string SupportDirectory => DVR.Basics.UserData.GetUserDirectory("Support");
+        [XmlIgnore] public string SupportFile => "Support_" + TimeStamp + ".sup";
+
+        /// <summary>The devices the request is about.</summary>
+        [XmlIgnore] public IEnumerable<SupportInfoDevice> Devices => InfoDevice == null ? new SupportInfoDevice[0] : new[] { InfoDevice };
+
+        /// <summary>The request as the body of an HTML mail (with a heading when asked).</summary>
+        public string CreateHTMLMail(bool heading)
+        {
+            return HtmlMail.Build(heading, Subject, CustomerName, CustomerAddress, CustomerCity, CustomerEmail, ErrorDescription, null);
+        }
+}
 }

@@ -132,6 +132,10 @@ namespace TORBENIX.Support.SupportRequest2
           }
 
         #endregion
+
+        [XmlIgnore] public string Model { get; set; }
+
+        [XmlIgnore] public string SerialNumber { get; set; } = "";
       } // SupportInfoDevice
 
     /// <summary>

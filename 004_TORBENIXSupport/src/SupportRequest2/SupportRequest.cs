@@ -101,6 +101,9 @@ namespace TORBENIX.Support.SupportRequest2
         [XmlIgnore]
         public string XmlFilename => _xmlFilename;
 
+        /// <summary>Key of the stored support mail password (SR2 contact page).</summary>
+        internal const string PasswordKey = "TORBENIX.Support";
+
         #endregion
 
         #region object overrides

@@ -15,9 +15,7 @@ using TORBENIX.GuiTools.Dialog;
 using TORBENIX.Core;
 using TORBENIX.Core.Projects;
 using TORBENIX.Core.Support;
-using TORBENIX.Core.Setting;
 using TORBENIX.Core.Services;
-using TORBENIX.Support.FWLink;
 using TORBENIX.Support.SupportRequest;
 using TORBENIX.Conversion;
 
@@ -398,7 +396,7 @@ namespace TORBENIX.Support.SupportRequest2
                 foreach (string logFile in Editor.Helper.LogFiles)
                     attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Editor.Helper.LogFilePath + "/" + logFile) / 1024f));
 
-                attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Conversion.Application.AppInfoDir + "/" + Application.OtherModuleLogFileName)) / 1024f);
+                attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Application.AppInfoDir + "/" + Application.OtherModuleLogFileName)) / 1024f);
             }
 
             if (AddProjectCheckBox.Checked)
@@ -579,7 +577,7 @@ namespace TORBENIX.Support.SupportRequest2
                 foreach (string logFile in Editor.Helper.LogFiles)
                     attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Editor.Helper.LogFilePath + "/" + logFile) / 1024f));
 
-                attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Conversion.Application.AppInfoDir + "/" + Application.OtherModuleLogFileName)) / 1024f);
+                attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Application.AppInfoDir + "/" + Application.OtherModuleLogFileName)) / 1024f);
             }
 
             if (AddDeviceFiles.Checked)

@@ -285,10 +285,10 @@ namespace TORBENIX.Support.SupportRequest2 {
         }
 
         public override void OnEnterPage() {
-            this.txtManu.Text = this.SupportInfo.Manufacturer;
-            this.txtWebsite.Text = this.SupportInfo.Website;
-            this.txtDeviceName.Text = this.SupportInfo.DeviceName;
-            this.txtFirmware.Text = this.SupportInfo.FWVersion;
+            this.txtManu.Text = this.SupportInfo.InfoDevice.Manufacturer;
+            this.txtWebsite.Text = this.SupportInfo.InfoDevice.Website;
+            this.txtDeviceName.Text = this.SupportInfo.InfoDevice.DeviceName;
+            this.txtFirmware.Text = this.SupportInfo.InfoDevice.Firmware;
 
             Cause3CheckBox.Checked = SupportInfo.SelectedCauses.ContainsKey(3);
             Cause4CheckBox.Checked = SupportInfo.SelectedCauses.ContainsKey(4);
@@ -361,10 +361,10 @@ namespace TORBENIX.Support.SupportRequest2 {
         }
         
         private void CollectInput() {
-            this.SupportInfo.Manufacturer = this.txtManu.Text;
-            this.SupportInfo.FWVersion = this.txtFirmware.Text;
-            this.SupportInfo.Website = this.txtWebsite.Text;
-            this.SupportInfo.DeviceName = this.txtDeviceName.Text;
+            this.SupportInfo.InfoDevice.Manufacturer = this.txtManu.Text;
+            this.SupportInfo.InfoDevice.Firmware = this.txtFirmware.Text;
+            this.SupportInfo.InfoDevice.Website = this.txtWebsite.Text;
+            this.SupportInfo.InfoDevice.DeviceName = this.txtDeviceName.Text;
 
             this.SupportInfo.SelectedCauses.Clear();
             if (Cause3CheckBox.Checked == true) { SupportInfo.SelectedCauses.Add(3, string.Empty); }

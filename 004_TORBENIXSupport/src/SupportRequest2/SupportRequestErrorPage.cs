@@ -15,7 +15,7 @@ namespace TORBENIX.Support.SupportRequest2
     /// human errors. It contains a list of options, where a human error may occur, possible errors
     /// for the device as well as an input box for technical informations (a simple textbox)
     /// </summary>
-    public class SupportRequestErrorPage : SupportRequest.SupportRequestPage
+    public class SupportRequestErrorPage : global::TORBENIX.Support.SupportRequest.SupportRequestPage
     {
         #region members
         private System.ComponentModel.IContainer components;

@@ -6,8 +6,6 @@ using DVR.Properties;
 using HS.Gui.Components;
 using HS.Helper;
 using DVR.Gui;
-using HS.Framework;
-using HS.Framework.DataTypes.DomainModel;
 
 namespace TORBENIX.Support.SupportRequest2
 {

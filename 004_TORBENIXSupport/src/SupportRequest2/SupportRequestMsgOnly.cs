@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using HS.Gui;
 using HS.Gui.Wizzard;
 using HS.Tools;
-using static TORBENIX.Languages.LanguageService;
 
 namespace TORBENIX.Support.SupportRequest2 {
 
@@ -42,7 +41,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
         private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SupportRequestContactPage));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SupportRequestMsgOnly));
             this.PersonalDataGroup = new System.Windows.Forms.GroupBox();
             this.EmailTextBox = new System.Windows.Forms.TextBox();
             this.CityTextBox = new System.Windows.Forms.TextBox();
@@ -237,12 +236,12 @@ namespace TORBENIX.Support.SupportRequest2 {
         }
 
         public override void OnEnterPage() {
-            NameTextBox.Text = base.SupportInfo.Name;
-            StreetTextBox.Text = base.SupportInfo.Street;
-            CityTextBox.Text = base.SupportInfo.City;
-            EmailTextBox.Text = base.SupportInfo.Email;
+            NameTextBox.Text = base.SupportInfo.CustomerName;
+            StreetTextBox.Text = base.SupportInfo.CustomerAddress;
+            CityTextBox.Text = base.SupportInfo.CustomerCity;
+            EmailTextBox.Text = base.SupportInfo.CustomerEmail;
             txtSubject.Text = SupportInfo.Subject;
-            txtMsg.Text = SupportInfo.ProblemDesc;
+            txtMsg.Text = SupportInfo.ErrorDescription;
 
             ((WizzardForm) ParentForm).CancelButton.Text = "Exit";
             CheckEmailAddress();
@@ -260,10 +259,10 @@ namespace TORBENIX.Support.SupportRequest2 {
                 return false;
             }
 
-            SupportInfo.Name = NameTextBox.Text;
-            SupportInfo.Street = StreetTextBox.Text;
-            SupportInfo.City = CityTextBox.Text;
-            SupportInfo.Email = EmailTextBox.Text;
+            SupportInfo.CustomerName = NameTextBox.Text;
+            SupportInfo.CustomerAddress = StreetTextBox.Text;
+            SupportInfo.CustomerCity = CityTextBox.Text;
+            SupportInfo.CustomerEmail = EmailTextBox.Text;
             return true;
         }
 
@@ -323,7 +322,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
         private void CollectInput() {
             this.SupportInfo.Subject = txtSubject.Text;
-            this.SupportInfo.ProblemDesc = txtMsg.Text;
+            this.SupportInfo.ErrorDescription = txtMsg.Text;
         }
 
         private bool SendMessage() {
@@ -342,7 +341,7 @@ namespace TORBENIX.Support.SupportRequest2 {
             }
 
             subj = SupportInfo.Subject;
-            msg = SupportInfo.ProblemDesc;
+            msg = SupportInfo.ErrorDescription;
             
             if (SupportInfo.IsEMailLogAdded == true) {
                 HS.Gui.MessageBoxExtended dlg = new HS.Gui.MessageBoxExtended();

@@ -19,14 +19,14 @@ namespace TORBENIX.Support.SupportRequest2 {
 
         internal SupportInfo SupportInfo {
       [System.Diagnostics.DebuggerStepThrough]
-            get { return ((SupportForm) base.ParentForm).SupportInfo; }
+            get { return SupportForm.SupportInfo; }
       [System.Diagnostics.DebuggerStepThrough]
-            set { ((SupportForm) base.ParentForm).SupportInfo = value; }
+            set { SupportForm.SupportInfo = value; }
         }
 
         internal SupportHelper SupportHelper {
       [System.Diagnostics.DebuggerStepThrough]
-            get { return ((SupportForm) base.ParentForm).SupportHelper; }
+            get { return SupportForm.SupportHelper; }
         }
 
 
@@ -64,6 +64,27 @@ namespace TORBENIX.Support.SupportRequest2 {
             this.BackColor = System.Drawing.SystemColors.Window;
             this.Name = "SupportRequestPage";
 
+        }
+
+        // The editor (W-GT) pages: the support editor that holds them and its support handler.
+        protected TORBENIX.GuiTools.BasicPage Editor => ParentForm as TORBENIX.GuiTools.BasicPage;
+
+        protected TORBENIX.Core.Support.SupportHandler Support => Editor.Core.Support;
+
+        /// <summary>Worker step: reads the sender's data kept from the last request.</summary>
+        protected void LoadSupportInfo() => Support.LoadSupportInfo();
+
+        protected bool NextEnabled
+        {
+            get { return Editor.NextEnabled; }
+            set { Editor.NextEnabled = value; }
+        }
+
+        /// <summary>Clears the box when it holds the given (support) address: the user's own is wanted.</summary>
+        protected void CorrectTextBox(TextBox box, string address)
+        {
+            if (string.Equals(box.Text.Trim(), address, System.StringComparison.OrdinalIgnoreCase))
+                box.Text = "";
         }
     }
 }

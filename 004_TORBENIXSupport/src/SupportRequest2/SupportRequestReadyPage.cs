@@ -7,7 +7,7 @@ namespace TORBENIX.Support.SupportRequest2
     /// This page is shown when a report was saved but not sent.
     /// The customer has to agree before the collected files are sent.
     /// </summary>
-    public class SupportRequestReadyPage : SupportRequest.SupportRequestPage
+    public class SupportRequestReadyPage : global::TORBENIX.Support.SupportRequest.SupportRequestPage
     {
         #region members
         private System.ComponentModel.IContainer components;

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using HS.Gui;
 using HS.Gui.Wizzard;
 using TORBENIX.Projects;
+using TORBENIX.Core.Projects;
 using HS.Tools;
 
 namespace TORBENIX.Support.SupportRequest2 {

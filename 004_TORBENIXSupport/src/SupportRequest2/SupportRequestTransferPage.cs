@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using HS.Gui;
 using HS.Gui.Wizzard;
 using HS.Tools;
+using TORBENIX.Support.SupportRequest;
 
 namespace TORBENIX.Support.SupportRequest2 {
 
@@ -129,7 +130,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
 
         private bool UploadRequest() {
-            if (SupportHelper.RequestID > 0) {
+            if (SupportHelper.RequestId > 0) {
                 SupportHelper.UpdateRequestFromInfo(SupportInfo);
             }
             else {
@@ -160,7 +161,7 @@ namespace TORBENIX.Support.SupportRequest2 {
             string To2 = "Forum Support <forums@support-desk.example>";
             HS.Communication.EMail mail = new HS.Communication.EMail();
 
-            mail.From = "User <"+this.SupportInfo.Email+">, User <"+this.SupportInfo.Email+">";
+            mail.From = "User <"+this.SupportInfo.CustomerEmail+">, User <"+this.SupportInfo.CustomerEmail+">";
             mail.To = To1 + "," + To2;
             mail.Customer = TORBENIX.Support.UserInfo.Username;
             mail.Subject = this.SupportInfo.Customer + ": " + this.SupportInfo.Subject;
@@ -178,7 +179,7 @@ namespace TORBENIX.Support.SupportRequest2 {
             XmlNode node = doc.CreateNode(XmlNodeType.Element, string.Empty, "Support", string.Empty);
             
             XmlAttribute attr = doc.CreateAttribute("id");
-            attr.Value = this.SupportInfo.SupportID.ToString();
+            attr.Value = this.SupportInfo.RequestId.ToString();
             node.Attributes.Append(attr);
             
             attr = doc.CreateAttribute("userid");
@@ -216,7 +217,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
             nodeEntryChild = doc.CreateNode(XmlNodeType.Element, string.Empty, "Causes", string.Empty);
             nodeEntry.AppendChild(nodeEntryChild);
-            foreach (System.Collections.Generic.KeyValuePair<int, string> pair in this.SupportInfo.Causes) {
+            foreach (System.Collections.Generic.KeyValuePair<int, string> pair in this.SupportInfo.SelectedCauses) {
                 XmlAttribute causeIDAttr;
                 XmlNode causeNode;
 

@@ -1,0 +1,9 @@
+using System.Drawing;
+
+namespace DVR.Properties
+{
+    public static class ScaledImageProfile
+    {
+        public static Size SupportRequestIconSize => new Size(32, 32);
+    }
+}

@@ -1,0 +1,9 @@
+namespace HS.Gui
+{
+    public enum DialogType
+    {
+        Information,
+        Warning,
+        Error
+    }
+}

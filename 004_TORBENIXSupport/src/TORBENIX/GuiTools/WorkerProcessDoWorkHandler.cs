@@ -1,0 +1,5 @@
+namespace TORBENIX.GuiTools
+{
+    /// <summary>A step of the work a WorkerProcessForm runs.</summary>
+    public delegate void WorkerProcessDoWorkHandler();
+}
