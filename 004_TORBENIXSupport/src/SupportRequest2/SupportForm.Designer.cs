@@ -34,7 +34,7 @@ namespace TORBENIX.Support.SupportRequest2
                               CustomerCity = "unknown",
                               CustomerEmail = "unknown",
                               RequestId = DateTime.Now.GetHashCode(),
-                              TimeStamp = DateTime.Now.ToString("yyMMdd_Thhmmss"),
+                              TimeStamp = DateTime.Now.ToString("yyMMdd_THHmmss"),
                               InfoDevice = new SupportInfoDevice()
                           };
 
