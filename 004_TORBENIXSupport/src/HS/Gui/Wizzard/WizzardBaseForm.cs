@@ -105,7 +105,7 @@ namespace HS.Gui.Wizzard
             foreach (WizzardBasePage page in Pages)
                 page.IsResuming = false;
             if (SelectedPage != null)
-                ShowOkButton(SelectedPage, !NextButton.Visible);
+                ShowOkButton(SelectedPage, SupportOptions.Has(OptionMask.HideNextButton));
         }
 
         private static void ShowOkButton(WizzardBasePage page, bool visible)
