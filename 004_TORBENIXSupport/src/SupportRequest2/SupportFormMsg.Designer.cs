@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using OBTARIX.Gui;
 using OBTARIX.Gui.Wizzard;
+using HS.Gui.Wizzard;
 using DVR.Classes;
 using VxAPI;
 using TORBENIX.Projects;
@@ -28,7 +29,7 @@ namespace TORBENIX.Support.SupportRequest2
                               CustomerCity = "unknown",
                               CustomerEmail = "unknown",
                               RequestId = DateTime.Now.GetHashCode(),
-                              TimeStamp = DateTime.Now.ToString("yyMMdd_Thhmmss"),
+                              TimeStamp = DateTime.Now.ToString("yyMMdd_THHmmss"),
                               InfoDevice = new SupportInfoDevice()
                           };
 
