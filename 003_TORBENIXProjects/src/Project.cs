@@ -272,11 +272,9 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public ProjectProfile Profile { get; set; } = new ProjectProfile();
 
-		// Read by the support part (004): the project's file and folder, and where the device
-		// product keeps a project's database (this program keeps none: on the local disk).
+		// Read by the support part (004): the project's .prj file, and where the device product
+		// keeps a project's database (this program keeps none: on the local disk).
 		public System.IO.FileInfo File => new System.IO.FileInfo(DVR.Basics.Paths.GetProjectFile(Name));
-
-		public string FilePath => File.DirectoryName;
 
 		[XmlIgnore] public string Language { get; set; } = System.Globalization.CultureInfo.CurrentUICulture.Name;
 

@@ -816,8 +816,6 @@ namespace TORBENIX.Projects
         // files of it without the device's encoding (set where a recording comes from a device).
         public System.IO.FileInfo File => new System.IO.FileInfo(FilePath);
 
-        public System.IO.FileInfo SourceFile => File;
-
         [XmlIgnore] public System.IO.FileInfo IFOFileWithoutDeviceEncoding { get; set; }
 
         [XmlIgnore] public System.IO.FileInfo BUPFileWithoutDeviceEncoding { get; set; }

@@ -4,7 +4,7 @@ using HS.Services;
 
 namespace TORBENIX.Support.SupportRequest
 {
-    /// <summary>Page of the message wizard: what the message is about (the page itself is P09's to write).</summary>
+    /// <summary>Page of the message wizard: what the message is about (the error page takes its category from it).</summary>
     public class MessageTypePage : SupportRequestPage
     {
         public readonly RadioButton RecordingRadio = Radio("Category.Recording", 0, true);

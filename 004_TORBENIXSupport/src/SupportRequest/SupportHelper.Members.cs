@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
+using System.Windows.Forms;
 using DVR.Conversion;
 using HS.Gui;
 using HS.Services;
@@ -11,7 +14,7 @@ namespace TORBENIX.Support.SupportRequest
     {
         const string _SUPPORTPATH = "Support";
         const string _SYSINFOFILE = "SysInfo.xml";
-        const string _SYSINFOPATH = "SupportRequest.xml";
+        const string _SYSINFOPATH = "SystemInformation.txt";
         const string _SCREENSHOTFILE = "Screenshot.png";
         const string _FILTERFILE = "Filtergraph.grf";
 
@@ -50,6 +53,25 @@ namespace TORBENIX.Support.SupportRequest
 
         /// <summary>The categories of a message, in the order of the message type page: recording, playback, EPG, other.</summary>
         internal List<string> UserMessageCategory => new List<string> { Language.GetString("Category.Recording"), Language.GetString("Category.Playback"), Language.GetString("Category.EPG"), Language.GetString("Category.Other") };
+
+        /// <summary>The hardware and software of this system, one "name: value" line each.</summary>
+        private static string SystemSummary()
+        {
+            StringBuilder text = new StringBuilder();
+            text.AppendLine("Program: " + ProductInformation.ApplicationName + " " + typeof(SupportHelper).Assembly.GetName().Version);
+            text.AppendLine("Operating system: " + Environment.OSVersion + (Environment.Is64BitOperatingSystem ? ", 64 bit" : ", 32 bit"));
+            text.AppendLine("Runtime: " + (Type.GetType("Mono.Runtime") != null ? "Mono, CLR " : "CLR ") + Environment.Version);
+            text.AppendLine("Processors: " + Environment.ProcessorCount);
+            text.AppendLine("Culture: " + System.Globalization.CultureInfo.CurrentCulture.Name);
+            foreach (Screen screen in Screen.AllScreens)
+                text.AppendLine("Screen: " + screen.Bounds.Width + "x" + screen.Bounds.Height);
+            foreach (DriveInfo drive in DriveInfo.GetDrives())
+                if (drive.DriveType == DriveType.Fixed && drive.IsReady)
+                    text.AppendLine("Drive: " + drive.Name + ", " + drive.AvailableFreeSpace / 1048576 + " of " + drive.TotalSize / 1048576 + " MB free");
+            foreach (string device in TORBENIX.Base.Config.ConnectedDevices)
+                text.AppendLine("Capture device: " + device);
+            return text.ToString();
+        }
 
         /// <summary>Address the program's updates are downloaded from (UpdateForm, P11).</summary>
         internal static string UpdateURL => TORBENIX.Core.Setting.GetValue("Support_UpdateURL", "");

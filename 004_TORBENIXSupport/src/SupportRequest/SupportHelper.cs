@@ -74,14 +74,12 @@ namespace TORBENIX.Support.SupportRequest
 
         internal static string ScreenshotFilePath
         {
-            // The verbatim string adds two backslashes, unlike the Path.Combine based paths above,
-            // so this path string differs from one built with Path.Combine.
-            get { return TemporaryFolder + @"\\" + _SCREENSHOTFILE; }
+            get { return Path.Combine(TemporaryFolder, _SCREENSHOTFILE); }
         }
 
         internal static string FiltergraphFilePath
         {
-            get { return TemporaryFolder + @"\\" + _FILTERFILE; }
+            get { return Path.Combine(TemporaryFolder, _FILTERFILE); }
         }
         #region members
         internal ZipStorer ZIP
@@ -168,11 +166,12 @@ namespace TORBENIX.Support.SupportRequest
             {
                 UInt32 fid = 0;
                 UInt32 uid = 0;
-                // The four characters after the last '.' are parsed as the request id, and the
-                // next four as the user id. Example: "...support.00120034.zip" gives 12 and 34. A
-                // failed parse leaves 0.
-                uint.TryParse(filepath.Substring(filepath.LastIndexOf('.') + 1, 4), out fid);
-                uint.TryParse(filepath.Substring(filepath.LastIndexOf('.') + 5, 4), out uid);
+                // The four characters after the '.' before ".zip" are parsed as the request id, and
+                // the next four as the user id. Example: "...support.00120034.zip" gives 12 and 34.
+                // A failed parse leaves 0.
+                string ids = Path.GetFileNameWithoutExtension(filepath);
+                uint.TryParse(ids.Substring(ids.LastIndexOf('.') + 1, 4), out fid);
+                uint.TryParse(ids.Substring(ids.LastIndexOf('.') + 5, 4), out uid);
                 info.RequestId = fid;
                 info.UserID = (int)uid;
                 _requestId = info.RequestId;
@@ -196,6 +195,11 @@ namespace TORBENIX.Support.SupportRequest
         /// </summary>
         internal void CollectSystemInformation()
         {
+            // The request's data (SupportInfo, read back by Load) and the summary of this system.
+            using (StreamWriter writer = new StreamWriter(SysInfoFilePath))
+                new XmlSerializer(typeof(SupportInfo)).Serialize(writer, _info);
+            using (StreamWriter writer = new StreamWriter(SupportRequestFilePath))
+                writer.Write(SystemSummary());
         }
 
         /// <summary>
@@ -209,9 +213,7 @@ namespace TORBENIX.Support.SupportRequest
             System.Drawing.Size _size = Screen.FromControl(TORBENIX.Gui.UiService.MainForm).Bounds.Size;
             System.Drawing.Bitmap _printscreen = new System.Drawing.Bitmap(_size.Width, _size.Height);
             var _graphics = System.Drawing.Graphics.FromImage(_printscreen);
-            // The copy always starts at desktop point 0,0, so on a secondary monitor it captures
-            // the primary area at that monitor's size.
-            _graphics.CopyFromScreen(0, 0, 0, 0, _size);
+            _graphics.CopyFromScreen(Screen.FromControl(TORBENIX.Gui.UiService.MainForm).Bounds.Location, System.Drawing.Point.Empty, _size);
             _printscreen.Save(SupportHelper.ScreenshotFilePath);
         }
 
@@ -232,8 +234,6 @@ namespace TORBENIX.Support.SupportRequest
                 try
                 {
                     AddFile(ZipStorer.Compression.Deflate, filename, "logfiles", "collecting log file");
-                    // The second call passes a disk folder as the zip folder name, so it adds a
-                    // second archive entry rather than writing a copy to disk.
                     AddFile(ZipStorer.Compression.Deflate, filename, tempLogFolder, "caching collected log file");
                 }
                 catch (FileNotFoundException fe)
@@ -250,7 +250,7 @@ namespace TORBENIX.Support.SupportRequest
                 Directory.CreateDirectory(tempProjectFolder);
 
             // The project file and the ".dvrsln" file next to it with the project's name are each
-            // added twice: once under "Project" and once under the cache folder path.
+            // added under "Project" and copied into the cache folder.
             AddFile(ZipStorer.Compression.Deflate, project.File.FullName, "Project", "collecting project file");
             AddFile(ZipStorer.Compression.Deflate, project.File.FullName, tempProjectFolder, "caching collected project file");
             AddFile(ZipStorer.Compression.Deflate, Path.Combine(project.File.DirectoryName, project.Name + ".dvrsln"), "Project", "collecting solution file");
@@ -286,7 +286,7 @@ namespace TORBENIX.Support.SupportRequest
 
             try
             {
-                FileStream fs_src = track.SourceFile.OpenRead();
+                FileStream fs_src = track.File.OpenRead();
                 FileStream fs_dst = new FileStream(p, FileMode.Create, FileAccess.Write);
 
                 // The buffer has 5*1024 spare bytes, which is more than the 5*512 lead-in added
@@ -311,9 +311,7 @@ namespace TORBENIX.Support.SupportRequest
                 fs_src.Seek(source_pos, SeekOrigin.Begin);
                 int b = fs_src.Read(buffer, 0, source_size);
 
-                // The full requested count is written even if Read returned fewer bytes ('b'), so
-                // the tail can be zeros from the buffer.
-                fs_dst.Write(buffer, 0, source_size);
+                fs_dst.Write(buffer, 0, b);
 
                 fs_src.Close();
                 fs_dst.Close();
@@ -368,7 +366,7 @@ namespace TORBENIX.Support.SupportRequest
                 fs_src.Seek(source_pos, SeekOrigin.Begin);
                 int b = fs_src.Read(buffer, 0, source_size);
 
-                fs_dst.Write(buffer, 0, source_size);
+                fs_dst.Write(buffer, 0, b);
 
                 fs_src.Close();
                 fs_dst.Close();
@@ -523,6 +521,7 @@ namespace TORBENIX.Support.SupportRequest
 
         internal void CollectDeviceFiles(string filePath, int size)
         {
+            AddFile(ZipStorer.Compression.Store, filePath, "device file");
         }
 
         private void AddFile(ZipStorer.Compression compression, string filePath, string Text)
@@ -532,16 +531,23 @@ namespace TORBENIX.Support.SupportRequest
 
         /// <summary>
         /// The progress is raised as 0 and then 100 for each file. A null archive or null path is
-        /// skipped without raising progress.
+        /// skipped without raising progress, and so is a file that is not there (a filter graph
+        /// exists only after a failure). A rooted zipFolder is the disk cache: the file is copied
+        /// there instead.
         /// </summary>
         private void AddFile(ZipStorer.Compression compression, string filePath, string zipFolder, string Text)
         {
-            if (_zip == null || filePath == null)
+            if (_zip == null || filePath == null || !File.Exists(filePath))
                 return;
-            // This compares against a pattern that contains '*', so it only matches a path that
-            // literally ends with that text.
-            if (filePath.StartsWith(TemporaryFolder) && filePath.EndsWith(SupportFilePattern))
+            if (filePath.StartsWith(TemporaryFolder) && System.Text.RegularExpressions.Regex.IsMatch(Path.GetFileName(filePath), "^" + SupportFilePattern.Replace(".", "[.]").Replace("*", ".*") + "$"))
                 return;
+            if (Path.IsPathRooted(zipFolder))
+            {
+                string copy = Path.Combine(zipFolder, Path.GetFileName(filePath));
+                if (Path.GetFullPath(copy) != Path.GetFullPath(filePath))
+                    File.Copy(filePath, copy, true);
+                return;
+            }
             RaiseProgress(0);
             string s = Path.GetFileName(filePath);
             _zip.AddFile(compression, filePath, Path.Combine(zipFolder, s), Text);

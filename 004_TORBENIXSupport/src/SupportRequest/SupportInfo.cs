@@ -216,10 +216,16 @@ namespace TORBENIX.Support.SupportRequest
         /// <summary>File of the message the message wizard stores (and offers to resume).</summary>
         [XmlIgnore] public string SupportMessageFileName { get; set; } = DVR.Basics.UserData.GetUserDirectory("Support") + "SupportMessage.xml";
 
-        /// <summary>True when a stored message is there to resume.</summary>
+        /// <summary>Takes the request's data from the newest support package; false when there is none.</summary>
         public bool Load()
         {
-            return System.IO.File.Exists(SupportMessageFileName);
+            SupportInfo stored = new SupportHelper(this).Load();
+            if (stored == null)
+                return false;
+            foreach (System.Reflection.PropertyInfo property in typeof(SupportInfo).GetProperties())
+                if (property.CanWrite && !property.IsDefined(typeof(XmlIgnoreAttribute), false))
+                    property.SetValue(this, property.GetValue(stored, null), null);
+            return true;
         }
 
         /// <summary>The request as the body of an HTML mail (with a heading when asked).</summary>

@@ -138,7 +138,7 @@ namespace TORBENIX.Support.SupportRequest
             this.Text = Language.GetString("SupportRequest");
             
             // Load info data from file or set default
-            if (_supportInfo.Load())
+            if (!_supportInfo.Load())
               _supportInfo.LongLogAnalyze = "***Bug??*** - No Analyzing result...";
             
             //Set SupportHelper into global static variable.
@@ -146,12 +146,14 @@ namespace TORBENIX.Support.SupportRequest
             
             // Store support data file into attached storage
             long fileSize = 0L;
+            int fileIndex = 0;
             foreach (string fileName in _supportHelper.ListOfFiles)
               {
                 FileInfo fi = new FileInfo(fileName);
-                MCAgentWizzard.agentParameters.Properties.SetProperty("File.Name." + fileSize.ToString(), fi.FullName);
-                MCAgentWizzard.agentParameters.Properties.SetProperty("File.Size." + fileSize.ToString(), fi.Length.ToString());
+                MCAgentWizzard.agentParameters.Properties.SetProperty("File.Name." + fileIndex.ToString(), fi.FullName);
+                MCAgentWizzard.agentParameters.Properties.SetProperty("File.Size." + fileIndex.ToString(), fi.Length.ToString());
                 fileSize += fi.Length;
+                fileIndex++;
               } // foreach (string fileName in _supportHelper.ListOfFiles)
             
             this.ResumeAfterFinish = true;

@@ -71,6 +71,8 @@ namespace TORBENIX.Support.SupportRequest
                 // The input has to be copied into SupportInfo before CollectSupportInfo serializes
                 // it, or the package would lack the typed values.
                 CollectInput();
+                // The package is created here and closed after the last step, or it cannot be read.
+                SupportRequest2.SupportForm.SupportHelper.Open(SupportRequest2.SupportForm.SupportInfo);
 
                 // Each option index moves the progress marker along; the one-second pauses keep
                 // every step visible long enough to be read.
@@ -80,6 +82,7 @@ namespace TORBENIX.Support.SupportRequest
                 Thread.Sleep(1000);
 
                 NamedLog.WriteToDebugLog("Collecting system info");
+                SupportRequest2.SupportForm.SupportHelper.CollectSystemInformation();
 
                 SetCurrentOption(1);
                 SetNextButtonText(Base.Lang["Not_used"]);
@@ -98,6 +101,9 @@ namespace TORBENIX.Support.SupportRequest
 
                 NamedLog.WriteToDebugLog("Collecting menu config files");
 
+                // Menus and project files are there only while a saved project is open.
+                bool projectSaved = Base.Project != null && System.IO.File.Exists(Base.Project.File.FullName);
+                if (projectSaved)
                 SupportRequest2.SupportForm.SupportHelper.CollectMenufiles(Base.Project);
                 Thread.Sleep(1000);
 
@@ -114,6 +120,7 @@ namespace TORBENIX.Support.SupportRequest
                 SetCancelButtonText(Base.Lang["Not_used"]);
 
                 NamedLog.WriteToDebugLog("Collecting project files");
+                if (projectSaved)
                 SupportRequest2.SupportForm.SupportHelper.CollectProjectFiles(Base.Project);
 
 
@@ -130,6 +137,7 @@ namespace TORBENIX.Support.SupportRequest
                 Thread.Sleep(1000);
                 NamedLog.WriteToDebugLog("Collecting support info");
                 SupportRequest2.SupportForm.SupportHelper.CollectSupportInfo();
+                SupportRequest2.SupportForm.SupportHelper.Close();
 
                 // The form is closed once every collector has run; all steps run on the UI thread,
                 // so the window stays blocked until then.
@@ -171,6 +179,8 @@ namespace TORBENIX.Support.SupportRequest
             SupportRequest2.SupportForm.SupportInfo.InfoDevice.Model = this.txtDeviceName.Text;
             SupportRequest2.SupportForm.SupportInfo.InfoDevice.Firmware = this.txtFirmware.Text;
             SupportRequest2.SupportForm.SupportInfo.InfoDevice.AdditionalDeviceInfo = this.txtInfo.Text;
+            // The system information then describes the device as the customer gave it.
+            SupportRequest2.SupportForm.SupportInfo.VerifiedByCustomer = true;
 
             // Each checked cause adds a leading comma, so the result starts with one: Kollision
             // and Sampling give ",Kollision,Sampling"; none checked gives "".

@@ -391,10 +391,10 @@ namespace TORBENIX.Support.SupportRequest
             this.DescriptionLabel = new System.Windows.Forms.Label();
             this.DescriptionTextBox = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.CaseSchemeLabel = new System.Windows.Forms.Label { Location = new System.Drawing.Point(8, 11), Size = new System.Drawing.Size(104, 16) };
-            this.CaseSchemeCbx = new System.Windows.Forms.ComboBox { Location = new System.Drawing.Point(120, 8), Size = new System.Drawing.Size(328, 21), DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList };
-            this.SourceLabel = new System.Windows.Forms.Label { Location = new System.Drawing.Point(8, 387), Size = new System.Drawing.Size(104, 16) };
-            this.SourceTextBox = new System.Windows.Forms.TextBox { Location = new System.Drawing.Point(120, 384), Size = new System.Drawing.Size(328, 21) };
+            this.CaseSchemeLabel = new System.Windows.Forms.Label { Name = "CaseSchemeLabel", Location = new System.Drawing.Point(8, 11), Size = new System.Drawing.Size(104, 16) };
+            this.CaseSchemeCbx = new System.Windows.Forms.ComboBox { Name = "CaseSchemeCbx", Location = new System.Drawing.Point(120, 8), Size = new System.Drawing.Size(328, 21), DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList };
+            this.SourceLabel = new System.Windows.Forms.Label { Name = "SourceLabel", Location = new System.Drawing.Point(8, 387), Size = new System.Drawing.Size(104, 16) };
+            this.SourceTextBox = new System.Windows.Forms.TextBox { Name = "SourceTextBox", Location = new System.Drawing.Point(120, 384), Size = new System.Drawing.Size(328, 21) };
             this.SpecificationGroup.SuspendLayout();
             this.DescriptionGroupBox.SuspendLayout();
             this.SuspendLayout();

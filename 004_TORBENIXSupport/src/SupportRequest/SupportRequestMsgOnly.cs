@@ -218,11 +218,29 @@ namespace TORBENIX.Support.SupportRequest {
         }
 
         public override bool OnNextPage() {
-            return false;
+            ((WizzardForm) ParentForm).CancelButton.Text = HS.Services.Language.GetString("Cancel");
+            this.CollectInput();
+            if (this.ValidateInput() == false) {
+                base.ShowError(ApplicationTextManager.GetString("V.Support.Request.Contact.Error.MissingData.Title"));
+                return false;
+            }
+            SupportInfo.CustomerName = NameTextBox.Text;
+            SupportInfo.CustomerAddress = StreetTextBox.Text;
+            SupportInfo.CustomerCity = CityTextBox.Text;
+            SupportInfo.CustomerEmail = EmailTextBox.Text;
+            try {
+                this.SendMessage();
+            }
+            catch (Exception e) {
+                base.ShowError(e.Message);
+                return false;
+            }
+            return true;
         }
 
+        /// <summary>Asks whether the message is to be dropped.</summary>
         public override bool OnCancelPage() {
-            return false;
+            return System.Windows.Forms.MessageBox.Show(ApplicationTextManager.GetString("V.Support.Request.Contact.Exit.Message"), ApplicationTextManager.GetString("V.Support.Request.Contact.Exit.Title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes;
         }
 
 

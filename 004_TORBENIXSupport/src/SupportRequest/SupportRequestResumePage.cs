@@ -216,6 +216,8 @@ namespace TORBENIX.Support.SupportRequest
             // Records the Yes choice only after the stored message file has been removed.
             Owner.ResumePage.Params.SetProperty("FileFound", "true");
             ResumeLabel.Text = Language.GetString("SF_38");
+            // On to the page of the new message.
+            Owner.ShowNextPage();
           } // OnYesButton_Click
 
         #endregion

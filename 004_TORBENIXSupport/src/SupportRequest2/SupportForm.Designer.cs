@@ -58,7 +58,7 @@ namespace TORBENIX.Support.SupportRequest2
 
             Handler(new SupportRequestStartPage());
             Handler(new SupportRequestUserInfoPage());
-	        Handler(new SupportRequestDeviceInfoPage());
+	        Handler(new global::TORBENIX.Support.SupportRequest.SupportRequestDeviceInfoPage());
 
         }
         #endregion
@@ -84,13 +84,13 @@ namespace TORBENIX.Support.SupportRequest2
         #region OnSelectedPageChange
         public override void OnSelectedPageChangeing(WizzardBasePage lastPage, WizzardBasePage newPage)
         {
-            
+            base.OnSelectedPageChangeing(lastPage, newPage);
             
         }
 
         public override void OnSelectedPageChanged(WizzardBasePage lastPage, WizzardBasePage newPage)
         {
-            
+            base.OnSelectedPageChanged(lastPage, newPage);
         }
         #endregion
         

@@ -71,12 +71,13 @@ namespace TORBENIX.Support.SupportRequest2
         #region OnSelectedPageChange
         public override void OnSelectedPageChangeing(WizzardBasePage lastPage, WizzardBasePage newPage)
         {
-
+            base.OnSelectedPageChangeing(lastPage, newPage);
         }
 
 
         public override void OnSelectedPageChanged(WizzardBasePage lastPage, WizzardBasePage newPage)
         {
+            base.OnSelectedPageChanged(lastPage, newPage);
         }
 
         #endregion

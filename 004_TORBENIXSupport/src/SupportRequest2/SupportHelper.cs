@@ -65,8 +65,9 @@ namespace TORBENIX.Support.SupportRequest2 {
             get
             {
                 var info = String.Format("_{0}_{1}_ID({2})", SupportForm.SupportInfo.TimeStamp, SupportForm.SupportInfo.InfoDevice.SerialNumber, SupportForm.SupportInfo.CustomerNumber);
-                // The result ends in a backslash, so callers append file names to it directly.
-                return string.Format(Base.Config.Local + info + @"\");
+                // The result ends in a directory separator, so callers append file names to it
+                // directly (the screenshot is saved by native code, which takes no backslash).
+                return string.Format(Base.Config.Local + info + Path.DirectorySeparatorChar);
             }
         }
 
@@ -149,17 +150,19 @@ namespace TORBENIX.Support.SupportRequest2 {
             // Create starts a new archive at this path, so calling Open again for the same
             // timestamp writes a fresh package.
             ZIP = ZipStorer.Create(SupportFilePath, "");
+            Directory.CreateDirectory(TemporaryFolder);
             Base.Log.Debug("DropFilePath 5: ", NamedLog.DebugInfo.Support);
         }
 
         internal SupportInfo Load()
         {
-            // Loads from the package path and then calls Create on that same path, so the zip is
-            // opened fresh after the read.
-            Info = (SupportInfo) LocalXmlSerializer.Load(typeof(SupportInfo), SupportFilePath, "\r\r");
+            // The request's XML is read from its entry in the package, which stays open for more
+            // files until Close.
+            ZIP = ZipStorer.Open(SupportFilePath, FileAccess.ReadWrite);
+            ZIP.ExtractFile("supportRequest.sui", SupportRequestFilePath);
+            Info = (SupportInfo) LocalXmlSerializer.Load(typeof(SupportInfo), SupportRequestFilePath, "\r\r");
 
             RequestId = Info.CustomerNumber.GetHashCode();
-            ZIP = ZipStorer.Create(SupportFilePath, "");
 
             return Info;
         }
@@ -300,6 +303,8 @@ namespace TORBENIX.Support.SupportRequest2 {
             #region Collect info project info
             infoFile = new StreamWriter(projectInfo);
 
+            // Without an open project the file stays empty.
+            if (Base.Project != null) {
             String dbLocation = "localhost";
             String keyLocation = "unknown";
 
@@ -319,6 +324,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
             infoFile.Write("Project: " + Base.Project.Name + "\n Language: " + Base.Project.Language +
                 "\n Database-Location: " + dbLocation + "\n Keyboard-Location: " + keyLocation);
+            }
             infoFile.Close();
             #endregion
 
@@ -411,6 +417,8 @@ namespace TORBENIX.Support.SupportRequest2 {
                             infoFile.Write("ChipType:" + valuehw.ToString() + "\n");
                         }
 
+                        // Back to the video map for the next adapter.
+                        lsubkey = lkey.OpenSubKey("HARDWARE\\DEVICEMAP\\VIDEO");
                     }
                 }
                 lsubkey.Close();
@@ -429,6 +437,10 @@ namespace TORBENIX.Support.SupportRequest2 {
 
             t3 = t2 - t1;
             Base.Log.Debug("Supportime sysInfo:" + t3, NamedLog.DebugInfo.Support);
+
+            // The files go into the package under "sysinfo", without their GUID prefix.
+            foreach (var file in new[] { SysInfoFilePath, connectedDevices, sync3, hardware, ownStations, projectInfo, sysInfo, hardwareName, devFindName, hssrInfo })
+                AddFile(ZipStorer.Compression.Deflate, file, "sysinfo", System.Text.RegularExpressions.Regex.Replace(Path.GetFileName(file), "^[0-9a-f-]{36}", ""));
 
             sw.Reset();
         }
@@ -449,8 +461,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                 screenshot.Save(ScreenshotFilePath);
             }
 
-            // The PNG is stored under a .Jpeg entry name; only the name changes, not the contents.
-            ZIP.AddFile(ZipStorer.Compression.Deflate, ScreenshotFilePath, "screenshot.Jpeg", "");
+            ZIP.AddFile(ZipStorer.Compression.Deflate, ScreenshotFilePath, "screenshot.png", "");
 
             DateTime dutstCurrent = DateTime.Now;
             NamedLog.WriteToDebugLog("Screenshot_end;timestamp: " + dutstCurrent.ToString("o"));
@@ -491,9 +502,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                     menuInfo = fi;
                     if (menuInfo != null)
                     {
-                        // Every matching file uses the same entry name, so with several menus the
-                        // zip holds duplicate names.
-                        ZIP.AddFile(ZipStorer.Compression.Deflate, pathDir + menuInfo.Name, project.Name + ".menu_ovr.xml", "");
+                        ZIP.AddFile(ZipStorer.Compression.Deflate, pathDir + menuInfo.Name, project.Name + "." + menuInfo.Name, "");
                     }
                 }
             }
@@ -515,9 +524,9 @@ namespace TORBENIX.Support.SupportRequest2 {
             Thread.Sleep(300);
             Base.Log.Debug("Collecting logfiles.");
 
-            // Both logs are added without an existence check, unlike the helper AddFile.
-            ZIP.AddFile(ZipStorer.Compression.Deflate, Base.Config.DebugLog, "log_DVRStation.log", "");
-            ZIP.AddFile(ZipStorer.Compression.Deflate, Base.Config.ErrorLog, "log_DVRStation_Error.log", "");
+            // The error log is there only after an error: AddFile skips a missing file.
+            AddFile(ZipStorer.Compression.Deflate, Base.Config.DebugLog, "log_DVRStation.log");
+            AddFile(ZipStorer.Compression.Deflate, Base.Config.ErrorLog, "log_DVRStation_Error.log");
 
             DateTime dutlfCurrent = DateTime.Now;
             NamedLog.WriteToDebugLog("LogFiles_end;timestamp: " + dutlfCurrent.ToString("o"));
@@ -549,6 +558,8 @@ namespace TORBENIX.Support.SupportRequest2 {
             {
                 Base.Log.Debug("File doesn't exist!:" + e1.StackTrace);
             }
+            // This program keeps a project in its .prj file (the device product in a database).
+            AddFile(ZipStorer.Compression.Deflate, project.File.FullName, project.File.Name);
             try
             {
 	            var project_id = Base.GetProjJob(project.Name);
@@ -566,11 +577,11 @@ namespace TORBENIX.Support.SupportRequest2 {
 
                 if (isUNC)
                 {
-                    if (Network.ConnectToUNC(project.FilePath, dbIni.Username(), dbIni.Password()))
+                    if (Network.ConnectToUNC(project.BaseFolder, dbIni.Username(), dbIni.Password()))
                     {
                         // The copy goes under TemporaryFolder\SupportRequest, and only a
                         // successful copy is zipped.
-                        fileSaved = SaveProjectFile(project.FilePath + @"\Databases\" + project_id + ".mdb", @"SupportRequest\project.mdb");
+                        fileSaved = SaveProjectFile(project.BaseFolder + @"\Databases\" + project_id + ".mdb", @"SupportRequest\project.mdb");
                         if (fileSaved)
                         {
                             AddFile(ZipStorer.Compression.Deflate, TemporaryFolder + @"SupportRequest\project.mdb", project.Name + ".mdb");

@@ -133,7 +133,7 @@ namespace TORBENIX.Support.SupportRequest2
 
         #endregion
 
-        [XmlIgnore] public string Model { get; set; }
+        public string Model { get; set; }
 
         [XmlIgnore] public string SerialNumber { get; set; } = "";
       } // SupportInfoDevice

@@ -410,6 +410,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                 Cause5CheckBox.Checked = false;
                 Cause6CheckBox.Checked = false;
                 Cause7CheckBox.Checked = false;
+                Cause8CheckBox.Checked = false;
                 ((CheckBox) sender).Checked = true;
                 ((CheckBox) sender).Tag = false;
             }

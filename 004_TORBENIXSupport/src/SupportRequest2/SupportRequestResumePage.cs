@@ -41,6 +41,8 @@ namespace TORBENIX.Support.SupportRequest2 {
 
 
         public override void OnEnterPage() {
+            // The project attached so far (when the page is entered again).
+            textBoxAdditionalComment.Text = SupportInfo.IsProjectAdded ? SupportInfo.ProjectPath : "";
         }
 
         public override bool OnLeavePage() {
