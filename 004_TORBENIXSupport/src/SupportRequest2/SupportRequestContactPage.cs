@@ -383,13 +383,12 @@ namespace TORBENIX.Support.SupportRequest2
             
             // calculate attachments size
             float attachmentsSize = 0;
-            // Sizes are summed in KB. The screenshot term divides before the float cast, so whole
-            // KB are dropped, for example 2047 bytes becomes 1.
+            // Sizes are summed in KB; an attachment counts once its file is chosen.
             if (AddScreenshot.Checked)
-                attachmentsSize += (float)(Support.ScreenshotFile.FileSize / 1024);
+                attachmentsSize += (float)(Support.ScreenshotFile.FileSize / 1024f);
 
-            if (AddFileCheckBox.Checked)
-                attachmentsSize += (float)((new FileInfo(FilenameLabel.Tag.ToString()).Length) / 1024);
+            if (AddFileCheckBox.Checked && File.Exists(FilenameLabel.Tag as string))
+                attachmentsSize += (float)((new FileInfo(FilenameLabel.Tag.ToString()).Length) / 1024f);
             
             if (AddLogsCheckBox.Checked)
             {
@@ -569,7 +568,7 @@ namespace TORBENIX.Support.SupportRequest2
             if(AddScreenshot.Checked)
                 attachmentsSize += (float)(Screenshot.ByteSize / 1024f);
 
-            if (AddFileCheckBox.Checked)
+            if (AddFileCheckBox.Checked && File.Exists(FilenameLabel.Tag as string))
                 attachmentsSize += (float)((new FileInfo(FilenameLabel.Tag.ToString()).Length) / 1024f);
 
             if (AddLogsCheckBox.Checked)
@@ -618,7 +617,7 @@ namespace TORBENIX.Support.SupportRequest2
             // The current file is passed on so that the selection dialog can start from it. If the
             // dialog is cancelled and no file was chosen before, the attachment option is turned
             // off.
-            if (Editor.Core.SelectAttachment(AddFileCheckBox.Checked ? FilenameLabel.Tag.ToString() : null))
+            if (Editor.Core.SelectAttachment(AddFileCheckBox.Checked ? FilenameLabel.Tag as string : null))
             {
                 string file = Editor.Core.AttachmentFile;
                 FilenameLabel.Text = Path.GetFileName(file);

@@ -31,5 +31,48 @@ namespace TORBENIX.Tests.Support
             Assert.Equal(DialogResult.Cancel, TORBENIX.Support.InputFormMultiline.Show("Caption", "Title", "Info", "Label", ref text));
             Assert.Equal("typed", text);
         }
+
+        [Fact]
+        public void DeviceErrorPageWantsACauseOrADescriptionAndADescriptionForSomethingElse()
+        {
+            TORBENIX.Support.SupportRequest.SupportForm.SupportInfo = new TORBENIX.Support.SupportRequest.SupportInfo();
+            var page = new TORBENIX.Support.SupportRequest2.SupportRequestErrorPage();
+            using (HS.Gui.Wizzard.WizzardForm wizard = new HS.Gui.Wizzard.WizzardForm())
+            {
+                wizard.AddPage(page);
+                wizard.Show();
+                Pump();
+                foreach (string key in new[] { "SF_26", "SF_42" })
+                {
+                    var message = CloseMessage(wizard);
+                    wizard.FinishButton.PerformClick();
+                    Pump();
+                    Assert.Contains(HS.Services.Language.GetString(key), message());
+                    Assert.True(wizard.Visible);
+                    ((CheckBox)page.Controls["Cause7CheckBox"]).Checked = true;
+                }
+                page.Controls["DescriptionTextBox"].Text = "It restarts.";
+                page.Controls["TvChannelTextBox"].Text = "Channel 1";
+                wizard.FinishButton.PerformClick();
+                Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            }
+            var info = TORBENIX.Support.SupportRequest.SupportForm.SupportInfo;
+            Assert.Equal(HS.Services.Language.GetString("SF_29"), info.ErrorCause);
+            Assert.Equal("It restarts.", info.ErrorDescription);
+            Assert.Equal("Channel 1", info.ErrorSource);
+        }
+
+        [Fact]
+        public void DeviceMessageWizardGoesFromItsStartPageToTheMessagePage()
+        {
+            using (var wizard = new TORBENIX.Support.SupportRequest2.SupportFormMsg())
+            {
+                wizard.Show();
+                Pump();
+                Assert.IsType<TORBENIX.Support.SupportRequest2.SupportRequestStartPageMsg>(wizard.SelectedPage);
+                wizard.FinishButton.PerformClick();
+                Assert.IsType<TORBENIX.Support.SupportRequest2.SupportRequestMsgOnly>(wizard.SelectedPage);
+            }
+        }
     }
 }
