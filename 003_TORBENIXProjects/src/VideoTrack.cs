@@ -812,10 +812,8 @@ namespace TORBENIX.Projects
 
         public bool SetAc3 { get; set; }
 
-        // Read by the support part (004): the recording's file, and the DVD recorder's IFO/BUP
-        // files of it without the device's encoding (set where a recording comes from a device).
-        public System.IO.FileInfo File => new System.IO.FileInfo(FilePath);
-
+        // Read by the support part (004): the DVD recorder's IFO/BUP files of the recording
+        // without the device's encoding (set where a recording comes from a device).
         [XmlIgnore] public System.IO.FileInfo IFOFileWithoutDeviceEncoding { get; set; }
 
         [XmlIgnore] public System.IO.FileInfo BUPFileWithoutDeviceEncoding { get; set; }

@@ -280,13 +280,13 @@ namespace TORBENIX.Support.SupportRequest
         /// </summary>
         internal void CollectSampleFile(VideoTrack track, long position, int size)
         {
-            string sample = "sample_" + track.File.Name;
+            string sample = "sample_" + track.FileName;
 
             string p = Path.Combine(TemporaryFolder, sample);
 
             try
             {
-                FileStream fs_src = track.File.OpenRead();
+                FileStream fs_src = File.OpenRead(track.FilePath);
                 FileStream fs_dst = new FileStream(p, FileMode.Create, FileAccess.Write);
 
                 // The buffer has 5*1024 spare bytes, which is more than the 5*512 lead-in added
@@ -398,16 +398,16 @@ namespace TORBENIX.Support.SupportRequest
         /// </summary>
         internal void CollectDeviceFiles(VideoTrack videoTrack, int size)
         {
-            string device_IFO_Name = "DEVICE_IFO_" + videoTrack.File.Name;
+            string device_IFO_Name = "DEVICE_IFO_" + videoTrack.FileName;
             string device_IFO_Path = Path.Combine(TemporaryFolder, device_IFO_Name);
 
-            string device_BUP_Name = "DEVICE_BUP_" + videoTrack.File.Name;
+            string device_BUP_Name = "DEVICE_BUP_" + videoTrack.FileName;
             string device_BUP_Path = Path.Combine(TemporaryFolder, device_BUP_Name);
 
-            string device_VTS_IFO_Name = "DEVICE_VTS_IFO_" + videoTrack.File.Name;
+            string device_VTS_IFO_Name = "DEVICE_VTS_IFO_" + videoTrack.FileName;
             string device_VTS_IFO_Path = Path.Combine(TemporaryFolder, device_VTS_IFO_Name);
 
-            string device_VTS_BUP_Name = "DEVICE_VTS_BUP_" + videoTrack.File.Name;
+            string device_VTS_BUP_Name = "DEVICE_VTS_BUP_" + videoTrack.FileName;
             string device_VTS_BUP_Path = Path.Combine(TemporaryFolder, device_VTS_BUP_Name);
 
             try
