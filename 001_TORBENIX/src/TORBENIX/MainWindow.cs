@@ -59,6 +59,10 @@ namespace TORBENIX
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(editMenu);
             mainMenu.Items.Add(menusMenu);
+            ToolStripMenuItem discMenu = new ToolStripMenuItem("&Disc");
+            discMenu.DropDownItems.Add("&Finalize...", null, (s, e) => FinalizeProject());
+            discMenu.DropDownOpening += (s, e) => discMenu.DropDownItems[0].Enabled = ProjectManager.Current != null;
+            mainMenu.Items.Add(discMenu);
             Controls.Add(WorkspaceView);
             Controls.Add(mainMenu);
             MainMenuStrip = mainMenu;
@@ -133,6 +137,17 @@ namespace TORBENIX
             project.get_DiskMenus().Add(menu);
             ProjectManager.RaiseProjectChanged(project);
             return menu;
+        }
+
+        /// <summary>Opens the finalize wizard (FinalizeVtForm) for the open project; its Back closes it.</summary>
+        public void FinalizeProject()
+        {
+            using (FinalizeVtForm wizard = new FinalizeVtForm())
+            {
+                wizard.Handler = new OBTARIX.Gui.CommandManagement.CommandManager();
+                wizard.Handler.Add("Back", wizard.Close);
+                wizard.ShowDialog(this);
+            }
         }
 
         /// <summary>Applies the style (StyleManager) to the menu selected in the workspace.</summary>

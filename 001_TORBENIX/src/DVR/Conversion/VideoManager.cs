@@ -50,18 +50,28 @@ namespace DVR.Conversion
 
         /// <summary>
         /// Runs ffmpeg with the arguments (no questions, errors only); throws with its message when
-        /// it fails.
+        /// it fails. With progress, it is told the seconds of output written as they grow, and
+        /// stops ffmpeg by returning false (then Ffmpeg returns false).
         /// </summary>
-        internal static void Ffmpeg(string arguments)
+        internal static bool Ffmpeg(string arguments, Func<double, bool> progress = null)
         {
-            ProcessStartInfo start = new ProcessStartInfo("ffmpeg", "-nostdin -y -v error " + arguments) { UseShellExecute = false, RedirectStandardError = true, CreateNoWindow = true };
+            ProcessStartInfo start = new ProcessStartInfo("ffmpeg", "-nostdin -y -v error " + (progress != null ? "-nostats -progress pipe:1 " : "") + arguments)
+                { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = progress != null, CreateNoWindow = true };
             using (Process process = Process.Start(start))
             {
-                string error = process.StandardError.ReadToEnd();
+                System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
+                for (string line; progress != null && (line = process.StandardOutput.ReadLine()) != null; )
+                    if (line.StartsWith("out_time_us=") && long.TryParse(line.Substring(12), out long us) && !progress(us / 1e6))
+                    {
+                        process.Kill();
+                        process.WaitForExit();
+                        return false;
+                    }
                 process.WaitForExit();
                 if (process.ExitCode != 0)
-                    throw new InvalidOperationException("ffmpeg " + arguments + ": " + error);
+                    throw new InvalidOperationException("ffmpeg " + arguments + ": " + error.Result);
             }
+            return true;
         }
 
         /// <summary>A path as ffmpeg takes it: the backslashes the program writes become the system's separator.</summary>
