@@ -133,7 +133,7 @@ namespace TORBENIX
             List<double> chapters = LinkChapterConverter.CreateChapterListForTitle(track, 99);
             DiskMenu menu = LayoutManager.CreateAutomaticChapterMenu(track.FileName, 4, 3, project.VideoTracks.IndexOf(track), 0, Math.Max(1, chapters.Count),
                 Path.ChangeExtension(StyleManager.DefaultStyle, ".png"), 1, chapters);
-            menu.Name = track.Name;
+            menu.Name = track.Name ?? Path.GetFileNameWithoutExtension(track.FileName);
             project.get_DiskMenus().Add(menu);
             ProjectManager.RaiseProjectChanged(project);
             return menu;

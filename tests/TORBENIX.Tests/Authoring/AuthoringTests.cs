@@ -195,10 +195,15 @@ namespace TORBENIX.Tests.Authoring
         }
 
         [Fact]
-        public void AuthorBdMakesTheBdmvFolderWithTheRecordingsAsBdavStreams()
+        public void TheWizardAuthorsABdProjectIntoTheBdmvFolderWithTheRecordingsAsBdavStreams()
         {
-            Project project = TwoRecordings();
-            AuthoringManager.AuthorBD(project, Steps.Author);
+            TwoRecordings().DiscFromat = Project.DiscType.BD;
+            using (FinalizeVtForm wizard = new FinalizeVtForm())
+            {
+                wizard.Show();
+                Application.DoEvents();
+                All(wizard).OfType<Button>().Single(button => button.Text == "Author").PerformClick();
+            }
             string[] streams = Directory.GetFiles(Disc("BDMV", "STREAM")).OrderBy(file => file).ToArray();
             Assert.Equal(new[] { "00001.m2ts", "00002.m2ts" }, streams.Select(Path.GetFileName));
             byte[] data = File.ReadAllBytes(streams[0]);

@@ -64,8 +64,8 @@ namespace TORBENIX.Authoring
 
         #region Private Methods
 
-        // Step 1 prepares the recordings, step 2 authors the disc (AuthoringManager.AuthorDVD); Back
-        // cancels meanwhile. The message tells where the disc is, or why there is none.
+        // Step 1 prepares the recordings, step 2 authors the disc (AuthoringManager.AuthorDVD; a BD
+        // project's has the Author step only, AuthorBD); Back cancels meanwhile. The message tells where the disc is, or why there is none.
         private void authorButton_Click(object sender, EventArgs e)
         {
             authorButton.Enabled = false;
@@ -75,7 +75,10 @@ namespace TORBENIX.Authoring
             messageLabel.Text = "";
             try
             {
-                AuthoringManager.AuthorDVD(ProjectManager.Current, Steps.Prepare | Steps.Author, 0);
+                if (ProjectManager.Current.DiscFromat == Project.DiscType.BD)
+                    AuthoringManager.AuthorBD(ProjectManager.Current, Steps.Author);
+                else
+                    AuthoringManager.AuthorDVD(ProjectManager.Current, Steps.Prepare | Steps.Author, 0);
                 if (messageLabel.Text.Length == 0)
                     messageLabel.Text = AuthoringManager.Cancelled ? "Cancelled." : "The disc is ready in " + AuthoringManager.OutputFolder;
             }
