@@ -56,6 +56,10 @@ namespace TORBENIX
                 menusMenu.DropDownItems[0].Enabled = ProjectManager.Current?.VideoTracks.Count > 0;
                 menusMenu.DropDownItems[1].Enabled = menusMenu.DropDownItems[2].Enabled = WorkspaceView.SelectedMenu != null;
             };
+            ToolStripMenuItem helpMenu = new ToolStripMenuItem("&Help");
+            helpMenu.DropDownItems.Add("Support &request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest2.SupportForm()));
+            helpMenu.DropDownItems.Add("Support &message...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportMsg()));
+            helpMenu.DropDownItems.Add("&Send support request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportRequestEditor()));
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(editMenu);
             mainMenu.Items.Add(menusMenu);
@@ -63,6 +67,7 @@ namespace TORBENIX
             discMenu.DropDownItems.Add("&Finalize...", null, (s, e) => FinalizeProject());
             discMenu.DropDownOpening += (s, e) => discMenu.DropDownItems[0].Enabled = ProjectManager.Current != null;
             mainMenu.Items.Add(discMenu);
+            mainMenu.Items.Add(helpMenu);
             Controls.Add(WorkspaceView);
             Controls.Add(mainMenu);
             MainMenuStrip = mainMenu;
@@ -179,6 +184,12 @@ namespace TORBENIX
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     action(Path.GetFileNameWithoutExtension(dialog.FileName));
             }
+        }
+
+        private void ShowSupportDialog(Form dialog)
+        {
+            using (dialog)
+                dialog.ShowDialog(this);
         }
 
         private void OnProjectLoaded(object sender, GenericEventArgs<Project> e)

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using OBTARIX.Gui;
 using OBTARIX.Gui.CommandManagement;
+using TORBENIX.Support;
 using TORBENIX.Projects;
 using System.Drawing;
 using TORBENIX.Authoring;

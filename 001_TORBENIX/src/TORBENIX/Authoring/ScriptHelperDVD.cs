@@ -20,6 +20,7 @@ using DVR.Conversion;
 using TORBENIX.Projects;
 using TORBENIX.Projects.DiskConfiguration;
 using TORBENIX.Projects.DiskMenus;
+using TORBENIX.Support;
 
 namespace TORBENIX.Authoring
 {
