@@ -138,7 +138,7 @@ namespace TORBENIX.Support {
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.SystemColors.Window;
-            this.CancelButton = this.CancelButton;
+            base.CancelButton = this.CancelButton;
             this.Controls.Add(this.CancelButton);
             this.Controls.Add(this.UpdateButton);
             this.Controls.Add(this.InfoPanel);
@@ -160,6 +160,27 @@ namespace TORBENIX.Support {
         }
         public UpdateForm() {
             this.InitializeComponent();
+            this.UpdateInfoBrowser.DocumentText = "<html><body><h3>" + System.Net.WebUtility.HtmlEncode(UpdateHelper.Version) + "</h3><p>" + System.Net.WebUtility.HtmlEncode(UpdateHelper.Info)
+                + "</p><p>" + System.Net.WebUtility.HtmlEncode(UpdateHelper.Size) + "</p></body></html>";
+        }
+
+        /// <summary>Checks for an update of this program and offers the one found for download.</summary>
+        public static void CheckForUpdate(IWin32Window owner) {
+            try {
+                Support.UpdateInfo.Version = UpdateHelper.Version;
+            }
+            catch (System.Exception e) {
+                HS.Gui.MessageBox.Show(e.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            if (Support.UpdateInfo.Version == "") {
+                HS.Gui.MessageBox.Show("There is no update.", ApplicationTextManager.GetString("V.Support.Update.Title"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            Support.UpdateInfo.EntryName = System.IO.Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath);
+            Support.UpdateInfo.State = ProgramState.Normal;
+            using (UpdateForm form = new UpdateForm())
+                form.ShowDialog(owner);
         }
         
         private void UpdateForm_Shown(object sender, System.EventArgs e) {

@@ -37,11 +37,14 @@ namespace TORBENIX.Support
                 builder.AddColumn("Filename", typeof(string));
                 builder.AddColumn("Size", typeof(string));
                 builder.AddColumn("Language", typeof(string));
+                builder.AddColumn("Info", typeof(string));
+                builder.AddColumn("DownloadLink", typeof(string));
+                builder.AddColumn("CounterLink", typeof(string));
                 if (!table.Columns.Contains("ID"))
                     table.Columns.Add("ID", typeof(int));
 
-                // This loop runs until Application.SearchingCancelled becomes true. It ends only
-                // from outside this method.
+                // This loop runs until a check has loaded the update info or Application.SearchingCancelled
+                // becomes true.
                 while (Application.SearchingCancelled == false)
                 {
                     if (updateCheck.action == UpdateHandler.UpdateAction.FreeUpdateCheck)
@@ -49,6 +52,9 @@ namespace TORBENIX.Support
 
                     if (updateCheck.action == UpdateHandler.UpdateAction.TrialUpdateCheck)
                         updateCheck.CheckTrialUpdateInfo(table, builder);
+
+                    if (updateCheck.LoadUpdateInfo())
+                        break;
                 }
 
                 set.Tables.Add(table);

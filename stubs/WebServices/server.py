@@ -5,15 +5,15 @@ service Support.php (SOAP action urn:SupportAction) and the media info service M
 SOAP action, so a call is dispatched on the name of its body element.
 
 It answers from its own small store: data/ beside this file (device list, update info, support
-videos, OEMs, parameters) and the --store folder, where what clients send (reports, devices, ...)
+videos, OEMs, parameters, update downloads under data/updates/) and the --store folder, where what clients send (reports, devices, ...)
 is kept as one JSON file each. Licence calls always refuse: this stand-in makes no key.
 
 Start:  python3 stubs/WebServices/server.py [--port 8731] [--store DIR]
         --port 0 picks a free port; the first line printed is "listening on http://127.0.0.1:PORT/".
-Extend: ROUTES maps a URL path to handler(request) -> (status, content type, body bytes);
+Extend: ROUTES maps a URL path to handler(request) -> (status, content type, body bytes[, headers]);
         soap(namespace, methods) makes the handler of a SOAP service from {name: function(args, request)}.
 """
-import argparse, email.utils, html, itertools, json, os, tempfile, threading
+import argparse, email.utils, html, itertools, json, os, re, tempfile, threading
 import xml.etree.ElementTree as ET
 from datetime import datetime, timezone
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
@@ -255,6 +255,27 @@ ROUTES = {
 }
 
 
+# ---- update downloads: each file under data/updates/ at /updates/..., resumable (Range: bytes=N-) ----
+
+def download(path):
+    def handle(req):
+        with open(path, "rb") as f:
+            data = f.read()
+        ranged = re.match(r"bytes=(\d+)-$", req.headers.get("Range", ""))
+        if not ranged:
+            return 200, "application/octet-stream", data, {"Accept-Ranges": "bytes"}
+        start = int(ranged.group(1))
+        if start >= len(data):
+            return 416, "text/plain", b"range not satisfiable", {"Content-Range": "bytes */%d" % len(data)}
+        return 206, "application/octet-stream", data[start:], {"Content-Range": "bytes %d-%d/%d" % (start, len(data) - 1, len(data))}
+    return handle
+
+
+for folder, _, names in os.walk(os.path.join(DATA, "updates")):
+    for name in names:
+        ROUTES["/" + os.path.relpath(os.path.join(folder, name), DATA).replace(os.sep, "/")] = download(os.path.join(folder, name))
+
+
 # ---- HTTP ----
 
 class Handler(BaseHTTPRequestHandler):
@@ -264,9 +285,11 @@ class Handler(BaseHTTPRequestHandler):
         self.base = "http://%s" % self.headers.get("Host", "127.0.0.1:%d" % self.server.server_port)
         self.body = self.rfile.read(int(self.headers.get("Content-Length") or 0))
         route = ROUTES.get(self.path.split("?", 1)[0])
-        status, ctype, out = route(self) if route else (404, "text/plain", b"not found")
+        status, ctype, out, *headers = route(self) if route else (404, "text/plain", b"not found")
         self.send_response(status)
         self.send_header("Content-Type", ctype)
+        for name, value in dict(*headers).items():
+            self.send_header(name, value)
         self.send_header("Content-Length", str(len(out)))
         self.end_headers()
         self.wfile.write(out)

@@ -1,7 +1,8 @@
 namespace TORBENIX.Services.Properties
 {
 	/// <summary>
-	/// Settings: the client GUID sent as the first argument of every web service call
+	/// Settings: the client GUID sent as the first argument of every web service call, and the
+	/// address the program's updates are downloaded from
 	/// </summary>
 	internal sealed partial class Settings
 	{
@@ -10,6 +11,14 @@ namespace TORBENIX.Services.Properties
 		public string Guid {
 			get {
 				return ((string)(this["Guid"]));
+			}
+		}
+
+		[global::System.Configuration.ApplicationScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("")]
+		public string Support_UpdateURL {
+			get {
+				return ((string)(this["Support_UpdateURL"]));
 			}
 		}
 	}

@@ -52,6 +52,6 @@ namespace TORBENIX.Support.SupportRequest
         internal List<string> UserMessageCategory => new List<string> { Language.GetString("Category.Recording"), Language.GetString("Category.Playback"), Language.GetString("Category.EPG"), Language.GetString("Category.Other") };
 
         /// <summary>Address the program's updates are downloaded from (UpdateForm, P11).</summary>
-        internal static string UpdateURL => TORBENIX.Core.Setting.GetValue("Support_UpdateURL", "");
+        internal static string UpdateURL => TORBENIX.Services.Properties.Settings.Default.Support_UpdateURL;
     }
 }

@@ -39,7 +39,7 @@ namespace TORBENIX.Tests.Services
                 Assert.Equal("2 found", s.GetSupportVideo(G, LanguageCode.eng, SearchOperatorType.OR, "dvd bluray", 1).Response.Text);
                 string update = s.GetUpdateInfo(G, 1, LanguageCode.deu, 0).Xml;
                 Assert.Contains("verfügbar", update);
-                Assert.Contains(ws.BaseUrl + "/updates/TORBENIX-1.1.exe", update);
+                Assert.Contains(ws.BaseUrl + "/updates/TORBENIX-1.1/TORBENIX.exe", update);
                 long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 Assert.InRange(long.Parse(s.GetServerDatetime(G, DatetimeFormat.Timestamp).Value), now - 60, now + 60);
                 Assert.Equal(0, s.RequestCustomerPassword(G, 1, "user@mail.example").Code);

@@ -17,6 +17,9 @@ namespace TORBENIX.Tests.Services
 
         public string BaseUrl { get; }
 
+        /// <summary>The server's data folder (what it answers and serves).</summary>
+        public string Data { get; }
+
         public string Store { get; } = Path.Combine(Path.GetTempPath(), "torbenix-ws-" + Guid.NewGuid().ToString("N"));
 
         public WebServicesFixture()
@@ -26,10 +29,12 @@ namespace TORBENIX.Tests.Services
                 dir = Path.GetDirectoryName(dir);
             server = Process.Start(new ProcessStartInfo("python3", $"\"{Path.Combine(dir, "stubs", "WebServices", "server.py")}\" --port 0 --store \"{Store}\"")
             { UseShellExecute = false, RedirectStandardOutput = true });
+            Data = Path.Combine(dir, "stubs", "WebServices", "data");
             BaseUrl = server.StandardOutput.ReadLine().Substring("listening on ".Length).TrimEnd('/');
             var settings = (SettingsBase)typeof(DeviceInfoService).Assembly.GetType("TORBENIX.Services.Properties.Settings").GetProperty("Default").GetValue(null);
             settings["Services_SupportV04_SupportV04Service"] = BaseUrl + "/prog/support/v05/Support.php";
             settings["Services_MediaInfoV04_MediaInfoV04Service"] = BaseUrl + "/prog/mediaInfo/v05/MediaInfo.php";
+            settings["Support_UpdateURL"] = BaseUrl + "/updates/";
         }
 
         public void Dispose()
@@ -40,7 +45,8 @@ namespace TORBENIX.Tests.Services
         }
     }
 
-    [CollectionDefinition("WebServices")]
+    // Alone: its tests show forms, which the other collections' tests look for among all open forms.
+    [CollectionDefinition("WebServices", DisableParallelization = true)]
     public class WebServicesCollection : ICollectionFixture<WebServicesFixture>
     {
     }

@@ -10,7 +10,7 @@ namespace TORBENIX.Tests.Support
     public class SupportDialogTests
     {
         /// <summary>Runs the action on the first open form of type T (other than the one left out) once it shows.</summary>
-        private static void WhenShown<T>(Action<T> action, Form leftOut = null) where T : Form
+        internal static void WhenShown<T>(Action<T> action, Form leftOut = null) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
