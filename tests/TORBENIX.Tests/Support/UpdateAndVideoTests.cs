@@ -26,7 +26,7 @@ namespace TORBENIX.Tests.Support
 
         private byte[] Served(string name) => File.ReadAllBytes(Path.Combine(ws.Data, "updates", "TORBENIX-1.1", name));
 
-        /// <summary>Opens the update form for TORBENIX-1.1 and clicks Update.</summary>
+        /// <summary>Opens the update form for TORBENIX-1.1 and clicks Update; Escape stays bound to Cancel.</summary>
         private static DialogResult Download(ProgramState state)
         {
             UpdateInfo.Version = "TORBENIX-1.1";
@@ -34,7 +34,11 @@ namespace TORBENIX.Tests.Support
             UpdateInfo.State = state;
             SupportDialogTests.WhenShown<UpdateForm>(form => form.AcceptButton.PerformClick());
             using (UpdateForm form = new UpdateForm())
-                return form.ShowDialog();
+            {
+                DialogResult result = form.ShowDialog();
+                Assert.Same(form.Controls["CancelButton"], ((Form)form).CancelButton);
+                return result;
+            }
         }
 
         [Fact]
