@@ -60,9 +60,15 @@ namespace TORBENIX
             helpMenu.DropDownItems.Add("Support &request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest2.SupportForm()));
             helpMenu.DropDownItems.Add("Support &message...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportMsg()));
             helpMenu.DropDownItems.Add("&Send support request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportRequestEditor()));
+            helpMenu.DropDownItems.Add("Support &videos...", null, (s, e) => ShowSupportDialog(new Support.SupportVideoForm()));
+            helpMenu.DropDownItems.Add("Check for &update...", null, (s, e) => Support.UpdateForm.CheckForUpdate(this));
             mainMenu.Items.Add(fileMenu);
             mainMenu.Items.Add(editMenu);
             mainMenu.Items.Add(menusMenu);
+            ToolStripMenuItem discMenu = new ToolStripMenuItem("&Disc");
+            discMenu.DropDownItems.Add("&Finalize...", null, (s, e) => FinalizeProject());
+            discMenu.DropDownOpening += (s, e) => discMenu.DropDownItems[0].Enabled = ProjectManager.Current != null;
+            mainMenu.Items.Add(discMenu);
             mainMenu.Items.Add(helpMenu);
             Controls.Add(WorkspaceView);
             Controls.Add(mainMenu);
@@ -134,10 +140,21 @@ namespace TORBENIX
             List<double> chapters = LinkChapterConverter.CreateChapterListForTitle(track, 99);
             DiskMenu menu = LayoutManager.CreateAutomaticChapterMenu(track.FileName, 4, 3, project.VideoTracks.IndexOf(track), 0, Math.Max(1, chapters.Count),
                 Path.ChangeExtension(StyleManager.DefaultStyle, ".png"), 1, chapters);
-            menu.Name = track.Name;
+            menu.Name = track.Name ?? Path.GetFileNameWithoutExtension(track.FileName);
             project.get_DiskMenus().Add(menu);
             ProjectManager.RaiseProjectChanged(project);
             return menu;
+        }
+
+        /// <summary>Opens the finalize wizard (FinalizeVtForm) for the open project; its Back closes it.</summary>
+        public void FinalizeProject()
+        {
+            using (FinalizeVtForm wizard = new FinalizeVtForm())
+            {
+                wizard.Handler = new OBTARIX.Gui.CommandManagement.CommandManager();
+                wizard.Handler.Add("Back", wizard.Close);
+                wizard.ShowDialog(this);
+            }
         }
 
         /// <summary>Applies the style (StyleManager) to the menu selected in the workspace.</summary>

@@ -74,6 +74,6 @@ namespace TORBENIX.Support.SupportRequest
         }
 
         /// <summary>Address the program's updates are downloaded from (UpdateForm, P11).</summary>
-        internal static string UpdateURL => TORBENIX.Core.Setting.GetValue("Support_UpdateURL", "");
+        internal static string UpdateURL => TORBENIX.Services.Properties.Settings.Default.Support_UpdateURL;
     }
 }
