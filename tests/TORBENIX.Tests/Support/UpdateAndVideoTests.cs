@@ -32,7 +32,7 @@ namespace TORBENIX.Tests.Support
             UpdateInfo.Version = "TORBENIX-1.1";
             UpdateInfo.EntryName = "TORBENIX";
             UpdateInfo.State = state;
-            SupportDialogTests.WhenShown<UpdateForm>(form => form.AcceptButton.PerformClick());
+            SupportUi.WhenShown<UpdateForm>(form => form.AcceptButton.PerformClick());
             using (UpdateForm form = new UpdateForm())
             {
                 DialogResult result = form.ShowDialog();
