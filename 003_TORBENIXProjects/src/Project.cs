@@ -309,6 +309,15 @@ namespace TORBENIX.Projects
 		}
 
 		/// <summary>
+		/// The video bitrate (kbps) the disc is made with; 0 for the one that best fills it (MediaInfo).
+		/// </summary>
+		public int GlobalVideoBitrate { get; set; }
+
+		public ProjectConfiguration.Mpeg2Coders Mpeg2Coder { get; set; }
+
+		public PreviewOptions PreviewOptions { get; set; } = new PreviewOptions();
+
+		/// <summary>
 		/// After loading: turns VideoTrackFiles back into VideoTracks, each read from its .recml
 		/// (VideoTrack.Load), and MenuFiles into menus (DiskMenus.DiskMenu.Load). A recording whose
 		/// .recml cannot be read is taken from its file, and parsed when parse is set.

@@ -67,7 +67,8 @@ namespace TORBENIX
             mainMenu.Items.Add(menusMenu);
             ToolStripMenuItem discMenu = new ToolStripMenuItem("&Disc");
             discMenu.DropDownItems.Add("&Finalize...", null, (s, e) => FinalizeProject());
-            discMenu.DropDownOpening += (s, e) => discMenu.DropDownItems[0].Enabled = ProjectManager.Current != null;
+            discMenu.DropDownItems.Add("&Burn...", null, (s, e) => BurnProject());
+            discMenu.DropDownOpening += (s, e) => discMenu.DropDownItems[0].Enabled = discMenu.DropDownItems[1].Enabled = ProjectManager.Current != null;
             mainMenu.Items.Add(discMenu);
             mainMenu.Items.Add(helpMenu);
             Controls.Add(WorkspaceView);
@@ -155,6 +156,13 @@ namespace TORBENIX
                 wizard.Handler.Add("Back", wizard.Close);
                 wizard.ShowDialog(this);
             }
+        }
+
+        /// <summary>Opens the burn dialog (BurnForm) for the open project.</summary>
+        public void BurnProject()
+        {
+            using (BurnForm dialog = new BurnForm())
+                dialog.ShowDialog(this);
         }
 
         /// <summary>Applies the style (StyleManager) to the menu selected in the workspace.</summary>

@@ -47,10 +47,10 @@ namespace TORBENIX.Tests.Authoring
         /// An open project, saved, of two-second recordings made by ffmpeg (MPEG-2 720x576, MP2
         /// audio "deu"): the first with a chapter at 1 s and a cut from 0.2 to 0.6 s, and a chapter menu.
         /// </summary>
-        private Project TwoRecordings()
+        internal static Project TwoRecordings(string name, string folder)
         {
-            ProjectManager.New(Name);
-            string[] files = { Path.Combine(Folder, "a.ts"), Path.Combine(Folder, "b.ts") };
+            ProjectManager.New(name);
+            string[] files = { Path.Combine(folder, "a.ts"), Path.Combine(folder, "b.ts") };
             foreach (string file in files)
                 using (Process ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-v error -y -f lavfi -i testsrc=size=720x576:rate=25 -f lavfi -i sine=sample_rate=48000 -t 2 "
                     + "-c:v mpeg2video -c:a mp2 -metadata:s:a:0 language=deu \"" + file + "\"") { UseShellExecute = false }))
@@ -107,7 +107,7 @@ namespace TORBENIX.Tests.Authoring
         [Fact]
         public void PrepareAndAuthorMakeTheVideoTsAndAuthorAloneMakesItAgainFromThePreparedTitles()
         {
-            Project project = TwoRecordings();
+            Project project = TwoRecordings(Name, Folder);
             int last = -1;
             AuthoringManager.ProgressHandler progress = (sender, percent) => last = percent;
             AuthoringManager.Progress += progress;
@@ -136,7 +136,7 @@ namespace TORBENIX.Tests.Authoring
         [Fact]
         public void ACancelStopsTheStepAndDeletesWhatItMade()
         {
-            Project project = TwoRecordings();
+            Project project = TwoRecordings(Name, Folder);
             AuthoringManager.AuthorDVD(project, Steps.Prepare | Steps.Author, 0);
             Assert.True(Directory.Exists(Disc("VIDEO_TS")));
             // cancelled while the Author step makes the menus
@@ -180,7 +180,7 @@ namespace TORBENIX.Tests.Authoring
         [Fact]
         public void TheNativeLibraryPostsItsProgressToTheControlsWindow()
         {
-            Project project = TwoRecordings();
+            Project project = TwoRecordings(Name, Folder);
             AuthoringManager.AuthorDVD(project, Steps.Prepare, 0);
             ScriptHelperDVD script = new ScriptHelperDVD(Disc(), Path.Combine(project.BaseFolder, "Authoring"));
             script.Setup(project);
@@ -197,7 +197,7 @@ namespace TORBENIX.Tests.Authoring
         [Fact]
         public void TheWizardAuthorsABdProjectIntoTheBdmvFolderWithTheRecordingsAsBdavStreams()
         {
-            TwoRecordings().DiscFromat = Project.DiscType.BD;
+            TwoRecordings(Name, Folder).DiscFromat = Project.DiscType.BD;
             using (FinalizeVtForm wizard = new FinalizeVtForm())
             {
                 wizard.Show();
@@ -214,7 +214,7 @@ namespace TORBENIX.Tests.Authoring
         [Fact]
         public void TheFinalizeWizardAuthorsASavedProjectWithItsProgress()
         {
-            Project project = TwoRecordings();
+            Project project = TwoRecordings(Name, Folder);
             using (FinalizeVtForm wizard = new FinalizeVtForm())
             {
                 wizard.Show();
@@ -238,7 +238,7 @@ namespace TORBENIX.Tests.Authoring
             }
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
+        internal static System.Collections.Generic.IEnumerable<Control> All(Control parent) =>
             parent.Controls.Cast<Control>().SelectMany(control => new[] { control }.Concat(All(control)));
     }
 }

@@ -1,19 +1,18 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using System.IO;
-using DVR.Writer;
 using DVR.Function;
 using DVR.Basics;
 using TORBENIX.Projects;
 using TORBENIX.Projects.Settings;
 using TORBENIX.Authoring.Languages;
-using HS.Projects.Path;
-using TORBENIX.TS.IO;
 using TORBENIX.Projects.DiskMenus;
 using DVR.Conversion;
 using TORBENIX.Projects.ProjectConfiguration;
 using TORBENIX.Projects.DiskConfiguration;
+using TORBENIX.Gui;
 namespace TORBENIX.Authoring
 {
     public partial class BurnForm : Form
@@ -65,7 +64,7 @@ namespace TORBENIX.Authoring
         #region MEDIAINFO
         void RetrieveMediainfo()
         {
-            ProjectManager man = ProjectManager.CurrentProject;
+            Project man = ProjectManager.Current;
             DiskConfig config = new DiskConfig(man);
 
             // Asks the disk configuration for the bitrate that best fills the whole disc before
@@ -119,9 +118,8 @@ namespace TORBENIX.Authoring
                 label1.Text = "Mediainfo: " + LocalizedStrings3.EstimatedSize + " " +
                                 BitrateCalulater.CalcVideoSizeLeft(info.OptimalBitrate, info.EstimatedTime).
                                 ToString() + "MByte/" + LocalizedStrings3.MediaTime + ":" + info.EstimatedTime.ToShortTimeString() + "(" + p + ")";
-                // This appends to label2 instead of replacing it, so each refresh adds another
-                // bitrate suffix.
-                label2.Text += " (Bitrate: " + suggestedBitrate +
+                // label2 is made anew from its title, so a refresh shows one bitrate suffix.
+                label2.Text = LocalizedStrings3.GroupTitle + " (Bitrate: " + suggestedBitrate +
                                 ",Min:" + info.MinimumVideoBitrate.ToString() + ",Max:" + info.MaximumVideoBitrate.ToString() + ")";
             }
 
@@ -135,7 +133,7 @@ namespace TORBENIX.Authoring
                 "Reduce video bitrate for project to match the following guidelines:" + curDetails +
                 "Or increase disk size to fit your video into the disc\n\n" +
                 "Do you want to disable the following tracks(Yes) or cancel and adjust(No)?",
-                LocalizedStrings3.Error + " - " + Path.GetFileNameWithoutExtension(ProjectManager.CurrentProject.Name), MessageBoxButtons.YesNo);
+                LocalizedStrings3.Error + " - " + Path.GetFileNameWithoutExtension(ProjectManager.Current.Name), MessageBoxButtons.YesNo);
         }
         #endregion
 
@@ -149,9 +147,8 @@ namespace TORBENIX.Authoring
         private void btnStart_Click(object sender, EventArgs e)
         {
             UiManager.SetMenuVisibility();
-            // The mode passed is the opposite of the current drive selection, which toggles
-            // between disc writing and ISO saving.
-            SetWriteMode(!IsWriteToDriveSelected);
+            // The mode passed is the one selected: disc writing or ISO saving.
+            SetWriteMode(IsWriteToDriveSelected);
             btnStart.Text = LocalizedStrings3.ButtonStart;
             SetButtonsEnabled(true);
             RetrieveMediainfo();
@@ -168,6 +165,23 @@ namespace TORBENIX.Authoring
         {
             if (UiManager.CurrentProjectMenu.MenuList.Count <= 0)
             { MessageBox.Show(LocalizedStrings3.TextUnableToStartBurnProcess, LocalizedStrings3.Error); btnPreview.Enabled = true; return; }
+            // the first page rendered, else the first drawn as the disc shows it
+            DiskMenu menu = UiManager.CurrentProjectMenu;
+            string file = menu.MenuList.Select(page => VideoManager.Native(page.VideoFile ?? "")).FirstOrDefault(File.Exists);
+            if (file == null)
+                using (System.Drawing.Bitmap picture = ScriptHelperDVD.Picture(menu, 0))
+                    picture.Save(file = Path.Combine(Path.GetTempPath(), menu.Key + ".png"));
+            new PreviewMenu(file, menu.AspectRatio == TORBENIX.Basics.AspectRatio.Ar16x9).Show(this);
+        }
+
+        // writing to a disc is selected, not saving an ISO image
+        bool IsWriteToDriveSelected => opWriter1.Checked;
+
+        // the options show the mode
+        void UpdatingBurnModeButtons()
+        {
+            opWriter1.Checked = mBurnMode;
+            opWriter2.Checked = !mBurnMode;
         }
         private void SetWriteMode(bool flag)
         {
@@ -219,9 +233,9 @@ namespace TORBENIX.Authoring
                 writeProgress.Value = progress;
                 if (msElapsed > 0)
                 {
-                    // Integer division gives units per millisecond. A slow start rounds to 0,
-                    // which goes to the "calculating" branch instead of dividing by zero.
-                    int avgWriteSpeed = written / msElapsed;
+                    // Units per second. A slow start rounds to 0, which goes to the "calculating"
+                    // branch instead of dividing by zero.
+                    int avgWriteSpeed = (int)(written * 1000L / msElapsed);
 
                     if (avgWriteSpeed <= 0)
                     {
@@ -230,9 +244,8 @@ namespace TORBENIX.Authoring
                     }
                     else
                     {
-                        // This gives seconds only if the speed unit makes it so. For example, 1000
-                        // units left at 2 per ms gives 500, which shows in the minutes branch as
-                        // 500 / 60 = 8.
+                        // Seconds: for example, 1000 units left at 2 per second gives 500, which
+                        // shows in the minutes branch as 500 / 60 = 8.
                         int timeLeft = (totalLength - written) / avgWriteSpeed;
 
 
@@ -250,11 +263,53 @@ namespace TORBENIX.Authoring
                 }
             }
         }
+
+        Stopwatch burning;
+
+        // Authors the project's disc and writes it (Write) or saves its image beside it (Image)
+        // through the chosen writer; the outcome, or why it failed, shows below the progress.
+        void StartBurning()
+        {
+            Steps step = IsWriteToDriveSelected ? Steps.Write : Steps.Image;
+            Finished = false;
+            btnCancel.Enabled = true;
+            AuthoringManager.Writer = Interface;
+            burning = Stopwatch.StartNew();
+            try
+            {
+                if (Interface == null)
+                    throw new InvalidOperationException("No disc writer found.");
+                AuthoringManager.AuthorDVD(ProjectManager.Current, Steps.Author | step, 0);
+                FunctionBase done = AuthoringManager.CurrentFunction;
+                lblRemainingTime.Text = AuthoringManager.Cancelled ? "The burning is cancelled."
+                    : done?.Name != step.ToString() || done.Progress < 100 ? "The disc could not be made."
+                    : step == Steps.Write ? "The disc is written." : "The image is saved as " + AuthoringManager.OutputFolder + ".iso.";
+            }
+            catch (Exception e)
+            {
+                lblRemainingTime.Text = LocalizedStrings3.Error + ": " + e.Message;
+            }
+            finally
+            {
+                burning = null;
+                btnNext.Enabled = btnStart.Enabled = true;
+                btnCancel.Text = LocalizedStrings3.ButtonCancel;
+            }
+        }
+
+        // the run's progress (the writer's within it) in hundredths of a percent
+        void OnAuthoringProgress(object sender, int progress)
+        {
+            if (burning != null)
+                SetProgressInfo(progress * 100, 100 * 100, (int)burning.ElapsedMilliseconds);
+        }
         #endregion
         #region HANDLER_STUFF
         private void BurnForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // The menu is restored only when the close actually goes ahead.
+            // A running burn keeps the dialog open (Cancel stops it). The menu is restored only
+            // when the close actually goes ahead.
+            e.Cancel = e.Cancel || burning != null;
             if (e.Cancel == false)
                 UiManager.RestoreMenu();
         }
@@ -269,11 +324,46 @@ namespace TORBENIX.Authoring
             // steps.
             ChangeLanguage();
         }
+
+        // Cancel and Preview wait for Start
+        void LoadCommonCommands(object sender)
+        {
+            btnCancel.Enabled = btnPreview.Enabled = false;
+        }
+
+        // the disc types with the project's, and its mode: an image only when it says so
+        void LoadingBurning(object sender)
+        {
+            cbxDiskType.Items.AddRange(new object[] { "DVD-5 (4.7 GB)", "DVD-9 (8.5 GB)" });
+            cbxDiskType.SelectedIndex = ProjectManager.Current.TotalSize == DiskConfig.Capacity(DiskTypes.Dvd9) ? 1 : 0;
+            mBurnMode = !ProjectManager.Current.WriteImage;
+        }
+
+        /// <summary>The writers the dialog offers, one line each; one whose Setup fails is left out.</summary>
+        static readonly Func<WriterInterfaceGeneric>[] Writers =
+        {
+            () => new WriterInterfaceImgBurn(),
+        };
+
+        // the writers found; the one chosen is Interface
+        void PopulateWriterComboBox()
+        {
+            foreach (Func<WriterInterfaceGeneric> create in Writers)
+            {
+                WriterInterfaceGeneric writer = create();
+                if (writer.Setup())
+                    cbxWriter.Items.Add(writer);
+            }
+            cbxWriter.SelectedIndexChanged += (s, e) => Interface = (WriterInterfaceGeneric)cbxWriter.SelectedItem;
+            if (cbxWriter.Items.Count > 0)
+                cbxWriter.SelectedIndex = 0;
+        }
         #endregion
         #region TITLE_FREEDB
 
         private void cbxDiskType_SelectedIndexChanged(object sender, EventArgs e)
         {
+            ProjectManager.Current.TotalSize = DiskConfig.Capacity((DiskTypes)cbxDiskType.SelectedIndex);
             RetrieveMediainfo();
             InfoMediaInfo();
         }
@@ -290,6 +380,18 @@ namespace TORBENIX.Authoring
             MSG_Handler_WndProc(ref m);
         }
 
+        void MSG_Handler_WndProc(ref Message m)
+        {
+            base.WndProc(ref m);
+        }
+
+        // the run's progress reaches SetProgressInfo while the dialog is open
+        void MSG_Handler_FormLoad(object sender, EventArgs e)
+        {
+            AuthoringManager.Progress += OnAuthoringProgress;
+            FormClosed += (s, a) => AuthoringManager.Progress -= OnAuthoringProgress;
+        }
+
         private void btnCancel_Click_1(object sender, EventArgs e)
         {
             btnCancel.Enabled = false;
@@ -304,10 +406,10 @@ namespace TORBENIX.Authoring
             {
                 // Looks for the ".CF~1" report first and falls back to ".INI". The message appears
                 // only when neither file exists.
-                string reportPath=Path.Combine(ProjectManager.CurrentProject.BaseFolder + "\\DiskImage", ProjectManager.CurrentProject.Name + ".CF~1");
+                string reportPath=Path.Combine(ProjectManager.Current.BaseFolder + "\\DiskImage", ProjectManager.Current.Name + ".CF~1");
                 if (!File.Exists(reportPath))
                 {
-                    reportPath = Path.Combine(ProjectManager.CurrentProject.BaseFolder + "\\DiskImage", ProjectManager.CurrentProject.Name + ".INI");
+                    reportPath = Path.Combine(ProjectManager.Current.BaseFolder + "\\DiskImage", ProjectManager.Current.Name + ".INI");
                     if (!File.Exists(reportPath))
                     {
                         MessageBox.Show("No Compatibility report file found.");

@@ -18,6 +18,7 @@ namespace TORBENIX.Authoring
         }
         private string _previewPath="";
         private bool mAllowClose=false;
+        private PictureBox picture;
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -25,10 +26,14 @@ namespace TORBENIX.Authoring
         /// the contents of this method with the code editor.
         /// </summary>
         private void InitializeComponent(){
+            this.picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom, BackColor = Color.Black };
             this.SuspendLayout();
+            this.Controls.Add(this.picture);
             this.ClientSize = new Size(244, 222);
             this.Name = "PreviewMenu";
             this.Text = "Preview Message";
+            this.Shown += PreviewMenu_Shown;
+            this.FormClosing += PreviewMenu_FormClosing;
             this.ResumeLayout(false);
         }
         #endregion

@@ -210,20 +210,26 @@ namespace TORBENIX.Authoring
             if (track?.VideoFile != null && File.Exists(VideoManager.Native(track.VideoFile)))
                 return VideoManager.Native(track.VideoFile);
             string file = Path.Combine(imagePath, "Menu" + page + ".mpg");
-            Size size = menu.Size.IsEmpty ? DiskConfig.Frame : menu.Size;
-            using (Bitmap picture = new Bitmap(size.Width, size.Height))
-            {
-                using (Graphics g = Graphics.FromImage(picture))
-                {
-                    g.Clear(Color.Black);
-                    foreach (Image image in new[] { menu.BackgroundImage, menu.PreviewImage }.Where(image => image != null))
-                        g.DrawImage(image, 0, 0, size.Width, size.Height);
-                    foreach (DiskTrack button in track?.TrackList.Where(button => button.Thumbnail != null) ?? new DiskTrack[0])
-                        g.DrawImage(button.Thumbnail, button.Bounds);
-                }
+            using (Bitmap picture = Picture(menu, index))
                 VideoManager.CreateTempMenuBackground2W(0, 0, picture, file);
-            }
             return file;
+        }
+
+        /// <summary>A page drawn from the menu's pictures: its background, its preview and its buttons' thumbnails.</summary>
+        internal static Bitmap Picture(DiskMenu menu, int index)
+        {
+            MenuTrack track = menu.MenuList.Count > 0 ? menu.MenuList[index] : null;
+            Size size = menu.Size.IsEmpty ? DiskConfig.Frame : menu.Size;
+            Bitmap picture = new Bitmap(size.Width, size.Height);
+            using (Graphics g = Graphics.FromImage(picture))
+            {
+                g.Clear(Color.Black);
+                foreach (Image image in new[] { menu.BackgroundImage, menu.PreviewImage }.Where(image => image != null))
+                    g.DrawImage(image, 0, 0, size.Width, size.Height);
+                foreach (DiskTrack button in track?.TrackList.Where(button => button.Thumbnail != null) ?? new DiskTrack[0])
+                    g.DrawImage(button.Thumbnail, button.Bounds);
+            }
+            return picture;
         }
         // button number id of the page whose PGC number is iDecoderNum: its area scaled by x and y
         // into the frame, and its command from its link
