@@ -82,6 +82,7 @@ namespace TORBENIX.Authoring
         /// <summary>The open project's media info on the room left on the medium; null without a project.</summary>
         public override MediaInfo GetMediaInfo()
         {
+            aborted = false;
             Project project = ProjectManager.Current;
             Dictionary<string, string> info = project == null ? null : DiscInfo();
             if (info == null)
