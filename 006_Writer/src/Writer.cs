@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
 using WriterNative;
 
 namespace Writer
@@ -89,7 +91,7 @@ namespace Writer
         Rom = 2,
         avDBT_Genuine = 3,
     }
-    public class Writer : IDisposable
+    public class Writer : TORBENIX.Authoring.WriterInterfaceGeneric, IDisposable
     {
         ErrAvWriter lastErr = new ErrAvWriter();
         private unsafe int MapErr(avErr e, sbyte* fname)
@@ -465,13 +467,126 @@ namespace Writer
 
             return 0;
         }
+        #region WriterInterfaceGeneric
+        // The burn dialog's native writer: its drives, the medium, erasing and writing run through the
+        // methods above (discs written at up to 8x, not full speed); GetCurrentProgress goes to the window
+        // while a call runs; Abort is the SDK's avAbort.
+        List<string> devices;
+        string selectedDevice;
+        volatile bool aborted;
+
+        public override string Name => "Writer";
+
+        public override bool Setup()
+        {
+            if (Init(true, 0, false) != 0)
+                return false;
+            devices = Enumerable.Range(0, Math.Max(0, GetDevices())).Select(GetDeviceName).ToList();
+            selectedDevice = devices.FirstOrDefault();
+            return devices.Count > 0;
+        }
+
+        public override List<string> Devices => devices ?? new List<string>();
+
+        public override string SelectedDevice { get => selectedDevice; set => selectedDevice = value; }
+
+        int Device => Math.Max(0, Devices.IndexOf(SelectedDevice));
+
+        /// <summary>The open project's media info on the medium's capacity; null without a project or medium.</summary>
+        public override TORBENIX.Authoring.MediaInfo GetMediaInfo()
+        {
+            MediaInfo medium = TORBENIX.Projects.ProjectManager.Current == null ? default(MediaInfo) : (MediaInfo)GetMediaInfo(Device);
+            return medium.Status == null ? null : ProjectMediaInfo(medium.Size);
+        }
+
+        public override void Abort()
+        {
+            aborted = true;
+            WriterWrapper.avAbort();
+        }
+
+        public override bool EraseDisk() => EraseDisk(IntPtr.Zero);
+
+        public override bool EraseDisk(IntPtr progressHandle) => Start() && Run(progressHandle, false, () => EraseDisk(Device, avEraseModeM.DiscMinimally));
+
+        public override bool EraseDiskFull(IntPtr progressHandle) => Start() && Run(progressHandle, false, () => EraseDisk(Device, avEraseModeM.Disc));
+
+        /// <summary>Writes the disc folder (VIDEO_TS or BDMV inside) to the disc.</summary>
+        public override bool Write(string folder, IntPtr progressHandle)
+        {
+            bool bd = Directory.Exists(Path.Combine(folder, "BDMV"));
+            return Blank() && Run(progressHandle, true, () => bd ? WriteBdToDisc(Device, folder, false, Label(folder), false, avDiscBookTypeM.avDBT_Default)
+                : WriteDvdVideoToDisc(Device, folder, false, Label(folder), false, avDiscBookTypeM.avDBT_Default));
+        }
+
+        public override bool WriteImage(string isoName, IntPtr progressHandle)
+        {
+            return Blank() && Run(progressHandle, false, () => WriteIsoImage(Device, isoName, false, false, avDiscBookTypeM.avDBT_Default));
+        }
+
+        public override bool WriteDVD(string folder, IntPtr progressHandle) => Write(folder, progressHandle);
+
+        /// <summary>Makes the ISO image of the disc folder (VIDEO_TS or BDMV inside).</summary>
+        public override bool CreateDvdImage(string videoTsFolder, string imagePath, IntPtr progressHandle)
+        {
+            bool bd = Directory.Exists(Path.Combine(videoTsFolder, "BDMV"));
+            return Start() && Run(progressHandle, false, () => bd ? WriteBdToImage(videoTsFolder, imagePath, avMediaTypeM.BdRSR, Label(videoTsFolder))
+                : WriteDvdVideoToImage(videoTsFolder, imagePath, avMediaTypeM.DvdPlusR, Label(videoTsFolder)));
+        }
+
+        static string Label(string folder)
+        {
+            string name = Path.GetFileName(folder.TrimEnd('/', '\\'));
+            return name.Substring(0, Math.Min(32, name.Length));
+        }
+
+        // a call starts unaborted
+        bool Start() => !(aborted = false);
+
+        // a rewritable disc holding data is erased first; false when aborted
+        bool Blank()
+        {
+            Start();
+            MediaInfo medium = (MediaInfo)GetMediaInfo(Device);
+            if (medium.Status == null)
+                throw new IOException(Name + ": " + GetLastError().Msg);
+            return medium.Status.Contains("avMS_Empty") || medium.Status.Contains("None Rewritable") || Run(IntPtr.Zero, false, () => EraseDisk(Device, avEraseModeM.DiscMinimally));
+        }
+
+        // Runs a Writer call on a thread of its own, posting the progress to the window meanwhile (where
+        // an image is built first, that is the first half); false when aborted, a failure thrown.
+        bool Run(IntPtr progressHandle, bool built, Func<int> call)
+        {
+            int result = 0, posted = 0;
+            Thread worker = new Thread(() => result = call());
+            worker.Start();
+            while (!worker.Join(100))
+            {
+                avProgress now = GetCurrentProgress();
+                int percent = now.State == avProgressState.avSTO_ScanningFile ? (int)now.Progress / 2 : built ? 50 + (int)now.Progress / 2 : (int)now.Progress;
+                if (now.State != avProgressState.avSTO_NotSpecified && Math.Min(99, percent) > posted)
+                    PostProgress(progressHandle, posted = Math.Min(99, percent), Working);
+            }
+            if (aborted)
+                PostProgress(progressHandle, posted, Cancelled);
+            else if (result != 0)
+            {
+                PostProgress(progressHandle, posted, Failed);
+                throw new IOException(Name + ": " + GetLastError().Msg);
+            }
+            else
+                PostProgress(progressHandle, 100, Done);
+            return !aborted;
+        }
+        #endregion WriterInterfaceGeneric
+
         public Writer() { WriterMarshalling.WriterInitialize(false); }
         protected virtual void Dispose(bool disposing)
         {
             foreach (var p in held) Marshal.FreeHGlobal(p);
             held.Clear();
         }
-        public void Dispose()// Implement IDisposable
+        public override void Dispose()// Implement IDisposable
         {
             Dispose(true);
             GC.SuppressFinalize(this);

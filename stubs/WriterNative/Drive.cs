@@ -28,6 +28,7 @@
 // VIDEO_TS and BDMV folders become images through Debian's genisoimage. Erasing deletes disc.iso.
 // Another program writing a disc does likewise: with Tray=Closed, a Medium and no disc.iso, it writes disc.iso,
 // sets Sessions=1 and Finalized=1, and reports Operation/Progress while it works.
+// avAbort stops the image build or disc write running (a disc write left unfinished stays, Finalized=0).
 // avInitLibraryC initialises the library for this process and drive folder; until then calls give avNoInit.
 // Every call checks this state and answers with the avErr that says what is wrong; avGetErrMsgW gives the
 // error's text with the reason of its last occurrence.
@@ -49,6 +50,9 @@ namespace WriterNative
         public static readonly object Sync = new object();
         static readonly HashSet<string> initialised = new HashSet<string>();
         static readonly Dictionary<avErr, string> reasons = new Dictionary<avErr, string>();
+        static Process building;
+        /// <summary>Set by avAbort; the write or build running stops.</summary>
+        public static volatile bool Aborted;
         static readonly double[] rate1x = { 0.15, 1.32, 4.29, 4.36 };   // MB/s: CD, DVD, BD, HD DVD
         static readonly int[] maxSpeed = { 48, 16, 12, 2 };
         static readonly int[] capacity = { 700, 4482, 23866, 14305 };
@@ -157,6 +161,16 @@ namespace WriterNative
             return e;
         }
 
+        public static void Abort()
+        {
+            lock (Sync)
+            {
+                Aborted = true;
+                try { building?.Kill(); }
+                catch (SystemException) { } // it ended meanwhile
+            }
+        }
+
         public static string Reason(avErr e) { lock (Sync) return reasons.TryGetValue(e, out var r) ? r : null; }
 
         // ---- checks ----
@@ -243,6 +257,8 @@ namespace WriterNative
             {
                 using (var p = Process.Start(start))
                 {
+                    lock (Sync) building = p;
+                    if (Aborted) Abort();
                     p.OutputDataReceived += (s, e) => { };
                     p.BeginOutputReadLine();
                     string line;
@@ -253,9 +269,11 @@ namespace WriterNative
                         else said.Add(line);
                     }
                     p.WaitForExit();
-                    if (p.ExitCode != 0)
+                    lock (Sync) building = null;
+                    if (Aborted || p.ExitCode != 0)
                     {
                         File.Delete(iso);
+                        if (Aborted) return Fail(avErr.avAborted, "avAbort was called while building " + iso);
                         return Fail(avErr.avAuthoringFailed, string.Join(" ", said.Where(l => l.StartsWith("genisoimage:")).DefaultIfEmpty(said.LastOrDefault()).Take(3)));
                     }
                     Report(op, 100);
@@ -300,6 +318,7 @@ namespace WriterNative
                         done += n;
                         var wait = (int)(done / bytesPerMs - clock.ElapsedMilliseconds);
                         if (wait > 0) Thread.Sleep(wait);
+                        if (Aborted) return Fail(avErr.avAborted, "avAbort was called; " + MB(done) + " MB written, the disc is not closed");
                         Report(avOperation.avSTO_Writing, 100.0 * done / length);
                     }
                 }

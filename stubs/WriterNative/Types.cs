@@ -8,7 +8,7 @@ namespace WriterNative
         avNoInit = -1, avInvalidParameter = -2, avInvalidHandle = -3, avUnknownDevice = -4, avTrayOpen = -5,
         avNoMedium = -6, avMediumNotBlank = -7, avMediumNotRewritable = -8, avNotEnoughSpace = -9,
         avFolderNotFound = -10, avFileNotFound = -11, avAuthoringFailed = -12, avNotPrepared = -13,
-        avAuthorizationDenied = -14, avVerifyFailed = -15, avWriteFailed = -16,
+        avAuthorizationDenied = -14, avVerifyFailed = -15, avWriteFailed = -16, avAborted = -17,
     }
 
     /// <summary>Media types, numbered as Writer.avMediaTypeM.</summary>

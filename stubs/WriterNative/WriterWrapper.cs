@@ -55,6 +55,7 @@ namespace WriterNative
                 case avErr.avAuthorizationDenied: text = "Authorisation refused"; break;
                 case avErr.avVerifyFailed: text = "Verifying the disc failed"; break;
                 case avErr.avWriteFailed: text = "Writing failed"; break;
+                case avErr.avAborted: text = "The operation was aborted"; break;
                 default: text = "Unknown error " + (int)e; break;
             }
             var reason = Drive.Reason(e);
@@ -345,6 +346,7 @@ namespace WriterNative
             var answer = authorize == null ? 0 : authorize();
             if (answer != 0) return Drive.Fail(avErr.avAuthorizationDenied, "the authorisation routine answered " + answer);
             if (dh != null) { queued = job; return avErr.avNoErr; }
+            Drive.Aborted = false;
             return Drive.BuildImage(bd, job.Folder, job.Label, job.Iso, avOperation.avSTO_Writing);
         }
 
@@ -356,6 +358,7 @@ namespace WriterNative
             if (job == null) return Drive.Fail(avErr.avNotPrepared, "nothing queued; call avWrEnqC_DvdVideoSimpleAuthoring or avWrEnqC_BdSimpleAuthoring first");
             if ((e = drive.Writable()) != avErr.avNoErr) return e;
             queued = null;
+            Drive.Aborted = false;
             var image = job.Iso ?? Path.Combine(drive.Folder, "authoring.iso");
             e = Drive.BuildImage(job.Bd, job.Folder, job.Label, image, avOperation.avSTO_ScanningFile);
             if (e == avErr.avNoErr) e = drive.Burn(image);
@@ -366,8 +369,12 @@ namespace WriterNative
         public static avErr avActiveDriveWriteImage(avDevHandleStruct* dh, avMediaType type, sbyte* isoFile, int flags)
         {
             var e = Use(dh, true, out var drive);
+            Drive.Aborted = false;
             return e != avErr.avNoErr ? e : drive.Burn(Str(isoFile) ?? "(none)");
         }
+
+        /// <summary>Stops the image build or disc write running; the call doing it returns avAborted.</summary>
+        public static void avAbort() => Drive.Abort();
 
         // ---- erasing ----
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using DVR.Function;
 using TORBENIX.Authoring;
 using TORBENIX.Projects;
 using TORBENIX.Projects.DiskMenus;
@@ -110,6 +111,43 @@ namespace TORBENIX.Tests.Authoring
                 string iso = Path.Combine(DVDAuthor.OutputDir, project.ValidName) + ".iso";
                 Assert.Equal("The image is saved as " + iso + ".", left.Text);
                 Assert.True(Get<RadioButton>(form, "opWriter2").Checked);
+                Assert.Equal(new FileInfo(Path.Combine(drive, "disc.iso")).Length, new FileInfo(iso).Length);
+            }
+        }
+
+        [Fact]
+        public void TheNativeWriterWritesTheDiscWithItsProgressThenSavesTheIso()
+        {
+            Project project = Prepared();
+            // a slow medium: the write spans several progress pulses
+            SetDrive("Medium", "CdRW");
+            List<int> writing = new List<int>();
+            using (BurnForm form = Dialog())
+            {
+                ComboBox writers = Get<ComboBox>(form, "cbxWriter");
+                writers.SelectedItem = writers.Items.OfType<global::Writer.Writer>().Single();
+                Assert.Equal("Writer: TORBENIX Stand-in Writer", writers.Text);
+                Click(form, "btnStart");
+                AuthoringManager.ProgressHandler seen = (sender, percent) => writing.Add(((FunctionBase)sender).Name == "Write" ? ((FunctionBase)sender).Progress : -1);
+                AuthoringManager.Progress += seen;
+                try
+                {
+                    Click(form, "btnNext");
+                }
+                finally
+                {
+                    AuthoringManager.Progress -= seen;
+                }
+                Label left = Get<Label>(form, "lblRemainingTime");
+                Assert.Equal("The disc is written.", left.Text);
+                Assert.Contains(writing, percent => percent > 0 && percent < 100);
+                Assert.Equal("1", State("Finalized"));
+
+                Get<RadioButton>(form, "opWriter2").Checked = true;
+                Click(form, "btnStart");
+                Click(form, "btnNext");
+                string iso = Path.Combine(DVDAuthor.OutputDir, project.ValidName) + ".iso";
+                Assert.Equal("The image is saved as " + iso + ".", left.Text);
                 Assert.Equal(new FileInfo(Path.Combine(drive, "disc.iso")).Length, new FileInfo(iso).Length);
             }
         }

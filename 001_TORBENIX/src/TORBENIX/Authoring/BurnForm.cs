@@ -343,6 +343,7 @@ namespace TORBENIX.Authoring
         static readonly Func<WriterInterfaceGeneric>[] Writers =
         {
             () => new WriterInterfaceImgBurn(),
+            () => new Writer.Writer(),
         };
 
         // the writers found; the one chosen is Interface

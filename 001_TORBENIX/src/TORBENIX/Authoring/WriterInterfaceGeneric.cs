@@ -10,6 +10,9 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using TORBENIX.Projects;
+using TORBENIX.Projects.DiskConfiguration;
+using TORBENIX.Projects.ProjectConfiguration;
 
 namespace TORBENIX.Authoring
 {
@@ -62,6 +65,14 @@ namespace TORBENIX.Authoring
         }
 
         public override string ToString() => SelectedDevice == null ? Name : Name + ": " + SelectedDevice;
+
+        /// <summary>The open project's media info on a medium of capacityMB.</summary>
+        protected static MediaInfo ProjectMediaInfo(int capacityMB)
+        {
+            Project project = ProjectManager.Current;
+            DiskConfig config = new DiskConfig(project) { CapacityMB = capacityMB };
+            return new MediaInfo(project.Name, project.GlobalVideoBitrate, project.Mpeg2Coder == Mpeg2Coders.Both, config, project);
+        }
 
         protected const int Working = 0, Done = 1, Failed = 2, Cancelled = 11;
 

@@ -83,12 +83,8 @@ namespace TORBENIX.Authoring
         public override MediaInfo GetMediaInfo()
         {
             aborted = false;
-            Project project = ProjectManager.Current;
-            Dictionary<string, string> info = project == null ? null : DiscInfo();
-            if (info == null)
-                return null;
-            DiskConfig config = new DiskConfig(project) { CapacityMB = int.Parse(info["FreeMB"]) };
-            return new MediaInfo(project.Name, project.GlobalVideoBitrate, project.Mpeg2Coder == Mpeg2Coders.Both, config, project);
+            Dictionary<string, string> info = ProjectManager.Current == null ? null : DiscInfo();
+            return info == null ? null : ProjectMediaInfo(int.Parse(info["FreeMB"]));
         }
 
         public override void Abort()
