@@ -114,12 +114,12 @@ static int exists(const char *path)
 }
 
 /* The attribute's value (libxml2's copy, to be freed), or NULL. */
-static char *attribute(xmlNodePtr node, const char *name)
+static inline char *attribute(xmlNodePtr node, const char *name)
 {
     return (char *)xmlGetProp(node, (const xmlChar *)name);
 }
 
-static int named(xmlNodePtr node, const char *name)
+static inline int named(xmlNodePtr node, const char *name)
 {
     return node->type == XML_ELEMENT_NODE && strcmp((const char *)node->name, name) == 0;
 }
