@@ -70,6 +70,20 @@ namespace TORBENIX.Tests.Authoring
 
         private static void Click(Form form, string button) => Get<Button>(form, button).PerformClick();
 
+        /// <summary>Next, the handler seeing the run's progress.</summary>
+        private static void Next(Form form, AuthoringManager.ProgressHandler handler)
+        {
+            AuthoringManager.Progress += handler;
+            try
+            {
+                Click(form, "btnNext");
+            }
+            finally
+            {
+                AuthoringManager.Progress -= handler;
+            }
+        }
+
         [Fact]
         public void TheDiscIsWrittenToTheDriveThenTheIsoAloneIsSavedWithProgressTimeLeftAndReport()
         {
@@ -82,15 +96,7 @@ namespace TORBENIX.Tests.Authoring
                 Assert.Equal("ImgBurn: TORBENIX Stand-in Writer", Get<ComboBox>(form, "cbxWriter").Text);
                 Click(form, "btnStart");
                 AuthoringManager.ProgressHandler seen = (sender, percent) => shown.Add(left.Text);
-                AuthoringManager.Progress += seen;
-                try
-                {
-                    Click(form, "btnNext");
-                }
-                finally
-                {
-                    AuthoringManager.Progress -= seen;
-                }
+                Next(form, seen);
                 Assert.Equal("The disc is written.", left.Text);
                 Assert.Equal(301, Get<ProgressBar>(form, "writeProgress").Value);
                 // a burn of seconds: its time left counts seconds
@@ -129,15 +135,7 @@ namespace TORBENIX.Tests.Authoring
                 Assert.Equal("Writer: TORBENIX Stand-in Writer", writers.Text);
                 Click(form, "btnStart");
                 AuthoringManager.ProgressHandler seen = (sender, percent) => writing.Add(((FunctionBase)sender).Name == "Write" ? ((FunctionBase)sender).Progress : -1);
-                AuthoringManager.Progress += seen;
-                try
-                {
-                    Click(form, "btnNext");
-                }
-                finally
-                {
-                    AuthoringManager.Progress -= seen;
-                }
+                Next(form, seen);
                 Label left = Get<Label>(form, "lblRemainingTime");
                 Assert.Equal("The disc is written.", left.Text);
                 Assert.Contains(writing, percent => percent > 0 && percent < 100);
@@ -167,15 +165,7 @@ namespace TORBENIX.Tests.Authoring
                     if (percent > 75 && cancel.Enabled)
                         cancel.PerformClick();
                 };
-                AuthoringManager.Progress += press;
-                try
-                {
-                    Click(form, "btnNext");
-                }
-                finally
-                {
-                    AuthoringManager.Progress -= press;
-                }
+                Next(form, press);
                 Assert.False(cancel.Enabled);
                 Assert.Equal("The burning is cancelled.", Get<Label>(form, "lblRemainingTime").Text);
                 Assert.Equal("0", State("Finalized"));
