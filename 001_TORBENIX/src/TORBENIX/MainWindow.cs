@@ -60,6 +60,7 @@ namespace TORBENIX
             helpMenu.DropDownItems.Add("Support &request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest2.SupportForm()));
             helpMenu.DropDownItems.Add("Support &message...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportMsg()));
             helpMenu.DropDownItems.Add("&Send support request...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest.SupportRequestEditor()));
+            helpMenu.DropDownItems.Add("Saved support re&quests...", null, (s, e) => ShowSupportDialog(new Support.SupportRequest2.SupportRequestsForm()));
             helpMenu.DropDownItems.Add("Support &videos...", null, (s, e) => ShowSupportDialog(new Support.SupportVideoForm()));
             helpMenu.DropDownItems.Add("Check for &update...", null, (s, e) => Support.UpdateForm.CheckForUpdate(this));
             mainMenu.Items.Add(fileMenu);

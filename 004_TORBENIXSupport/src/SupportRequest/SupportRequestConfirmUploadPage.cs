@@ -233,13 +233,14 @@ namespace TORBENIX.Support.SupportRequest
                 }
             }
 
+            // The user has seen what goes and confirmed it.
+            SupportInfo.VerifiedByCustomer = true;
             Editor.Visible = false;
-            // If nothing has been sent yet, the mail is sent and the editor stays hidden. It moves
-            // to the next page only if sending had already happened.
+            // If nothing has been sent yet, the mail is sent while the editor is hidden; then it
+            // moves on to the transfer.
             if (!SupportInfo.IsSendingInfo)
             {
                 SupportInfo.IsSendingInfo = Support.SendMail();
-                return;
             }
 
             Editor.Visible = true;

@@ -138,6 +138,7 @@ namespace TORBENIX.Support.SupportRequest
                 NamedLog.WriteToDebugLog("Collecting support info");
                 SupportRequest2.SupportForm.SupportHelper.CollectSupportInfo();
                 SupportRequest2.SupportForm.SupportHelper.Close();
+                SupportRequest2.SupportForm.SupportHelper.SaveRequest();
 
                 // The form is closed once every collector has run; all steps run on the UI thread,
                 // so the window stays blocked until then.

@@ -31,15 +31,30 @@ namespace TORBENIX.Support.SupportRequest
         #endregion
         #endregion
 
+        public SupportRequestReadyPage()
+        {
+            InitializeComponent();
+        }
+
         #region properties
-        public override string TitleToken { get { return String.Empty; } }
-        public override string InfoToken { get { return String.Empty; } }
+        public override string TitleToken { get { return "SupportRequestReadyPage.Title"; } }
+        public override string InfoToken { get { return "SupportRequestReadyPage.Info"; } }
         #endregion
 
         #region methods
         #region overrides
         public override void OnEnterPage()
         {
+            // The pending request's data (kept in its package) goes out with it again.
+            SupportInfo.Load();
+            Support.SenderName = SupportInfo.CustomerName;
+            Support.Street = SupportInfo.CustomerAddress;
+            Support.City = SupportInfo.CustomerCity;
+            Support.SenderEMail = SupportInfo.CustomerEmail;
+            Editor.Core.LoadCommonSupportInfoFile();
+            ImageLeft.Image = TORBENIX.GuiTools.VRImages.GetImage("SupportRequest2");
+            CollectedLabel.Text = String.Format(HS.Services.Language.GetString("SupportRequestReadyPage.Collected"), File.GetLastWriteTime(SupportHelper.SupportFilePathTemp));
+            Editor.NextEnabled = false;
         }
 
         public override bool OnLeavePage()
@@ -51,10 +66,19 @@ namespace TORBENIX.Support.SupportRequest
         #region buttons
         private void OnNoButton_Click(object sender, EventArgs e)
         {
+            // Dropped: a new request is collected.
+            SupportHelper.RemovePendingRequest();
+            Wizard.NextPage(null, true, true);
         }
 
         private void OnYesButton_Click(object sender, EventArgs e)
         {
+            // Without an open project there is no execution to ask about.
+            if (Project == null)
+            {
+                Wizard.NextPage(Wizard.ConfirmPage, true, true);
+                return;
+            }
             FormHumanErrorCollector humanError = new FormHumanErrorCollector(
                         Project.ProjectFile.Directory.Name, Project.Status.Name,
                         Texts.SupportRequestErrorHeadlineHuman, Texts.SupportRequestErrorMessage, String.Empty, true);
@@ -103,6 +127,26 @@ namespace TORBENIX.Support.SupportRequest
         /// </summary>
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
+            this.FormToolTip = new System.Windows.Forms.ToolTip(this.components);
+            this.ImageLeft = new System.Windows.Forms.PictureBox();
+            this.CollectedLabel = new System.Windows.Forms.Label();
+            this.YesButton = new System.Windows.Forms.Button();
+            this.NoButton = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            this.ImageLeft.SetBounds(8, 8, 90, 90);
+            this.CollectedLabel.SetBounds(106, 8, 340, 64);
+            this.YesButton.SetBounds(106, 80, 75, 24);
+            this.YesButton.Name = "YesButton";
+            this.YesButton.Text = HS.Services.Language.GetString("Yes");
+            this.YesButton.Click += new System.EventHandler(this.OnYesButton_Click);
+            this.NoButton.SetBounds(187, 80, 75, 24);
+            this.NoButton.Name = "NoButton";
+            this.NoButton.Text = HS.Services.Language.GetString("No");
+            this.NoButton.Click += new System.EventHandler(this.OnNoButton_Click);
+            this.Controls.AddRange(new System.Windows.Forms.Control[] { this.ImageLeft, this.CollectedLabel, this.YesButton, this.NoButton });
+            this.Name = "SupportRequestReadyPage";
+            this.ResumeLayout(false);
 		}
         #endregion
         #endregion

@@ -256,7 +256,8 @@ namespace TORBENIX.Support.SupportRequest
 
             MessageForm.Show(Editor, message, Application.Name, icon, postEvent);
 
-            if (SupportInfo.IsSendingInfo && errorMessage != null && errorMessage.Length > 0)
+            // The attachments follow only a message that went (errorMessage is never empty here).
+            if (SupportInfo.IsSendingInfo && string.IsNullOrEmpty(Support.ErrorMessage))
                 SendAttachments();
         }
 
@@ -283,6 +284,7 @@ namespace TORBENIX.Support.SupportRequest
             this.DescriptionLabel.SetBounds(106, 8, 340, 48);
             this.DescriptionLabel.Text = HS.Services.Language.GetString("Support.SupportRequestTransferPage.OnEnterPage");
             this.UploadProgressBar.SetBounds(106, 64, 340, 20);
+            this.UploadProgressBar.Name = "UploadProgressBar";
             this.UploadProgressBar.Visible = false;
             // 
             // SupportRequestTransferPage

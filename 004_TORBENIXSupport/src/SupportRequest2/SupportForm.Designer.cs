@@ -56,6 +56,14 @@ namespace TORBENIX.Support.SupportRequest2
 
             this.BringToFront();
 
+            // The request collected and not sent yet (see SupportRequestsForm): agree, then send it.
+            if (SupportHelper.HasPendingRequest)
+            {
+                Handler(new SupportRequestReadyPage());
+                Handler(new SupportRequestTransferPage());
+                return;
+            }
+
             Handler(new SupportRequestStartPage());
             Handler(new SupportRequestUserInfoPage());
 	        Handler(new global::TORBENIX.Support.SupportRequest.SupportRequestDeviceInfoPage());

@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using TORBENIX.Services.SupportV04;
 using TORBENIX.Support.SupportRequest;
 
 namespace TORBENIX.Support.SupportRequest2
 {
-    /// <summary>The request's text files and its transfer to the support service.</summary>
+    /// <summary>
+    /// The request's text files, its transfer (a report to the support service, the package to its FTP
+    /// server) and the saved requests: a collected package not sent yet, with its SupportRequest XML beside it.
+    /// </summary>
     public partial class SupportHelper
     {
         /// <summary>The last error of the transfer.</summary>
@@ -22,9 +28,13 @@ namespace TORBENIX.Support.SupportRequest2
         /// <summary>Writes the request's data, one "name: value" line each, into the file.</summary>
         internal void CreateInfoTextFile(SupportInfo info, string path)
         {
-            using (StreamWriter writer = new StreamWriter(path))
-                foreach (System.Reflection.PropertyInfo property in typeof(SupportInfo).GetProperties())
-                    writer.WriteLine(property.Name + ": " + property.GetValue(info, null));
+            File.WriteAllText(path, InfoText(info));
+        }
+
+        /// <summary>One "name: value" line for each property of the object.</summary>
+        private static string InfoText(object info)
+        {
+            return string.Concat(info.GetType().GetProperties().Select(p => p.Name + ": " + p.GetValue(info, null) + Environment.NewLine));
         }
 
         /// <summary>Copies size bytes from the offset of the stream into the destination file.</summary>
@@ -54,21 +64,67 @@ namespace TORBENIX.Support.SupportRequest2
             }
         }
 
-        // Sending the request to the support service is P10's; until then nothing is sent.
+        /// <summary>Reports the new request to the support service; the request (and with it the user) is then known there.</summary>
         internal bool AddRequestFromInfo(SupportInfo info)
         {
-            LastError = HS.Services.Language.GetString("V.Support.Request.Transfer.Error.NotSent");
-            return false;
+            if (!Report(info, "Support request " + info.TimeStamp))
+                return false;
+            info.IsUserAdded = true;
+            return true;
         }
 
         internal bool UpdateRequestFromInfo(SupportInfo info)
         {
-            return AddRequestFromInfo(info);
+            return Report(info, "Support request " + RequestId + " updated");
         }
 
+        /// <summary>Uploads the request's package; once it is there the request is no longer pending.</summary>
         internal bool UpdateFilesFromInfo(SupportInfo info)
         {
-            return AddRequestFromInfo(info);
+            if (!UploadSupportRequest())
+                return false;
+            RemovePendingRequest();
+            return true;
+        }
+
+        /// <summary>Sends the request's data as a report (SendReport); its number becomes RequestId. False with LastError when it failed.</summary>
+        private bool Report(SupportInfo info, string subject)
+        {
+            try
+            {
+                StringResponse answer = new SupportV05Service().SendReport(TORBENIX.Services.Properties.Settings.Default.Guid, subject, InfoText(info) + InfoText(info.InfoDevice),
+                    ReportFormat.Text, ReportTo.ProductSupport, 1, info.CustomerEmail, ReportType.SupportRequest, Path.GetFileName(SupportFilePath));
+                LastError = answer.Response.Text;
+                RequestId = long.Parse("0" + new string(answer.Value.Where(char.IsDigit).ToArray()));
+                return answer.Response.Code == 0;
+            }
+            catch (Exception e)
+            {
+                LastError = HS.Services.Language.GetString("V.Support.Request.Transfer.Error.NotSent") + "\n\n" + e.Message;
+                return false;
+            }
+        }
+
+        /// <summary>Keeps the collected request beside its package, to be listed and sent later.</summary>
+        internal void SaveRequest()
+        {
+            string version = typeof(SupportHelper).Assembly.GetName().Version.ToString();
+            string title = (Info.InfoDevice.Manufacturer + " " + Info.InfoDevice.Model).Trim() + ": " + (Info.ErrorCause ?? "").Trim(',');
+            title = title.TrimEnd(':', ' ');
+            new SupportRequest(DateTime.Now, version, version, title, Info.InfoDevice.AdditionalDeviceInfo, SupportFilePath, Info.CustomerEmail).Save(Path.ChangeExtension(SupportFilePath, ".xml"));
+        }
+
+        /// <summary>The requests collected and not sent yet.</summary>
+        internal static IEnumerable<SupportRequest> SavedRequests => Directory.GetFiles(Base.Config.Local, Path.ChangeExtension(string.Format(SupportFilePattern, "*"), ".xml")).Select(SupportRequest.Load);
+
+        /// <summary>Makes the saved request the support wizard's request (its data read from its package).</summary>
+        internal static void Resume(SupportRequest request)
+        {
+            string file = Path.GetTempFileName();
+            ZipStorer zip = ZipStorer.Open(request.SampleFilename, FileAccess.Read);
+            zip.ExtractFile("supportRequest.sui", file);
+            zip.Close();
+            SupportForm.SupportInfo = (SupportInfo)DVR.Classes.LocalXmlSerializer.Load(typeof(SupportInfo), file, "\r\r");
         }
     }
 }

@@ -874,8 +874,16 @@ namespace TORBENIX.Support.SupportRequest2 {
         #region support upload methods
         internal bool UploadSupportRequest()
         {
-            // Always reports success and uploads nothing.
-            return true;
+            LastError = HS.Services.Language.GetString("V.Support.Request.Transfer.Error.NotSent");
+            try
+            {
+                return TORBENIX.Support.Request.SupportUploader.UploadSupportInfo(SupportFilePath, OnFtp_Progress, true, false);
+            }
+            catch (Exception e)
+            {
+                LastError += "\n\n" + e.Message;
+                return false;
+            }
         }
 
         /// <summary>
@@ -910,15 +918,16 @@ namespace TORBENIX.Support.SupportRequest2 {
         {
             get
             {
-                // This checks only the device-independent temp path, not the timestamped package.
-                return File.Exists(SupportFilePathTemp);
+                // The package of the wizard's request, collected and not sent yet.
+                return File.Exists(SupportForm.SupportHelper.SupportFilePath);
             }
         }
 
         public static void RemovePendingRequest()
         {
-            // File.Delete does not throw when the file is absent.
-            File.Delete(SupportFilePathTemp);
+            // The package and the saved request beside it; File.Delete does not throw when a file is absent.
+            File.Delete(SupportForm.SupportHelper.SupportFilePath);
+            File.Delete(Path.ChangeExtension(SupportForm.SupportHelper.SupportFilePath, ".xml"));
         }
         #endregion
 

@@ -341,6 +341,13 @@ namespace TORBENIX.Support.SupportRequest2
                 if (!ValidateInput())
                     return false;
 
+                // What goes with the request, as chosen here (and shown again on the next entry).
+                SupportHandler.AddScreenshot = AddScreenshot.Checked;
+                SupportHandler.AddProject = AddProjectCheckBox.Checked;
+                SupportHandler.AddDeviceFiles = AddDeviceFiles.Checked;
+                SupportHandler.AddLib = AddLogsCheckBox.Checked;
+                SupportHandler.AddFile = AddFileCheckBox.Checked;
+                Support.AttachmentFile = FilenameLabel.Tag as string;
                 return true;
             }
             finally

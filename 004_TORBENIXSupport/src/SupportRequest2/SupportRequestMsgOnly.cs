@@ -250,10 +250,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         public override bool OnNextPage() {
             ((WizzardForm) ParentForm).CancelButton.Text = "Cancel";
             this.CollectInput();
-            if (this.SendMessage() == false) {
-                return false;
-            }
-            
+            // Sent once the input is complete and stored (the message goes with the contact data).
             if (this.ValidateInput() == false) {
                 base.ShowError(ApplicationTextManager.GetString("V.Support.Request.Contact.Error.MissingData.Title", "Fehlende Angaben", HS.Gui.Dialog.Language.Deutsch));
                 return false;
@@ -263,6 +260,10 @@ namespace TORBENIX.Support.SupportRequest2 {
             SupportInfo.CustomerAddress = StreetTextBox.Text;
             SupportInfo.CustomerCity = CityTextBox.Text;
             SupportInfo.CustomerEmail = EmailTextBox.Text;
+            if (this.SendMessage() == false) {
+                return false;
+            }
+            
             return true;
         }
 
@@ -391,8 +392,9 @@ namespace TORBENIX.Support.SupportRequest2 {
 
             WWW_Connector.WWW_Services service = new WWW_Connector.WWW_Services();            
             bool b = service.RequestWithAnswer(SupportInfo, msg, subj,80, IsInLog, IsInInfo);
-           
-            return true;
+            if (!b)
+                base.ShowError(ApplicationTextManager.GetString("V.Support.Request.Transfer.Error.NotSent"));
+            return b;
         }
     }
 }

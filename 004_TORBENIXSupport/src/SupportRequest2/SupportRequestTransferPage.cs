@@ -104,7 +104,9 @@ namespace TORBENIX.Support.SupportRequest2 {
         public override void OnEnterPage() {
             linkSendMsgFaild.Visible = false;
             
+            SupportHelper.Progress += OnSupportHelper_Progress;
             bool result = this.UploadRequest();
+            SupportHelper.Progress -= OnSupportHelper_Progress;
 
             if (result == true) {
                 if (!SupportInfo.IsUserAdded) {

@@ -10,7 +10,12 @@ namespace TORBENIX.Core
     /// <summary>The core of the support editor: the open project, the support handler and the update check.</summary>
     public class EditorCore
     {
-        public SupportHandler Support { get; } = new SupportHandler();
+        public EditorCore()
+        {
+            Support = new SupportHandler(PropertyInfo);
+        }
+
+        public SupportHandler Support { get; }
 
         public UpdateHandler UpdateCheck { get; } = new UpdateHandler();
 
@@ -35,7 +40,8 @@ namespace TORBENIX.Core
             }
         }
 
-        public ProjectInfo ProjectInfo => ProjectManager.Current == null ? null : ProjectInfo.FromProject(ProjectManager.Current);
+        /// <summary>The open project (an empty one, of no size, while none is open).</summary>
+        public ProjectInfo ProjectInfo => ProjectManager.Current == null ? new ProjectInfo() : ProjectInfo.FromProject(ProjectManager.Current);
 
         public ProjectFiles Projects { get; } = new ProjectFiles();
 

@@ -2,7 +2,10 @@ using System.Configuration;
 
 namespace TORBENIX.Core
 {
-    /// <summary>The program's settings (appSettings of TORBENIX.exe.config), by name.</summary>
+    /// <summary>
+    /// The program's settings by name: those of its settings class (applicationSettings of
+    /// TORBENIX.exe.config: the support's mail server and FTP address), else appSettings.
+    /// </summary>
     public static class Setting
     {
         public const string Support_Host_PropertyName = "Support_Host";
@@ -14,7 +17,8 @@ namespace TORBENIX.Core
 
         public static string GetValue(string name, string defaultValue)
         {
-            return ConfigurationManager.AppSettings[name] ?? defaultValue;
+            SettingsBase settings = TORBENIX.Services.Properties.Settings.Default;
+            return (settings.Properties[name] != null ? (string)settings[name] : null) ?? ConfigurationManager.AppSettings[name] ?? defaultValue;
         }
 
         public static int GetIntValue(string name, int defaultValue)

@@ -14,7 +14,8 @@ namespace TORBENIX.GuiTools
     {
         public bool _suppressFormClosing;
 
-        public EditorCore Core => Support.Application.Core;
+        /// <summary>The editor's own core (its pages' values and progress belong to this editor).</summary>
+        public EditorCore Core { get; } = new EditorCore();
 
         /// <summary>The application that started the editor.</summary>
         public object Handler { get; set; } = Support.Application.Handler;

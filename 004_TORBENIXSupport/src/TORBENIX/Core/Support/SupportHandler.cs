@@ -1,20 +1,34 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Net;
+using System.Net.Mail;
 using System.Windows.Forms;
 using DVR.Basics;
 using HS.Services;
 using TORBENIX.GuiTools;
+using TORBENIX.Projects;
+using SupportForm = TORBENIX.Support.SupportRequest.SupportForm;
+using SupportHelper = TORBENIX.Support.SupportRequest.SupportHelper;
 
 namespace TORBENIX.Core.Support
 {
     /// <summary>
     /// The support of the editor: the sender's data and the support addresses, the collected system
-    /// information and screenshot, texts by key, and the mail and upload of the request (the sending
-    /// itself, SendMail, MailSender, UploadRequest and SendAttachments, is P10's).
+    /// information and screenshot, texts by key, and the mail (SMTP server of the settings Support_Host,
+    /// Support_Port) and upload (FTP, SupportUploader) of the request.
     /// </summary>
     public class SupportHandler
     {
+        /// <summary>The values the editor's pages hand on to each other (the transfer's package count and number).</summary>
+        private readonly Core.PropertyBag _properties;
+
+        public SupportHandler(Core.PropertyBag properties)
+        {
+            _properties = properties;
+        }
+
         // What the contact page attaches by default.
         public static bool AddScreenshot = true;
         public static bool AddProject = true;
@@ -44,6 +58,9 @@ namespace TORBENIX.Core.Support
         public string DialogCaption { get; set; }
         public string ErrorMessage { get; set; }
         public string MailText { get; set; }
+
+        /// <summary>The file the user chose to attach (contact page).</summary>
+        public string AttachmentFile { get; set; }
         public MailData DataMail { get; private set; } = new MailData();
         public object SessionData { get; set; }
         public bool IsBlocked { get; set; }
@@ -165,7 +182,7 @@ namespace TORBENIX.Core.Support
             {
                 SysInfo info = SysInfoHandler.Info;
                 info.Directory.Create();
-                File.WriteAllLines(info.File, new[]
+                string[] lines =
                 {
                     "OS: " + Environment.OSVersion.VersionString,
                     "CLR: " + Environment.Version,
@@ -175,7 +192,10 @@ namespace TORBENIX.Core.Support
                     "Program: " + global::TORBENIX.Support.Application.Name + " " + global::TORBENIX.Support.Application.ProductVersion,
                     "Screen: " + Screen.PrimaryScreen.Bounds.Size,
                     "Devices: " + string.Join(", ", Base.Config.ConnectedDevices)
-                });
+                };
+                File.WriteAllLines(info.File, lines);
+                // The session's data as the mail gives it; the confirm page adds to it after "[Info]".
+                SessionData = "    [Info]   " + string.Join("\n    ", lines) + "\n";
                 SysInfoFile.Path = info.Directory.FullName;
                 SysInfo.HasError = false;
             }
@@ -211,6 +231,13 @@ namespace TORBENIX.Core.Support
                     DataMail.Attachments.Add(((SysInfo)item).File);
             if (AddScreenshot && File.Exists(ScreenshotFile.Path))
                 DataMail.Attachments.Add(ScreenshotFile.Path);
+            if (AddLib)
+                DataMail.Attachments.AddRange(Directory.GetFiles(UserData.GetUserDirectory("Log")));
+            string project = ProjectManager.Current == null ? null : Paths.GetProjectFile(ProjectManager.Current.Name);
+            if (AddProject && File.Exists(project))
+                DataMail.Attachments.Add(project);
+            if (AddFile && File.Exists(AttachmentFile))
+                DataMail.Attachments.Add(AttachmentFile);
         }
 
         internal void RaiseProgress(int progress)
@@ -218,30 +245,100 @@ namespace TORBENIX.Core.Support
             OnProgress?.Invoke(this, progress);
         }
 
-        /// <summary>Sends the support mail (P10): until then nothing is sent.</summary>
+        /// <summary>
+        /// Mails the request (the sender's data and the session's data) with the files SelectData chose
+        /// to the support; false (and the error shown) when it could not be sent.
+        /// </summary>
         public bool SendMail()
         {
-            TaskResult = false;
-            return false;
+            if (DataMail.Attachments.Count == 0)
+                SelectData();
+            string text = "Name: " + SenderName + "\nStreet: " + Street + "\nCity: " + City + "\nE-mail: " + SenderEMail + "\n\n" + SessionData + "\n" + DataMail.Text;
+            bool sent = Send(GetInfo("SupportRequest") + ": " + SenderName, text, DataMail.Attachments);
+            if (!sent)
+                MessageForm.Show(null, GetError("Support.SupportRequestTransferPage.Error.SentFailure", new[] { global::TORBENIX.Support.Application.Name, "support", SupportMail }, "Your Mail to {2} could not be sent.") + "\n\n" + ErrorMessage, global::TORBENIX.Support.Application.Name, VRIcons.Warning);
+            TaskResult = sent;
+            return sent;
         }
 
-        /// <summary>Sends the message mail with the device info (P10): until then nothing is sent.</summary>
+        /// <summary>Mails the message (MailText) with the device info to the support; attributes tell where and when it went.</summary>
         public bool MailSender(Form owner, string deviceInfo, out string attributes, out string error)
         {
-            attributes = null;
-            error = ErrorMessage = "not sent";
-            return false;
+            bool sent = Send(GetInfo(DialogCaption), MailText + "\n\n" + deviceInfo, new string[0]);
+            attributes = sent ? SupportMail + ";" + DateTime.Now.ToString("s") : null;
+            error = ErrorMessage;
+            return sent;
         }
 
-        /// <summary>Uploads the support package (P10): until then nothing is uploaded.</summary>
+        /// <summary>
+        /// Uploads the support package after the user confirmed it: the pending one, else one built now
+        /// from the request and the chosen files. Packages_Count and BeginRequest (the package's number)
+        /// tell the transfer page how far it is; an uploaded package is no longer pending.
+        /// </summary>
         public void UploadRequest()
         {
-            TaskResult = false;
+            global::TORBENIX.Support.SupportRequest.SupportInfo info = SupportForm.SupportInfo;
+            SupportHelper helper = new SupportHelper(info);
+            if (!SupportHelper.HasPendingRequest)
+            {
+                info.CustomerName = SenderName;
+                info.CustomerAddress = Street;
+                info.CustomerCity = City;
+                info.CustomerEmail = SenderEMail;
+                helper.CollectSystemInformation();
+                helper.Open(info);
+                if (AddLib)
+                    helper.CollectLogfiles();
+                if (AddFile && File.Exists(AttachmentFile))
+                    helper.CollectDeviceFiles(AttachmentFile, 0);
+                helper.Close();
+            }
+            bool uploaded = false;
+            helper.Progress += (sender, progress) => { uploaded |= progress == 100; RaiseProgress(progress); };
+            _properties["Packages_Count"] = 1;
+            _properties["BeginRequest"] = "1";
+            bool result = helper.UploadSupportRequest();
+            _properties["BeginRequest"] = null;
+            if (result && uploaded)
+                SupportHelper.RemovePendingRequest();
+            TaskResult = result;
         }
 
-        /// <summary>Sends the attachments after the message (P10): until then nothing is sent.</summary>
+        /// <summary>Mails the files SelectData chose after the message.</summary>
         public void SendAttachments()
         {
+            Send(GetInfo(DialogCaption), DataMail.Text, DataMail.Attachments);
+        }
+
+        /// <summary>Sends a mail from the sender to the support address; false with ErrorMessage set when it fails.</summary>
+        private bool Send(string subject, string text, IEnumerable<string> files)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(Host))
+                {
+                    Host = Setting.GetValue(Setting.Support_Host_PropertyName, "localhost");
+                    SmtpConfig.Port = Setting.GetIntValue(Setting.Support_Port_PropertyName, 25);
+                }
+                using (MailMessage mail = new MailMessage(new MailAddress(SenderEMail, SenderName ?? ""), new MailAddress(SupportMail)) { Subject = subject, Body = text })
+                using (SmtpClient client = new SmtpClient(Host, SmtpConfig.Port))
+                {
+                    // Read now: the files stay free for the next collection (and the log for writing).
+                    foreach (string file in files)
+                        mail.Attachments.Add(new Attachment(new MemoryStream(File.ReadAllBytes(file)), Path.GetFileName(file)));
+                    if (SmtpMode == "1")
+                        client.Credentials = new NetworkCredential(Login, Password);
+                    client.Send(mail);
+                }
+                ErrorMessage = null;
+                return true;
+            }
+            catch (Exception e)
+            {
+                ErrorMessage = ErrorToString(e);
+                HS.Services.Log.Error("Support - mail - " + e);
+                return false;
+            }
         }
     }
 }
