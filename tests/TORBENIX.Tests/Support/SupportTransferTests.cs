@@ -27,6 +27,14 @@ namespace TORBENIX.Tests.Support
 
         private string[] Mails => Directory.Exists(Path.Combine(ends.Mails, "new")) ? Directory.GetFiles(Path.Combine(ends.Mails, "new")) : new string[0];
 
+        private static void TypeContact(Control page)
+        {
+            string[] typed = { "Ann Smith", "Main Street 1", "Springfield", "ann@example.org" };
+            string[] boxes = { "NameTextBox", "StreetTextBox", "CityTextBox", "EmailTextBox" };
+            for (int i = 0; i < boxes.Length; i++)
+                page.Controls[boxes[i]].Text = typed[i];
+        }
+
         /// <summary>The editor (shown as the Help menu shows it) collects, takes Ann's contact data, mails at the confirmation's Upload and answers the upload confirmation with the button given.</summary>
         private static DialogResult Send(string confirmButton)
         {
@@ -34,11 +42,7 @@ namespace TORBENIX.Tests.Support
             {
                 Assert.IsType<SupportRequestCollectPage>(editor.SelectedPage);
                 editor.NextButton.PerformClick();
-                Control contact = editor.SelectedPage;
-                string[] typed = { "Ann Smith", "Main Street 1", "Springfield", "ann@example.org" };
-                string[] boxes = { "NameTextBox", "StreetTextBox", "CityTextBox", "EmailTextBox" };
-                for (int i = 0; i < boxes.Length; i++)
-                    contact.Controls[boxes[i]].Text = typed[i];
+                TypeContact(editor.SelectedPage);
                 editor.NextButton.PerformClick();
                 Control confirm = Assert.IsType<SupportRequestConfirmUploadPage>(editor.SelectedPage);
                 WhenShown<SupportUploadConfirm>(form => ((Button)form.Controls[confirmButton]).PerformClick());
@@ -97,10 +101,7 @@ namespace TORBENIX.Tests.Support
                 wizard.Show();
                 Pump();
                 wizard.NextButton.PerformClick();
-                string[] typed = { "Ann Smith", "Main Street 1", "Springfield", "ann@example.org" };
-                string[] boxes = { "NameTextBox", "StreetTextBox", "CityTextBox", "EmailTextBox" };
-                for (int i = 0; i < boxes.Length; i++)
-                    wizard.SelectedPage.Controls[boxes[i]].Text = typed[i];
+                TypeContact(wizard.SelectedPage);
                 wizard.NextButton.PerformClick();
                 wizard.SelectedPage.Controls["SpecificationGroup"].Controls["txtManu"].Text = "Acme";
                 wizard.FinishButton.PerformClick();
