@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DVR.Basics;
 using TORBENIX.Authoring;
@@ -36,11 +37,13 @@ namespace TORBENIX
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
             ToolStripMenuItem undo = new ToolStripMenuItem("&Undo", null, (s, e) => UndoController.Undo(), Keys.Control | Keys.Z);
             ToolStripMenuItem redo = new ToolStripMenuItem("&Redo", null, (s, e) => UndoController.Redo(), Keys.Control | Keys.Y);
-            editMenu.DropDownItems.AddRange(new ToolStripItem[] { undo, redo });
+            ToolStripMenuItem teletext = new ToolStripMenuItem("&Teletext page...", null, (s, e) => ChooseTeletextPage());
+            editMenu.DropDownItems.AddRange(new ToolStripItem[] { undo, redo, teletext });
             editMenu.DropDownOpening += (s, e) =>
             {
                 undo.Enabled = UndoController.CanUndo;
                 redo.Enabled = UndoController.CanRedo;
+                teletext.Enabled = Context.Recording?.OtherTracks.OfType<TeletextTrack>().Any() == true;
             };
             fileMenu.DropDownOpening += (s, e) =>
             {
@@ -163,6 +166,25 @@ namespace TORBENIX
         {
             using (BurnForm dialog = new BurnForm())
                 dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Opens the teletext dialog (Teletext) on the teletext of the selected recording and makes
+        /// the page chosen there its subtitle page.
+        /// </summary>
+        public void ChooseTeletextPage()
+        {
+            VideoTrack recording = Context.Recording;
+            TeletextTrack teletext = recording?.OtherTracks.OfType<TeletextTrack>().FirstOrDefault();
+            if (teletext == null)
+                return;
+            using (Teletext dialog = new Teletext(recording, teletext))
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    UndoController.Snapshot();
+                    teletext.SubtitlePage = dialog.Page;
+                    ProjectManager.RaiseProjectChanged(ProjectManager.Current);
+                }
         }
 
         /// <summary>Applies the style (StyleManager) to the menu selected in the workspace.</summary>

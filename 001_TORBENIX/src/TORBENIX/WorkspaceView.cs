@@ -1,10 +1,14 @@
 /*
  * The workspace area of the main window: the open project's name, its recordings and its disc
  * menus. The recordings selected in the list are the context's selected recordings; the menu
- * selected is SelectedMenu.
+ * selected is SelectedMenu, shown below the recordings with the handles of the element selected in it.
  */
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
+using Core;
 using TORBENIX.Projects;
+using TORBENIX.Projects.DiskConfiguration;
 using TORBENIX.Projects.DiskMenus;
 
 namespace TORBENIX
@@ -25,7 +29,12 @@ namespace TORBENIX
             };
             MenusList = new ListBox { Dock = DockStyle.Right, Width = 220, IntegralHeight = false, DisplayMember = "Name" };
             MenusList.SelectedIndexChanged += (s, e) => SelectedMenu = MenusList.SelectedItem as DiskMenu;
+            MenuPicture = new PictureBox { SizeMode = PictureBoxSizeMode.AutoSize };
+            MenuPicture.MouseDown += (s, e) => SelectElement(SelectedMenu?.Elements.LastOrDefault(element => element.Bounds.Contains(e.Location)));
+            Panel menuPanel = new Panel { Dock = DockStyle.Bottom, Height = 320, AutoScroll = true };
+            menuPanel.Controls.Add(MenuPicture);
             Controls.Add(RecordingsList);
+            Controls.Add(menuPanel);
             Controls.Add(projectLabel);
             Controls.Add(MenusList);
         }
@@ -36,7 +45,47 @@ namespace TORBENIX
         public ListBox MenusList { get; }
 
         /// <summary>The disc menu being edited (Context.Menu).</summary>
-        public DiskMenu SelectedMenu { get; set; }
+        public DiskMenu SelectedMenu
+        {
+            get { return selectedMenu; }
+            set
+            {
+                selectedMenu = value;
+                SelectElement(null);
+            }
+        }
+        private DiskMenu selectedMenu;
+
+        /// <summary>The selected menu as shown: its background, its elements (PreviewImage) and the selected element's handles.</summary>
+        public PictureBox MenuPicture { get; }
+
+        /// <summary>The element of the selected menu clicked last, null when none.</summary>
+        public Element SelectedElement { get; private set; }
+
+        /// <summary>Selects the element and draws the selected menu anew.</summary>
+        private void SelectElement(Element element)
+        {
+            SelectedElement = element;
+            Image old = MenuPicture.Image;
+            MenuPicture.Image = null;
+            if (selectedMenu != null)
+            {
+                Size size = selectedMenu.Size.IsEmpty ? DiskConfig.Frame : selectedMenu.Size;
+                Bitmap picture = new Bitmap(size.Width, size.Height);
+                using (Graphics g = Graphics.FromImage(picture))
+                {
+                    g.Clear(Color.Black);
+                    if (selectedMenu.BackgroundImage != null)
+                        g.DrawImage(selectedMenu.BackgroundImage, 0, 0, size.Width, size.Height);
+                    if (selectedMenu.PreviewImage != null)
+                        g.DrawImage(selectedMenu.PreviewImage, 0, 0, size.Width, size.Height);
+                    if (element != null)
+                        new DefaultAdorner(element).DrawHandles(g);
+                }
+                MenuPicture.Image = picture;
+            }
+            old?.Dispose();
+        }
 
         public string ProjectName
         {

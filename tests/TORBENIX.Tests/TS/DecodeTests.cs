@@ -11,7 +11,6 @@ namespace TORBENIX.Tests.TS
 {
     public class DecodeTests : IDisposable
     {
-        static readonly byte[] Hamming = { 0x15, 0x02, 0x49, 0x5E, 0x64, 0x73, 0x38, 0x2F, 0xD0, 0xC7, 0x8C, 0x9B, 0xA1, 0xB6, 0xFD, 0xEA };
         readonly string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
         readonly List<byte> file = new List<byte>();
 
@@ -19,23 +18,16 @@ namespace TORBENIX.Tests.TS
 
         public void Dispose() => Directory.Delete(folder, true);
 
-        static byte Reverse(int value) => (byte)Enumerable.Range(0, 8).Sum(bit => (value >> bit & 1) << (7 - bit));
-
-        /// <summary>A character with its odd parity bit.</summary>
-        static byte Odd(char c) => (byte)(c | (Enumerable.Range(0, 7).Sum(bit => c >> bit & 1) + 1) % 2 << 7);
-
-        /// <summary>A record of InsertTeletext's file: the PTS and one data unit with a line of packet X/packet.</summary>
-        void Line(long pts, int magazine, int packet, IEnumerable<byte> data, int addressError = 0)
+        /// <summary>A record of InsertTeletext's file: the PTS and one data unit.</summary>
+        void Line(long pts, byte[] unit)
         {
             file.AddRange(BitConverter.GetBytes(pts));
-            file.AddRange(new byte[] { 0x02, 0x2C, 0xE0, 0xE4, (byte)(Reverse(Hamming[magazine | (packet & 1) << 3]) ^ addressError), Reverse(Hamming[packet >> 1]) });
-            file.AddRange(data.Select(b => Reverse(b)));
+            file.AddRange(unit);
         }
 
-        void Header(long pts, int magazine, int tens, int units, bool german, string text) =>
-            Line(pts, magazine, 0, new[] { Hamming[units], Hamming[tens], Hamming[0], Hamming[0], Hamming[0], Hamming[0], Hamming[0], Hamming[german ? 8 : 0] }.Concat(text.PadRight(32).Select(Odd)));
+        void Header(long pts, int magazine, int tens, int units, bool german, string text) => Line(pts, TsWriter.TeletextHeader(magazine, tens, units, german, text));
 
-        void Row(long pts, int magazine, int row, string text, int addressError = 0) => Line(pts, magazine, row, text.PadRight(40).Select(Odd), addressError);
+        void Row(long pts, int magazine, int row, string text, int addressError = 0) => Line(pts, TsWriter.TeletextRow(magazine, row, text, addressError));
 
         [Fact]
         public void InsertedTeletextDecodesBackToPagesWithTheirTextAndTimes()

@@ -144,6 +144,22 @@ namespace TORBENIX.Tests.TS
             return ts;
         }
 
+        static readonly byte[] Hamming = { 0x15, 0x02, 0x49, 0x5E, 0x64, 0x73, 0x38, 0x2F, 0xD0, 0xC7, 0x8C, 0x9B, 0xA1, 0xB6, 0xFD, 0xEA };
+
+        static byte Reverse(int value) => (byte)Enumerable.Range(0, 8).Sum(bit => (value >> bit & 1) << (7 - bit));
+
+        /// <summary>A character with its odd parity bit.</summary>
+        static byte Odd(char c) => (byte)(c | (Enumerable.Range(0, 7).Sum(bit => c >> bit & 1) + 1) % 2 << 7);
+
+        /// <summary>An EBU teletext data unit (EN 300 472) with a line of packet X/packet; addressError flips bits of the address.</summary>
+        static byte[] TeletextLine(int magazine, int packet, IEnumerable<byte> data, int addressError = 0) =>
+            new byte[] { 0x02, 0x2C, 0xE0, 0xE4, (byte)(Reverse(Hamming[magazine | (packet & 1) << 3]) ^ addressError), Reverse(Hamming[packet >> 1]) }.Concat(data.Select(b => Reverse(b))).ToArray();
+
+        public static byte[] TeletextHeader(int magazine, int tens, int units, bool german, string text) =>
+            TeletextLine(magazine, 0, new[] { Hamming[units], Hamming[tens], Hamming[0], Hamming[0], Hamming[0], Hamming[0], Hamming[0], Hamming[german ? 8 : 0] }.Concat(text.PadRight(32).Select(Odd)));
+
+        public static byte[] TeletextRow(int magazine, int row, string text, int addressError = 0) => TeletextLine(magazine, row, text.PadRight(40).Select(Odd), addressError);
+
         /// <summary>Bytes of a string of bits ('0', '1'; others are skipped), MSB first, the last byte filled with zeros.</summary>
         public static byte[] Bits(string bits)
         {
