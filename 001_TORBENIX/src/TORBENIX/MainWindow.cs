@@ -32,7 +32,7 @@ namespace TORBENIX
             fileMenu.DropDownItems.Add("&Save", null, (s, e) => SaveProject(null));
             fileMenu.DropDownItems.Add("Save &as...", null, (s, e) => WithName("Save project as", false, SaveProject));
             fileMenu.DropDownItems.Add("&Close", null, (s, e) => ProjectManager.Close());
-            fileMenu.DropDownItems.Add("Add &recordings...", null, (s, e) => AddRecordings(ProjectManager.AddVideoTracks()));
+            fileMenu.DropDownItems.Add("Add &recordings...", null, (s, e) => AddRecordings(ProjectManager.AddVideoTracks(DocumentManager.ShowOpen(FileFormats.Recordings, true, true, false))));
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
             ToolStripMenuItem undo = new ToolStripMenuItem("&Undo", null, (s, e) => UndoController.Undo(), Keys.Control | Keys.Z);

@@ -1,7 +1,8 @@
 /*
  * The workspace area of the main window: the open project's name, its recordings and its disc
  * menus. The recordings selected in the list are the context's selected recordings; the menu
- * selected is SelectedMenu, shown below the recordings with the handles of the element selected in it.
+ * selected is SelectedMenu, shown below the recordings with the handles of the element selected in it;
+ * the property grid shows and edits that element (else the menu).
  */
 using System.Drawing;
 using System.Linq;
@@ -31,12 +32,19 @@ namespace TORBENIX
             MenusList.SelectedIndexChanged += (s, e) => SelectedMenu = MenusList.SelectedItem as DiskMenu;
             MenuPicture = new PictureBox { SizeMode = PictureBoxSizeMode.AutoSize };
             MenuPicture.MouseDown += (s, e) => SelectElement(SelectedMenu?.Elements.LastOrDefault(element => element.Bounds.Contains(e.Location)));
+            Properties = new PropertyGrid { Dock = DockStyle.Right, Width = 260 };
+            Properties.PropertyValueChanged += (s, e) =>
+            {
+                selectedMenu.GenerateElementPreviewImages(selectedMenu, selectedMenu.AspectRatio.ToString());
+                SelectElement(SelectedElement);
+            };
             Panel menuPanel = new Panel { Dock = DockStyle.Bottom, Height = 320, AutoScroll = true };
             menuPanel.Controls.Add(MenuPicture);
             Controls.Add(RecordingsList);
             Controls.Add(menuPanel);
             Controls.Add(projectLabel);
             Controls.Add(MenusList);
+            Controls.Add(Properties);
         }
 
         public ListBox RecordingsList { get; }
@@ -59,6 +67,9 @@ namespace TORBENIX
         /// <summary>The selected menu as shown: its background, its elements (PreviewImage) and the selected element's handles.</summary>
         public PictureBox MenuPicture { get; }
 
+        /// <summary>The properties of the selected element, else of the selected menu; a change draws the menu anew.</summary>
+        public PropertyGrid Properties { get; }
+
         /// <summary>The element of the selected menu clicked last, null when none.</summary>
         public Element SelectedElement { get; private set; }
 
@@ -66,6 +77,7 @@ namespace TORBENIX
         private void SelectElement(Element element)
         {
             SelectedElement = element;
+            Properties.SelectedObject = (object)element ?? selectedMenu;
             Image old = MenuPicture.Image;
             MenuPicture.Image = null;
             if (selectedMenu != null)

@@ -426,7 +426,7 @@ namespace TORBENIX.Projects.DiskMenus
         /// <summary>
         /// venmember definition
         /// </summary>
-        DiskMenu GenerateElementPreviewImages(DiskMenu w, string ar)
+        internal DiskMenu GenerateElementPreviewImages(DiskMenu w, string ar)
         {
             // The elements drawn on a transparent picture of the menu's size: images in their
             // stretch mode, texts in their font, colour and alignment.

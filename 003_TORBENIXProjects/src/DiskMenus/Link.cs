@@ -164,7 +164,7 @@ namespace TORBENIX.Projects.DiskMenus
       Project project = Context.Current;
       VideoTrack first = project == null || project.VideoTracks.Count == 0 ? null : project.VideoTracks[0];
       if (type == LinkType.Title && project != null)
-        return project.VideoTracks.ConvertAll(track => track.Name);
+        return project.VideoTracks.ConvertAll(track => track.ToString());
       if (type == LinkType.Menu && project != null)
         return project.get_DiskMenus().ConvertAll(menu => menu.Name);
       if (type == LinkType.Audio && first != null)
@@ -423,8 +423,8 @@ namespace TORBENIX.Projects.DiskMenus
     /// <returns></returns>
     public static List<double> CreateChapterListForTitle(VideoTrack track, int maxChapters)
     {
-      // Chapter times on the disc: net of the cuts before them, in seconds.
-      return track.ChapterList.Take(maxChapters).Select(chapter => track.CalcToNettoTimes(chapter.StartTime).TotalMilliseconds / 1000).ToList();
+      // Chapter times on the disc: from the title's start, net of the cuts before them, in seconds.
+      return track.ChapterList.Take(maxChapters).Select(chapter => (track.CalcToNettoTimes(chapter.StartTime) - track.FirstPts).TotalMilliseconds / 1000).ToList();
     }
   }
   #endregion chapter converter

@@ -66,5 +66,26 @@ namespace TORBENIX.Tests.Authoring
             UndoController.Undo();
             Assert.Equal(0, ProjectManager.Current.VideoTracks[0].OtherTracks.OfType<TeletextTrack>().Single().SubtitlePage);
         }
+
+        [Fact]
+        public void APageJustBeforeTheFirstPtsShowsAtTheStartAndOnePastTheWraparoundAfterIt()
+        {
+            // First PTS 1 s before the 33-bit wraparound (a whole millisecond); page 150 0.44 s before it, page 777 1.04 s after it.
+            long first = (TsWriter.Wrap - 90000) / 90 * 90;
+            TsWriter ts = TsWriter.Recording(first, 2);
+            ts.Pes(0x203, 0xBD, first - 39600, new byte[] { 0x10 }.Concat(TsWriter.TeletextHeader(1, 5, 0, false, "")).Concat(TsWriter.TeletextRow(1, 2, "Vorher")).ToArray());
+            ts.Pes(0x203, 0xBD, first + 93600, new byte[] { 0x10 }.Concat(TsWriter.TeletextHeader(7, 7, 7, false, "")).Concat(TsWriter.TeletextRow(7, 22, "Nachher")).ToArray());
+            string path = Path.Combine(Folder, "wrap.ts");
+            ts.Save(path);
+            VideoTrack recording = new VideoTrack(path);
+            recording.ParseProperties();
+            using (Teletext dialog = new Teletext(recording, recording.OtherTracks.OfType<TeletextTrack>().Single()))
+            {
+                dialog.Show();
+                Assert.Equal("00:00:00.000", Field<RichTextBox>(dialog, "subtitleBox").Lines[0]);
+                Field<Button>(dialog, "nextButton").PerformClick();
+                Assert.Equal("00:00:01.040", Field<RichTextBox>(dialog, "subtitleBox").Lines[0]);
+            }
+        }
     }
 }

@@ -127,6 +127,8 @@ namespace TORBENIX.Tests.Projects
             project.VideoTracks.Add(Recording("a.ts", 0x100));
             project.VideoTracks.Add(Recording("b.ts", 0x200));
             project.VideoTracks[1].ChapterList.Add(new Chapter(500, Seconds(30)) { Name = "Two" });
+            // recordings read from .ts files have no name: the file's name stands for it
+            project.VideoTracks.ForEach(track => track.Name = null);
             DiskMenu main = Menu("Main");
             project.get_DiskMenus().Add(main);
             project.get_DiskMenus().Add(new DiskMenu { Name = "Extras" });
@@ -138,9 +140,9 @@ namespace TORBENIX.Tests.Projects
 
             Assert.Equal(new[] { "a.ts", "b.ts" }, values(target));
             Assert.Equal(1, target.ConvertFromString(context, "b.ts"));
-            // Chapters at 5 s and 30 s, with the cut from 10 s to 20 s taken out.
-            Assert.Equal(new[] { "1 - 00:00:05", "2 - 00:00:20" }, values(chapter));
-            Assert.Equal(1, chapter.ConvertFromString(context, "2 - 00:00:20"));
+            // Chapters at 5 s and 30 s, from the title's start at 1 s, with the cut from 10 s to 20 s taken out.
+            Assert.Equal(new[] { "1 - 00:00:04", "2 - 00:00:19" }, values(chapter));
+            Assert.Equal(1, chapter.ConvertFromString(context, "2 - 00:00:19"));
             Assert.Equal("Title 2, Chapter 1", button.Link.ToString());
 
             button.LinkedType = LinkType.Menu;

@@ -1,7 +1,11 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DVR.Basics;
 using TORBENIX.Projects;
+using TORBENIX.Tests.Support;
 using TORBENIX.Tests.TS;
 using Xunit;
 
@@ -33,6 +37,34 @@ namespace TORBENIX.Tests.Projects
             Assert.Empty(project.VideoTracks);
             Assert.True(VideoTrack.AreSame(tracks[0], old));
             Assert.False(VideoTrack.AreSame(tracks[0], tracks[1]));
+        }
+
+        [Fact]
+        public void AddingTheSameRecordingTwiceThroughTheMenuAsksToFilterNamesAndListsItOnce()
+        {
+            string file = Save("a.ts", 90000, 10);
+            using (MainWindow window = new MainWindow())
+            {
+                window.Show();
+                window.NewProject(Name);
+                for (int n = 0; n < 2; n++)
+                {
+                    // Mono's file dialog: the name typed into its file name box, then Open.
+                    Func<string> message = null;
+                    SupportUi.WhenShown<Form>(dialog =>
+                    {
+                        object owner = dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                        object Field(string name) => typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+                        ((ComboBox)Field("fileNameComboBox")).Text = file;
+                        message = SupportUi.CloseMessage(dialog);
+                        ((Button)Field("openSaveButton")).PerformClick();
+                    }, window, f => f.GetType().Assembly == typeof(Form).Assembly);
+                    ((ToolStripMenuItem)window.MainMenu.Items[0]).DropDownItems[5].PerformClick();
+                    Assert.StartsWith("Do you want to Filter Recording Names", message());
+                    Assert.Single(ProjectManager.Current.VideoTracks);
+                }
+                Assert.Equal("a.ts", window.WorkspaceView.RecordingsList.Items.Cast<VideoTrack>().Single().ToString());
+            }
         }
 
         [Fact]

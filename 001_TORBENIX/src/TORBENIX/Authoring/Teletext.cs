@@ -80,10 +80,11 @@ namespace TORBENIX.Authoring
             if (thisTeletext.Pages.TryGetValue(pageNum, out var contents))
                 foreach (TeletextPage page in contents)
                 {
-                    // A PTS below the start lies past a wraparound of the 33-bit PTS.
+                    // A PTS more than half the 33-bit range below the start lies past a wraparound;
+                    // one a little before the start is shown at the start.
                     long ticks = page.Pts.Ticks - StartPTS * 90L;
-                    PtsRolled = ticks < 0;
-                    text.AppendLine(new Timestamp(PtsRolled ? ticks + (1L << 33) : ticks).ToString());
+                    PtsRolled = ticks < -(1L << 32);
+                    text.AppendLine(new Timestamp(PtsRolled ? ticks + (1L << 33) : Math.Max(0, ticks)).ToString());
                     foreach (string row in page.Rows.Skip(1).Where(row => row.Trim().Length > 0))
                         text.AppendLine(row.Trim());
                     text.AppendLine();
