@@ -31,10 +31,24 @@ namespace TORBENIX.Support.SupportRequest2
             File.WriteAllText(path, InfoText(info));
         }
 
-        /// <summary>One "name: value" line for each property of the object.</summary>
+        /// <summary>One "name: value" line for each property of the object, but for an object's (the device's fields follow in lines of their own).</summary>
         private static string InfoText(object info)
         {
-            return string.Concat(info.GetType().GetProperties().Select(p => p.Name + ": " + p.GetValue(info, null) + Environment.NewLine));
+            return string.Concat(info.GetType().GetProperties().Select(p => new { p.Name, Text = Text(p.GetValue(info, null)) }).Where(p => p.Text != null).Select(p => p.Name + ": " + p.Text + Environment.NewLine));
+        }
+
+        /// <summary>The value as text: a list's or dictionary's items; null for an object, whose text is only its type's name.</summary>
+        private static string Text(object value)
+        {
+            if (value == null || value is string)
+                return (string)value ?? "";
+            if (value is System.Collections.IEnumerable list)
+            {
+                List<string> items = list.Cast<object>().Select(Text).ToList();
+                return items.Contains(null) ? null : string.Join(", ", items);
+            }
+            string text = value.ToString();
+            return text == value.GetType().ToString() ? null : text;
         }
 
         /// <summary>Copies size bytes from the offset of the stream into the destination file.</summary>

@@ -14,7 +14,7 @@ namespace TORBENIX.Tests.Support
 {
     /// <summary>Sending support requests to the stand-in ends: mail (SMTP), package (FTP), report (web service).</summary>
     [Collection("WebServices")]
-    public class SupportTransferTests : IClassFixture<SupportEndsFixture>
+    public class SupportTransferTests : TORBENIX.Tests.Projects.ProjectsTestBase, IClassFixture<SupportEndsFixture>
     {
         private readonly WebServicesFixture web;
         private readonly SupportEndsFixture ends;
@@ -35,14 +35,18 @@ namespace TORBENIX.Tests.Support
                 page.Controls[boxes[i]].Text = typed[i];
         }
 
-        /// <summary>The editor (shown as the Help menu shows it) collects, takes Ann's contact data, mails at the confirmation's Upload and answers the upload confirmation with the button given.</summary>
-        private static DialogResult Send(string confirmButton)
+        /// <summary>
+        /// The editor (shown as the Help menu shows it, over the main window) collects, takes Ann's contact data and whether to
+        /// attach the project and a screenshot, mails at the confirmation's Upload and answers the upload confirmation with the button given.
+        /// </summary>
+        private static DialogResult Send(string confirmButton, bool attach = true)
         {
             WhenShown<SupportRequestEditor>(editor =>
             {
                 Assert.IsType<SupportRequestCollectPage>(editor.SelectedPage);
                 editor.NextButton.PerformClick();
                 TypeContact(editor.SelectedPage);
+                ((CheckBox)editor.SelectedPage.Controls["AddScreenshot"]).Checked = ((CheckBox)editor.SelectedPage.Controls["AddProjectCheckBox"]).Checked = attach;
                 editor.NextButton.PerformClick();
                 Control confirm = Assert.IsType<SupportRequestConfirmUploadPage>(editor.SelectedPage);
                 WhenShown<SupportUploadConfirm>(form => ((Button)form.Controls[confirmButton]).PerformClick());
@@ -50,14 +54,17 @@ namespace TORBENIX.Tests.Support
                 if (confirmButton == "Upload")
                     Assert.Equal(100, ((ProgressBar)editor.SelectedPage.Controls["UploadProgressBar"]).Value);
             }, null, editor => editor.NextButton.Enabled);
+            using (new MainWindow())
             using (SupportRequestEditor editor = new SupportRequestEditor())
                 return editor.ShowDialog();
         }
 
         [Fact]
-        public void RequestGoesAsMailWithItsAttachmentsAndItsPackageToTheFtpServer()
+        public void RequestGoesAsMailWithItsAttachmentsAndItsPackageWithWhatWasChosenToTheFtpServer()
         {
             SupportHelper.RemovePendingRequest();
+            TORBENIX.Projects.ProjectManager.New(Name);
+            TORBENIX.Projects.ProjectManager.Save();
             string[] before = Mails;
             Assert.Equal(DialogResult.OK, Send("Upload"));
 
@@ -67,9 +74,14 @@ namespace TORBENIX.Tests.Support
             foreach (string file in new[] { "sysinfo.txt", "screenshot.png" })
                 Assert.Contains("attachment; filename=" + file, mail, System.StringComparison.OrdinalIgnoreCase);
             string package = Path.Combine(ends.Ftp, Path.GetFileName(SupportHelper.SupportFilePathTemp));
+            string[] chosen = { "Project/" + Name + ".prj", "Screenshot.png" };
             using (ZipStorer zip = ZipStorer.Open(package, FileAccess.Read))
-                Assert.True(zip.FileExists("SysInfo.xml"));
+                Assert.All(chosen.Append("SysInfo.xml"), file => Assert.True(zip.FileExists(file), file));
             Assert.False(SupportHelper.HasPendingRequest);
+
+            Send("Upload", false);
+            using (ZipStorer zip = ZipStorer.Open(package, FileAccess.Read))
+                Assert.All(chosen, file => Assert.False(zip.FileExists(file), file));
         }
 
         [Fact]
@@ -143,6 +155,7 @@ namespace TORBENIX.Tests.Support
                 Assert.Contains("Acme", ((Device.SupportRequest)list.SelectedItem).Title);
                 WhenShown<Device.SupportForm>(wizard =>
                 {
+                    Device.SupportForm.SupportInfo.Attachments = new System.Collections.Generic.List<string> { "picture.png", "log.txt" };
                     Control ready = Assert.IsType<Device.SupportRequestReadyPage>(wizard.SelectedPage);
                     ((CheckBox)ready.Controls["AgreeBox"]).Checked = true;
                     Click(ready, "YesButton");
@@ -156,6 +169,10 @@ namespace TORBENIX.Tests.Support
             string report = File.ReadAllText(Reports.Except(before).Single());
             Assert.Contains("ann@example.org", report);
             Assert.Contains("Acme", report);
+            // lists give their items; no line gives a type's name
+            Assert.Contains("Attachments: picture.png, log.txt", report);
+            Assert.DoesNotContain("System.", report);
+            Assert.DoesNotContain("SupportInfoDevice", report);
             Assert.True(File.Exists(Path.Combine(ends.Ftp, Path.GetFileName(package))));
             Assert.False(Device.SupportHelper.HasPendingRequest);
         }

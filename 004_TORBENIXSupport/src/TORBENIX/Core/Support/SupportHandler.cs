@@ -272,7 +272,7 @@ namespace TORBENIX.Core.Support
 
         /// <summary>
         /// Uploads the support package after the user confirmed it: the pending one, else one built now
-        /// from the request and the chosen files. Packages_Count and BeginRequest (the package's number)
+        /// from the request and the chosen files (as SelectData chooses them for the mail). Packages_Count and BeginRequest (the package's number)
         /// tell the transfer page how far it is; an uploaded package is no longer pending.
         /// </summary>
         public void UploadRequest()
@@ -286,9 +286,16 @@ namespace TORBENIX.Core.Support
                 info.CustomerCity = City;
                 info.CustomerEmail = SenderEMail;
                 helper.CollectSystemInformation();
+                // Open adds the screenshot there is: taken now when chosen, else none left from before.
+                if (AddScreenshot)
+                    helper.CollectScreenshot();
+                else
+                    File.Delete(SupportHelper.ScreenshotFilePath);
                 helper.Open(info);
                 if (AddLib)
                     helper.CollectLogfiles();
+                if (AddProject && ProjectManager.Current != null)
+                    helper.CollectProjectFiles(ProjectManager.Current);
                 if (AddFile && File.Exists(AttachmentFile))
                     helper.CollectDeviceFiles(AttachmentFile, 0);
                 helper.Close();
