@@ -31,7 +31,7 @@ namespace TORBENIX.Support.SupportRequest2
             File.WriteAllText(path, InfoText(info));
         }
 
-        /// <summary>One "name: value" line for each property of the object, but for an object's (the device's fields follow in lines of their own).</summary>
+        /// <summary>One "name: value" line for each property of the object; none for a property holding an object (the device's fields follow in lines of their own).</summary>
         private static string InfoText(object info)
         {
             return string.Concat(info.GetType().GetProperties().Select(p => new { p.Name, Text = Text(p.GetValue(info, null)) }).Where(p => p.Text != null).Select(p => p.Name + ": " + p.Text + Environment.NewLine));
