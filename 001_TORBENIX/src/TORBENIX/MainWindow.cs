@@ -32,7 +32,7 @@ namespace TORBENIX
             fileMenu.DropDownItems.Add("&Save", null, (s, e) => SaveProject(null));
             fileMenu.DropDownItems.Add("Save &as...", null, (s, e) => WithName("Save project as", false, SaveProject));
             fileMenu.DropDownItems.Add("&Close", null, (s, e) => ProjectManager.Close());
-            fileMenu.DropDownItems.Add("Add &recordings...", null, (s, e) => AddRecordings(ProjectManager.AddVideoTracks(DocumentManager.ShowOpen(FileFormats.Recordings, true, true, false))));
+            fileMenu.DropDownItems.Add("Add &recordings...", null, (s, e) => AddRecordings(DocumentManager.ShowOpen(FileFormats.Recordings, true, true, false)));
             fileMenu.DropDownItems.Add(new ToolStripSeparator());
             fileMenu.DropDownItems.Add("E&xit", null, (s, e) => Close());
             ToolStripMenuItem undo = new ToolStripMenuItem("&Undo", null, (s, e) => UndoController.Undo(), Keys.Control | Keys.Z);
@@ -112,14 +112,16 @@ namespace TORBENIX
         }
 
         /// <summary>
-        /// Adds the recordings read (ProjectManager.AddVideoTracks) to the open project, leaving out
-        /// those flagged as duplicates; files that are no transport stream are named to the user.
+        /// Reads the files (ProjectManager.AddVideoTracks, which may replace a recording by a better
+        /// copy) into the open project, leaving out those flagged as duplicates; the undo snapshot is
+        /// taken before. Files that are no transport stream are named to the user.
         /// </summary>
-        public void AddRecordings(VideoTrackList tracks)
+        public void AddRecordings(string[] files)
         {
-            if (ProjectManager.Current == null || tracks == null || tracks.Count == 0)
+            if (ProjectManager.Current == null || files == null || files.Length == 0)
                 return;
             UndoController.Snapshot();
+            VideoTrackList tracks = ProjectManager.AddVideoTracks(files);
             List<string> unreadable = new List<string>();
             foreach (VideoTrack track in tracks)
                 if (!track.Scanned)

@@ -105,7 +105,7 @@ namespace TORBENIX
             set { projectLabel.Text = value; }
         }
 
-        /// <summary>Lists the project's recordings and menus, keeping the selected menu; null empties the view.</summary>
+        /// <summary>Lists the project's recordings, none selected (nor in the context), and its menus, keeping the selected menu; null empties the view.</summary>
         public void ShowProject(Project project)
         {
             DiskMenu menu = SelectedMenu;
@@ -120,6 +120,7 @@ namespace TORBENIX
                     MenusList.Items.Add(diskMenu);
             }
             RecordingsList.EndUpdate();
+            Context.SelectedRecordings = new VideoTrackList();
             MenusList.SelectedIndex = menu == null ? -1 : MenusList.Items.IndexOf(menu);
             SelectedMenu = MenusList.SelectedItem as DiskMenu;
             ProjectName = project?.Name ?? "";

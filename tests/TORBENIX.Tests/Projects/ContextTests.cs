@@ -24,6 +24,8 @@ namespace TORBENIX.Tests.Projects
                 list.SetSelected(0, true);
                 Assert.Equal(2, Context.SelectedRecordings.Count);
                 Assert.Null(Context.Recording);
+                ProjectManager.New(Name + " 2");
+                Assert.Empty(Context.SelectedRecordings);
 
                 DiskMenu menu = new DiskMenu();
                 window.WorkspaceView.SelectedMenu = menu;

@@ -93,18 +93,19 @@ namespace TORBENIX.Tests.Projects
         }
 
         [Fact]
-        public void TheMainWindowAddsTheRecordingsReadToTheOpenProject()
+        public void UndoAfterAnImportThatReplacedARecordingListsItAgain()
         {
-            VideoTrack track = new VideoTrack(Save("a.ts", 90000, 10));
-            track.ParseProperties();
             using (MainWindow window = new MainWindow())
             {
                 window.NewProject(Name);
-                Assert.Equal("Add &recordings...", ((System.Windows.Forms.ToolStripMenuItem)window.MainMenu.Items[0]).DropDownItems[5].Text);
-                window.AddRecordings(new VideoTrackList { track });
-                Assert.Equal(new[] { track }, ProjectManager.Current.VideoTracks);
-                Assert.Equal("a.ts", window.WorkspaceView.RecordingsList.Items[0].ToString());
-                Assert.True(UndoController.CanUndo);
+                foreach (string file in new[] { Save("rec1.ts", 90000, 30), Save("rec2.ts", 90000, 50) })
+                {
+                    SupportUi.CloseMessage(window);
+                    window.AddRecordings(new[] { file });
+                }
+                Assert.Equal("rec2.ts", window.WorkspaceView.RecordingsList.Items.Cast<VideoTrack>().Single().ToString());
+                UndoController.Undo();
+                Assert.Equal("rec1.ts", window.WorkspaceView.RecordingsList.Items.Cast<VideoTrack>().Single().ToString());
             }
         }
     }
