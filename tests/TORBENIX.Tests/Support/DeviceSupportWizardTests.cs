@@ -17,6 +17,7 @@ namespace TORBENIX.Tests.Support
         [Fact]
         public void DeviceWizardPutsContactCauseDescriptionAndTheSystemIntoTheLoadablePackage()
         {
+            SupportForm.SupportInfo.InfoDevice = new SupportInfoDevice(); // no device from an earlier wizard
             ProjectManager.New(Name);
             ProjectManager.Save();
             string[] before = Directory.GetFiles(Base.Config.Local, "*.hss");

@@ -8,13 +8,14 @@ namespace TORBENIX.Tests.Support
     /// <summary>Drives the support dialogs: acts on a form of this thread once it shows, pumps messages, calls the helpers' internal steps.</summary>
     internal static class SupportUi
     {
-        /// <summary>Runs the action on the first visible form of type T of this thread (other than the one left out; ready, when given) once it shows.</summary>
+        /// <summary>Runs the action on the first visible form of type T of this thread opened after the call (other than the one left out; ready, when given) once it shows.</summary>
         public static void WhenShown<T>(Action<T> action, Form leftOut = null, Func<T, bool> ready = null) where T : Form
         {
+            Form[] open = Application.OpenForms.Cast<Form>().ToArray();
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f != leftOut && !f.InvokeRequired && (ready == null || ready(f)));
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f != leftOut && !open.Contains(f) && !f.InvokeRequired && (ready == null || ready(f)));
                 if (form == null)
                     return;
                 timer.Dispose();
