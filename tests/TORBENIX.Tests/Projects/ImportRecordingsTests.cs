@@ -56,9 +56,9 @@ namespace TORBENIX.Tests.Projects
                         object owner = dialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
                         object Field(string name) => typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
                         ((ComboBox)Field("fileNameComboBox")).Text = file;
-                        message = SupportUi.CloseMessage(dialog);
+                        message = SupportUi.CloseMessage();
                         ((Button)Field("openSaveButton")).PerformClick();
-                    }, window, f => f.GetType().Assembly == typeof(Form).Assembly);
+                    }, f => f.GetType().Assembly == typeof(Form).Assembly);
                     ((ToolStripMenuItem)window.MainMenu.Items[0]).DropDownItems[5].PerformClick();
                     Assert.StartsWith("Do you want to Filter Recording Names", message());
                     Assert.Single(ProjectManager.Current.VideoTracks);
@@ -100,7 +100,7 @@ namespace TORBENIX.Tests.Projects
                 window.NewProject(Name);
                 foreach (string file in new[] { Save("rec1.ts", 90000, 30), Save("rec2.ts", 90000, 50) })
                 {
-                    SupportUi.CloseMessage(window);
+                    SupportUi.CloseMessage();
                     window.AddRecordings(new[] { file });
                 }
                 Assert.Equal("rec2.ts", window.WorkspaceView.RecordingsList.Items.Cast<VideoTrack>().Single().ToString());

@@ -37,7 +37,7 @@ namespace TORBENIX.Tests.Support
                 string[] boxes = { "NameTextBox", "StreetTextBox", "CityTextBox", "EmailTextBox" };
                 for (int i = 0; i < boxes.Length; i++)
                     user.Controls[boxes[i]].Text = typed[i];
-                var message = CloseMessage(wizard);
+                var message = CloseMessage();
                 wizard.NextButton.PerformClick();
                 Pump();
                 Assert.Same(user, wizard.SelectedPage);
@@ -50,7 +50,7 @@ namespace TORBENIX.Tests.Support
                 // The device page wants the manufacturer, then collects and closes the wizard.
                 DeviceInfoPage device = Assert.IsType<DeviceInfoPage>(wizard.SelectedPage);
                 Control group = device.Controls["SpecificationGroup"];
-                CloseMessage(wizard);
+                CloseMessage();
                 wizard.FinishButton.PerformClick();
                 Pump();
                 Assert.Same(device, wizard.SelectedPage);

@@ -33,7 +33,7 @@ namespace TORBENIX.Tests.Support
                 Pump();
                 MessageUserPage user = Assert.IsType<MessageUserPage>(wizard.SelectedPage);
                 user.TextUserName.Text = " ";
-                var error = CloseMessage(wizard);
+                var error = CloseMessage();
                 Ok(wizard);
                 Assert.Same(user, wizard.SelectedPage);
                 Assert.Contains(HS.Services.Language.GetString("MessageUserPage.Error"), error());

@@ -44,7 +44,7 @@ namespace TORBENIX.Tests.Support
                 Pump();
                 foreach (string key in new[] { "SF_26", "SF_42" })
                 {
-                    var message = CloseMessage(wizard);
+                    var message = CloseMessage();
                     wizard.FinishButton.PerformClick();
                     Pump();
                     Assert.Contains(HS.Services.Language.GetString(key), message());

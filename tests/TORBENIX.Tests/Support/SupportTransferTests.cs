@@ -53,7 +53,7 @@ namespace TORBENIX.Tests.Support
                 Click(confirm, "Upload");
                 if (confirmButton == "Upload")
                     Assert.Equal(100, ((ProgressBar)editor.SelectedPage.Controls["UploadProgressBar"]).Value);
-            }, null, editor => editor.NextButton.Enabled);
+            }, editor => editor.NextButton.Enabled);
             using (new MainWindow())
             using (SupportRequestEditor editor = new SupportRequestEditor())
                 return editor.ShowDialog();
@@ -191,7 +191,7 @@ namespace TORBENIX.Tests.Support
                     settings["Services_SupportV04_SupportV04Service"] = "http://127.0.0.1:" + SupportEndsFixture.FreePort() + "/Support.php";
                     Control ready = wizard.SelectedPage;
                     ((CheckBox)ready.Controls["AgreeBox"]).Checked = true;
-                    var error = CloseMessage(wizard);
+                    var error = CloseMessage();
                     Click(ready, "YesButton");
                     Assert.Contains(HS.Services.Language.GetString("V.Support.Request.Transfer.Error.NotSent"), error());
                     LinkLabel link = (LinkLabel)wizard.SelectedPage.Controls["linkSendMsgFaild"];
@@ -203,7 +203,7 @@ namespace TORBENIX.Tests.Support
                     Control message = Assert.IsType<Device.SupportRequestMsgOnly>(wizard.SelectedPage);
                     message.Controls["PersonalDataGroup"].Controls["NameTextBox"].Text = "";
                     message.Controls["AddInfoGroupBox"].Controls["txtSubject"].Text = "No picture";
-                    CloseMessage(wizard);
+                    CloseMessage();
                     wizard.FinishButton.PerformClick();
                     Pump();
                     Assert.Equal(before, Reports);
