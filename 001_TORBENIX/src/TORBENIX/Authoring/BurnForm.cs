@@ -124,10 +124,10 @@ namespace TORBENIX.Authoring
             }
 
         }
-        void ShowBitrateIssue()
+        DialogResult ShowBitrateIssue()
         {
             string curDetails = "Suggested bitrate:" + this.mi.OptimalBitrate;
-            MessageBox.Show("Authoring Wizard will do the best to fit all the data into the selected disc type.\n" +
+            return MessageBox.Show("Authoring Wizard will do the best to fit all the data into the selected disc type.\n" +
                 "But the selection tracks requires " + mi.EstimatedSizeLeft + "mb of video.\n" +
                 "If you want the disc not to pop up this error message again then:\n" +
                 "Reduce video bitrate for project to match the following guidelines:" + curDetails +
@@ -212,9 +212,8 @@ namespace TORBENIX.Authoring
                 if (msElapsed <= 0 || totalLength <= 0) { writeProgress.Value = 0; return; }
                 // Progress is scaled to 0..301, so the bar's maximum must stay equal to
                 // _MAX_PROGRESS. For example, 150 of 300 units written gives 150 * 301 / 300 =
-                // 150. The product written * 301 overflows int once written passes about 7.1
-                // million.
-                int progress = written * _MAX_PROGRESS / totalLength;
+                // 150. The product is taken in long, and a count past the total shows full scale.
+                int progress = (int)Math.Min((long)written * _MAX_PROGRESS / totalLength, _MAX_PROGRESS);
                 // This runs once, on the first report at or past full scale. It marks the job
                 // finished, shows zero seconds left and disposes the writer interface. Later
                 // reports skip it because Finished stays set.
