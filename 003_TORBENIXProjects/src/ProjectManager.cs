@@ -112,15 +112,15 @@ namespace TORBENIX.Projects
 
         public static void Save(string name, bool changeName)
         {
-            string oldName = m_Project.Name;
+            string oldName = m_Project.Name, oldOutputDir = Settings.DVDAuthor.OutputDir;
 
-            // Renames the project and replaces every occurrence of the old name in the output
-            // directory text; for example Out\Trip, with old name Trip and new name Trip2, becomes
-            // Out\Trip2.
+            // Renames the project, and the output directory where its last part is the old name;
+            // for example Out\Trip, with old name Trip and new name Trip2, becomes Out\Trip2.
             if (name != null)
             {
                 m_Project.Name = name;
-                Settings.DVDAuthor.OutputDir = Settings.DVDAuthor.OutputDir.Replace(oldName, name);
+                if (Path.GetFileName(oldOutputDir) == oldName)
+                    Settings.DVDAuthor.OutputDir = Path.Combine(Path.GetDirectoryName(oldOutputDir), name);
             }
 
             string xmlFile = Paths.GetProjectFile(m_Project.Name);
@@ -154,14 +154,14 @@ namespace TORBENIX.Projects
                 }
                 catch (DVRException e)
                 {
-                    // Only Abort ends the loop, and any other answer writes the file again; for a
-                    // DVRException the buttons come from the exception.
-                    if (DialogResult.Abort == MessageBox.Show(DVRException.GetMessage(e), DVRException.GetCaption(ErrorTypes.Error), e.Buttons, MessageBoxIcon.Error))
+                    // Only Retry writes the file again, and any other answer (Abort, Ignore) ends the
+                    // loop; for a DVRException the buttons come from the exception.
+                    if (DialogResult.Retry != MessageBox.Show(DVRException.GetMessage(e), DVRException.GetCaption(ErrorTypes.Error), e.Buttons, MessageBoxIcon.Error))
                         break;
                 }
                 catch (Exception e)
                 {
-                    if (DialogResult.Abort == MessageBox.Show(e.Message, Languages.Translation.Strings.Error, MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error))
+                    if (DialogResult.Retry != MessageBox.Show(e.Message, Languages.Translation.Strings.Error, MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Error))
                         break;
                 }
             }
@@ -172,7 +172,7 @@ namespace TORBENIX.Projects
             if (!changeName && name != null)
             {
                 m_Project.Name = oldName;
-                Settings.DVDAuthor.OutputDir = Settings.DVDAuthor.OutputDir.Replace(name, oldName);
+                Settings.DVDAuthor.OutputDir = oldOutputDir;
             }
         }
 
@@ -188,9 +188,9 @@ namespace TORBENIX.Projects
 
         public static Project Load(string name, bool keepName)
         {
-            // Clearing first means that a missing file or a failed rebuild leaves Current null,
-            // and null is returned.
-            m_Project = null;
+            // Closing first means that a missing file or a failed rebuild leaves Current null,
+            // and null is returned; ProjectClosed tells the listeners of the project dropped.
+            Close();
 
             // Existence is checked on the file from Paths.GetProjectFile, while the data is read
             // from the ProjectRoot\name\name.prj path built here.

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using DVR.Basics;
 using TORBENIX.Projects;
 using TORBENIX.Projects.Settings;
@@ -70,25 +72,26 @@ namespace TORBENIX.Tests.Projects
                 ProjectManager.ProjectChanged -= changed;
                 ProjectManager.ProjectClosed -= closed;
             }
-            Assert.Equal(new[] { "Closed", "Loaded", "Changed", "Changed", "Closed", "Loaded", "Changed", "Changed", "AskMerge 2", "Closed" }, events);
+            Assert.Equal(new[] { "Closed", "Loaded", "Changed", "Changed", "Closed", "Closed", "Loaded", "Changed", "Changed", "AskMerge 2", "Closed" }, events);
         }
 
         [Fact]
         public void SavingUnderANewNameRenamesOnlyWhenAsked()
         {
             string outputDir = DVDAuthor.OutputDir;
-            DVDAuthor.OutputDir = Path.Combine(Folder, Name);
+            // an output folder named after the project, in a folder of the same name
+            DVDAuthor.OutputDir = Path.Combine(Folder, Name, Name);
             try
             {
                 ProjectManager.New(Name);
                 ProjectManager.Save(Name + " 2", false);
                 Assert.Equal(Name, ProjectManager.Current.Name);
-                Assert.Equal(Path.Combine(Folder, Name), DVDAuthor.OutputDir);
+                Assert.Equal(Path.Combine(Folder, Name, Name), DVDAuthor.OutputDir);
                 Assert.Equal(Name + " 2", ((Project)XmlSerializer.LoadData(Paths.GetProjectFile(Name + " 2"), typeof(Project), null)).Name);
 
                 ProjectManager.Save(Name + " 2", true);
                 Assert.Equal(Name + " 2", ProjectManager.Current.Name);
-                Assert.Equal(Path.Combine(Folder, Name + " 2"), DVDAuthor.OutputDir);
+                Assert.Equal(Path.Combine(Folder, Name, Name + " 2"), DVDAuthor.OutputDir);
                 Assert.False(ProjectManager.CheckProjectExists(Name));
             }
             finally
@@ -98,10 +101,39 @@ namespace TORBENIX.Tests.Projects
         }
 
         [Fact]
-        public void LoadingAMissingProjectLeavesNoneOpen()
+        public void ASaveThatFailsEndsWithIgnore()
         {
             ProjectManager.New(Name);
+            // the project's file is a folder: every write fails
+            Directory.CreateDirectory(Paths.GetProjectFile(Name));
+            int shown = 0;
+            Form last = null;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f != last && f.GetType().Assembly == typeof(Form).Assembly);
+                    if (box == null)
+                        return;
+                    last = box;
+                    string answer = ++shown == 1 ? "Ignore" : "Abort";
+                    box.Controls.OfType<Button>().Single(b => b.Text == answer).PerformClick();
+                };
+                timer.Start();
+                ProjectManager.Save();
+            }
+            Assert.Equal(1, shown);
+        }
+
+        [Fact]
+        public void LoadingAMissingProjectLeavesNoneOpen()
+        {
+            Project open = ProjectManager.New(Name), closed = null;
+            System.EventHandler<GenericEventArgs<Project>> seen = (s, e) => closed = e.Value;
+            ProjectManager.ProjectClosed += seen;
             Assert.Null(ProjectManager.Load(Name));
+            ProjectManager.ProjectClosed -= seen;
+            Assert.Same(open, closed);
             Assert.Null(ProjectManager.Current);
             Assert.Equal("none", ProjectManager.SupportRequestProjectName);
         }
