@@ -211,22 +211,28 @@ namespace TORBENIX.Support {
             
             remoteFileName = SupportHelper.UpdateURL + Support.UpdateInfo.Version.ToString() + "/" + Support.UpdateInfo.EntryName + ".exe";
             localFileName = System.IO.Path.Combine(System.IO.Path.Combine(HS.Tools.ApplicationInfo.ApplicationDirectory, "_temp_"), Support.UpdateInfo.EntryName + ".exe");
-            if (this.DownloadData(remoteFileName, localFileName) == true) {
-                if (Support.UpdateInfo.State == ProgramState.Patch1) {
-                    using (fileStream = new System.IO.FileStream(localFileName, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.Write)) {
+            bool downloaded = this.DownloadData(remoteFileName, localFileName);
+            // The patch part follows the program; a part not fetched fails the download as a whole.
+            if (downloaded && Support.UpdateInfo.State == ProgramState.Patch1) {
+                try {
+                    using (fileStream = new System.IO.FileStream(localFileName, System.IO.FileMode.Open, System.IO.FileAccess.Write, System.IO.FileShare.Write))
+                    using (webResponse = System.Net.WebRequest.Create(SupportHelper.UpdateURL + Support.UpdateInfo.Version.ToString() + "/" + Support.UpdateInfo.EntryName + ".shl").GetResponse())
+                    using (fileDataStream = webResponse.GetResponseStream()) {
                         fileStream.Seek(fileStream.Length, System.IO.SeekOrigin.Begin);
-                        webResponse = System.Net.WebRequest.Create(SupportHelper.UpdateURL + Support.UpdateInfo.Version.ToString() + "/" + Support.UpdateInfo.EntryName + ".shl").GetResponse();
-                        fileDataStream = webResponse.GetResponseStream();
                         byte[] buffer = new byte[4096];
                         while (true) {
                             int readCount = fileDataStream.Read(buffer, 0, buffer.Length);
                             if (readCount == 0) break;
                             fileStream.Write(buffer, 0, readCount);
                         }
-                        fileDataStream.Close();
-                        fileStream.Close();
                     }
                 }
+                catch (System.Exception e2) {
+                    HS.Gui.MessageBox.Show(e2.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    downloaded = false;
+                }
+            }
+            if (downloaded) {
                 this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
@@ -265,6 +271,11 @@ namespace TORBENIX.Support {
                 Support.UpdateInfo.TotalBytes = 0;
                 
                 httpResponse = (System.Net.HttpWebResponse) httpRequest.GetResponse();
+                // A whole file (200) where a part was asked for is written anew, not appended.
+                if (httpResponse.StatusCode == System.Net.HttpStatusCode.OK && fileStream.Length > 0) {
+                    fileStream.Close();
+                    fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+                }
                 if (System.Convert.ToInt32(httpResponse.StatusCode) == 200 | System.Convert.ToInt32(httpResponse.StatusCode) == 206) {
                     this.DownloadProgressBar.Anchor |= AnchorStyles.Right; // Auto-size when IPC-Progress changes.
                     
@@ -273,11 +284,12 @@ namespace TORBENIX.Support {
                     byte[] respBuffer = new byte[4096];
                 
                     this.DownloadProgressBar.Minimum = 0;
-                    this.DownloadProgressBar.Maximum = (int) httpResponse.ContentLength;
+                    // A length not given (-1) leaves the bar at zero.
+                    this.DownloadProgressBar.Maximum = (int) System.Math.Max(httpResponse.ContentLength, 0);
                     this.DownloadProgressBar.Value = 0;
                 
                     while (true) {
-                	    this.DownloadProgressBar.Value = (int) startPos;
+                	    this.DownloadProgressBar.Value = (int) System.Math.Min(startPos, this.DownloadProgressBar.Maximum);
                         
                         int bytesSize = dataStream.Read(respBuffer, 0, respBuffer.Length);
                         
@@ -312,6 +324,9 @@ namespace TORBENIX.Support {
             }
             if (fileStream != null) {
                 fileStream.Close();
+            }
+            if (httpResponse != null) {
+                httpResponse.Close();
             }
             Support.UpdateInfo.State = ProgramState.Error;
             return false;

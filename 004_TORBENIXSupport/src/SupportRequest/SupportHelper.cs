@@ -149,15 +149,18 @@ namespace TORBENIX.Support.SupportRequest
             // info file exists yet.
             if (!File.Exists(SysInfoFilePath) && _zip.FileExists("System.xml"))
                 _zip.ExtractFile("System.xml", SysInfoFilePath);
-            // Without the info entry the method returns before reaching Close, so an archive
-            // opened here stays open.
-            if (_zip.FileExists(_SYSINFOFILE))
+            bool hasInfo = _zip.FileExists(_SYSINFOFILE);
+            if (hasInfo)
                 _zip.ExtractFile(_SYSINFOFILE, SysInfoFilePath);
-            else
-                return null;
 
+            // An archive opened here is closed and let go, also when it has no info entry.
             if (_info_zip == null)
+            {
                 _zip.Close();
+                _zip = null;
+            }
+            if (!hasInfo)
+                return null;
 
             SupportInfo info;
             using (XmlReader reader = XmlReader.Create(SysInfoFilePath))

@@ -224,7 +224,7 @@ namespace TORBENIX.Support.SupportRequest
                 DataRow row = updateInfos.Rows[0];
                 // The update name and link are inserted before "[Info]". This Replace affects
                 // every occurrence.
-                if (row["Filename"] != null && row["DownloadLink"] != null)
+                if (Support.SessionData != null && !(row["Filename"] is DBNull) && !(row["DownloadLink"] is DBNull))
                 {
                     Support.SessionData = Support.SessionData.ToString().
                                 Replace("[Info]", "[Update]    " + row["Filename"] + Lib.AlternatChar + "\n" +

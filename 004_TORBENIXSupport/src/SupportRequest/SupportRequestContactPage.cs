@@ -403,6 +403,8 @@ namespace TORBENIX.Support.SupportRequest {
             SupportInfo.IsProjectAdded = AddProjectCheckBox.Checked;
             SupportInfo.IsInfoAdded = AddSysInfo.Checked;
 
+            // Each Next collects anew: the file chosen is listed once.
+            SupportInfo.Additionals.RemoveAll(a => a.Key == "Datei");
             if ((AddFileCheckBox.Checked == true) && (FilenameLabel.Text.Length > 0)) {
                 SupportInfo.Additionals.Add(new KeyValuePair<string, string>("Datei", FilenameLabel.Text));
             }
@@ -421,12 +423,13 @@ namespace TORBENIX.Support.SupportRequest {
         }
 
         private void OnAddFileButton_Click(object sender, EventArgs e) {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
-            openFileDialog.RestoreDirectory = true;
-            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                FilenameLabel.Text = openFileDialog.FileName;
-                AddFileCheckBox.Checked = true;
-                this.OnAttachmentChanged(sender, e);
+            using (OpenFileDialog openFileDialog = new OpenFileDialog()) {
+                openFileDialog.RestoreDirectory = true;
+                if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
+                    FilenameLabel.Text = openFileDialog.FileName;
+                    AddFileCheckBox.Checked = true;
+                    this.OnAttachmentChanged(sender, e);
+                }
             }
         }
     }

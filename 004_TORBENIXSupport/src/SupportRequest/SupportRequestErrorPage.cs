@@ -154,7 +154,7 @@ namespace TORBENIX.Support.SupportRequest
           {
             // Check for 'lazy' user only selecting 'Other' and not completing other parts of form
             if (CheckLazyDescription())
-                return true;
+                return false;
 
             // Check the description is NOT null
             if (DescriptionTextBox.Text == "")
@@ -236,7 +236,8 @@ namespace TORBENIX.Support.SupportRequest
         bool CheckLazyDescription()
           {
             // Only "Other" as the category plus the cause 7 box with a blank description triggers
-            // this; the box is unticked, and returning true lets the page change.
+            // this; the box is unticked and the category focused. Next then stays on the page,
+            // while Cancel goes ahead.
             if (DescriptionTextBox.Text.Trim() == "" && Cause7CheckBox.Checked && CaseSchemeCbx.SelectedIndex == 3)
               {
                 MessageBox.Show(Language.GetString("SF_42"));

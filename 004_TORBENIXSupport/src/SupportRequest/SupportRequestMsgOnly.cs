@@ -287,6 +287,8 @@ namespace TORBENIX.Support.SupportRequest {
 
         private void CollectInput() {
             this.SupportInfo.ErrorDescription = txtMsg.Text;
+            // Each Next collects anew: the contact data is listed once.
+            this.SupportInfo.Additionals.RemoveAll(a => a.Key == "EMail" || a.Key == "Name" || a.Key == "Adresse" || a.Key == "Ort");
             this.SupportInfo.Additionals.Add(new KeyValuePair<string, string>("EMail", EmailTextBox.Text));
             this.SupportInfo.Additionals.Add(new KeyValuePair<string, string>("Name", NameTextBox.Text));
             this.SupportInfo.Additionals.Add(new KeyValuePair<string, string>("Adresse", StreetTextBox.Text));
@@ -298,7 +300,7 @@ namespace TORBENIX.Support.SupportRequest {
             string To2 = "Forum Support <forums@support-desk.example>";
             HS.Communication.EMail mail = new HS.Communication.EMail();
 
-            mail.From = "User <" + this.SupportInfo.CustomerEmail + ">, User <" + this.SupportInfo.CustomerEmail + ">";
+            mail.From = "User <" + this.SupportInfo.CustomerEmail + ">";
             mail.To = To1 + "," + To2;
             mail.Customer = TORBENIX.Support.UserInfo.Username;
             mail.Subject = this.SupportInfo.Customer + ": " + this.SupportInfo.Subject;

@@ -79,23 +79,24 @@ namespace TORBENIX.Support.SupportRequest
                 Wizard.NextPage(Wizard.ConfirmPage, true, true);
                 return;
             }
-            FormHumanErrorCollector humanError = new FormHumanErrorCollector(
-                        Project.ProjectFile.Directory.Name, Project.Status.Name,
-                        Texts.SupportRequestErrorHeadlineHuman, Texts.SupportRequestErrorMessage, String.Empty, true);
-
             // A cancel stops the running execution in the background, collects the project status,
             // and then moves on to the human error page instead of the confirmation page.
-            if (humanError.ShowDialog() == DialogResult.Cancel)
+            using (FormHumanErrorCollector humanError = new FormHumanErrorCollector(
+                        Project.ProjectFile.Directory.Name, Project.Status.Name,
+                        Texts.SupportRequestErrorHeadlineHuman, Texts.SupportRequestErrorMessage, String.Empty, true))
             {
-                // The thread state is set before Cancel is called, so the cancel runs in the
-                // background.
-                ExecutionHelper.Thread = System.Threading.ThreadState.Background;
-                ExecutionHelper.Cancel();
-                Project.Status.CollectStatus();
+                if (humanError.ShowDialog() == DialogResult.Cancel)
+                {
+                    // The thread state is set before Cancel is called, so the cancel runs in the
+                    // background.
+                    ExecutionHelper.Thread = System.Threading.ThreadState.Background;
+                    ExecutionHelper.Cancel();
+                    Project.Status.CollectStatus();
 
-                MessageDialog.Show(Texts.SupportRequestHumanErrorCancelled, Texts.SupportRequestHumanErrorCancelledHint, DialogType.Information);
-                Wizard.NextPage(Wizard.ErrorPageSupportHuman, true, true);
-                return;
+                    MessageDialog.Show(Texts.SupportRequestHumanErrorCancelled, Texts.SupportRequestHumanErrorCancelledHint, DialogType.Information);
+                    Wizard.NextPage(Wizard.ErrorPageSupportHuman, true, true);
+                    return;
+                }
             }
             Wizard.NextPage(Wizard.ConfirmPage, true, true);
         }

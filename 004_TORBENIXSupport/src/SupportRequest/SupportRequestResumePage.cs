@@ -185,13 +185,12 @@ namespace TORBENIX.Support.SupportRequest
 
             if (!string.IsNullOrEmpty(SupportMsg.SupportInfo.SupportMessageFileName) && File.Exists(SupportMsg.SupportInfo.SupportMessageFileName))
               {
-                // If Deserialize throws, the reader is not closed and the file is not deleted.
-                TextReader reader = File.OpenText(SupportMsg.SupportInfo.SupportMessageFileName);
-
-                XmlSerializer ser = new XmlSerializer(typeof(WizzardParamsMsg));
-                oMCAgentParams = (WizzardParamsMsg)ser.Deserialize(reader);
-
-                reader.Close();
+                // If Deserialize throws, the reader is closed and the file is not deleted.
+                using (TextReader reader = File.OpenText(SupportMsg.SupportInfo.SupportMessageFileName))
+                  {
+                    XmlSerializer ser = new XmlSerializer(typeof(WizzardParamsMsg));
+                    oMCAgentParams = (WizzardParamsMsg)ser.Deserialize(reader);
+                  }
                 // Deleted only after it has been read, so its contents end up on the clipboard
                 // only once.
                 File.Delete(SupportMsg.SupportInfo.SupportMessageFileName);

@@ -167,10 +167,9 @@ namespace TORBENIX.Support.SupportRequest
                             Editor.Core.PropertyInfo["Last_Package"] = j;
 
                         // Each package gets an equal share of the 100 percent. For example, with 4
-                        // packages, progress 50 in package j=2 gives 50/4 + 25*2 = 62.
-                        // Packages_Count must not be 0.
-                        int p = (100 / Packages_Count);
-                        progressValue = (progress / Packages_Count) + (p * j);
+                        // packages, progress 50 in package j=2 gives (50 + 100*2)/4 = 62, and the
+                        // last package's 100 gives 100. Packages_Count must not be 0.
+                        progressValue = (progress + 100 * j) / Packages_Count;
                     }
 
                     UploadProgressBar.Value = progressValue;

@@ -389,7 +389,8 @@ namespace TORBENIX.Support.SupportRequest2 {
                         propre = propre.Substring(0, propre.LastIndexOf("\\"));
 
                         // Substring(19) cuts the 19-character "HKEY_LOCAL_MACHINE\" prefix, since
-                        // OpenSubKey is relative to LocalMachine.
+                        // OpenSubKey is relative to LocalMachine. Each key is closed before the next opens.
+                        lsubkey.Close();
                         lsubkey = lkey.OpenSubKey(propre.Substring(19));
 
                         // A sentinel default tells a missing value apart from one that exists.
@@ -418,6 +419,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                         }
 
                         // Back to the video map for the next adapter.
+                        lsubkey.Close();
                         lsubkey = lkey.OpenSubKey("HARDWARE\\DEVICEMAP\\VIDEO");
                     }
                 }

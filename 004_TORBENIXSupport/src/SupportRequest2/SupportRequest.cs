@@ -192,30 +192,32 @@ namespace TORBENIX.Support.SupportRequest2
         public static SupportRequest Load(string xmlFilename)
           {
             // The thread culture is switched to en-GB while deserialising and put back before
-            // returning.
+            // returning, also when the file is missing or cannot be read.
             CultureInfo ci = System.Threading.Thread.CurrentThread.CurrentCulture;
-            // If Deserialize throws, the line that restores the culture is skipped and the thread
-            // keeps en-GB.
             System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
-
-            // Construct an instance of the XmlSerializer with the type
-            // of object that is being deserialized.
-            XmlSerializer mySerializer = new XmlSerializer(typeof(SupportRequest));
-            // To read the file, create a FileStream.
-            using (FileStream myFileStream = new FileStream(xmlFilename, FileMode.Open))
+            try
               {
-                // Call the Deserialize method and cast to the object type.
-                SupportRequest supportRequest = (SupportRequest)mySerializer.Deserialize(myFileStream);
-                // XmlFilename is not serialised, so the path is filled in here from the file just
-                // read.
-                supportRequest._xmlFilename = xmlFilename;
+                // Construct an instance of the XmlSerializer with the type
+                // of object that is being deserialized.
+                XmlSerializer mySerializer = new XmlSerializer(typeof(SupportRequest));
+                // To read the file, create a FileStream.
+                using (FileStream myFileStream = new FileStream(xmlFilename, FileMode.Open))
+                  {
+                    // Call the Deserialize method and cast to the object type.
+                    SupportRequest supportRequest = (SupportRequest)mySerializer.Deserialize(myFileStream);
+                    // XmlFilename is not serialised, so the path is filled in here from the file just
+                    // read.
+                    supportRequest._xmlFilename = xmlFilename;
 
+                    // Returning inside the using block still closes the file stream.
+                    return supportRequest;
+                  } // using
+              }
+            finally
+              {
                 // return back original culture info
                 System.Threading.Thread.CurrentThread.CurrentCulture = ci;
-
-                // Returning inside the using block still closes the file stream.
-                return supportRequest;
-              } // using
+              }
           } // Load
 
         #endregion

@@ -450,8 +450,7 @@ namespace TORBENIX.Support.SupportRequest2
             }
 
             // An oversize request can go ahead after a Yes only when the project, log or device
-            // files are included. Otherwise focus moves to the limit box and the method still
-            // returns true.
+            // files are included. Otherwise focus moves to the limit box and the page stays.
             if (attachmentsSize > attachmentsMax)
             {
                 if (AddProjectCheckBox.Checked || AddLogsCheckBox.Checked || deviceFilesChecked)
@@ -465,7 +464,11 @@ namespace TORBENIX.Support.SupportRequest2
                     if (!MessageForm.Show(Editor, message, Application.Name, VRIcons.Warning, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2, false))
                         return false;
                 }
-                else FileSizeComboBox.Focus();
+                else
+                {
+                    FileSizeComboBox.Focus();
+                    return false;
+                }
             }
 
             return true;
@@ -518,7 +521,7 @@ namespace TORBENIX.Support.SupportRequest2
             AddFileCheckBox.Checked = SupportHandler.AddFile;
             Support.SetControlValue(FileSizeComboBox, Support.AttachmentsSize.ToString());
 
-            NameTextBox.Text = (Support.Name == null) ? "" : Support.Name;
+            NameTextBox.Text = (Support.SenderName == null) ? "" : Support.SenderName;
             StreetTextBox.Text = (Support.Street == null) ? "" : Support.Street;
             CityTextBox.Text = (Support.City == null) ? "" : Support.City;
 

@@ -276,7 +276,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                 return true;
             }
 
-            return (false | ((WizzardForm) ParentForm).CancelButton.Text == "Exit");
+            return false;
         }
 
 

@@ -48,6 +48,17 @@ namespace TORBENIX.Tests.Support
                 Click(resume, "YesButton");
                 SupportRequestErrorPage error2 = Assert.IsType<SupportRequestErrorPage>(wizard.SelectedPage);
                 Assert.Equal(HS.Services.Language.GetString("Category.Playback"), error2.Controls["CaseSchemeCbx"].Text);
+                // "Other" with cause 7 and no description: the warning, and the page stays without cause 7.
+                ComboBox category = (ComboBox)error2.Controls["CaseSchemeCbx"];
+                CheckBox other = (CheckBox)error2.Controls["SpecificationGroup"].Controls["Cause7CheckBox"];
+                category.SelectedIndex = 3;
+                other.Checked = true;
+                var lazy = CloseMessage();
+                Ok(wizard);
+                Assert.Same(error2, wizard.SelectedPage);
+                Assert.Contains(HS.Services.Language.GetString("SF_42"), lazy());
+                Assert.False(other.Checked);
+                category.SelectedIndex = 1;
                 ((CheckBox)error2.Controls["SpecificationGroup"].Controls["Cause3CheckBox"]).Checked = true;
                 error2.Controls["DescriptionGroupBox"].Controls["DescriptionTextBox"].Text = "No sound after the news.";
                 error2.Controls["SourceTextBox"].Text = "support@helpdesk.example";

@@ -72,6 +72,31 @@ namespace TORBENIX.Tests.Support
                 Assert.IsType<TORBENIX.Support.SupportRequest2.SupportRequestStartPageMsg>(wizard.SelectedPage);
                 wizard.FinishButton.PerformClick();
                 Assert.IsType<TORBENIX.Support.SupportRequest2.SupportRequestMsgOnly>(wizard.SelectedPage);
+                // Exit answered No keeps the message page.
+                CloseMessage();
+                wizard.CancelButton.PerformClick();
+                Pump();
+                Assert.True(wizard.Visible);
+                Assert.IsType<TORBENIX.Support.SupportRequest2.SupportRequestMsgOnly>(wizard.SelectedPage);
+            }
+        }
+
+        [Fact]
+        public void ASavedRequestThatCannotBeReadLeavesTheCultureAsItWas()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(file, "<SupportRequest>");
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => TORBENIX.Support.SupportRequest2.SupportRequest.Load(file));
+                Assert.Equal("de-DE", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                System.IO.File.Delete(file);
             }
         }
     }

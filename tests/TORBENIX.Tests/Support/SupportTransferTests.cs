@@ -47,6 +47,8 @@ namespace TORBENIX.Tests.Support
                 editor.NextButton.PerformClick();
                 TypeContact(editor.SelectedPage);
                 ((CheckBox)editor.SelectedPage.Controls["AddScreenshot"]).Checked = ((CheckBox)editor.SelectedPage.Controls["AddProjectCheckBox"]).Checked = attach;
+                if (!attach)
+                    OverTheLimitThenBack(editor);
                 editor.NextButton.PerformClick();
                 Control confirm = Assert.IsType<SupportRequestConfirmUploadPage>(editor.SelectedPage);
                 WhenShown<SupportUploadConfirm>(form => ((Button)form.Controls[confirmButton]).PerformClick());
@@ -57,6 +59,29 @@ namespace TORBENIX.Tests.Support
             using (new MainWindow())
             using (SupportRequestEditor editor = new SupportRequestEditor())
                 return editor.ShowDialog();
+        }
+
+        /// <summary>
+        /// On the contact page, Bea's file over the size limit chosen, with nothing else to leave out, keeps the page; without a
+        /// limit it goes on, and Back from the confirmation shows her name again.
+        /// </summary>
+        private static void OverTheLimitThenBack(SupportRequestEditor editor)
+        {
+            Control contact = editor.SelectedPage;
+            contact.Controls["NameTextBox"].Text = "Bea Jones";
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, new byte[600 * 1024]);
+            contact.Controls["FilenameLabel"].Tag = file;
+            foreach (string box in new[] { "AddFileCheckBox", "AddLogsCheckBox", "AddDeviceFiles" })
+                ((CheckBox)contact.Controls[box]).Checked = box == "AddFileCheckBox";
+            contact.Controls["FileSizeComboBox"].Text = "512";
+            editor.NextButton.PerformClick();
+            Assert.Same(contact, editor.SelectedPage);
+            contact.Controls["FileSizeComboBox"].Text = "0";
+            editor.NextButton.PerformClick();
+            Assert.IsType<SupportRequestConfirmUploadPage>(editor.SelectedPage);
+            editor.BackButton.PerformClick();
+            Assert.Equal("Bea Jones", contact.Controls["NameTextBox"].Text);
         }
 
         [Fact]

@@ -43,7 +43,6 @@ namespace TORBENIX.Core.Support
 
         public bool AllowResending { get; set; }
         public int AttachmentsSize { get; set; } = 10240;
-        public string Name { get; set; }
         public string Street { get; set; }
         public string City { get; set; }
         public string SenderName { get; set; }
@@ -156,7 +155,7 @@ namespace TORBENIX.Core.Support
         public void LoadSupportInfo()
         {
             SupportAttributes attributes = Attributes;
-            Name = attributes["Sender.Name"] ?? Name;
+            SenderName = attributes["Sender.Name"] ?? SenderName;
             Street = attributes["Sender.Street"] ?? Street;
             City = attributes["Sender.City"] ?? City;
             SenderEMail = attributes["Sender.EMail"] ?? SenderEMail;
