@@ -128,17 +128,25 @@ namespace TORBENIX.Services
                         d.ReadXml(xmlReader, XmlReadMode.ReadSchema);
                     } // using
                 } // using
-                _devicesTable = GetSaveDataTable(d, "Devices");
-                _manufacturerTable = GetSaveDataTable(d, "Manufacturer");
-                _handlingTable = GetSaveDataTable(d, "DeviceHandling");
+                // The tables are set under the lock their getters take, and the devices are
+                // listed in full before they replace the old list.
+                lock (_sync)
+                {
+                    _devicesTable = GetSaveDataTable(d, "Devices");
+                    _manufacturerTable = GetSaveDataTable(d, "Manufacturer");
+                    _handlingTable = GetSaveDataTable(d, "DeviceHandling");
+                }
             } // if
             else
             {
-                _devicesTable = null;
-                _manufacturerTable = null;
-                _handlingTable = null;
+                lock (_sync)
+                {
+                    _devicesTable = null;
+                    _manufacturerTable = null;
+                    _handlingTable = null;
+                }
             } // else
-			Devices = new Dictionary<int,Device>();
+			Dictionary<int, Device> devices = new Dictionary<int,Device>();
 			if(_devicesTable != null)
 			{
 				foreach(DataRow row in DevicesTable.Rows)
@@ -157,9 +165,10 @@ namespace TORBENIX.Services
 					device.HandlingId = (int)row["HandlingId"];
 					device.Options = (row["Options"] is string ? (string)row["Options"] : null);
 					device.RenameFile = (bool)row["RenameFile"]; 
-					Devices[device.ID] = device;
+					devices[device.ID] = device;
 				}
 			}
+			Devices = devices;
 		} // ParseDeviceData
 
 		/// <summary>
@@ -212,10 +221,10 @@ namespace TORBENIX.Services
 					StoreLocalDeviceData(xml);
 					ParseDeviceData(xml);
 				} 
-#pragma warning disable 0168
 				catch(Exception ex)
-				{ }
-#pragma warning restore 0168
+				{
+					Log.Write(ex);
+				}
 			})).Change(50, 0);
 		}
 
