@@ -214,10 +214,12 @@ namespace TORBENIX.Support.SupportRequest
         {
             ApplicationHelper.DoMouseWheels();
             System.Drawing.Size _size = Screen.FromControl(TORBENIX.Gui.UiService.MainForm).Bounds.Size;
-            System.Drawing.Bitmap _printscreen = new System.Drawing.Bitmap(_size.Width, _size.Height);
-            var _graphics = System.Drawing.Graphics.FromImage(_printscreen);
-            _graphics.CopyFromScreen(Screen.FromControl(TORBENIX.Gui.UiService.MainForm).Bounds.Location, System.Drawing.Point.Empty, _size);
-            _printscreen.Save(SupportHelper.ScreenshotFilePath);
+            using (System.Drawing.Bitmap _printscreen = new System.Drawing.Bitmap(_size.Width, _size.Height))
+            using (var _graphics = System.Drawing.Graphics.FromImage(_printscreen))
+            {
+                _graphics.CopyFromScreen(Screen.FromControl(TORBENIX.Gui.UiService.MainForm).Bounds.Location, System.Drawing.Point.Empty, _size);
+                _printscreen.Save(SupportHelper.ScreenshotFilePath);
+            }
         }
 
         /// <summary>
@@ -287,10 +289,12 @@ namespace TORBENIX.Support.SupportRequest
 
             string p = Path.Combine(TemporaryFolder, sample);
 
+            // The streams are closed also when the copy fails, before the copy is deleted.
+            FileStream fs_src = null, fs_dst = null;
             try
             {
-                FileStream fs_src = File.OpenRead(track.FilePath);
-                FileStream fs_dst = new FileStream(p, FileMode.Create, FileAccess.Write);
+                fs_src = File.OpenRead(track.FilePath);
+                fs_dst = new FileStream(p, FileMode.Create, FileAccess.Write);
 
                 // The buffer has 5*1024 spare bytes, which is more than the 5*512 lead-in added
                 // below.
@@ -334,6 +338,8 @@ namespace TORBENIX.Support.SupportRequest
             }
             finally
             {
+                fs_src?.Close();
+                fs_dst?.Close();
                 if (File.Exists(p))
                     File.Delete(p);
             }
@@ -348,10 +354,12 @@ namespace TORBENIX.Support.SupportRequest
 
             string p = Path.Combine(TemporaryFolder, sample);
 
+            // The streams are closed also when the copy fails, before the copy is deleted.
+            FileStream fs_src = null, fs_dst = null;
             try
             {
-                FileStream fs_src = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                FileStream fs_dst = new FileStream(p, FileMode.Create, FileAccess.Write);
+                fs_src = new FileStream(filePath, FileMode.Open, FileAccess.Read);
+                fs_dst = new FileStream(p, FileMode.Create, FileAccess.Write);
 
                 byte[] buffer = new byte[size + 5 * 1024];
 
@@ -389,6 +397,8 @@ namespace TORBENIX.Support.SupportRequest
             }
             finally
             {
+                fs_src?.Close();
+                fs_dst?.Close();
                 if (File.Exists(p))
                     File.Delete(p);
             }
@@ -574,10 +584,9 @@ namespace TORBENIX.Support.SupportRequest
                 TORBENIX.Support.SupportRequest.SupportUploadConfirm _supportConfirm = new SupportUploadConfirm(SupportFilePath);
                 _supportConfirm.ShowDialog();
 
-                // A cancelled confirmation returns true, so the caller sees the same result as a
-                // successful upload.
+                // A cancelled confirmation uploads nothing.
                 if (_supportConfirm.Result == DialogResult.Cancel)
-                    return true;
+                    return false;
 
                 return TORBENIX.Support.Request.SupportUploader.UploadSupportInfo(SupportFilePath, OnFtp_Progress, true, false);
             }

@@ -549,29 +549,22 @@ namespace TORBENIX.Support.SupportRequest2
 
         /// <summary>
         /// Recomputes the size label shown to the user. Unlike ValidateInput, it also counts the
-        /// system info file, and it adds project size only when the current file appears in
-        /// FileHistory.
+        /// system info file; the project counts once, as ValidateInput counts it.
         /// </summary>
         private void OnAttachmentChanged(object sender, System.EventArgs e)
         {
             float attachmentsSize = 0;
-            string fileName;
-            for (int i = 0; i < Editor.Core.FileHistory.Length; i++)
+            string fileName = Editor.Core.FileName ?? "";
+            if (AddProjectCheckBox.Checked)
             {
-                fileName = Editor.Core.FileHistory.GetFile(i);
-
-                // The project is counted once for each matching entry in FileHistory.
-                if (AddProjectCheckBox.Checked && fileName != null && fileName == Editor.Core.FileName)
+                if (fileName.Length > 0)
                 {
-                    if (fileName.Length > 0)
-                    {
-                        foreach (string file in Editor.Core.Projects.GetProjectFiles())
-                            attachmentsSize += (float)(FileSupport.GetArchiveEntrySize(file) / 1024f);
-                    }
-                    else if(Editor.Handler == Application.Handler)
-                    {
-                        attachmentsSize += (float)(Editor.Core.ProjectInfo.Size / 1024f);
-                    }
+                    foreach (string file in Editor.Core.Projects.GetProjectFiles())
+                        attachmentsSize += (float)(FileSupport.GetArchiveEntrySize(file) / 1024f);
+                }
+                else if(Editor.Handler == Application.Handler)
+                {
+                    attachmentsSize += (float)(Editor.Core.ProjectInfo.Size / 1024f);
                 }
             }
 

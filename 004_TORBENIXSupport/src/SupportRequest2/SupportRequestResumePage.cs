@@ -58,22 +58,23 @@ namespace TORBENIX.Support.SupportRequest2 {
         private void OnYesButton_Click(object sender, System.EventArgs e) {
             SupportInfo.IsProjectAdded = true;
 
-            OpenFileDialog openFileDialog = new OpenFileDialog();
-            openFileDialog.Filter = "(*.pro)|*.pro";
-            openFileDialog.FilterIndex = 2;
-            openFileDialog.RestoreDirectory = true;
-            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-                ProjectInfo project = new ProjectInfo();
-                if (project.LoadFromFile(openFileDialog.FileName) == true) {
-                    SupportInfo.ProjectPath = openFileDialog.FileName;
-                    ((WizzardForm) ParentForm).ShowNextPage();
-                }
-                else {
-                    Error error = new Error();
-                    error.Message = ApplicationTextManager.GetString("V.Support.Request.Resume.Error.InvalidProjectFile");
-                    error.Details = project.LastError;
+            using (OpenFileDialog openFileDialog = new OpenFileDialog()) {
+                openFileDialog.Filter = "(*.pro)|*.pro";
+                openFileDialog.FilterIndex = 2;
+                openFileDialog.RestoreDirectory = true;
+                if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
+                    ProjectInfo project = new ProjectInfo();
+                    if (project.LoadFromFile(openFileDialog.FileName) == true) {
+                        SupportInfo.ProjectPath = openFileDialog.FileName;
+                        ((WizzardForm) ParentForm).ShowNextPage();
+                    }
+                    else {
+                        Error error = new Error();
+                        error.Message = ApplicationTextManager.GetString("V.Support.Request.Resume.Error.InvalidProjectFile");
+                        error.Details = project.LastError;
                     
-                    base.ShowError(error);
+                        base.ShowError(error);
+                    }
                 }
             }
         }

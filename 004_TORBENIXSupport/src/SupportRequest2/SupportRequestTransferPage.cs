@@ -163,7 +163,7 @@ namespace TORBENIX.Support.SupportRequest2 {
             string To2 = "Forum Support <forums@support-desk.example>";
             HS.Communication.EMail mail = new HS.Communication.EMail();
 
-            mail.From = "User <"+this.SupportInfo.CustomerEmail+">, User <"+this.SupportInfo.CustomerEmail+">";
+            mail.From = "User <"+this.SupportInfo.CustomerEmail+">";
             mail.To = To1 + "," + To2;
             mail.Customer = TORBENIX.Support.UserInfo.Username;
             mail.Subject = this.SupportInfo.Customer + ": " + this.SupportInfo.Subject;

@@ -28,8 +28,6 @@ namespace TORBENIX.Core
         /// <summary>The file the user chose to attach.</summary>
         public string AttachmentFile { get; private set; }
 
-        public FileHistory FileHistory => new FileHistory();
-
         /// <summary>The open project's file, "" while it is not saved.</summary>
         public string FileName
         {
