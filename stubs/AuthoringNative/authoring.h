@@ -4,7 +4,7 @@
  * program's window.
  *
  * Progress reaches the program as the window message WM_UPDATE_PROGRESS (0x12D), posted to the
- * window handle the program hands in (Authoringware.AithoringProgressControl.GetHandle). Under
+ * window handle the program hands in (Authoringware.AuthoringProgressControl.GetHandle). Under
  * Mono's X11 Windows Forms driver that handle is the control's X window, and an X ClientMessage of
  * type "_SWF_PostMessageAtom" sent to it arrives as a posted message: data.l[0] the handle, l[1]
  * the message, l[2] wParam, l[3] lParam. Here wParam is the percent done (0-100) and lParam the

@@ -44,13 +44,13 @@ namespace TORBENIX.Authoring
 
         // Prepare: each recording becomes a DVD MPEG-2 program stream (Media.TitleFile) through ffmpeg:
         // remuxed when its video and audio are DVD's and nothing is cut or compressed, else converted
-        // without its cuts, to a video bitrate that fits v MB when v is given. Stops on a cancel.
-        void PrepareThread(long v)
+        // without its cuts, to a video bitrate that fits sizeMB MB when it is given. Stops on a cancel.
+        void PrepareThread(long sizeMB)
         {
             Directory.CreateDirectory(WorkDirectory);
             VideoTrackList tracks = project.VideoTracks;
             double total = Math.Max(1, tracks.Sum(track => track.Duration)), before = 0;
-            long bitrate = v > 0 ? Math.Max(1000, (long)(v * 8192 / total) - 448) : 0;
+            long bitrate = sizeMB > 0 ? Math.Max(1000, (long)(sizeMB * 8192 / total) - 448) : 0;
             string target = project.GlobalFps == 25 || project.GlobalFps == 50 ? "pal-dvd" : "ntsc-dvd";
             for (int n = 0; n < tracks.Count && !AuthoringManager.Cancelled; n++)
             {
@@ -125,7 +125,7 @@ namespace TORBENIX.Authoring
         // Write burns the disc folder, Image makes its ISO beside it, through AuthoringManager.Writer.
         bool WriteThread()
         {
-            IntPtr handle = AithoringProgressControl.Instance.GetHandle;
+            IntPtr handle = AuthoringProgressControl.Instance.GetHandle;
             if ((steps & Steps.Image) != 0)
                 return AuthoringManager.Writer.CreateDvdImage(OutputDirectory, OutputDirectory + ".iso", handle);
             return AuthoringManager.Writer.WriteDVD(OutputDirectory, handle);

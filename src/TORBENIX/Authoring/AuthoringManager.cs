@@ -80,8 +80,8 @@ namespace TORBENIX.Authoring
             doneProgress = 0;
             stepCount = 1;
             CurrentFunction = null;
-            if (AithoringProgressControl.Instance == null || AithoringProgressControl.Instance.InvokeRequired)
-                new AithoringProgressControl();
+            if (AuthoringProgressControl.Instance == null || AuthoringProgressControl.Instance.InvokeRequired)
+                new AuthoringProgressControl();
             mTimer = new Timer { Interval = 250 };
             mTimer.Tick += OnPulse;
             mTimer.Start();
@@ -154,7 +154,7 @@ namespace TORBENIX.Authoring
                 catch (Exception e) { error = e; }
                 finally { burning = false; }
             }) { IsBackground = true }.Start();
-            WaitForCompletion(author, (int)step);
+            WaitForCompletion(author, step);
             if (done && !cancelled)
             {
                 CurrentFunction.Progress = 100;
@@ -201,7 +201,7 @@ namespace TORBENIX.Authoring
                     }
                     writer.WriteEndElement();
                 }
-                IntPtr handle = AithoringProgressControl.Instance.GetHandle;
+                IntPtr handle = AuthoringProgressControl.Instance.GetHandle;
                 RunStep(null, Steps.Author, () =>
                 {
                     Author.fuAuthor_Script_BD(handle, script);
@@ -288,13 +288,13 @@ namespace TORBENIX.Authoring
         }
         // we need to make sure we don't try to write things to the dvd if we are still 
         // burning.  This method is called whenever we try to write something or execute a burn.
-        private static void WaitForCompletion(Object sender, Int32 step)
+        private static void WaitForCompletion(Object sender, Steps step)
         {
             bool aborted = false;
             while (burning)
             {
                 Application.DoEvents();
-                aborted = aborted || CancelAction(sender as AuthoringBase, (Steps)step);
+                aborted = aborted || CancelAction(sender as AuthoringBase, step);
                 System.Threading.Thread.Sleep(20);
             }
             Application.DoEvents();

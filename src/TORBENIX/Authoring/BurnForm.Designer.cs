@@ -46,7 +46,7 @@ namespace TORBENIX.Authoring
             label1 = new Label { Name = "label1", Location = new Point(12, 124), Size = new Size(446, 34) };
             label2 = new Label { Name = "label2", Location = new Point(12, 160), Size = new Size(446, 20) };
             panelWriter2 = new GroupBox { Name = "panelWriter2", Location = new Point(12, 186), Size = new Size(446, 72) };
-            writeProgress = new ProgressBar { Name = "writeProgress", Location = new Point(12, 22), Size = new Size(420, 18), Maximum = 301 };
+            writeProgress = new ProgressBar { Name = "writeProgress", Location = new Point(12, 22), Size = new Size(420, 18), Maximum = _MAX_PROGRESS };
             lblRemainingTime = new Label { Name = "lblRemainingTime", Location = new Point(12, 46), Size = new Size(420, 20) };
             panelWriter2.Controls.AddRange(new Control[] { writeProgress, lblRemainingTime });
             btnShowReport = new Button { Name = "btnShowReport", Location = new Point(12, 270), Size = new Size(130, 26) };
@@ -68,7 +68,7 @@ namespace TORBENIX.Authoring
             btnPreview.Click += btnPreview_Click;
             btnStart.Click += btnStart_Click;
             btnNext.Click += btnNext_Click;
-            btnCancel.Click += btnCancel_Click_1;
+            btnCancel.Click += btnCancel_Click;
             ResumeLayout(false);
         }
     }

@@ -64,14 +64,14 @@ namespace TORBENIX.Authoring
         #region MEDIAINFO
         void RetrieveMediainfo()
         {
-            Project man = ProjectManager.Current;
-            DiskConfig config = new DiskConfig(man);
+            Project project = ProjectManager.Current;
+            DiskConfig config = new DiskConfig(project);
 
             // Asks the disk configuration for the bitrate that best fills the whole disc before
             // the media info is built from it.
             config.BestFitBitrateForFullDisk = true;
-            this.mi = new MediaInfo(man.Name, man.GlobalVideoBitrate,man.Mpeg2Coder == Mpeg2Coders.Both,
-                config,man);
+            this.mi = new MediaInfo(project.Name, project.GlobalVideoBitrate,project.Mpeg2Coder == Mpeg2Coders.Both,
+                config,project);
         }
         private void InfoMediaInfo()
         {
@@ -86,38 +86,38 @@ namespace TORBENIX.Authoring
                 if (InvokeRequired) this.Invoke(new Action(InfoMediaInfo));
                 else
                 {
-                    string p;
+                    string audio;
                     // The audio tag depends only on whether the current project has menus: "Mp2"
                     // with menus, "Ac3" without.
                     if (UiManager.CurrentProjectMenu.MenuList.Count > 0)
-                        p = "Mp2";
+                        audio = "Mp2";
                     else
-                        p = "Ac3";
+                        audio = "Ac3";
                     this.Text = "Error info media";
-                    label1.Text = "Unable to calulate msupported bitrate for " + p + " disk.Please remove video/menu tracks.";
+                    label1.Text = "Unable to calulate msupported bitrate for " + audio + " disk.Please remove video/menu tracks.";
                 }
             }
             else
             {
-                string p;
+                string audio;
                 if (UiManager.CurrentProjectMenu.MenuList.Count > 0)
-                    p = "Mp2";
+                    audio = "Mp2";
                 else
                 {
-                    p = "Ac3";
+                    audio = "Ac3";
                 }
                 string suggestedBitrate = info.OptimalBitrate.ToString();
                 // An optimal bitrate at or above the supported maximum is shown as "Auto" rather
                 // than as a number.
-                if (info.OptimalBitrate >= BitrateCalulater.MaxSupportedBitrate)
+                if (info.OptimalBitrate >= BitrateCalculator.MaxSupportedBitrate)
                 {
                     suggestedBitrate = "Auto";
                 }
                 else
                     suggestedBitrate += " Kbps";
                 label1.Text = "Mediainfo: " + LocalizedStrings3.EstimatedSize + " " +
-                                BitrateCalulater.CalcVideoSizeLeft(info.OptimalBitrate, info.EstimatedTime).
-                                ToString() + "MByte/" + LocalizedStrings3.MediaTime + ":" + info.EstimatedTime.ToShortTimeString() + "(" + p + ")";
+                                BitrateCalculator.CalcVideoSizeLeft(info.OptimalBitrate, info.EstimatedTime).
+                                ToString() + "MByte/" + LocalizedStrings3.MediaTime + ":" + info.EstimatedTime.ToShortTimeString() + "(" + audio + ")";
                 // label2 is made anew from its title, so a refresh shows one bitrate suffix.
                 label2.Text = LocalizedStrings3.GroupTitle + " (Bitrate: " + suggestedBitrate +
                                 ",Min:" + info.MinimumVideoBitrate.ToString() + ",Max:" + info.MaximumVideoBitrate.ToString() + ")";
@@ -140,7 +140,7 @@ namespace TORBENIX.Authoring
         #region BUTTON_HANDLER
         void SetButtonsEnabled(bool flag)
         {
-            btnCancel.Enabled = btnPreview.Enabled = (flag);
+            btnCancel.Enabled = btnPreview.Enabled = flag;
             btnNext.Text = flag ? LocalizedStrings3.ButtonNext : LocalizedStrings3.ButtonCancel;
         }
 
@@ -192,7 +192,7 @@ namespace TORBENIX.Authoring
             if (!flag)
             {
                 top = LocalizedStrings3.GSaveToIso; down = LocalizedStrings3.OpSaveIsoOnly;
-                mBurnMode = (false);
+                mBurnMode = false;
             }
             UpdatingBurnModeButtons();
             panelWriter1.Text = top;
@@ -392,7 +392,7 @@ namespace TORBENIX.Authoring
             FormClosed += (s, a) => AuthoringManager.Progress -= OnAuthoringProgress;
         }
 
-        private void btnCancel_Click_1(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             btnCancel.Enabled = false;
             btnCancel.Text = "Wait until burning is canceled";

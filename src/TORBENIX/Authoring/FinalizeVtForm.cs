@@ -6,7 +6,6 @@ using OBTARIX.Gui.CommandManagement;
 using TORBENIX.Support;
 using TORBENIX.Projects;
 using System.Drawing;
-using TORBENIX.Authoring;
 
 namespace TORBENIX.Authoring
 {

@@ -33,7 +33,7 @@ namespace TORBENIX.Authoring
                     own.Add(Math.Max(0, (int)(track.Size * 8 / 1000 / track.Duration) - kbps));
             }
             EstimatedTime = new DateTime((long)(seconds * TimeSpan.TicksPerSecond));
-            int fit = seconds > 0 ? (int)((config.CapacityMB * 8192.0 - audio) / seconds) : BitrateCalulater.MaxSupportedBitrate;
+            int fit = seconds > 0 ? (int)((config.CapacityMB * 8192.0 - audio) / seconds) : BitrateCalculator.MaxSupportedBitrate;
             OptimalBitrate = config.BestFitBitrateForFullDisk || globalVideoBitrate <= 0 ? fit : globalVideoBitrate;
             MinimumVideoBitrate = own.DefaultIfEmpty(0).Min();
             MaximumVideoBitrate = own.DefaultIfEmpty(0).Max();
@@ -51,6 +51,6 @@ namespace TORBENIX.Authoring
         public int MaximumVideoBitrate { get; }
 
         /// <summary>MB the video takes at the optimal bitrate.</summary>
-        public int EstimatedSizeLeft => BitrateCalulater.CalcVideoSizeLeft(OptimalBitrate, EstimatedTime);
+        public int EstimatedSizeLeft => BitrateCalculator.CalcVideoSizeLeft(OptimalBitrate, EstimatedTime);
     }
 }

@@ -12,13 +12,13 @@ namespace TORBENIX.Authoring
 {
     public partial class PreviewMenu : Form
     {
-        public PreviewMenu(string filename,bool widescrren){
+        public PreviewMenu(string filename,bool widescreen){
             _previewPath=filename;
         InitializeComponent();
-        Text = "DVR-MS " + MediaInfo.MPreviewMenuExtension + " Previewer" + " / Filename:" + Path.GetFileName(filename); ;
-        // Width follows the aspect ratio (widescrren), 480 for 16:9 and 360 otherwise, with a fixed
+        Text = "DVR-MS " + MediaInfo.MPreviewMenuExtension + " Previewer" + " / Filename:" + Path.GetFileName(filename);
+        // Width follows the aspect ratio (widescreen), 480 for 16:9 and 360 otherwise, with a fixed
         // height of 480.
-        this.ClientSize = new Size(widescrren ? 480 : 360, 480);
+        this.ClientSize = new Size(widescreen ? 480 : 360, 480);
 
         this.TopMost = (ProjectManager.Current.PreviewOptions.AlwaysOnTop);
         // The border style depends on the TopMost setting read from the project preview options.

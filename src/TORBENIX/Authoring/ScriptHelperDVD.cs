@@ -102,7 +102,7 @@ namespace TORBENIX.Authoring
                 Directory.Delete(Path.Combine(outputDirectory, "VIDEO_TS"), true);
             if (AuthoringManager.Cancelled)
                 return false;
-            Author.fuAuthor_Script_VB(AithoringProgressControl.Instance.GetHandle, ScriptFile);
+            Author.fuAuthor_Script_VB(AuthoringProgressControl.Instance.GetHandle, ScriptFile);
             return !AuthoringManager.Cancelled && File.Exists(Path.Combine(outputDirectory, "VIDEO_TS", "VIDEO_TS.IFO"));
         }
         public override bool Done()
@@ -231,17 +231,17 @@ namespace TORBENIX.Authoring
             }
             return picture;
         }
-        // button number id of the page whose PGC number is iDecoderNum: its area scaled by x and y
+        // button number id of the page whose PGC number is pgcNumber: its area scaled by scaleX and scaleY
         // into the frame, and its command from its link
         private void WriteButton(  XmlWriter writer, 
                                     ButtonElement button,
                                     int id,
-                                    int iDecoderNum, 
-                                    float x, 
-                                    float y, 
+                                    int pgcNumber, 
+                                    float scaleX, 
+                                    float scaleY, 
                                     DiskMenu menu)
         {
-            Rectangle area = Area(button.Bounds, x, y);
+            Rectangle area = Area(button.Bounds, scaleX, scaleY);
             writer.WriteStartElement("button");
             writer.WriteAttributeString("name", "b" + id);
             writer.WriteAttributeString("x0", area.Left.ToString());
@@ -254,15 +254,14 @@ namespace TORBENIX.Authoring
             else if (link.Type == LinkType.Menu)
                 writer.WriteString("jump menu " + MenuPage(link.Target, menu) + ";");
             else
-                writer.WriteString((link.Type == LinkType.Audio ? "audio = " + link.Target : "subtitle = " + (link.Target + 64)) + "; jump menu " + iDecoderNum + ";");
+                writer.WriteString((link.Type == LinkType.Audio ? "audio = " + link.Target : "subtitle = " + (link.Target + 64)) + "; jump menu " + pgcNumber + ";");
             writer.WriteEndElement();
         }
 
         // the area in the frame, within it, starting on an even line (subpictures are interlaced)
-        private static Rectangle Area(Rectangle bounds, float x, float y)
+        private static Rectangle Area(Rectangle bounds, float scaleX, float scaleY)
         {
-            Rectangle area = Rectangle.Intersect(Rectangle.FromLTRB((int)(bounds.Left * x), (int)(bounds.Top * y) & ~1, (int)(bounds.Right * x), (int)(bounds.Bottom * y)), new Rectangle(0, 0, DiskConfig.Frame.Width - 1, DiskConfig.Frame.Height - 1));
-            return area;
+            return Rectangle.Intersect(Rectangle.FromLTRB((int)(bounds.Left * scaleX), (int)(bounds.Top * scaleY) & ~1, (int)(bounds.Right * scaleX), (int)(bounds.Bottom * scaleY)), new Rectangle(0, 0, DiskConfig.Frame.Width - 1, DiskConfig.Frame.Height - 1));
         }
 
         // A menu link's page: the project menu of that index; on a laid-out menu, a larger number is

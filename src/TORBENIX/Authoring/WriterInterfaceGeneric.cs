@@ -3,13 +3,14 @@
  * AuthoringManager.Writer for the Write and Image steps. Its drives (Devices, SelectedDevice), the
  * medium's media info, erasing, writing a folder, an image or a DVD-Video folder, making an image;
  * Abort stops what runs, Cancel the whole run. Progress goes to progressHandle as
- * WM_UPDATE_PROGRESS, laid out as AithoringProgressControl reads it (PostProgress).
+ * WM_UPDATE_PROGRESS, laid out as AuthoringProgressControl reads it (PostProgress).
  */
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Authoringware;
 using TORBENIX.Projects;
 using TORBENIX.Projects.DiskConfiguration;
 using TORBENIX.Projects.ProjectConfiguration;
@@ -87,12 +88,12 @@ namespace TORBENIX.Authoring
             Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
             if (xplat == null)
             {
-                PostMessage(progressHandle, 0x12D, (IntPtr)percent, (IntPtr)state);
+                PostMessage(progressHandle, AuthoringProgressControl.WM_UPDATE_PROGRESS, (IntPtr)percent, (IntPtr)state);
                 return;
             }
             Type msg = xplat.Assembly.GetType("System.Windows.Forms.Msg");
             xplat.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
-                .Invoke(null, new object[] { progressHandle, Enum.ToObject(msg, 0x12D), (IntPtr)percent, (IntPtr)state });
+                .Invoke(null, new object[] { progressHandle, Enum.ToObject(msg, AuthoringProgressControl.WM_UPDATE_PROGRESS), (IntPtr)percent, (IntPtr)state });
         }
 
         [DllImport("user32.dll")]

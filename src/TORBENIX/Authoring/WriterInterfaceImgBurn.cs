@@ -36,14 +36,14 @@ namespace TORBENIX.Authoring
         readonly List<string> output = new List<string>();
         #endregion Settings
 
-        #region  Contructor
+        #region  Constructor
 
         public WriterInterfaceImgBurn()
         {
             imagesToDelete = new List<string>();
             IgnorableErrors = IgnorableErrors ?? new List<int> { 0 };
         }
-        #endregion  Contructor
+        #endregion  Constructor
 
         #region Public Methods
 

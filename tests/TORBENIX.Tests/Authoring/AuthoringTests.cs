@@ -184,7 +184,7 @@ namespace TORBENIX.Tests.Authoring
             AuthoringManager.AuthorDVD(project, Steps.Prepare, 0);
             ScriptHelperDVD script = new ScriptHelperDVD(Disc(), Path.Combine(project.BaseFolder, "Authoring"));
             script.Setup(project);
-            new AithoringProgressControl();
+            new AuthoringProgressControl();
             AuthoringManager.CurrentFunction = new FunctionBase("Author");
             Thread worker = new Thread(() => script.Run());
             worker.Start();

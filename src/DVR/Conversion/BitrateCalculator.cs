@@ -5,7 +5,7 @@ using System;
 
 namespace DVR.Conversion
 {
-    public static class BitrateCalulater
+    public static class BitrateCalculator
     {
         /// <summary>The highest video bitrate of DVD-Video.</summary>
         public static int MaxSupportedBitrate => 9800;

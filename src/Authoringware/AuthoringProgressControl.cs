@@ -5,13 +5,13 @@ using DVR.Function;
 
 namespace Authoringware
 {
-    public class AithoringProgressControl : Control
+    public class AuthoringProgressControl : Control
     {
         /// <summary>
         /// The window is made at once, on the creating thread, whose messages must flow while the
         /// native libraries post to it (AuthoringManager waits so).
         /// </summary>
-        public AithoringProgressControl()
+        public AuthoringProgressControl()
         {
             Instance = this;
             CreateHandle();
@@ -22,7 +22,7 @@ namespace Authoringware
             get { return Handle;}
         }
 
-        public static AithoringProgressControl Instance;
+        public static AuthoringProgressControl Instance;
 
         // WM_UPDATE_PROGRESS from the native libraries (stubs/AuthoringNative/authoring.h): wParam the
         // percent done of the call, lParam its state (0 working, 1 done, 2 failed, 11 cancelled).
@@ -35,6 +35,6 @@ namespace Authoringware
                 base.WndProc(ref m);
         }
 
-        const Int32 WM_UPDATE_PROGRESS = 0x12D;
+        internal const Int32 WM_UPDATE_PROGRESS = 0x12D;
     }
 }

@@ -6,7 +6,7 @@ namespace TORBENIX.Authoring
     /// <summary>
     /// Thin P/Invoke wrappers for loading and releasing native libraries by name or handle.
     /// </summary>
-    public class Kernal32
+    public class Kernel32
     {
         [DllImport("Kernel32", EntryPoint = "FreeLibrary")]
         public static extern bool FreeLibrary(IntPtr hModule);

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace Authoringware
 {
-    public class Kernal32
+    public class Kernel32
     {
         #region METHODS
 
