@@ -1,5 +1,5 @@
 #!/usr/bin/env python3
-"""Stand-in for the vendor's web services that TORBENIX calls (002_TORBENIXServices): the support
+"""Stand-in for the vendor's web services that TORBENIX calls (src/TORBENIX/Services): the support
 service Support.php (SOAP action urn:SupportAction) and the media info service MediaInfo.php
 (urn:MediaInfoAction), SOAP 1.1 RPC/encoded, on 127.0.0.1. Every method of a service shares one
 SOAP action, so a call is dispatched on the name of its body element.
