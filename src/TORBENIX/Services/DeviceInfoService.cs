@@ -60,14 +60,13 @@ namespace TORBENIX.Services
 		/// <summary>
 		/// Gets a table from the data set
 		/// </summary>
-		/// <param name="d">Dataset</param>
+		/// <param name="dataSet">Dataset</param>
 		/// <returns>Datatable</returns>
-		protected static DataTable GetSaveDataTable(DataSet d, String tableName)
+		protected static DataTable GetSafeDataTable(DataSet dataSet, String tableName)
 		{
-			if(d==null)
+			if(dataSet==null)
 				return null;
-            DataTable table = d.Tables[tableName];
-			return table;
+			return dataSet.Tables[tableName];
 		}
 
         internal static string LocalDeviceListFileName
@@ -110,7 +109,7 @@ namespace TORBENIX.Services
 		{
             if(xml != null)
             {
-                DataSet d = new DataSet();
+                DataSet dataSet = new DataSet();
                 // first look, what the version of the device data is:
                 using (StringReader stringReader = new StringReader(xml))
                 {
@@ -125,16 +124,16 @@ namespace TORBENIX.Services
                         } // if
 
                         // now read the device list
-                        d.ReadXml(xmlReader, XmlReadMode.ReadSchema);
+                        dataSet.ReadXml(xmlReader, XmlReadMode.ReadSchema);
                     } // using
                 } // using
                 // The tables are set under the lock their getters take, and the devices are
                 // listed in full before they replace the old list.
                 lock (_sync)
                 {
-                    _devicesTable = GetSaveDataTable(d, "Devices");
-                    _manufacturerTable = GetSaveDataTable(d, "Manufacturer");
-                    _handlingTable = GetSaveDataTable(d, "DeviceHandling");
+                    _devicesTable = GetSafeDataTable(dataSet, "Devices");
+                    _manufacturerTable = GetSafeDataTable(dataSet, "Manufacturer");
+                    _handlingTable = GetSafeDataTable(dataSet, "DeviceHandling");
                 }
             } // if
             else
@@ -159,11 +158,11 @@ namespace TORBENIX.Services
 					if(Enum.TryParse<Device.eResolution>((string)row["Resolution"], out res))
 						device.Resolution = res;
 					device.CreateSubDir = (bool)row["CreateSubDir"];
-					device.FileExtension = (row["FileExtension"] is string ? (string)row["FileExtension"] : null);
-					device.InstructionLink = (row["ManualLink"] is string ? (string)row["ManualLink"] : null);
+					device.FileExtension = row["FileExtension"] as string;
+					device.InstructionLink = row["ManualLink"] as string;
 					device.ID = (int)row["Id"];
 					device.HandlingId = (int)row["HandlingId"];
-					device.Options = (row["Options"] is string ? (string)row["Options"] : null);
+					device.Options = row["Options"] as string;
 					device.RenameFile = (bool)row["RenameFile"]; 
 					devices[device.ID] = device;
 				}
@@ -180,8 +179,8 @@ namespace TORBENIX.Services
             bool localSave = false;
             if (xml == null)
             { // download to create a local backup
-                DeviceInfoService s = new DeviceInfoService();
-                xml = s.GetDevices("any", (int)Product.PRODUCT_ID.CurrentProduct, 0, Settings.Default.Guid);
+                DeviceInfoService service = new DeviceInfoService();
+                xml = service.GetDevices("any", (int)Product.PRODUCT_ID.CurrentProduct, 0, Settings.Default.Guid);
                 localSave = true;
             }
             else // the local data came from the webservice: its version is the one in use
@@ -199,11 +198,11 @@ namespace TORBENIX.Services
 			// load the data in a thread
 			(_updateTimer = new System.Threading.Timer(delegate(Object o)
 			{
-				DeviceInfoService s = new DeviceInfoService();
+				DeviceInfoService service = new DeviceInfoService();
 				String xml;
 				try
 				{
-					xml = s.GetDevices("any", (int)Product.PRODUCT_ID.CurrentProduct, 0, TORBENIX.Services.Properties.Settings.Default.Guid);
+					xml = service.GetDevices("any", (int)Product.PRODUCT_ID.CurrentProduct, 0, Settings.Default.Guid);
 				}
 				catch(Exception ex)
 				{
@@ -372,7 +371,7 @@ namespace TORBENIX.Services
 								t = DeviceHandling.TransferTechnics.HS_TS;
 							h.TransferTechnic = t;
 							h.IsHidden = (bool)row["IsHidden"];
-							h.Instructions = (row["Instructions"] is string ? (string)row["Instructions"] : null);
+							h.Instructions = row["Instructions"] as string;
 							h.CreateFilesWithDataOfEveryTimeRange = (bool)row["CreateFilesWithDataOfEveryTimeRange"];
 							Regex r;
 							if(row["NewTOC_Regex"] is string &&  ((string)row["NewTOC_Regex"]).Length > 0)
@@ -401,8 +400,8 @@ namespace TORBENIX.Services
 							h.AnsiEncoding = (bool)row["AnsiEncoding"];
 							h.OemEncoding = (bool)row["OemEncoding"];
 							h.Utf8_8bitEncoding = (bool)row["Utf8_8bitEncoding"];
-							h.AutoTranslateExtrasUser = (row["AutoTranslationExtrasUser"] is string ? (string)row["AutoTranslationExtrasUser"] : null);
-							h.AutoTranslateExtrasPassword = (row["AutoTranslationExtrasPassword"] is string ? (string)row["AutoTranslationExtrasPassword"] : null);
+							h.AutoTranslateExtrasUser = row["AutoTranslationExtrasUser"] as string;
+							h.AutoTranslateExtrasPassword = row["AutoTranslationExtrasPassword"] as string;
 							return _deviceHandling = h;
 						} // if
 					} // if
