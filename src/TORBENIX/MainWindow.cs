@@ -148,7 +148,7 @@ namespace TORBENIX
             DiskMenu menu = LayoutManager.CreateAutomaticChapterMenu(track.FileName, 4, 3, project.VideoTracks.IndexOf(track), 0, Math.Max(1, chapters.Count),
                 Path.ChangeExtension(StyleManager.DefaultStyle, ".png"), 1, chapters);
             menu.Name = track.Name ?? Path.GetFileNameWithoutExtension(track.FileName);
-            project.get_DiskMenus().Add(menu);
+            project.GetDiskMenus().Add(menu);
             ProjectManager.RaiseProjectChanged(project);
             return menu;
         }

@@ -116,7 +116,7 @@ namespace TORBENIX
             {
                 foreach (VideoTrack track in project.VideoTracks)
                     RecordingsList.Items.Add(track);
-                foreach (DiskMenu diskMenu in project.get_DiskMenus())
+                foreach (DiskMenu diskMenu in project.GetDiskMenus())
                     MenusList.Items.Add(diskMenu);
             }
             RecordingsList.EndUpdate();

@@ -42,7 +42,7 @@ namespace TORBENIX.TS
         {
             // A track without a fingerprint gets one, with its metadata saved under it.
             if (track.FingerPrint == null)
-                track.SaveRecodingInfoInRecordingMetadata();
+                track.SaveRecordingInfoInRecordingMetadata();
             byte[] data = System.Text.Encoding.UTF8.GetBytes(Marker + track.FingerPrint);
             List<TransportPacket> packets = new List<TransportPacket>();
             for (int offset = 0; offset < data.Length; offset += 183)

@@ -77,7 +77,7 @@ namespace TORBENIX.Authoring
             format = project.GlobalFps == 25 || project.GlobalFps == 50 ? "pal" : "ntsc";
             pgcOffset.Clear();
             long pages = 0;
-            foreach (DiskMenu menu in project.get_DiskMenus())
+            foreach (DiskMenu menu in project.GetDiskMenus())
             {
                 pgcOffset.Add(pages);
                 pages += Math.Max(1, menu.MenuList.Count);
@@ -136,21 +136,21 @@ namespace TORBENIX.Authoring
         // the titleset's menus: each page's buttons, and its background with the buttons' images
         public void CreateMenusScript(XmlWriter writer)
         {
-            if (project.get_DiskMenus().Count == 0)
+            if (project.GetDiskMenus().Count == 0)
                 return;
             Directory.CreateDirectory(imagePath);
             WriteRawImages();
             writer.WriteStartElement("menus");
             WriteVideo(writer, "pal", "4:3");
-            for (int n = 0; n < project.get_DiskMenus().Count; n++)
-                WriteMenu(writer, project.get_DiskMenus()[n], n);
+            for (int n = 0; n < project.GetDiskMenus().Count; n++)
+                WriteMenu(writer, project.GetDiskMenus()[n], n);
             writer.WriteEndElement();
         }
         // the disc's start: the first menu, else the first title
         private void WriteMenuScript(XmlWriter writer)
         {
             writer.WriteStartElement("vmgm");
-            writer.WriteElementString("fpc", project.get_DiskMenus().Count > 0 ? "jump titleset 1 menu;" : "jump title 1;");
+            writer.WriteElementString("fpc", project.GetDiskMenus().Count > 0 ? "jump titleset 1 menu;" : "jump title 1;");
             writer.WriteStartElement("menus");
             WriteVideo(writer, format, null);
             writer.WriteEndElement();
@@ -269,7 +269,7 @@ namespace TORBENIX.Authoring
         // startId + 1), a page showing two chapters fewer than its buttons.
         private long MenuPage(int target, DiskMenu menu)
         {
-            MenuList menus = project.get_DiskMenus();
+            MenuList menus = project.GetDiskMenus();
             if (target < menus.Count || menu.MenuList.Count == 0)
                 return pgcOffset[Math.Min(target, menus.Count - 1)] + 1;
             int perPage = Math.Max(1, menu.MenuList[menu.MenuList.Count - 1].TrackList.Count - 2);
@@ -287,7 +287,7 @@ namespace TORBENIX.Authoring
         // (highlight) and in white (select), on transparent
         private void WriteRawImages()
         {
-            MenuList menus = project.get_DiskMenus();
+            MenuList menus = project.GetDiskMenus();
             for (int m = 0; m < menus.Count; m++)
                 for (int n = 0; n < Math.Max(1, menus[m].MenuList.Count); n++)
                     foreach (bool select in new[] { false, true })
@@ -314,7 +314,7 @@ namespace TORBENIX.Authoring
             writer.WriteAttributeString("file", TitleFile(titleIndex));
             writer.WriteAttributeString("chapters", string.Join(",", Chapters(track).Select(seconds => TimeSpan.FromSeconds(seconds).ToString(@"h\:mm\:ss\.fff"))));
             writer.WriteEndElement();
-            if (project.get_DiskMenus().Count > 0)
+            if (project.GetDiskMenus().Count > 0)
                 writer.WriteElementString("post", "call menu;");
             else if (titleIndex + 1 < project.VideoTracks.Count)
                 writer.WriteElementString("post", "jump title " + (titleIndex + 2) + ";");

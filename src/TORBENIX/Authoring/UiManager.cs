@@ -14,7 +14,7 @@ namespace TORBENIX.Authoring
     public static class UiManager
     {
         /// <summary>The menu selected in the main window, else the open project's first laid out in pages; an empty one without.</summary>
-        public static DiskMenu CurrentProjectMenu => Context.Menu ?? ProjectManager.Current?.get_DiskMenus().FirstOrDefault(menu => menu.MenuList.Count > 0) ?? new DiskMenu();
+        public static DiskMenu CurrentProjectMenu => Context.Menu ?? ProjectManager.Current?.GetDiskMenus().FirstOrDefault(menu => menu.MenuList.Count > 0) ?? new DiskMenu();
 
         /// <summary>Hides the main window's menu bar, so the project stays as it is while its disc is made.</summary>
         public static void SetMenuVisibility() => ShowMenu(false);

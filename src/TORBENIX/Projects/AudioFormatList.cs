@@ -18,7 +18,7 @@ namespace TORBENIX.Projects
 		/// <param name="timestamp">Timecode</param>
 		/// <returns>BaseArea or null</returns>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public AudioFormatArea GetVideoFormatArea(Timestamp timestamp) {
+		public AudioFormatArea GetAudioFormatArea(Timestamp timestamp) {
 			return FindArea(timestamp);
 		}
 	}

@@ -23,7 +23,7 @@ namespace TORBENIX.Projects
 		where T : BaseArea, new()
 		where L : BaseAreaList<T, L>, new()
 	{
-		private EventHandler<GenericEventArgs<T>> OnItemsChanged;
+		private EventHandler<GenericEventArgs<T>> itemsChanged;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void Add(T item) {
@@ -64,23 +64,23 @@ namespace TORBENIX.Projects
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void RaiseItemsChanged(T item) {
-			if (OnItemsChanged != null)
-				OnItemsChanged(this, new GenericEventArgs<T>(item));
+			if (itemsChanged != null)
+				itemsChanged(this, new GenericEventArgs<T>(item));
 		}
 
 		/// <summary>
 		/// Raised whenever items are added / removed to / from the collection
 		/// </summary>
 		public event EventHandler<GenericEventArgs<T>> ItemsChanged {
-			// Custom accessors that work on the private OnItemsChanged field instead of a
+			// Custom accessors that work on the private itemsChanged field instead of a
 			// generated one.
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			add {
-				OnItemsChanged = (EventHandler<GenericEventArgs<T>>)Delegate.Combine(OnItemsChanged, value);
+				itemsChanged = (EventHandler<GenericEventArgs<T>>)Delegate.Combine(itemsChanged, value);
 			}
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			remove {
-				OnItemsChanged = (EventHandler<GenericEventArgs<T>>)Delegate.Remove(OnItemsChanged, value);
+				itemsChanged = (EventHandler<GenericEventArgs<T>>)Delegate.Remove(itemsChanged, value);
 			}
 		}
 

@@ -105,7 +105,7 @@ namespace TORBENIX.Projects
                 if(this.TrackType == TrackType.Ac3Audio)
                     return -1;
 
-                return (int)m_Layer; 
+                return m_Layer; 
             }
             set { this.m_Layer = value; }
         }

@@ -3,7 +3,7 @@
  * format, total size and the public flags become elements. Live objects such as the track list,
  * the current recording and the menu are marked XmlIgnore. In the XML those objects are
  * represented by the string arrays VideoTrackFiles, written under VideoTracks, and MenuFiles,
- * written under DiskMenus. A static default name is shared by all projects, and Clone and Clone2
+ * written under DiskMenus. A static default name is shared by all projects, and Clone and DeepClone
  * offer two ways to copy one.
  */
 using System;
@@ -240,16 +240,16 @@ namespace TORBENIX.Projects
 
 		/// <summary>
 		/// A method rather than a property, so XmlSerializer never sees the menu list; the matching
-		/// put method is internal, which limits replacement to this assembly.
+		/// set method is internal, which limits replacement to this assembly.
 		/// </summary>
 		[DebuggerStepThrough]
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public DiskMenus.MenuList get_DiskMenus() {
+        public DiskMenus.MenuList GetDiskMenus() {
 			return menus;
 		}
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal void put_DiskMenus(DiskMenus.MenuList value) {
+        internal void SetDiskMenus(DiskMenus.MenuList value) {
 			menus = value;
 		}
 
@@ -272,7 +272,7 @@ namespace TORBENIX.Projects
 		/// </summary>
 		public ProjectProfile Profile { get; set; } = new ProjectProfile();
 
-		// Read by the support part (004): the project's .prj file, and where the device product
+		// Read by the support part: the project's .prj file, and where the device product
 		// keeps a project's database (this program keeps none: on the local disk).
 		public System.IO.FileInfo File => new System.IO.FileInfo(DVR.Basics.Paths.GetProjectFile(Name));
 
@@ -342,7 +342,7 @@ namespace TORBENIX.Projects
 
 		#region ICloneable Members
 		/// <summary>
-		/// Returns object, so callers cast the result to Project; Clone2 gives a second copy path
+		/// Returns object, so callers cast the result to Project; DeepClone gives a second copy path
 		/// with the same signature.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -353,7 +353,7 @@ namespace TORBENIX.Projects
         #endregion
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public object Clone2()
+        public object DeepClone()
         {
             Project project = (Project)MemberwiseClone();
             project.videoTracks = (VideoTrackList)videoTracks.Clone();

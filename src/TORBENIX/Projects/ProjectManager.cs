@@ -140,7 +140,7 @@ namespace TORBENIX.Projects
                     foreach (VideoTrack track in m_Project.VideoTracks)
                         track.Save();
                     // So do the menus (each its folder under Menus), which Load reads back by MenuFiles.
-                    foreach (DiskMenus.DiskMenu menu in m_Project.get_DiskMenus())
+                    foreach (DiskMenus.DiskMenu menu in m_Project.GetDiskMenus())
                         menu.Save();
                     XmlSerializer.SaveData(m_Project, xmlFile);
 
@@ -192,14 +192,11 @@ namespace TORBENIX.Projects
             // and null is returned; ProjectClosed tells the listeners of the project dropped.
             Close();
 
-            // Existence is checked on the file from Paths.GetProjectFile, while the data is read
-            // from the ProjectRoot\name\name.prj path built here.
-            string path   = Path.Combine(Path.Combine(Paths.ProjectRoot, name), name + ".prj");
             string xmlFile = Paths.GetProjectFile(name);
 
             if (File.Exists(xmlFile))
             {
-                Project temp = (Project)XmlSerializer.LoadData(path, typeof(Project), new Type[] { typeof(Track), 
+                Project temp = (Project)XmlSerializer.LoadData(xmlFile, typeof(Project), new Type[] { typeof(Track), 
                         typeof(AudioTrack), typeof(SubtitleTrack), typeof(OtherTrack), typeof(VideoTrack) });
 
                 // Any exception from RebuildProject is shown in a plain message box, and the load
@@ -302,11 +299,8 @@ namespace TORBENIX.Projects
                         newTracks[i].ParseProperties();
                 }), ApartmentState.STA);
 
-                // We need a intended closure variable 
-                int real = start;
-
                 // Start thread
-                threads[n].Start(real);
+                threads[n].Start(start);
             }
 
             // Joining every thread ensures all tracks are parsed before the checks below read play
@@ -328,7 +322,7 @@ namespace TORBENIX.Projects
                     FilterRecordings(newTracks);
                 }
 
-            VideoTrackList oldRecordings = Current.VideoTracks as VideoTrackList;
+            VideoTrackList oldRecordings = Current.VideoTracks;
 
             #region Detect Duplicates
 

@@ -61,7 +61,7 @@ namespace TORBENIX.Projects
 		public static void Snapshot(string token) {
 			if (ProjectManager.Current == null || (token != null && token == lastToken && !undone))
 				return;
-			undoList.Add(new undoitem(token, (Project)ProjectManager.Current.Clone2()));
+			undoList.Add(new undoitem(token, (Project)ProjectManager.Current.DeepClone()));
 			if (undoList.Count > backuplength)
 				undoList.RemoveAt(0);
 			redoList.Clear();

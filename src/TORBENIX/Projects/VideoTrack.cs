@@ -370,7 +370,7 @@ namespace TORBENIX.Projects
         /// Fills the recording's metadata from the track and saves it under the fingerprint, which
         /// is made when the track has none.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)] public void SaveRecodingInfoInRecordingMetadata()
+        [MethodImpl(MethodImplOptions.NoInlining)] public void SaveRecordingInfoInRecordingMetadata()
         {
             if (fingerPrint == null)
                 fingerPrint = RecordingMetadata.CreateFingerPrintForRecml(this);
@@ -812,7 +812,7 @@ namespace TORBENIX.Projects
 
         public bool SetAc3 { get; set; }
 
-        // Read by the support part (004): the DVD recorder's IFO/BUP files of the recording
+        // Read by the support part: the DVD recorder's IFO/BUP files of the recording
         // without the device's encoding (set where a recording comes from a device).
         [XmlIgnore] public System.IO.FileInfo IFOFileWithoutDeviceEncoding { get; set; }
 
@@ -963,7 +963,7 @@ namespace TORBENIX.Projects
         /// or passed as a Comparison delegate. Orders by name.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public int CompareTo2(object obj)
+        public int CompareByName(object obj)
         {
             return obj is VideoTrack track ? string.Compare(name, track.name, StringComparison.CurrentCulture) : 1;
         }
@@ -1023,4 +1023,4 @@ namespace TORBENIX.Projects
         }
 
     } // class TimestampToPositionDictionary
-} // namespace DVR.Projects
+} // namespace TORBENIX.Projects

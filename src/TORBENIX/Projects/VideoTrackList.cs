@@ -85,7 +85,7 @@ namespace TORBENIX.Projects
             switch (field)
             {
                 case DVR.Basics.RecordingOutputFields.Name:
-                    compare = (track1, track2) => track1.CompareTo2(track2);
+                    compare = (track1, track2) => track1.CompareByName(track2);
                     break;
                 case DVR.Basics.RecordingOutputFields.PlaylistNumber:
                     compare = (track1, track2) => project.VideoTracks.IndexOf(track1).CompareTo(project.VideoTracks.IndexOf(track2));
@@ -119,4 +119,4 @@ namespace TORBENIX.Projects
 		#endregion
 
 	} // class VideoTrackList
-} // namespace DVR.Projects
+} // namespace TORBENIX.Projects

@@ -60,7 +60,7 @@ namespace TORBENIX.Tests.Authoring
             VideoTrack first = project.VideoTracks[0];
             first.ChapterList.Add(new Chapter(0, first.FirstPts + Seconds(1)));
             first.CutList.Add(new CutArea(first.FirstPts + Seconds(0.2), first.FirstPts + Seconds(0.6)));
-            project.get_DiskMenus().Add(Menu("Chapters", (LinkType.Title, 0, 0), (LinkType.Title, 1, 0), (LinkType.Title, 0, 0)));
+            project.GetDiskMenus().Add(Menu("Chapters", (LinkType.Title, 0, 0), (LinkType.Title, 1, 0), (LinkType.Title, 0, 0)));
             ProjectManager.Save();
             return project;
         }
@@ -72,8 +72,8 @@ namespace TORBENIX.Tests.Authoring
             project.VideoTracks.Add(Recording("a.ts", 0x101));
             project.VideoTracks.Add(Recording("b.ts", 0x201));
             project.VideoTracks[0].OtherTracks.Add(new SubtitleTrack { PID = 0x104, TrackType = TrackType.DvbSubtitle, LanguageCode = "fra" });
-            project.get_DiskMenus().Add(Menu("Main", (LinkType.Title, 0, 0), (LinkType.Title, 1, 0), (LinkType.Menu, 1, 0), (LinkType.Audio, 1, 0), (LinkType.Empty, 0, 0)));
-            project.get_DiskMenus().Add(Menu("Second", (LinkType.Subtitle, 0, 0)));
+            project.GetDiskMenus().Add(Menu("Main", (LinkType.Title, 0, 0), (LinkType.Title, 1, 0), (LinkType.Menu, 1, 0), (LinkType.Audio, 1, 0), (LinkType.Empty, 0, 0)));
+            project.GetDiskMenus().Add(Menu("Second", (LinkType.Subtitle, 0, 0)));
             ScriptHelperDVD script = new ScriptHelperDVD(Disc(), Path.Combine(Folder, "Work"));
             Assert.True(script.Setup(project));
             script.CreateScript();
@@ -99,7 +99,7 @@ namespace TORBENIX.Tests.Authoring
             XElement vob = pages[0].Element("vob");
             Assert.True(new FileInfo((string)vob.Attribute("file")).Length > 0);
             using (Bitmap highlight = new Bitmap((string)vob.Attribute("highlight")))
-                Assert.Equal(Color.FromArgb(255, project.get_DiskMenus()[0].FocusColor).ToArgb(), highlight.GetPixel(52, 420).ToArgb());
+                Assert.Equal(Color.FromArgb(255, project.GetDiskMenus()[0].FocusColor).ToArgb(), highlight.GetPixel(52, 420).ToArgb());
             script.Done();
             Assert.False(File.Exists(script.ScriptFile));
         }

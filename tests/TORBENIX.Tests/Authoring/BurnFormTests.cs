@@ -201,7 +201,7 @@ namespace TORBENIX.Tests.Authoring
             DiskMenu menu = DiskMenu.Create();
             menu.AspectRatio = TORBENIX.Basics.AspectRatio.Ar16x9;
             menu.MenuList.Add(new MenuTrack { VideoFile = page });
-            project.get_DiskMenus().Add(menu);
+            project.GetDiskMenus().Add(menu);
             using (BurnForm form = Dialog())
             {
                 Click(form, "btnStart");

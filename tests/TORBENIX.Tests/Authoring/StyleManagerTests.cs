@@ -73,7 +73,7 @@ namespace TORBENIX.Tests.Authoring
                 // The pages and the registered layouts are saved with the project and read back.
                 window.SaveProject(null);
                 window.OpenProject(Name);
-                DiskMenu read = ProjectManager.Current.get_DiskMenus().Single();
+                DiskMenu read = ProjectManager.Current.GetDiskMenus().Single();
                 Assert.Equal(12, read.MenuList[1].TrackList.Count);
                 Assert.Equal(Color.FromArgb(255, 200, 0), read.FocusColor);
                 Assert.Single(ProjectManager.Current.ProjectMenus);

@@ -27,7 +27,7 @@ namespace TORBENIX.Tests.Main
             menu.Name = "Main";
             ButtonElement button = new ButtonElement(menu) { Bounds = new Rectangle(100, 100, 200, 50) };
             menu.Elements.Add(button);
-            project.get_DiskMenus().Add(menu);
+            project.GetDiskMenus().Add(menu);
             using (Form form = new Form())
             using (WorkspaceView view = new WorkspaceView { Dock = DockStyle.Fill })
             {

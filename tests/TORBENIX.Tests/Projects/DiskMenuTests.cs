@@ -93,13 +93,13 @@ namespace TORBENIX.Tests.Projects
             {
                 window.NewProject(Name);
                 DiskMenu menu = Menu("Main");
-                ProjectManager.Current.get_DiskMenus().Add(menu);
+                ProjectManager.Current.GetDiskMenus().Add(menu);
                 window.SaveProject(null);
                 ProjectManager.Close();
                 Assert.Empty(window.WorkspaceView.MenusList.Items);
 
                 window.OpenProject(Name);
-                DiskMenu read = ProjectManager.Current.get_DiskMenus().Single();
+                DiskMenu read = ProjectManager.Current.GetDiskMenus().Single();
                 Assert.Equal(MenuXml(menu), MenuXml(read));
                 window.WorkspaceView.MenusList.SelectedIndex = 0;
                 Assert.Same(read, Context.Menu);
@@ -130,8 +130,8 @@ namespace TORBENIX.Tests.Projects
             // recordings read from .ts files have no name: the file's name stands for it
             project.VideoTracks.ForEach(track => track.Name = null);
             DiskMenu main = Menu("Main");
-            project.get_DiskMenus().Add(main);
-            project.get_DiskMenus().Add(new DiskMenu { Name = "Extras" });
+            project.GetDiskMenus().Add(main);
+            project.GetDiskMenus().Add(new DiskMenu { Name = "Extras" });
             ButtonElement button = new ButtonElement(main) { LinkedType = LinkType.Title, LinkedTarget = 1 };
             Edited context = new Edited(button);
             PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(button);

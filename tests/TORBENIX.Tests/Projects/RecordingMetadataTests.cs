@@ -13,7 +13,7 @@ namespace TORBENIX.Tests.Projects
         {
             VideoTrack track = Recording("a.ts", 0x100);
             track.PreviewImage = new Bitmap(8, 6);
-            track.SaveRecodingInfoInRecordingMetadata();
+            track.SaveRecordingInfoInRecordingMetadata();
             RecordingMetadata metadata = track.RecordingMetadata;
             metadata.ImageSequence = new CustomDictionary<long, CustomImage> { { 90000, new CustomImage { MyImage = new Bitmap(4, 3) } } };
             metadata.Genre.Add("Travel");

@@ -45,7 +45,7 @@ namespace TORBENIX.Projects.DiskMenus
         /// <summary>
         /// Backing field for FocusColor, the colour of the element with focus.
         /// </summary>
-        Color ring;
+        Color focusColor;
         string audioFile;
         /// <summary>
         /// Length is kept as a string; it is only set through SetAudioLength, since AudioLength has
@@ -219,8 +219,8 @@ namespace TORBENIX.Projects.DiskMenus
         [Browsable(true)]
         public Color FocusColor
         {
-            get { return ring; }
-            set { ring = value; }
+            get { return focusColor; }
+            set { focusColor = value; }
         }
 
         /// <summary>
@@ -426,15 +426,15 @@ namespace TORBENIX.Projects.DiskMenus
         /// <summary>
         /// venmember definition
         /// </summary>
-        internal DiskMenu GenerateElementPreviewImages(DiskMenu w, string ar)
+        internal DiskMenu GenerateElementPreviewImages(DiskMenu menu, string ar)
         {
             // The elements drawn on a transparent picture of the menu's size: images in their
             // stretch mode, texts in their font, colour and alignment.
-            w.preview = w.size.IsEmpty ? null : new Bitmap(w.size.Width, w.size.Height, PixelFormat.Format32bppArgb);
-            if (w.preview == null)
-                return w;
-            using (Graphics g = Graphics.FromImage(w.preview))
-                foreach (Element element in w.items)
+            menu.preview = menu.size.IsEmpty ? null : new Bitmap(menu.size.Width, menu.size.Height, PixelFormat.Format32bppArgb);
+            if (menu.preview == null)
+                return menu;
+            using (Graphics g = Graphics.FromImage(menu.preview))
+                foreach (Element element in menu.items)
                 {
                     Rectangle r = element.Bounds;
                     g.SetClip(r);
@@ -450,7 +450,7 @@ namespace TORBENIX.Projects.DiskMenus
                         using (StringFormat format = new StringFormat { Alignment = text.Alignment, LineAlignment = text.LineAlignment })
                             g.DrawString(text.Text, text.Font, brush, r, format);
                 }
-            return w;
+            return menu;
         }
         
 
@@ -607,7 +607,7 @@ namespace TORBENIX.Projects.DiskMenus
             name = ReadValue(reader, "Name", name);
             backgroundImageFile = ReadValue(reader, "BackgroundImage", backgroundImageFile);
             ar = ReadValue(reader, "AspectRatio", ar);
-            ring = ReadValue(reader, "FocusColor", ring);
+            focusColor = ReadValue(reader, "FocusColor", focusColor);
             audioFile = ReadValue(reader, "AudioFile", audioFile);
             audioLength = ReadValue(reader, "AudioLength", audioLength);
             jumpEnabled = ReadValue(reader, "JumpBack", jumpEnabled);
@@ -663,7 +663,7 @@ namespace TORBENIX.Projects.DiskMenus
             WriteValue(writer, "Name", name);
             WriteValue(writer, "BackgroundImage", backgroundImageFile);
             WriteValue(writer, "AspectRatio", ar);
-            WriteValue(writer, "FocusColor", ring);
+            WriteValue(writer, "FocusColor", focusColor);
             WriteValue(writer, "AudioFile", audioFile);
             WriteValue(writer, "AudioLength", audioLength);
             WriteValue(writer, "JumpBack", jumpEnabled);

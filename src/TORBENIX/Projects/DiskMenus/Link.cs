@@ -166,7 +166,7 @@ namespace TORBENIX.Projects.DiskMenus
       if (type == LinkType.Title && project != null)
         return project.VideoTracks.ConvertAll(track => track.ToString());
       if (type == LinkType.Menu && project != null)
-        return project.get_DiskMenus().ConvertAll(menu => menu.Name);
+        return project.GetDiskMenus().ConvertAll(menu => menu.Name);
       if (type == LinkType.Audio && first != null)
         return first.AudioTracks.ConvertAll(GetAudioLabelName);
       if (type == LinkType.Subtitle && first != null)
@@ -264,14 +264,14 @@ namespace TORBENIX.Projects.DiskMenus
     }
 
     /// <summary>
-    /// Instances the specified w.
+    /// Instances the specified context.
     /// </summary>
-    /// <param name="w">The w.</param>
+    /// <param name="context">The context.</param>
     /// <returns></returns>
-    private Link Instance(ITypeDescriptorContext w)
+    private Link Instance(ITypeDescriptorContext context)
     {
       // Resolves the Link being edited from the property grid context; its type becomes TargetType.
-      Link link = (w?.Instance as ButtonElement)?.Link ?? w?.Instance as Link;
+      Link link = (context?.Instance as ButtonElement)?.Link ?? context?.Instance as Link;
       if (link != null)
         targetType = link.Type;
       return link;
@@ -384,13 +384,13 @@ namespace TORBENIX.Projects.DiskMenus
     const int MaxChapters = 99;
 
     /// <summary>
-    /// Instances the specified w.
+    /// Instances the specified context.
     /// </summary>
-    /// <param name="w">The w.</param>
+    /// <param name="context">The context.</param>
     /// <returns></returns>
-    private Link Instance(ITypeDescriptorContext w)
+    private Link Instance(ITypeDescriptorContext context)
     {
-      Link link = (w?.Instance as ButtonElement)?.Link ?? w?.Instance as Link;
+      Link link = (context?.Instance as ButtonElement)?.Link ?? context?.Instance as Link;
       if (link != null)
         targetType = link.Type;
       return link;

@@ -20,10 +20,10 @@ namespace TORBENIX.Projects.DiskMenus
             return false;
         }
 
-        public int IndexByKey(string key)
+        public int IndexByName(string name)
         {
             for (int n = 0; n < Count; n++)
-                if (this[n].Name == key)
+                if (this[n].Name == name)
                     return n;
 
             return -1;
@@ -78,7 +78,7 @@ namespace TORBENIX.Projects.DiskMenus
             MenuList r = new MenuList();
 
             foreach (DiskMenu menu in this)
-                r.Add((DiskMenu)menu.Clone());
+                r.Add(menu.Clone());
 
             return r;
         }

@@ -23,7 +23,7 @@ namespace TORBENIX.Projects.DiskMenus
     private bool invertHighlight;
     private bool shadow;
     private StringAlignment alignment;
-    private StringAlignment lineAligment;
+    private StringAlignment lineAlignment;
     private Color glowColor;
     private bool glow;
     #endregion
@@ -152,10 +152,10 @@ namespace TORBENIX.Projects.DiskMenus
     {
       get
       {
-        return lineAligment;
+        return lineAlignment;
       }
       set
-      { lineAligment = value; }
+      { lineAlignment = value; }
     }
 
     [CustomDisplayName("ATT_CDN_GLOW_COLOR")]
@@ -201,7 +201,7 @@ namespace TORBENIX.Projects.DiskMenus
       invertHighlight = DiskMenu.ReadValue(reader, "InvertHighlight", invertHighlight);
       shadow = DiskMenu.ReadValue(reader, "Shadow", shadow);
       alignment = DiskMenu.ReadValue(reader, "Alignment", alignment);
-      lineAligment = DiskMenu.ReadValue(reader, "LineAlignment", lineAligment);
+      lineAlignment = DiskMenu.ReadValue(reader, "LineAlignment", lineAlignment);
       glowColor = DiskMenu.ReadValue(reader, "GlowColor", glowColor);
       glow = DiskMenu.ReadValue(reader, "Glow", glow);
       base.ReadXml(reader);
@@ -217,7 +217,7 @@ namespace TORBENIX.Projects.DiskMenus
       DiskMenu.WriteValue(writer, "InvertHighlight", invertHighlight);
       DiskMenu.WriteValue(writer, "Shadow", shadow);
       DiskMenu.WriteValue(writer, "Alignment", alignment);
-      DiskMenu.WriteValue(writer, "LineAlignment", lineAligment);
+      DiskMenu.WriteValue(writer, "LineAlignment", lineAlignment);
       DiskMenu.WriteValue(writer, "GlowColor", glowColor);
       DiskMenu.WriteValue(writer, "Glow", glow);
     }
