@@ -8,66 +8,30 @@ namespace TORBENIX.Projects
     /// </summary>
     public class Ac3AudioTrack : AudioTrack
     {
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public enum Ac3Mode
         {
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD11")]
             DD11,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD10")]
             DD10,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD20")]
             DD20,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD30")]
             DD30,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD21")]
             DD21,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD31")]
             DD31,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD22")]
             DD22,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("DD32")]
             DD32
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public enum LfMode
         {
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("SubOn")]
             On = 1,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             [XmlEnum("SubOff")]
             Off = 0
         }
@@ -79,9 +43,6 @@ namespace TORBENIX.Projects
         Ac3AudioTrack.LfMode lfMode;
         bool eac3;
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public Ac3AudioTrack.Ac3Mode Ac3ChannelMode
         {
@@ -89,9 +50,6 @@ namespace TORBENIX.Projects
             set { channelMode = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public Ac3AudioTrack.LfMode Ac3LfMode
         {
@@ -99,9 +57,6 @@ namespace TORBENIX.Projects
             set { lfMode = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public bool EAC3
         {
@@ -111,9 +66,6 @@ namespace TORBENIX.Projects
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             return base.Clone();
@@ -123,9 +75,6 @@ namespace TORBENIX.Projects
 
         #region IComparable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override int CompareTo(object obj)
         {
             // Two AC3 tracks by E-AC3 and channel mode, then as audio tracks; a null argument sorts
@@ -143,9 +92,6 @@ namespace TORBENIX.Projects
 
         #endregion
         
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override string ToString()
         {
             return base.ToString(eac3 ? "E-AC3" : "AC3", channelMode.ToString(), lfMode == LfMode.On ? "LFE" : "");

@@ -18,18 +18,12 @@ namespace TORBENIX.Projects
         string lang;
         AudioFormatList list;
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public AudioTrack()
             : base()
         {
             list = new AudioFormatList();
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public int Samplingrate
         {
@@ -37,9 +31,6 @@ namespace TORBENIX.Projects
             set { srate = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public int Mode
         {
@@ -47,9 +38,6 @@ namespace TORBENIX.Projects
             set { channels = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public int Delay
         {
@@ -57,9 +45,6 @@ namespace TORBENIX.Projects
             set { delay = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public bool Active
         {
@@ -67,9 +52,6 @@ namespace TORBENIX.Projects
             set { active = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public string LanguageCode
         {
@@ -104,9 +86,6 @@ namespace TORBENIX.Projects
         [XmlElement()]
         public bool Gapless { get; set; }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             AudioTrack track = (AudioTrack)base.Clone();
@@ -114,9 +93,6 @@ namespace TORBENIX.Projects
             return track;
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public AudioFormatArea GetFinalAudioFormat(VideoTrack videoTrack)
         {
             // The format area that starts last, else the track's own format.

@@ -13,9 +13,6 @@ namespace TORBENIX.Projects
         /// </summary>
         string lang;
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public BdSubtitleTrack()
             : base()
         {
@@ -24,9 +21,6 @@ namespace TORBENIX.Projects
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             return base.Clone();
@@ -34,9 +28,6 @@ namespace TORBENIX.Projects
 
         #endregion
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public string LanguageCode
         {
@@ -44,9 +35,6 @@ namespace TORBENIX.Projects
             set { lang = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override string ToString()
         {
             return base.ToString() + "\r\n" + this.LanguageCode;

@@ -19,9 +19,6 @@ namespace TORBENIX.Projects
             return GetCutList(NeutralAreaList.GetReversedCutList(track));
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public static CutList GetCutList(NeutralAreaList list)
         {
             CutList cuts = new CutList();

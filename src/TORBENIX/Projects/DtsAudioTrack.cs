@@ -7,9 +7,6 @@ namespace TORBENIX.Projects
     /// </summary>
     public class DtsAudioTrack : AudioTrack
     {
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public DtsAudioTrack()
             : base()
         {

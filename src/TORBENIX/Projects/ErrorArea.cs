@@ -19,17 +19,8 @@ namespace TORBENIX.Projects
         /// </summary>
         public enum Status
         {
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             None,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             Converted,
-            /// <summary>
-            /// venmember definition
-            /// </summary>
             Ignored
         }
 
@@ -52,9 +43,6 @@ namespace TORBENIX.Projects
             set { status = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             ErrorArea area = new ErrorArea();

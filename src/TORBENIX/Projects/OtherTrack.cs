@@ -14,9 +14,6 @@ namespace TORBENIX.Projects
         bool active;
         bool pts;
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public OtherTrack()
             : base()
         {
@@ -48,9 +45,6 @@ namespace TORBENIX.Projects
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             return base.Clone();

@@ -3,22 +3,13 @@ using System.Collections.Generic;
 
 namespace TORBENIX.Projects
 {
-    /// <summary>
-    /// venmember definition
-    /// </summary>
     public class OtherTrackList : List<OtherTrack>, ICloneable
     {
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public bool Contains(long pid)
         {
             return Get(pid) != null;
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public OtherTrack Get(long pid)
         {
             return Find(track => track.PID == pid);
@@ -26,9 +17,6 @@ namespace TORBENIX.Projects
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public object Clone()
         {
             OtherTrackList tracks = new OtherTrackList();

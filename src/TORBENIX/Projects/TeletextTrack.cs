@@ -3,9 +3,6 @@ using System.Xml.Serialization;
 
 namespace TORBENIX.Projects
 {
-    /// <summary>
-    /// venmember definition
-    /// </summary>
     public class TeletextTrack : OtherTrack
     {
         /// <summary>
@@ -16,9 +13,6 @@ namespace TORBENIX.Projects
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             return base.Clone();
@@ -26,9 +20,6 @@ namespace TORBENIX.Projects
 
         #endregion
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public string LanguageCode
         {
@@ -36,9 +27,6 @@ namespace TORBENIX.Projects
             set { lang = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [XmlElement()]
         public int SubtitlePage
         {
@@ -46,9 +34,6 @@ namespace TORBENIX.Projects
             set { page = value; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override string ToString()
         {
             return base.ToString() + "\r\n" + this.LanguageCode + " " + this.SubtitlePage;

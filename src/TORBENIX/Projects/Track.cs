@@ -4,9 +4,6 @@ using System.Xml.Serialization;
 
 namespace TORBENIX.Projects
 {
-    /// <summary>
-    /// venmember definition
-    /// </summary>
     public class Track : ICloneable, IComparable
     {
         /// <summary>
@@ -85,9 +82,6 @@ namespace TORBENIX.Projects
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public virtual object Clone()
         {
             // Virtual so subclasses return their own type; this base copies the fields.
@@ -98,9 +92,6 @@ namespace TORBENIX.Projects
 
         #region IComparable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public virtual int CompareTo(object obj)
         {
             // By PID; null sorts first.

@@ -18,18 +18,12 @@ namespace TORBENIX.Projects
         Resolution res;
         int pid;
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [DebuggerStepThrough]
         public VideoFormatArea()
             : base()
         {
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         [DebuggerStepThrough]
         public VideoFormatArea(AspectRatio ar, FramesPerSecond fps, Resolution res)
         {
@@ -81,9 +75,6 @@ namespace TORBENIX.Projects
         }
 
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override object Clone()
         {
             VideoFormatArea area = new VideoFormatArea(ar, fps, res) { PID = pid };
@@ -91,9 +82,6 @@ namespace TORBENIX.Projects
             return area;
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         /// <returns></returns>
         public override string ToString()
         {

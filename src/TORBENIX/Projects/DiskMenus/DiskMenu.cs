@@ -252,9 +252,6 @@ namespace TORBENIX.Projects.DiskMenus
             get { return audioLength; }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public void SetAudioLength(string length)
         {
             audioLength = length;
@@ -315,9 +312,6 @@ namespace TORBENIX.Projects.DiskMenus
 
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public DiskMenu Clone()
         {
             DiskMenu copy = (DiskMenu)MemberwiseClone();
@@ -339,9 +333,6 @@ namespace TORBENIX.Projects.DiskMenus
 
         #region Public methods
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public static DiskMenu Load(string projectName, string fileName)
         {
             // The menu's folder is named like its file: Projects\<project>\Menus\<menu>\<menu>.xml.
@@ -356,9 +347,6 @@ namespace TORBENIX.Projects.DiskMenus
             return menu.GenerateElementPreviewImages(menu, menu.ar.ToString());
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public void LinkAllElements()
         {
             foreach (Element element in items)
@@ -369,9 +357,6 @@ namespace TORBENIX.Projects.DiskMenus
             }
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public void Save()
         {
             GenerateElementPreviewImages(this, ar.ToString());
@@ -423,9 +408,6 @@ namespace TORBENIX.Projects.DiskMenus
             return stream is FileStream file ? Path.GetDirectoryName(file.Name.Replace('\\', Path.DirectorySeparatorChar)) : null;
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         internal DiskMenu GenerateElementPreviewImages(DiskMenu menu, string ar)
         {
             // The elements drawn on a transparent picture of the menu's size: images in their
@@ -590,18 +572,12 @@ namespace TORBENIX.Projects.DiskMenus
 
         #region IXmlSerializable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public XmlSchema GetSchema()
         {
             // IXmlSerializable expects null here.
             return null;
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public void ReadXml(XmlReader reader)
         {
             name = ReadValue(reader, "Name", name);
@@ -655,9 +631,6 @@ namespace TORBENIX.Projects.DiskMenus
             LinkAllElements();
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public void WriteXml(XmlWriter writer)
         {
             WriteValue(writer, "Name", name);
@@ -745,22 +718,13 @@ namespace TORBENIX.Projects.DiskMenus
 
     }
 
-    /// <summary>
-    /// venmember definition
-    /// </summary>
     public class XmlTextWriterFormattedNoDeclaration : System.Xml.XmlTextWriter
     {
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public XmlTextWriterFormattedNoDeclaration(TextWriter w)
             : base(w)
         {
         }
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public override void WriteStartDocument()
         {
             // Skips the XML declaration; everything else is written by XmlTextWriter.

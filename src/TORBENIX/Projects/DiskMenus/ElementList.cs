@@ -3,16 +3,10 @@ using System.Collections.Generic;
 
 namespace TORBENIX.Projects.DiskMenus
 {
-    /// <summary>
-    /// venmember definition
-    /// </summary>
     public class ElementList : List<Element>, ICloneable
     {
         #region ICloneable Members
 
-        /// <summary>
-        /// venmember definition
-        /// </summary>
         public object Clone()
         {
             ElementList copy = new ElementList();
