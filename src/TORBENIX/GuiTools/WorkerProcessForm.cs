@@ -40,8 +40,8 @@ namespace TORBENIX.GuiTools
                     System.Windows.Forms.Application.DoEvents();
                     if (form._cancelled)
                     {
-                        if (handler is SupportHandler)
-                            ((SupportHandler)handler).TaskResult = ((SupportHandler)handler).TaskCanceled;
+                        if (handler is SupportHandler support)
+                            support.TaskResult = support.TaskCanceled;
                         break;
                     }
                     try

@@ -276,7 +276,7 @@ namespace TORBENIX.Support {
                     fileStream.Close();
                     fileStream = new System.IO.FileStream(filePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
                 }
-                if (System.Convert.ToInt32(httpResponse.StatusCode) == 200 | System.Convert.ToInt32(httpResponse.StatusCode) == 206) {
+                if (httpResponse.StatusCode == System.Net.HttpStatusCode.OK | httpResponse.StatusCode == System.Net.HttpStatusCode.PartialContent) {
                     this.DownloadProgressBar.Anchor |= AnchorStyles.Right; // Auto-size when IPC-Progress changes.
                     
                     System.IO.Stream dataStream = httpResponse.GetResponseStream();

@@ -205,7 +205,7 @@ namespace HS.Gui.Wizzard
         /// <summary>Shows the page given (a page or a page type); with null, the next page.</summary>
         public void NextPage(object page, bool validate, bool enter)
         {
-            WizzardBasePage target = page as WizzardBasePage ?? _pages.Find(p => page is Type && p.GetType() == (Type)page);
+            WizzardBasePage target = page as WizzardBasePage ?? _pages.Find(p => page is Type type && p.GetType() == type);
             if (target == null)
                 ShowNextPage();
             else

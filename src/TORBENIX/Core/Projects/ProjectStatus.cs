@@ -5,7 +5,7 @@ namespace TORBENIX.Core.Projects
     {
         public string Name { get; set; } = "";
 
-        /// <summary>Collects the state of the execution into the support data (the sending flow's, P10).</summary>
+        /// <summary>Collects the state of the execution into the support data (the sending flow's).</summary>
         public void CollectStatus()
         {
         }

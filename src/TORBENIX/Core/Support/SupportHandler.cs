@@ -226,8 +226,8 @@ namespace TORBENIX.Core.Support
         {
             DataMail = new MailData { Text = MailText ?? "" };
             foreach (object item in SysInfoFile.Items)
-                if (item is SysInfo && File.Exists(((SysInfo)item).File))
-                    DataMail.Attachments.Add(((SysInfo)item).File);
+                if (item is SysInfo info && File.Exists(info.File))
+                    DataMail.Attachments.Add(info.File);
             if (AddScreenshot && File.Exists(ScreenshotFile.Path))
                 DataMail.Attachments.Add(ScreenshotFile.Path);
             if (AddLib)

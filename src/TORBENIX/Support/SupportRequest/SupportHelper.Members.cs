@@ -73,7 +73,7 @@ namespace TORBENIX.Support.SupportRequest
             return text.ToString();
         }
 
-        /// <summary>Address the program's updates are downloaded from (UpdateForm, P11).</summary>
+        /// <summary>Address the program's updates are downloaded from (UpdateForm).</summary>
         internal static string UpdateURL => TORBENIX.Services.Properties.Settings.Default.Support_UpdateURL;
     }
 }

@@ -145,14 +145,12 @@ namespace TORBENIX.Support.SupportRequest
             _supportHelper = new SupportHelper(null);
             
             // Store support data file into attached storage
-            long fileSize = 0L;
             int fileIndex = 0;
             foreach (string fileName in _supportHelper.ListOfFiles)
               {
                 FileInfo fi = new FileInfo(fileName);
                 MCAgentWizzard.agentParameters.Properties.SetProperty("File.Name." + fileIndex.ToString(), fi.FullName);
                 MCAgentWizzard.agentParameters.Properties.SetProperty("File.Size." + fileIndex.ToString(), fi.Length.ToString());
-                fileSize += fi.Length;
                 fileIndex++;
               } // foreach (string fileName in _supportHelper.ListOfFiles)
             

@@ -168,7 +168,7 @@ namespace TORBENIX.Support.SupportRequest
                 if (Support.DataMail != null && Support.DataMail.Length == 0)
                     Support.SelectData();
 
-                bool sysInfoF = true;
+                bool sendMail = true;
                 try
                 {
                     AttachmentCollection attachments = Support.DataMail.Attachments;
@@ -176,14 +176,14 @@ namespace TORBENIX.Support.SupportRequest
                     // attachments the application exits.
                     if (attachments.Count == 0)
                         FormMessage(Support.GetInfo("Support.SupportRequestConfirmUploadPage.Msg.Attachments0"));
-                    else sysInfoF = false;
+                    else sendMail = false;
                 }
                 catch (Exception exp)
                 {
                     FormMessage(Support.ErrorToString(exp));
                 }
 
-                if (sysInfoF)
+                if (sendMail)
                 {
                     SupportInfo.IsSendingInfo = Support.SendMail();
                 }

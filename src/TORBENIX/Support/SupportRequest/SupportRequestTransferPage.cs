@@ -101,8 +101,7 @@ namespace TORBENIX.Support.SupportRequest
                 // than once when the page is entered again.
                 if (Editor.Core.PropertyInfo["Progress_Event"] == null)
                 {
-                    SupportHandler sh = (SupportHandler)Support;
-                    sh.OnProgress += new SupportHandler.OnProgressEventHandler(this.OnSupportHelper_Progress);
+                    Support.OnProgress += new SupportHandler.OnProgressEventHandler(this.OnSupportHelper_Progress);
                     Editor.Core.PropertyInfo["Progress_Event"] = "1";
                 }
                 
@@ -190,14 +189,14 @@ namespace TORBENIX.Support.SupportRequest
             // if a ProjectInfo exists.
             if (SupportInfo.DeviceInfo == "")
             {
-                ProjectInfo supportInfo = Editor.Core.ProjectInfo;
-                if (supportInfo != null)
+                ProjectInfo projectInfo = Editor.Core.ProjectInfo;
+                if (projectInfo != null)
                 {
                     SupportInfo.DeviceInfo = "[OS]=" + Environment.OSVersion.VersionString +
                                             ";[Version]=" + Application.ProductVersion +
-                                            ";[Project]=" + supportInfo.Name +
-                                            ";[Format]=" + supportInfo.Version +
-                                            ";[Files]=" + supportInfo.Files;
+                                            ";[Project]=" + projectInfo.Name +
+                                            ";[Format]=" + projectInfo.Version +
+                                            ";[Files]=" + projectInfo.Files;
                 }
                 else SupportInfo.DeviceInfo = "[OS]=" + Environment.OSVersion.VersionString +
                                              ";[Version]=" + Application.ProductVersion;

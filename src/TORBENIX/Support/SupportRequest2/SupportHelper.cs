@@ -219,10 +219,6 @@ namespace TORBENIX.Support.SupportRequest2 {
             var sysInfo = string.Format("{0}{1}{2}", TemporaryFolder, Guid.NewGuid().ToString(), "sysInfoMisc.txt"); 
             var hardwareName = string.Format("{0}{1}{2}", TemporaryFolder, Guid.NewGuid().ToString(), "sysInfoHardwareName.txt");
 
-            // This local shadows the static SysInfoFilePath property but resolves to the same
-            // path.
-            var SysInfoFilePath = TemporaryFolder + "systeminformationen.hsi";
-
             var devFindName = String.Format("{0}{1}", TemporaryFolder, "GeraeteFind.ini");
             var hssrInfo = String.Format("{0}{1}", TemporaryFolder, "HSSR_Info.txt");
 
@@ -273,7 +269,7 @@ namespace TORBENIX.Support.SupportRequest2 {
             }
             catch (Exception e1)
             {
-                Base.Log.Debug("Error getting device search-Info:" + e1.StackTrace.ToString(), NamedLog.DebugInfo.Support);
+                Base.Log.Debug("Error getting device search-Info:" + e1.StackTrace, NamedLog.DebugInfo.Support);
             }
             infoFile.Close();
 
@@ -347,8 +343,8 @@ namespace TORBENIX.Support.SupportRequest2 {
                     // dropped.
                     if (generalSpec.Contains("MPEG Version") && generalSpec.Contains("RAM Size"))
                     {
-                        var brand = generalSpec.Split(new[] { "RAM Size" }, StringSplitOptions.None);
-                        specification = brand[1];
+                        var parts = generalSpec.Split(new[] { "RAM Size" }, StringSplitOptions.None);
+                        specification = parts[1];
                     }
 
                     infoFile.Write("Title: " + title + "\nManufacturer: " + manufacturer + "\nFirmware: " + version + "\nModel: " + model + "\n" + specification);
@@ -371,59 +367,59 @@ namespace TORBENIX.Support.SupportRequest2 {
             try
             {
                 string regLocation = "";
-                string propre = "";
-                Microsoft.Win32.RegistryKey lkey = Microsoft.Win32.Registry.LocalMachine;
-                Microsoft.Win32.RegistryKey lsubkey;
+                string keyPath = "";
+                Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
+                Microsoft.Win32.RegistryKey key;
                 // Each value under DEVICEMAP\VIDEO other than MaxObjectNumber is a kernel registry
                 // path; the part from "Control" onward is moved under HKLM\System and trimmed to
                 // its parent key.
-                lsubkey = lkey.OpenSubKey("HARDWARE\\DEVICEMAP\\VIDEO");
-                string[] vals = lsubkey.GetValueNames();
-                for (int i = 0; i < vals.GetLength(0); i++)
+                key = localMachine.OpenSubKey("HARDWARE\\DEVICEMAP\\VIDEO");
+                string[] valueNames = key.GetValueNames();
+                for (int i = 0; i < valueNames.GetLength(0); i++)
                 {
-                    if (vals[i].ToString() != "MaxObjectNumber")
+                    if (valueNames[i] != "MaxObjectNumber")
                     {
-                        regLocation = lsubkey.GetValue(vals[i]).ToString();
-                        propre = regLocation.Substring(regLocation.IndexOf(@"Control"));
-                        propre = @"HKEY_LOCAL_MACHINE\System" + propre;
-                        propre = propre.Substring(0, propre.LastIndexOf("\\"));
+                        regLocation = key.GetValue(valueNames[i]).ToString();
+                        keyPath = regLocation.Substring(regLocation.IndexOf(@"Control"));
+                        keyPath = @"HKEY_LOCAL_MACHINE\System" + keyPath;
+                        keyPath = keyPath.Substring(0, keyPath.LastIndexOf("\\"));
 
                         // Substring(19) cuts the 19-character "HKEY_LOCAL_MACHINE\" prefix, since
                         // OpenSubKey is relative to LocalMachine. Each key is closed before the next opens.
-                        lsubkey.Close();
-                        lsubkey = lkey.OpenSubKey(propre.Substring(19));
+                        key.Close();
+                        key = localMachine.OpenSubKey(keyPath.Substring(19));
 
                         // A sentinel default tells a missing value apart from one that exists.
-                        Object valuehw = lsubkey.GetValue("HardwareInformation.ChipInfo", "No_Value_Found");
-                        if (!(valuehw.Equals("No_Value_Found")))
+                        Object value = key.GetValue("HardwareInformation.ChipInfo", "No_Value_Found");
+                        if (!(value.Equals("No_Value_Found")))
                         {
-                            infoFile.Write("ChipInfo:" + valuehw.ToString() + "\n");
+                            infoFile.Write("ChipInfo:" + value.ToString() + "\n");
                         }
 
-                        valuehw = lsubkey.GetValue("HardwareInformation.AdapterString", "No_Value_Found");
-                        if (!(valuehw.Equals("No_Value_Found")))
+                        value = key.GetValue("HardwareInformation.AdapterString", "No_Value_Found");
+                        if (!(value.Equals("No_Value_Found")))
                         {
-                            infoFile.Write("AdapterString:" + valuehw.ToString() + "\n");
+                            infoFile.Write("AdapterString:" + value.ToString() + "\n");
                         }
 
-                        valuehw = lsubkey.GetValue("HardwareInformation.BiosString", "No_Value_Found");
-                        if (!(valuehw.Equals("No_Value_Found")))
+                        value = key.GetValue("HardwareInformation.BiosString", "No_Value_Found");
+                        if (!(value.Equals("No_Value_Found")))
                         {
-                            infoFile.Write("BiosString:" + valuehw.ToString() + "\n");
+                            infoFile.Write("BiosString:" + value.ToString() + "\n");
                         }
 
-                        valuehw = lsubkey.GetValue("HardwareInformation.ChipType", "No_Value_Found");
-                        if (!(valuehw.Equals("No_Value_Found")))
+                        value = key.GetValue("HardwareInformation.ChipType", "No_Value_Found");
+                        if (!(value.Equals("No_Value_Found")))
                         {
-                            infoFile.Write("ChipType:" + valuehw.ToString() + "\n");
+                            infoFile.Write("ChipType:" + value.ToString() + "\n");
                         }
 
                         // Back to the video map for the next adapter.
-                        lsubkey.Close();
-                        lsubkey = lkey.OpenSubKey("HARDWARE\\DEVICEMAP\\VIDEO");
+                        key.Close();
+                        key = localMachine.OpenSubKey("HARDWARE\\DEVICEMAP\\VIDEO");
                     }
                 }
-                lsubkey.Close();
+                key.Close();
             }
             catch (Exception e1)
             {
@@ -452,8 +448,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// </summary>
         internal void CollectScreenshot()
         {
-            DateTime dtuteCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("Sreenshot_start;timestamp: " + dtuteCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("Sreenshot_start;timestamp: " + DateTime.Now.ToString("o"));
 
             // The short pause gives the UI time to repaint before capturing.
             Thread.Sleep(300);
@@ -465,8 +460,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
             ZIP.AddFile(ZipStorer.Compression.Deflate, ScreenshotFilePath, "screenshot.png", "");
 
-            DateTime dutstCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("Screenshot_end;timestamp: " + dutstCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("Screenshot_end;timestamp: " + DateTime.Now.ToString("o"));
 
         }
 
@@ -475,8 +469,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// </summary>
         internal void CollectMenufiles(Project project)
         {
-            DateTime dtumfCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("Menufiles_start;timestamp: " + dtumfCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("Menufiles_start;timestamp: " + DateTime.Now.ToString("o"));
 
             Thread.Sleep(300);
             Base.Log.Debug("Collecting Menu configuration files.", NamedLog.DebugInfo.Support);
@@ -509,8 +502,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                 }
             }
 
-            DateTime dutMEnufCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("Menufiles_end;timestamp: " + dutMEnufCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("Menufiles_end;timestamp: " + DateTime.Now.ToString("o"));
 
 
         }
@@ -520,8 +512,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// </summary>
         internal void CollectLogfiles()
         {
-            DateTime dtulfCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("LogFiles_start;timestamp: " + dtulfCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("LogFiles_start;timestamp: " + DateTime.Now.ToString("o"));
 
             Thread.Sleep(300);
             Base.Log.Debug("Collecting logfiles.");
@@ -530,8 +521,7 @@ namespace TORBENIX.Support.SupportRequest2 {
             AddFile(ZipStorer.Compression.Deflate, Base.Config.DebugLog, "log_DVRStation.log");
             AddFile(ZipStorer.Compression.Deflate, Base.Config.ErrorLog, "log_DVRStation_Error.log");
 
-            DateTime dutlfCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("LogFiles_end;timestamp: " + dutlfCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("LogFiles_end;timestamp: " + DateTime.Now.ToString("o"));
 
         }
 
@@ -610,8 +600,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// </summary>
         internal void CollectConfigFile()
         {
-            DateTime dtucfCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("ConfigFile_start;timestamp: " + dtucfCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("ConfigFile_start;timestamp: " + DateTime.Now.ToString("o"));
 
             Base.Log.Debug("Collecting config file.");
 
@@ -633,8 +622,7 @@ namespace TORBENIX.Support.SupportRequest2 {
                 ZIP.AddFile(ZipStorer.Compression.Deflate, projectFiles, "Projects.xml", "");
             }
 
-            DateTime dutcfCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("ConfigFile_end;timestamp: " + dutcfCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("ConfigFile_end;timestamp: " + DateTime.Now.ToString("o"));
 
 
         }
@@ -645,8 +633,7 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// </summary>
         internal void CollectSupportInfo()
         {
-            DateTime dtusiCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("SupportInfo_start;timestamp: " + dtusiCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("SupportInfo_start;timestamp: " + DateTime.Now.ToString("o"));
 
 
             Thread.Sleep(300);
@@ -659,8 +646,7 @@ namespace TORBENIX.Support.SupportRequest2 {
 
             ZIP.AddFile(ZipStorer.Compression.Deflate, SupportRequestFilePath, "supportRequest.sui", "");
 
-            DateTime dutsiCurrent = DateTime.Now;
-            NamedLog.WriteToDebugLog("SupportInfo_end;timestamp: " + dutsiCurrent.ToString("o"));
+            NamedLog.WriteToDebugLog("SupportInfo_end;timestamp: " + DateTime.Now.ToString("o"));
 
         }
 

@@ -392,17 +392,17 @@ namespace TORBENIX.Support.SupportRequest2
             float attachmentsSize = 0;
             // Sizes are summed in KB; an attachment counts once its file is chosen.
             if (AddScreenshot.Checked)
-                attachmentsSize += (float)(Support.ScreenshotFile.FileSize / 1024f);
+                attachmentsSize += Support.ScreenshotFile.FileSize / 1024f;
 
             if (AddFileCheckBox.Checked && File.Exists(FilenameLabel.Tag as string))
-                attachmentsSize += (float)((new FileInfo(FilenameLabel.Tag.ToString()).Length) / 1024f);
+                attachmentsSize += new FileInfo(FilenameLabel.Tag.ToString()).Length / 1024f;
             
             if (AddLogsCheckBox.Checked)
             {
                 foreach (string logFile in Editor.Helper.LogFiles)
-                    attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Editor.Helper.LogFilePath + "/" + logFile) / 1024f));
+                    attachmentsSize += FileSupport.GetArchiveEntrySize(Editor.Helper.LogFilePath + "/" + logFile) / 1024f;
 
-                attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Application.AppInfoDir + "/" + Application.OtherModuleLogFileName)) / 1024f);
+                attachmentsSize += FileSupport.GetArchiveEntrySize(Application.AppInfoDir + "/" + Application.OtherModuleLogFileName) / 1024f;
             }
 
             if (AddProjectCheckBox.Checked)
@@ -412,11 +412,11 @@ namespace TORBENIX.Support.SupportRequest2
                 if (Editor.Core.FileName != null && Editor.Core.FileName.Length > 0)
                 {
                     foreach (string file in Editor.Core.Projects.GetProjectFiles())
-                        attachmentsSize += (float)(FileSupport.GetArchiveEntrySize(file) / 1024f);
+                        attachmentsSize += FileSupport.GetArchiveEntrySize(file) / 1024f;
                 }
                 else if(Editor.Handler == Application.Handler)
                 {
-                    attachmentsSize += (float)(Editor.Core.ProjectInfo.Size / 1024f);
+                    attachmentsSize += Editor.Core.ProjectInfo.Size / 1024f;
                 }
             }
 
@@ -458,8 +458,8 @@ namespace TORBENIX.Support.SupportRequest2
                     // The values are converted from KB to MB for display, for example 15360 KB is
                     // shown as 15.00 MB.
                     string message = Support.GetInfo("Support.SupportRequestContactPage.EmailTextBox.Error.SizeExceededMinMax",
-                        "Files Size: " + ((float)(attachmentsSize / 1024f)).ToString("f2") + " MB\n" +
-                        "Maximal Files Size: " + ((float)(attachmentsMax / 1024f)).ToString("f2") + " MB");
+                        "Files Size: " + (attachmentsSize / 1024f).ToString("f2") + " MB\n" +
+                        "Maximal Files Size: " + (attachmentsMax / 1024f).ToString("f2") + " MB");
 
                     if (!MessageForm.Show(Editor, message, Application.Name, VRIcons.Warning, MessageBoxButtons.YesNo, MessageBoxDefaultButton.Button2, false))
                         return false;
@@ -560,26 +560,26 @@ namespace TORBENIX.Support.SupportRequest2
                 if (fileName.Length > 0)
                 {
                     foreach (string file in Editor.Core.Projects.GetProjectFiles())
-                        attachmentsSize += (float)(FileSupport.GetArchiveEntrySize(file) / 1024f);
+                        attachmentsSize += FileSupport.GetArchiveEntrySize(file) / 1024f;
                 }
                 else if(Editor.Handler == Application.Handler)
                 {
-                    attachmentsSize += (float)(Editor.Core.ProjectInfo.Size / 1024f);
+                    attachmentsSize += Editor.Core.ProjectInfo.Size / 1024f;
                 }
             }
 
             if(AddScreenshot.Checked)
-                attachmentsSize += (float)(Screenshot.ByteSize / 1024f);
+                attachmentsSize += Screenshot.ByteSize / 1024f;
 
             if (AddFileCheckBox.Checked && File.Exists(FilenameLabel.Tag as string))
-                attachmentsSize += (float)((new FileInfo(FilenameLabel.Tag.ToString()).Length) / 1024f);
+                attachmentsSize += new FileInfo(FilenameLabel.Tag.ToString()).Length / 1024f;
 
             if (AddLogsCheckBox.Checked)
             {
                 foreach (string logFile in Editor.Helper.LogFiles)
-                    attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Editor.Helper.LogFilePath + "/" + logFile) / 1024f));
+                    attachmentsSize += FileSupport.GetArchiveEntrySize(Editor.Helper.LogFilePath + "/" + logFile) / 1024f;
 
-                attachmentsSize += (float)((FileSupport.GetArchiveEntrySize(Application.AppInfoDir + "/" + Application.OtherModuleLogFileName)) / 1024f);
+                attachmentsSize += FileSupport.GetArchiveEntrySize(Application.AppInfoDir + "/" + Application.OtherModuleLogFileName) / 1024f;
             }
 
             if (AddDeviceFiles.Checked)
@@ -609,7 +609,7 @@ namespace TORBENIX.Support.SupportRequest2
             }
 
             if (AddSysInfo.Checked)
-                attachmentsSize += (float)(FileHelper.GetFileSize(Editor.FWLinkInfo.SupportInfoFile) / 1024f);
+                attachmentsSize += FileHelper.GetFileSize(Editor.FWLinkInfo.SupportInfoFile) / 1024f;
 
             // The total is shown in KB with one decimal, for example 1536.5 KB.
             TotalSizeText.Text = String.Format("{0:f1} KB", attachmentsSize);

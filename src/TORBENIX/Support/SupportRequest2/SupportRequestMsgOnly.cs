@@ -270,7 +270,6 @@ namespace TORBENIX.Support.SupportRequest2 {
         public override bool OnCancelPage() {
             string message = ApplicationTextManager.GetString("V.Support.Request.Contact.Exit.Message");
             string title = ApplicationTextManager.GetString("V.Support.Request.Contact.Exit.Title");
-            string caption = ApplicationTextManager.GetString("V.Support.Request.Contact.Exit.Caption");
 
             if (System.Windows.Forms.MessageBox.Show(message, title, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                 return true;
