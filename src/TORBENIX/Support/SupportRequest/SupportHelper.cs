@@ -537,9 +537,9 @@ namespace TORBENIX.Support.SupportRequest
             AddFile(ZipStorer.Compression.Store, filePath, "device file");
         }
 
-        private void AddFile(ZipStorer.Compression compression, string filePath, string Text)
+        private void AddFile(ZipStorer.Compression compression, string filePath, string comment)
         {
-            AddFile(compression, filePath, "", Text);
+            AddFile(compression, filePath, "", comment);
         }
 
         /// <summary>
@@ -548,7 +548,7 @@ namespace TORBENIX.Support.SupportRequest
         /// exists only after a failure). A rooted zipFolder is the disk cache: the file is copied
         /// there instead.
         /// </summary>
-        private void AddFile(ZipStorer.Compression compression, string filePath, string zipFolder, string Text)
+        private void AddFile(ZipStorer.Compression compression, string filePath, string zipFolder, string comment)
         {
             if (_zip == null || filePath == null || !File.Exists(filePath))
                 return;
@@ -563,7 +563,7 @@ namespace TORBENIX.Support.SupportRequest
             }
             RaiseProgress(0);
             string s = Path.GetFileName(filePath);
-            _zip.AddFile(compression, filePath, Path.Combine(zipFolder, s), Text);
+            _zip.AddFile(compression, filePath, Path.Combine(zipFolder, s), comment);
             RaiseProgress(100);
         }
         #endregion

@@ -830,14 +830,14 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// </summary>
         /// <param name="compression">The compression.</param>
         /// <param name="filePath">The file path.</param>
-        /// <param name="Text">The text.</param>
-        private void AddFile(ZipStorer.Compression compression, String filePath, String Text)
+        /// <param name="fileNameInZip">The entry's name in the archive.</param>
+        private void AddFile(ZipStorer.Compression compression, String filePath, String fileNameInZip)
         {
             Base.Log.Debug("File added: " + filePath + " Compression: " + compression);
             // Missing files are logged as added but quietly skipped.
             if (File.Exists(filePath))
             {
-                ZIP.AddFile(compression, filePath, Text, "");
+                ZIP.AddFile(compression, filePath, fileNameInZip, "");
             }
         }
 
@@ -847,14 +847,14 @@ namespace TORBENIX.Support.SupportRequest2 {
         /// <param name="compression">The compression.</param>
         /// <param name="filePath">The file path.</param>
         /// <param name="zipFolder">The zip folder.</param>
-        /// <param name="Text">The text.</param>
-        private void AddFile(ZipStorer.Compression compression, String filePath, String zipFolder, String Text)
+        /// <param name="fileNameInZip">The entry's name in the folder.</param>
+        private void AddFile(ZipStorer.Compression compression, String filePath, String zipFolder, String fileNameInZip)
         {
             Base.Log.Debug("File added: " + filePath + " Compression: " + compression);
             if (File.Exists(filePath))
             {
                 // A backslash joins the folder and name into the entry name.
-                ZIP.AddFile(compression, filePath, zipFolder + "\\" + Text, "");
+                ZIP.AddFile(compression, filePath, zipFolder + "\\" + fileNameInZip, "");
             }
         }
         #endregion

@@ -319,12 +319,12 @@ namespace TORBENIX.Support.SupportRequest2
         }
 
         /// <summary>
-        /// CollectInput runs on every entry, so returning to this page reloads the checkboxes and
+        /// LoadInput runs on every entry, so returning to this page reloads the checkboxes and
         /// fields from SupportHandler and Support state.
         /// </summary>
         public override void OnEnterPage()
         {
-            CollectInput();
+            LoadInput();
             ImageLeft.Image = VRImages.GetImage("SupportRequest4");
             base.OnEnterPage();
         }
@@ -512,7 +512,7 @@ namespace TORBENIX.Support.SupportRequest2
             return true;
         }
 
-        private void CollectInput()
+        private void LoadInput()
         {
             AddScreenshot.Checked = SupportHandler.AddScreenshot;
             AddProjectCheckBox.Checked = SupportHandler.AddProject;
