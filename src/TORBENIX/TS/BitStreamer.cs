@@ -1,7 +1,7 @@
 /*
  * Gives bit-level read and write access over a byte buffer. The buffer can come from a byte array,
  * from a size in bytes or from a BinaryList. Readers call ReadBit or ReadBits and writers call
- * WriteBit or WirteBits, while Position and the long indexer address the buffer. The fields
+ * WriteBit or WriteBits, while Position and the long indexer address the buffer. The fields
  * m_position, m_lastbyte and m_byteCnt track where the next bit goes, so reads and writes on one
  * instance share a single cursor.
  */
@@ -114,7 +114,7 @@ namespace TORBENIX.TS
         /// <param name="value">The value.</param>
         /// <param name="numberOfBits">The number of bits.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void WirteBits(long value, int numberOfBits)
+        public void WriteBits(long value, int numberOfBits)
         {
             for (int n = numberOfBits - 1; n >= 0; n--)
                 WriteBit((short)((value >> n) & 1));

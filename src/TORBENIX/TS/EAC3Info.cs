@@ -20,7 +20,7 @@ namespace TORBENIX.TS
         /// A static readonly table shared by every instance; readonly fixes only the array
         /// reference after type initialization, while its elements stay writable.
         /// </summary>
-        static readonly int[] r_m_1536;
+        static readonly int[] SamplesPerSyncframe;
 
         /// <summary>
         /// A static array that is not readonly, so any code in the class may replace it, and every
@@ -37,7 +37,7 @@ namespace TORBENIX.TS
         static EAC3Info()
         {
             // Samples per syncframe by numblkscod: 1, 2, 3 or 6 blocks of 256.
-            r_m_1536 = new[] { 256, 512, 768, 1536 };
+            SamplesPerSyncframe = new[] { 256, 512, 768, 1536 };
             Eac3mode = new[] { "1+1", "1/0", "2/0", "3/0", "2/1", "3/1", "2/2", "3/2" };
         }
 
@@ -160,7 +160,7 @@ namespace TORBENIX.TS
                     return default(int);
                 int fscod = Header(4) >> 6, code = (Header(4) >> 4) & 3;
                 int rate = fscod == EAC3_Samplerate.fscod2 ? GetEAC3SamplerateFormated(code) / 2 : GetEAC3SamplerateFormated(fscod);
-                return (int)((long)m_length * 8 * rate / r_m_1536[fscod == EAC3_Samplerate.fscod2 ? 3 : code] / 1000);
+                return (int)((long)m_length * 8 * rate / SamplesPerSyncframe[fscod == EAC3_Samplerate.fscod2 ? 3 : code] / 1000);
             }
         }
 

@@ -38,7 +38,7 @@ namespace TORBENIX.TS
         public void CheckTransportPacket(TransportPacket tp)
         {
             Check(tp.TsPacketArray, tp.HasPES ? tp.Pes.PayloadOffset : tp.PayloadOffset);
-            m_newTp = tp;
+            m_lastTp = tp;
         }
 
         /// <summary>
@@ -54,11 +54,11 @@ namespace TORBENIX.TS
         /// <summary>
         /// brief Checks the transport packet.
         /// </summary>
-        /// <param name="blist">The blist.</param>
+        /// <param name="array">The array.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void CheckTransportPacket(byte[] blist)
+        public void CheckTransportPacket(byte[] array)
         {
-            Check(blist, 0);
+            Check(array, 0);
         }
 
         /// <summary>
@@ -68,8 +68,8 @@ namespace TORBENIX.TS
         void Check(byte[] data, int start)
         {
             m_frame = FrameType.NoFrame;
-            m_newTp = null;
-            m_newDataOffset = m_sequenceHeaderOffset = -1;
+            m_lastTp = null;
+            m_pictureHeaderOffset = m_sequenceHeaderOffset = -1;
             for (int i = start; i + 3 < data.Length; i++)
             {
                 if (data[i] != 0 || data[i + 1] != 0 || data[i + 2] != 1)
@@ -83,8 +83,8 @@ namespace TORBENIX.TS
                     continue;
                 m_frame = codingType == 1 ? FrameType.I_Frame : codingType == 2 ? FrameType.P_Frame : FrameType.B_Frame;
                 m_temporalReference = (data[i + 4] << 2) | (data[i + 5] >> 6);
-                m_newDataOffset = i;
-                m_seCnt++;
+                m_pictureHeaderOffset = i;
+                m_frameCount++;
             }
         }
 
@@ -107,7 +107,7 @@ namespace TORBENIX.TS
         public int GetFrameCount()
         {
             // The pictures of all data checked.
-            return m_seCnt;
+            return m_frameCount;
         }
 
         /// <summary>
@@ -132,23 +132,23 @@ namespace TORBENIX.TS
         {
             // A copy of the packet checked last with its picture's temporal_reference replaced;
             // null when no picture header lies whole in it.
-            if (m_newTp == null || m_newDataOffset < 0)
+            if (m_lastTp == null || m_pictureHeaderOffset < 0)
                 return default(TransportPacket);
-            TransportPacket tp = m_newTp.Clone();
+            TransportPacket tp = m_lastTp.Clone();
             byte[] a = tp.TsPacketArray;
-            a[m_newDataOffset + 4] = (byte)(nTemporalReference >> 2);
-            a[m_newDataOffset + 5] = (byte)((a[m_newDataOffset + 5] & 0x3F) | ((nTemporalReference & 3) << 6));
+            a[m_pictureHeaderOffset + 4] = (byte)(nTemporalReference >> 2);
+            a[m_pictureHeaderOffset + 5] = (byte)((a[m_pictureHeaderOffset + 5] & 0x3F) | ((nTemporalReference & 3) << 6));
             return tp;
         }
 
         /// <summary>
-        /// Per-instance state kept between calls: m_seCnt counts the pictures.
+        /// Per-instance state kept between calls: m_frameCount counts the pictures.
         /// </summary>
         FrameType m_frame;
-        int m_seCnt;
+        int m_frameCount;
         int m_temporalReference;
-        int m_newDataOffset;
-        TransportPacket m_newTp;
+        int m_pictureHeaderOffset;
+        TransportPacket m_lastTp;
         int m_sequenceHeaderOffset;
     }
 }

@@ -40,11 +40,11 @@ namespace TORBENIX.TS
         /// <summary>
         /// brief Checks the transport packet.
         /// </summary>
-        /// <param name="blist">The blist.</param>
+        /// <param name="array">The array.</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void CheckTransportPacket(byte[] blist)
+        public void CheckTransportPacket(byte[] array)
         {
-            Count(blist.Length > 0);
+            Count(array.Length > 0);
         }
 
         void Count(bool data)

@@ -36,12 +36,12 @@ namespace TORBENIX.TS
         /// <param name="pcr">The PCR.</param>
         /// <param name="hasPes">if set to <c>true</c> [has PES].</param>
         /// <param name="streamId">The stream id.</param>
-        /// <param name="calcPesLenght">if set to <c>true</c> [calc PES lenght].</param>
+        /// <param name="calcPesLength">if set to <c>true</c> [calc PES length].</param>
         /// <param name="pts">The PTS.</param>
         /// <param name="dts">The DTS.</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public List<TransportPacket> CreateTransportPackets(long pid, short startCC, bool hasAdaptField, Timestamp pcr, bool hasPes, int streamId, bool calcPesLenght, Timestamp pts, Timestamp dts)
+        public List<TransportPacket> CreateTransportPackets(long pid, short startCC, bool hasAdaptField, Timestamp pcr, bool hasPes, int streamId, bool calcPesLength, Timestamp pts, Timestamp dts)
         {
             // The PES header (when hasPes) and the payload fill the packets one after the other; the
             // PCR goes into an adaptation field of the first packet and the last one is stuffed up
@@ -50,7 +50,7 @@ namespace TORBENIX.TS
             if (hasPes)
             {
                 long ticks = pts == null ? 0 : pts.Ticks;
-                byte[] header = CreatePESPaketHeader((short)streamId, payload.Length, calcPesLenght ? 1 : 0, pts == null ? 0 : 1, dts == null ? 0 : 1, (int)(ticks >> 30), (int)(ticks & 0x3FFFFFFF));
+                byte[] header = CreatePESPaketHeader((short)streamId, payload.Length, calcPesLength ? 1 : 0, pts == null ? 0 : 1, dts == null ? 0 : 1, (int)(ticks >> 30), (int)(ticks & 0x3FFFFFFF));
                 if (dts != null)
                     WriteTimestamp(header, 14, 1, dts.Ticks);
                 data.AddRange(header);
@@ -93,12 +93,12 @@ namespace TORBENIX.TS
         /// </summary>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        static byte[] CreatePESPaketHeader(short streamId, int payloadLen, int pesLen, int ptsBit, int dtsBit, int pts1, int pts2)
+        static byte[] CreatePESPaketHeader(short streamId, int payloadLen, int calcPesLength, int ptsBit, int dtsBit, int pts1, int pts2)
         {
             // pts1 holds bits 32 to 30 of the 33-bit PTS, pts2 bits 29 to 0. A DTS field (dtsBit)
             // carries the PTS until the caller writes the DTS into it (WriteTimestamp at 14). A
-            // pesLen of 0 leaves PES_packet_length 0 (unbounded video), else it counts payloadLen.
-            return PesHeader(streamId, pesLen == 0 ? 0 : 3 + 5 * (ptsBit + dtsBit) + payloadLen, ptsBit, dtsBit, ((long)pts1 << 30) | (uint)pts2, 0);
+            // calcPesLength of 0 leaves PES_packet_length 0 (unbounded video), else it counts payloadLen.
+            return PesHeader(streamId, calcPesLength == 0 ? 0 : 3 + 5 * (ptsBit + dtsBit) + payloadLen, ptsBit, dtsBit, ((long)pts1 << 30) | (uint)pts2, 0);
         }
 
         /// <summary>

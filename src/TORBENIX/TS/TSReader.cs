@@ -34,11 +34,11 @@ namespace TORBENIX.TS
         /// <summary>
         /// Size of one MPEG transport packet in bytes.
         /// </summary>
-        private const int m_tpSize = 188;
+        private const int m_tpSize = TransportPacket.TSPacketLength;
         /// <summary>
         /// The M2TS packet size: 188 transport bytes plus a 4-byte prefix per packet.
         /// </summary>
-        private const int m_m2tsTpSize = 192;
+        private const int m_m2tsTpSize = TransportPacket.M2TSPacketLength;
         /// <summary>
         /// 32000 is not a multiple of 188 (170 × 188 = 31960, leaving 40) or of 192 (166 × 192 =
         /// 31872, leaving 128), so a full buffer can end inside a packet.
@@ -61,7 +61,7 @@ namespace TORBENIX.TS
         /// 2,147,483,647 bytes is only about 11.4 million 188-byte packets.
         /// </summary>
         private List<long> m_fileSize;
-        private TrackDictionary m_int;
+        private TrackDictionary m_tracks;
         private long m_size;
         private List<long> m_sizeToFile;
         private PMT m_pmt;
@@ -248,12 +248,12 @@ namespace TORBENIX.TS
                 m_filePosition = position;
                 m_pidFilter = filter;
             }
-            m_int = new TrackDictionary();
+            m_tracks = new TrackDictionary();
             if (m_hasPat)
-                m_int[0] = new Track { TrackType = TrackType.PAT };
+                m_tracks[0] = new Track { TrackType = TrackType.PAT };
             if (m_pmtParser == null)
-                return m_int;
-            m_int[m_pmt.PID] = new Track { TrackType = TrackType.PMT, PID = (int)m_pmt.PID };
+                return m_tracks;
+            m_tracks[m_pmt.PID] = new Track { TrackType = TrackType.PMT, PID = (int)m_pmt.PID };
             foreach (PMT_Stream stream in m_pmtParser.Streams.Values)
             {
                 Track track = CreateTrack(stream.stream_type, stream.descriptor);
@@ -263,11 +263,11 @@ namespace TORBENIX.TS
                 byte streamId;
                 if (m_streamIds.TryGetValue(stream.elementary_PID, out streamId))
                     track.StreamId = streamId;
-                m_int[stream.elementary_PID] = track;
+                m_tracks[stream.elementary_PID] = track;
             }
-            if (m_pcrPid != TransportPacket.NullPacketPid && !m_int.ContainsKey(m_pcrPid))
-                m_int[m_pcrPid] = new Track { TrackType = TrackType.PCR, PID = (int)m_pcrPid };
-            return m_int;
+            if (m_pcrPid != TransportPacket.NullPacketPid && !m_tracks.ContainsKey(m_pcrPid))
+                m_tracks[m_pcrPid] = new Track { TrackType = TrackType.PCR, PID = (int)m_pcrPid };
+            return m_tracks;
         }
 
         /// <summary>
@@ -569,7 +569,7 @@ namespace TORBENIX.TS
                 }
                 TransportPacket tp = CreatePacket(packet);
                 AddNextSyncByte();
-                AddPoints();
+                ReportProgress();
                 if (m_pidFilter.Count == 0 || m_pidFilter.Contains(tp.PID))
                     return tp;
             }
@@ -699,7 +699,7 @@ namespace TORBENIX.TS
         /// Adds the points.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddPoints()
+        private void ReportProgress()
         {
             // Raises Progress when the percentage read changes.
             int progress = m_size == 0 ? 100 : (int)(m_filePosition * 100 / m_size);

@@ -26,8 +26,8 @@ namespace TORBENIX.TS
         /// </summary>
         struct TimestampShifting
         {
-            public Timestamp lastPcr;
-            public Timestamp newPcr;
+            public Timestamp lastTimestamp;
+            public Timestamp newTimestamp;
 
             /// <summary>
             /// The : this() call zeroes every field first, so the body need not assign each one
@@ -36,8 +36,8 @@ namespace TORBENIX.TS
             [MethodImpl(MethodImplOptions.NoInlining)]
             public TimestampShifting(Timestamp _lastTs, Timestamp _newTs) : this()
             {
-                lastPcr = _lastTs;
-                newPcr = _newTs;
+                lastTimestamp = _lastTs;
+                newTimestamp = _newTs;
             }
         };
 
@@ -139,12 +139,12 @@ namespace TORBENIX.TS
         /// brief Gets the corrected timestamp.
         /// </summary>
         /// <param name="timestamp">The timestamp.</param>
-        /// <param name="postion">The postion.</param>
+        /// <param name="position">The position.</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Timestamp GetCorrectedPts(Timestamp timestamp, long postion)
+        public Timestamp GetCorrectedPts(Timestamp timestamp, long position)
         {
-            return Correct(m_tsDict, timestamp, postion);
+            return Correct(m_tsDict, timestamp, position);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace TORBENIX.TS
                 return null;
             int count = 0;
             foreach (KeyValuePair<long, TimestampShifting> wrap in wraparounds)
-                if (wrap.Key <= position ? timestamp.Ticks < wrap.Value.lastPcr.Ticks - m_maxDeltaMs2 : timestamp.Ticks < wrap.Value.newPcr.Ticks + m_maxDeltaMs2)
+                if (wrap.Key <= position ? timestamp.Ticks < wrap.Value.lastTimestamp.Ticks - m_maxDeltaMs2 : timestamp.Ticks < wrap.Value.newTimestamp.Ticks + m_maxDeltaMs2)
                     count++;
             return new Timestamp(timestamp.Ticks + count * m_wrap);
         }
@@ -196,12 +196,12 @@ namespace TORBENIX.TS
         /// brief Gets the corrected pcr.
         /// </summary>
         /// <param name="timestamp">The timestamp.</param>
-        /// <param name="postion">The postion.</param>
+        /// <param name="position">The position.</param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Timestamp GetCorrectedPcr(Timestamp timestamp, long postion)
+        public Timestamp GetCorrectedPcr(Timestamp timestamp, long position)
         {
-            return Correct(m_pcrDict, timestamp, postion);
+            return Correct(m_pcrDict, timestamp, position);
         }
 
     #endregion
@@ -214,9 +214,9 @@ namespace TORBENIX.TS
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void WraparoundCorrectionPcr(long filePos, long r_newPosition, Timestamp timestamp)
+        void WraparoundCorrectionPcr(long filePos, long endPosition, Timestamp timestamp)
         {
-            FindWraparound(m_pcrDict, true, filePos, r_newPosition, timestamp);
+            FindWraparound(m_pcrDict, true, filePos, endPosition, timestamp);
         }
 
     #endregion
@@ -231,9 +231,9 @@ namespace TORBENIX.TS
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void WraparoundCorrectionTs(long _filePos, long r_newPosition, Timestamp timestamp)
+        void WraparoundCorrectionTs(long filePos, long endPosition, Timestamp timestamp)
         {
-            FindWraparound(m_tsDict, false, _filePos, r_newPosition, timestamp);
+            FindWraparound(m_tsDict, false, filePos, endPosition, timestamp);
         }
 
         /// <summary>

@@ -54,8 +54,8 @@ namespace TORBENIX
         //data:
         Dictionary<long, byte> pidStreamId = null; // if refreshed pid-streamId-tuples for PES-generation are needed, use this reference
 		//		decoded for faster acces:
-		TORBENIX.Basics.Timestamp m_pcrTime = null;
-        TORBENIX.Basics.Timestamp m_pcrNoCorrection = null;
+		Timestamp m_pcrTime = null;
+        Timestamp m_pcrNoCorrection = null;
 		private byte[] tsPacketArray;
 		private bool transport_error_indicator;
 		private bool m_payloadUnitStartIndicator;
@@ -116,8 +116,8 @@ namespace TORBENIX
 		private long pid;
 
 		PES pes;
-		TORBENIX.Basics.Timestamp m_firstVideoPts;
-		TORBENIX.Basics.Timestamp m_firstPcr;
+		Timestamp m_firstVideoPts;
+		Timestamp m_firstPcr;
 		/// <summary>
 		/// The 33-bit PCR base wraps around at 2^33 ticks of 90 kHz, about 26.5 hours.
 		/// </summary>
@@ -127,14 +127,14 @@ namespace TORBENIX
 
         #region properties
 
-		private TORBENIX.Basics.Timestamp FirstVideoPts {
+		private Timestamp FirstVideoPts {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
 					return m_firstVideoPts;
 			}
 		}
 
-		private TORBENIX.Basics.Timestamp FirstPcr {
+		private Timestamp FirstPcr {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
 					return m_firstPcr;
@@ -170,7 +170,6 @@ namespace TORBENIX
                 isIdr = pesInitialized = false;
                 if (m_payloadUnitStartIndicator && payloadOffset < TSPacketLength)
                     InitPesSegment();
-                return;
 			}
 		}
 
@@ -214,7 +213,7 @@ namespace TORBENIX
 			}
 		}
     
-		public byte AdaptionFieldLenght {
+		public byte AdaptionFieldLength {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
 					return m_AdaptionFieldLength;
@@ -310,7 +309,7 @@ namespace TORBENIX
 		/// Gets or sets the PCR, the correction is stored in the TransportStream.
 		/// Should only be done globally how it is done in the demux.
 		/// </summary>
-		public TORBENIX.Basics.Timestamp PCR {
+		public Timestamp PCR {
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get {
 					return m_pcrTime;
@@ -323,11 +322,10 @@ namespace TORBENIX
                     m_pcrNoCorrection = new Timestamp(value.Ticks & (PcrWrap - 1));
                     m_pcrTime = value;
                 }
-                    return;
 			}
 		}
 
-		public TORBENIX.Basics.Timestamp PcrNoCorrection{
+		public Timestamp PcrNoCorrection{
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			get{
 					return m_pcrNoCorrection;
@@ -348,10 +346,9 @@ namespace TORBENIX
 			set{
                 if (m_AdaptionFieldLength > 0)
                 {
-                    set(tsPacketArray, 5, value ? 1 : 0, 7, false);
+                    SetBit(tsPacketArray, 5, value ? 1 : 0, 7, false);
                     discontinuity_indicator = value;
                 }
-                return;
 			}
 
 		}
@@ -381,7 +378,7 @@ namespace TORBENIX
 		/// <param name="TSarray">TS array.</param>
 		/// <param name="pidPesId">current refreshed dict</param>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public TransportPacket (byte[] TSarray, Dictionary<long, byte> pidPesId, TORBENIX.Basics.Timestamp firstVideoPts, TORBENIX.Basics.Timestamp firstPcr, bool relaxePesMode)
+		public TransportPacket (byte[] TSarray, Dictionary<long, byte> pidPesId, Timestamp firstVideoPts, Timestamp firstPcr, bool relaxePesMode)
 		{
 			pidStreamId = pidPesId;
 			this.relaxePesMode = relaxePesMode;
@@ -483,7 +480,7 @@ namespace TORBENIX
         [MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetTransportPriority (bool prio)
 		{
-            set(tsPacketArray, 1, prio ? 1 : 0, 5, false);
+            SetBit(tsPacketArray, 1, prio ? 1 : 0, 5, false);
             transportPriority = prio;
      
 		}
@@ -509,7 +506,7 @@ namespace TORBENIX
             Array.Copy(tsPacketArray, 12, tsPacketArray, 6, end - 12);
             for (int i = end - 6; i < end; i++)
                 tsPacketArray[i] = 0xFF;
-            set(tsPacketArray, 5, 0, 4, false);
+            SetBit(tsPacketArray, 5, 0, 4, false);
             TsPacketArraySet = tsPacketArray;
             
 		}
@@ -517,9 +514,9 @@ namespace TORBENIX
 		/// <summary>
 		/// Creates a PCR ts only, no PTS or DTS
 		/// </summary>
-		/// <param name="_pcrTime">Timestamp for PCr base</param>
+		/// <param name="pcrTime">Timestamp for PCr base</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static TransportPacket CreatePcrTs(long pid, short cc, Timestamp _pcrTime) {
+        public static TransportPacket CreatePcrTs(long pid, short cc, Timestamp pcrTime) {
 			// pid and cc become the header's PID and continuity counter. In MPEG-2 systems a
 			// packet carrying only a PCR uses adaptation field control 2, so all 184 bytes after
 			// the header belong to the adaptation field.
@@ -532,7 +529,7 @@ namespace TORBENIX
 			a[3] = (byte)(0x20 | (cc & 0x0F));
 			a[4] = 183;
 			a[5] = 0x10;
-			WritePcr(a, _pcrTime.Ticks, 0);
+			WritePcr(a, pcrTime.Ticks, 0);
 			return new TransportPacket(a, null, null);
         }
 
@@ -540,7 +537,7 @@ namespace TORBENIX
         /// Principal function to edit arbitrary varibales in the TS-Packet
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private static void set(byte[] array, int pos, int value, int bitToSet, bool toggle) {
+        private static void SetBit(byte[] array, int pos, int value, int bitToSet, bool toggle) {
             if (toggle)
                 array[pos] ^= (byte)(1 << bitToSet);
             else if (value != 0)

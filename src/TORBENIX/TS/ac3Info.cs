@@ -56,7 +56,7 @@ namespace TORBENIX
       /// The read-only tables cannot be replaced after type initialization, but their elements can
       /// still be written.
       /// </summary>
-      static readonly int[] m_frmSizeTable;
+      static readonly int[] m_wordsAt48kHz;
 
       /// <summary>
       /// Static but not read-only, so any code in the class can replace the whole array.
@@ -67,9 +67,9 @@ namespace TORBENIX
       
       static readonly int[] m_bitrateAc3;
 
-      static readonly int[] m_frameLengthTable1;
+      static readonly int[] m_wordsAt44kHz;
 
-      static readonly int[] m_frameLengthTable2;
+      static readonly int[] m_wordsAt32kHz;
       #endregion  
     
     
@@ -122,13 +122,13 @@ namespace TORBENIX
         // A/52 table 5.18: nominal bit rate (kbit/s) and words per syncframe by frmsizecod; at
         // 44.1 kHz the odd code of each pair carries one word more.
         m_bitrateAc3 = new[] { 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320, 384, 448, 512, 576, 640 };
-        m_frameLengthTable1 = new[] { 69, 70, 87, 88, 104, 105, 121, 122, 139, 140, 174, 175, 208, 209, 243, 244, 278, 279, 348, 349,
+        m_wordsAt44kHz = new[] { 69, 70, 87, 88, 104, 105, 121, 122, 139, 140, 174, 175, 208, 209, 243, 244, 278, 279, 348, 349,
           417, 418, 487, 488, 557, 558, 696, 697, 835, 836, 975, 976, 1114, 1115, 1253, 1254, 1393, 1394 };
-        m_frmSizeTable = new int[38];
-        m_frameLengthTable2 = new int[38];
+        m_wordsAt48kHz = new int[38];
+        m_wordsAt32kHz = new int[38];
         for (int code = 0; code < 38; code++) {
-          m_frmSizeTable[code] = 2 * m_bitrateAc3[code >> 1];
-          m_frameLengthTable2[code] = 3 * m_bitrateAc3[code >> 1];
+          m_wordsAt48kHz[code] = 2 * m_bitrateAc3[code >> 1];
+          m_wordsAt32kHz[code] = 3 * m_bitrateAc3[code >> 1];
         }
         m_ac3Mode = new[] { "1+1", "1/0", "2/0", "3/0", "2/1", "3/1", "2/2", "3/2" };
       }
@@ -182,7 +182,7 @@ namespace TORBENIX
                     return;
                 // cmixlev, surmixlev and dsurmod come before lfeon when the mode has them.
                 bits.Position += ((m_acmod & 1) != 0 && m_acmod != 1 ? 2 : 0) + ((m_acmod & 4) != 0 ? 2 : 0) + (m_acmod == 2 ? 2 : 0);
-                m_lfeon = (short)bits.ReadBit();
+                m_lfeon = bits.ReadBit();
                 m_ac3_frame_size_flag = (short)(m_frmSize & 1);
                 m_bitrate = m_bitrateAc3[m_frmSize >> 1];
                 m_frameLength = GetFrameLength2(m_sampleRateAc3[m_fscod], m_frmSize);
@@ -255,11 +255,11 @@ namespace TORBENIX
       /// the 64 that 6 bits allow.
       /// </summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
-	  public static int GetFrameLength2 (int sampeRate, int frmSize)		{
+	  public static int GetFrameLength2 (int sampleRate, int frmSize)		{
 		// Bytes: two per word of the sample rate's column (Hz).
 		if (frmSize < 0 || frmSize >= 38)
 			return 0;
-		int[] words = sampeRate == 48000 ? m_frmSizeTable : sampeRate == 44100 ? m_frameLengthTable1 : sampeRate == 32000 ? m_frameLengthTable2 : null;
+		int[] words = sampleRate == 48000 ? m_wordsAt48kHz : sampleRate == 44100 ? m_wordsAt44kHz : sampleRate == 32000 ? m_wordsAt32kHz : null;
 		return words == null ? 0 : 2 * words[frmSize];
      }	
 

@@ -104,9 +104,9 @@ namespace TORBENIX.Tests.TS
         {
             byte[] data = new byte[4];
             BitStreamer bits = new BitStreamer(data);
-            bits.WirteBits(5, 3);
+            bits.WriteBits(5, 3);
             bits.WriteBit(0);
-            bits.WirteBits(0x1FFFF, 17);
+            bits.WriteBits(0x1FFFF, 17);
             Assert.Equal(new byte[] { 0xAF, 0xFF, 0xF8, 0 }, data);
             Assert.Equal(32, bits.Length);
             bits.Position = 0;
