@@ -1,4 +1,4 @@
-// Stand-in for the native optical-disc writing SDK (the av* C API) that 006_Writer calls through the
+// Stand-in for the native optical-disc writing SDK (the av* C API) that src/Writer calls through the
 // namespace WriterNative. It simulates one drive, "the stand-in drive", whose whole state lives in a folder
 // that other programs (the ImgBurn.exe stand-in) read and change as well.
 //

@@ -168,7 +168,7 @@ namespace Writer
             avDiscBookType bookType;
             var err = WriterWrapper.avGetDiscBookType(MediaType, &bookType);
             if (err != avErr.avNoErr) { MapErr(err, WriterPInvoke.avGetDiscBookType); return string.Empty; }
-            else return ((avDiscBookType)bookType).ToString();
+            else return bookType.ToString();
         }
         private int MyAuthorizationRoutine()
         {
@@ -179,12 +179,12 @@ namespace Writer
             var maxReadSpeed = 0;
             var maxWriteSpeed = 0;
             var err = WriterWrapper.avGetMaxSpeeds(MediaType, avMediaState.avMS_Empty
-                , &maxReadSpeed, &maxWriteSpeed); ;
+                , &maxReadSpeed, &maxWriteSpeed);
             if (err != avErr.avNoErr) { MapErr(err, WriterPInvoke.avGetMaxSpeeds); return speed; }
             else if (speed != 0xFFFF && maxWriteSpeed > speed) return speed;
             else return maxWriteSpeed;
         }
-        unsafe public int Init(bool verifingResult, long discChecksum, bool useDefectMngmt)
+        unsafe public int Init(bool verifyResult, long discChecksum, bool useDefectMngmt)
         {
             avGlobalSettings* probe;
             if (WriterWrapper.avGetAllGlobalSettings(&probe) == avErr.avNoInit)
@@ -193,7 +193,7 @@ namespace Writer
                 var err = WriterWrapper.avNewGlobalSettings(&settings);
                 if (err != avErr.avNoErr) return MapErr(err, WriterPInvoke.avNewGlobalSettings);
 
-                err = WriterWrapper.avDataSettingsSetVerifyAfterWritingC(settings, verifingResult ? 1 : 0);
+                err = WriterWrapper.avDataSettingsSetVerifyAfterWritingC(settings, verifyResult ? 1 : 0);
                 if (err != avErr.avNoErr) return MapErr(err, WriterPInvoke.avDataSettingsSetVerifyAfterWritingC);
 
                 err = WriterWrapper.avDataSettingsSetCDCommonSubHeaderChannelNumbers(settings, 15, 15, 15);
@@ -251,7 +251,7 @@ namespace Writer
                 var err = WriterWrapper.avGetAllGlobalSettings(&current);
                 if (err != avErr.avNoErr) return MapErr(err, WriterPInvoke.avGetAllGlobalSettings);
 
-                err = WriterWrapper.avDataSettingsSetVerifyAfterWritingC(current, verifingResult ? 1 : 0);
+                err = WriterWrapper.avDataSettingsSetVerifyAfterWritingC(current, verifyResult ? 1 : 0);
                 if (err != avErr.avNoErr) return MapErr(err, WriterPInvoke.avDataSettingsSetVerifyAfterWritingC);
 
                 err = WriterWrapper.avDataSettingsSetRedumpChecksumC(current, discChecksum);
@@ -344,8 +344,8 @@ namespace Writer
             else
             {
                 return
-                    (title != null ? "Title: " + WriterMarshalling.MarshalAsString((sbyte*)title) + ", " : String.Empty)
-                  + (artist != null ? "Artist: " + WriterMarshalling.MarshalAsString((sbyte*)artist) + ", " : String.Empty)
+                    (title != null ? "Title: " + WriterMarshalling.MarshalAsString(title) + ", " : String.Empty)
+                  + (artist != null ? "Artist: " + WriterMarshalling.MarshalAsString(artist) + ", " : String.Empty)
                   + String.Format("Used size current session: {0} MB", usedSizeCurrentSession)
                   + String.Format(", Sessions: {0}", numSessions);
             }
@@ -405,7 +405,7 @@ namespace Writer
             avMediaType MediaType;
             int MediaEmpty;
             var err = PrepareForWriting(deviceNo, &dh, &MediaType, &MediaEmpty
-                , fullspeed, noLayerOptim ? 1 : default(int), (avDiscBookType)discBookType, false);
+                , fullspeed, noLayerOptim ? 1 : 0, (avDiscBookType)discBookType, false);
             if (err != 0) return err;
 
             err = CreateDvdVideoVol(path, null, dh, MediaType, MediaEmpty, validLabel);
@@ -415,7 +415,7 @@ namespace Writer
             var wrErr = WriterWrapper.avGetTotalSize(dh, MediaType, &dummy);
             if (wrErr != avErr.avNoErr) return MapErr(wrErr, WriterPInvoke.avGetTotalSize);
 
-            wrErr = WriterWrapper.avActiveDriveWrite(dh, MediaType, (int)MediaEmpty);
+            wrErr = WriterWrapper.avActiveDriveWrite(dh, MediaType, MediaEmpty);
             if (wrErr != avErr.avNoErr) return MapErr(wrErr, WriterPInvoke.avActiveDriveWrite);
 
             return 0;
@@ -442,7 +442,7 @@ namespace Writer
             var wrErr = WriterWrapper.avGetTotalSize(dh, MediaType, &dummy);
             if (wrErr != avErr.avNoErr) return MapErr(wrErr, WriterPInvoke.avGetTotalSize);
 
-            wrErr = WriterWrapper.avActiveDriveWrite(dh, MediaType, (int)MediaEmpty);
+            wrErr = WriterWrapper.avActiveDriveWrite(dh, MediaType, MediaEmpty);
             if (wrErr != avErr.avNoErr) return MapErr(wrErr, WriterPInvoke.avActiveDriveWrite);
 
             return 0;
